@@ -1,0 +1,24 @@
+using Elvora.ApplicationPlatform;
+using Elvora.Stg;
+
+using App.Layouts.Storage;
+
+namespace App.Layouts.Passthrough {
+
+	class PassthroughLayoutStorage : LayoutStorage {
+
+        /// <summary>
+        /// Named Instance2 because the inherited static Instance is typed as LayoutStorage and
+        /// holds a base instance.
+        /// </summary>
+        public static PassthroughLayoutStorage Instance2 = new PassthroughLayoutStorage();
+
+		public override bool Applay(StgNode a, IDocumentWindowFrame b)  {
+			return true;
+		}
+
+		public override bool Scrape(StgNode a, StgNode b, IDocumentWindowFrame c)  {
+			return true;
+		}
+	}
+}

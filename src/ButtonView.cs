@@ -1,0 +1,135 @@
+using System.Windows.Forms;
+using System.Drawing;
+using System;
+using Elvora.UTI;
+using Control = System.Windows.Forms.Control;
+
+/// <summary>
+/// A button drawn by its controller on a native surface control with a transparent background.
+/// </summary>
+class ButtonView : ControlView
+{
+    public ButtonView(UTIAbstractButtonController controller, IUTITheme theme)
+        : base(controller, theme, new ButtonSurface(controller, theme))
+    {
+    }
+
+    private ButtonSurface Surface
+    {
+        get
+        {
+            return Control as ButtonSurface;
+        }
+    }
+
+    /// <summary>
+    /// Change notices are swallowed here rather than passed up to the parent layout.
+    /// </summary>
+    public override void NotifyChanged(String n, EventArgs e)
+    {
+    }
+
+    protected override Color GetBackColor(IUTITheme t)
+    {
+        return Color.Transparent;
+    }
+
+    /// <summary>
+    /// Forwards native mouse, focus and paint events to the button controller.
+    /// </summary>
+    private class ButtonSurface : Control
+    {
+        UTIAbstractButtonController c;
+        IUTITheme t;
+        Boolean pressed = false;
+
+        public ButtonSurface(UTIAbstractButtonController c, IUTITheme t)
+        {
+            this.c = c;
+            this.t = t;
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+
+            // The controller's return value decides whether the change needs a repaint.
+            if (c.FireMouseDown(new UTIPointerEvent(ViewBase.ToPointerType(e.Button))))
+            {
+                this.Invalidate();
+            };
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+
+            if (c.FireMouseUp(new UTIPointerEvent(ViewBase.ToPointerType(e.Button))))
+            {
+                this.Invalidate();
+            };
+        }
+
+        protected override void OnMouseEnter(EventArgs e)
+        {
+            base.OnMouseEnter(e);
+
+            if (c.FireMouseEnter())
+            {
+                this.Invalidate();
+            }
+        }
+
+        protected override void OnMouseLeave(EventArgs e)
+        {
+            base.OnMouseLeave(e);
+
+            if (c.FireMouseLeave())
+            {
+                this.Invalidate();
+            };
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+
+            // Move events never trigger a repaint, whatever the controller returns.
+            c.FireMouseMove(new UTIPointerEvent(ViewBase.ToPointerType(e.Button)));
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            // Clearing to transparent before drawing lets the themed background show through
+            // around the button.
+            e.Graphics.Clear(Color.Transparent);
+
+            {
+                RenderContext g = new RenderContext(e.Graphics);
+
+                // The render context is disposed even if the controller's drawing throws.
+                try
+                {
+                    c.FireRender2d(g);
+                }
+                finally
+                {
+                    g.Dispose();
+                }
+            }
+        }
+
+        protected override void OnGotFocus(EventArgs e)
+        {
+            // The controller is told before the base handler raises GotFocus to subscribers.
+            c.GetFocus();
+            base.OnGotFocus(e);
+        }
+
+        protected override void OnLostFocus(EventArgs e)
+        {
+            c.LostFocus();
+            base.OnLostFocus(e);
+        }
+    }
+}

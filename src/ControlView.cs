@@ -1,0 +1,76 @@
+using System;
+using System.Windows.Forms;
+using Elvora.UTI;
+using Control = System.Windows.Forms.Control;
+
+/// <summary>
+/// Hosts a native control and owns it: Dispose disposes the control.
+/// </summary>
+class ControlView : ViewBase, IDisposable
+{
+    Control control;
+
+    public ControlView(UTIViewController controller, IUTITheme theme, Control control)
+        : base(controller, theme)
+    {
+        this.control = control;
+    }
+
+    /// <summary>
+    /// Layout placement is ignored, so a hosted control keeps the bounds set on it directly.
+    /// </summary>
+    public override void Applay(float х, float у, float ю, float я, Boolean р, Boolean е)
+    {
+    }
+
+    protected virtual System.Drawing.Color GetForeColor(IUTITheme ы)
+    {
+        return ы.ForegroundColor;
+    }
+
+    protected virtual System.Drawing.Color GetBackColor(IUTITheme ы)
+    {
+        return ы.BackgroundColor;
+    }
+
+    /// <summary>
+    /// Copies the theme colours onto the control; nothing happens until both control and theme are
+    /// set.
+    /// </summary>
+    public void UpdateHosting()
+    {
+        if (control != null && Theme != null)
+        {
+            control.ForeColor = GetForeColor(Theme);
+            control.BackColor = GetBackColor(Theme);
+        }
+    }
+
+    protected virtual void SetBoundsCore(int x, int y, int width, int height)
+    {
+        if (control != null)
+        {
+            control.SetBounds(x, y, width, height);
+        }
+    }
+
+    public void Dispose()
+    {
+        if (control != null)
+        {
+            control.Dispose();
+            // Clearing the field makes a second Dispose a no-op and makes Control return null
+            // afterwards.
+            control = null;
+        }
+    }
+
+    public override Control Control
+    {
+        get
+        {
+            return control;
+        }
+    }
+
+}

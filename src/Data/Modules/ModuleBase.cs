@@ -1,0 +1,8 @@
+using Models;
+
+namespace Data.Modules
+{
+	internal class ModuleBase : ProjectNode
+	{
+	}
+}

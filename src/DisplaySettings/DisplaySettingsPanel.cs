@@ -1,0 +1,162 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+using Elvora.ApplicationPlatform.UserSettings;
+using Elvora.Cad.View;
+using AppSettingsState;
+
+namespace DisplaySettings
+{
+    internal partial class DisplaySettingsPanel : UserSettingsPanel
+    {
+        private GroupBox groupBoxDisplay;
+        private RadioButton rbModelsAsLines;
+        private RadioButton rbModelsAsFills;
+        private GroupBox groupBoxScale;
+        private Label lblScale;
+        private TextBox tbCustomScale;
+        private Label lblScaleFactor;
+        private TextBox tbScaleFactor;
+        private Label lblSelect;
+        private ComboBox cbScaleFactors;
+        private CheckBox chkAutoAdjustScale;
+        private CheckBox chkProportional;
+        private CadColorComboBox cbPatternColor;
+        private System.ComponentModel.IContainer components;
+        private Label lblPatternColor;
+        private GroupBox groupBoxPattern;
+        private RadioButton rbNoPattern;
+        private RadioButton rbWithPattern;
+        private RadioButton rbCrossHatch;
+        private Label lblPatternExample;
+        private CadColorComboBox cbFillColor;
+        private ApplicationSettings m_Settings;
+
+        /// <summary>
+        /// The settings object is held by reference and only swapped through SetDocument; this
+        /// panel never copies it.
+        /// </summary>
+        public DisplaySettingsPanel(ApplicationSettings settings)
+        {
+            InitializeComponent();
+
+            SetDocument(settings);
+        }
+
+        public ApplicationSettings GetDocument()
+        {
+            return m_Settings;
+        }
+
+        public void SetDocument(ApplicationSettings settings)
+        {
+            m_Settings = settings;
+        }
+
+        #region UserSettingsPanel
+
+        protected internal override void OnInit(EventArgs e)
+        {
+            base.OnInit(e);
+        }
+
+        protected internal override bool OnCommit(CommitEventArgs e)
+        {
+            base.OnCommit(e);
+
+            return true;
+        }
+
+        #endregion
+        /// <summary>
+        /// Depth-first search for the first Panel3d whose LegendCanvas is false; legend canvases
+        /// are skipped but their children are still searched. Returns null when none is found.
+        /// </summary>
+        private static Elvora.Cad.View.Panel3d FindPanel3d(System.Windows.Forms.Control parent)
+        {
+            Elvora.Cad.View.Panel3d panel;
+            int i;
+
+            for (i = 0; i < parent.Controls.Count; i++)
+            {
+                if (parent.Controls[i] is Elvora.Cad.View.Panel3d)
+                {
+                    panel = (Elvora.Cad.View.Panel3d)parent.Controls[i];
+
+                    if (panel.LegendCanvas == false)
+                    {
+                        return panel;
+                    }
+                }
+
+                // PropertyGrid subtrees are not descended into, so a Panel3d inside one is never
+                // returned.
+                if (parent.Controls[i] is System.Windows.Forms.PropertyGrid)
+                {
+                    continue;
+                }
+
+                panel = FindPanel3d(parent.Controls[i]);
+
+                if (panel != null)
+                {
+                    return panel;
+                }
+            }
+
+            return null;
+        }
+
+        private void cbScaleFactors_Validating(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+        }
+
+        private void cbPatternColor_ColorChanged(object sender, System.EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// When auto adjust is off, the scale controls stay enabled only if the typed factor
+        /// exactly matches one of the listed factors by string, so "1.0" does not match an item
+        /// "1".
+        /// </summary>
+        private void chkAutoAdjustScale_Validating(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            bool enabled;
+            int i;
+
+            if ((this.chkAutoAdjustScale.Checked) == true)
+            {
+                enabled = true;
+            }
+            else
+            {
+                enabled = false;
+
+                // An empty list leaves everything disabled unless auto adjust is checked.
+                for (i = 0; i < this.cbScaleFactors.Items.Count; i++)
+                {
+                    if (this.cbScaleFactors.Items[i].ToString() == (this.tbScaleFactor.Text))
+                    {
+                        enabled = true;
+                        break;
+                    }
+                }
+            }
+
+            this.cbScaleFactors.Enabled = enabled;
+            // Disabling this checkbox also blocks the user from re-checking it, since this handler
+            // is its only route back to enabled.
+            this.chkAutoAdjustScale.Enabled = enabled;
+
+            this.lblScale.Enabled = enabled;
+            this.lblScaleFactor.Enabled = enabled;
+            this.tbCustomScale.Enabled = enabled;
+            this.chkAutoAdjustScale.Enabled = enabled;
+        }
+
+        private void cbFillColor_ColorChanged(object sender, System.EventArgs e)
+        {
+        }
+    }
+}

@@ -1,0 +1,143 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using System.Diagnostics;
+using Elvora.Controls;
+using Elvora.Controls.Dialogs;
+using Elvora.Controls.Core;
+using Elvora.ApplicationEnvironment;
+using Elvora.ApplicationPlatform.Core;
+using Elvora.ApplicationPlatform;
+
+namespace Elvora.Robur.Controls
+{
+    internal partial class ModelsViewDlg : SimpleDlg
+    {
+        public ModelsViewDlg()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// When at least one item is checked, every unchecked model is marked 1 in _hidden, and
+        /// every checked model is set to null. With nothing checked, _hidden is left unchanged.
+        /// </summary>
+        protected override bool DoCommit()
+        {
+            if (_view.CheckedItems.Count > 0)
+            {
+                var checkItems = (from item in _view.CheckedItems.OfType<ModelsViewItem>() select item.Model);
+                var hiddenItems = (from item in _view.Items.OfType<ModelsViewItem>() where !_view.CheckedItems.Contains(item) select item);
+
+                foreach (var item in hiddenItems)
+                    _hidden[(IProjectModel) item.Model] = 1;
+
+                foreach (var item in checkItems)
+                    _hidden[(IProjectModel) item] = null;
+            }
+
+            return true;
+        }
+
+        protected override void DoInit()
+        {
+            var selectedProject = AppCommon.CurrentProject;
+            Trace.Assert(selectedProject != null);
+
+            // Each RoburProject gets two entries: the project itself, and its "Robur.mdb" table.
+            // The project's checked state comes from _isHidden, and the table's state comes from
+            // _hidden.
+            foreach (var itemProject in Elvora.Robur.AppCommon.Instances)
+            {
+                object item = itemProject as Elvora.Robur.RoburProject;
+                if(item != null)
+                {
+                    var hidden = itemProject._isHidden ? ModelsViewItem.State.Unchecked : ModelsViewItem.State.Checked;
+                    var item2 = ModelsViewItem.CreateItem(itemProject as IProjectModel, hidden, itemProject.Name, (Bitmap)PlatformApp.Instance.SmallIcon("projectsolid.ico"));
+
+                    item2.Checked = hidden == ModelsViewItem.State.Checked;
+                    // Entries that share the current project's host are drawn in bold.
+                    if (itemProject.Host == selectedProject.Host)
+                        item2.SetFont(itemProject.Host == selectedProject.Host ? new Font(Font, FontStyle.Bold) : Font);
+                    item2.Group = _view.Groups.GroupFor(item2.Model);
+                    _view.Items.Add(item2);
+
+                    var hidden2 = _hidden.ContainsKey((IProjectModel) item) ? ModelsViewItem.State.Unchecked : ModelsViewItem.State.Checked;
+                    var item3 = ModelsViewItem.CreateItem(item as IProjectModel, hidden2, "Robur.mdb", (Bitmap) PlatformApp.Instance.SmallIcon("roburtablesolid.png"));
+
+                    item3.Checked = hidden2 == ModelsViewItem.State.Checked;
+                    if (itemProject.Host == selectedProject.Host)
+                        item3.SetFont(itemProject.Host == selectedProject.Host ? new Font(Font, FontStyle.Bold) : Font);
+
+                    item3.Group = _view.Groups.GroupFor(item3.Model);
+                    _view.Items.Add(item3);
+                }
+                   
+            }
+        }
+
+        /// <summary>
+        /// This is the single-selection form. Zero checked items gives a null selection, and one
+        /// item gives that model. If more are checked, a warning is shown and false is returned.
+        /// </summary>
+        public static bool Execute(Predicate<IProjectModel> hidden, IProjectModel[] models, ref IProjectModel selected)
+        {
+            using (var dlg = new ModelsViewDlg())
+                if (dlg.InitializeDialog(hidden, models))
+                {
+                    if (DialogResult.OK == dlg.ShowDialog())
+                    {
+                        var checkedItemsCount = dlg._view.CheckedItems.Count;
+                        if (checkedItemsCount == 0)
+                        {
+                            selected = null;
+                            return true;
+                        }
+                        else if (checkedItemsCount == 1)
+                        {
+                            selected = ((ModelsViewItem) dlg._view.CheckedItems[0]).Model;
+                            return true;
+                        }
+                        else
+                            PlatformApp.Instance.ShowWarning("Models.View", TtkStrings.DisableLayersCountErrorMessage);
+                    }
+                }
+
+            return false;
+        }
+
+        /// <summary>
+        /// This is the multi-selection form. Only checked items that have a ProjectView are
+        /// returned. An empty result is an empty array, never null.
+        /// </summary>
+        public static bool Execute(Predicate<IProjectModel> hidden, IProjectModel[] models, ref IProjectModel[] selected)
+        {
+            using (var dlg = new ModelsViewDlg())
+                if (dlg.InitializeDialog(hidden, models))
+                {
+                    if (DialogResult.OK == dlg.ShowDialog())
+                    {
+                        selected = Array.ConvertAll(dlg._view.CheckedItems.OfType<ModelsViewItem>().Where(item => item.ProjectView != null).ToArray(), item => item.Model);
+                        if (selected.Length == 0)
+                            selected = new IProjectModel[] { };
+
+                        return true;
+                    }
+                }
+
+            return false;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                if (components != null)
+                    components.Dispose();
+            }
+
+            base.Dispose(disposing);
+        }
+    }
+}

@@ -1,0 +1,103 @@
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Windows.Forms;
+using Elvora.ApplicationPlatform;
+using Elvora.ApplicationPlatform.UserSettings;
+using Elvora.Stg;
+
+namespace FramesLayout
+{
+    internal partial class FramesLayoutSettings : IFramesLayoutSettings, IStgSerializable
+    {
+        private List<FramesLayoutSettings.FrameEntry> entries;
+
+        [DebuggerDisplay("Class = {Class}, Frame = {Frame}")]
+        public partial class FrameEntry : IStgSerializable
+        {
+            private bool isVisible;
+
+            private string className;
+
+            private string state;
+
+            private StgNode creator;
+
+            public void LoadFromStg(StgNode stgNode)
+            {
+                // Unknown child names are skipped, so a missing "Class" or "State" leaves the
+                // field at whatever it held before loading.
+                foreach (StgNode stgNode2 in stgNode.ValueNodes)
+                {
+                    string name;
+                    switch (name = stgNode2.Name)
+                    {
+                        case "Class":
+                            this.className = stgNode2.Value;
+                            break;
+                        case "State":
+                            this.state = stgNode2.Value;
+                            break;
+                        case "Creator":
+                            // The creator node is copied whole rather than kept as a value, so any
+                            // nested structure survives a save and reload.
+                            this.creator = new StgNode(stgNode2);
+                            break;
+                    }
+                }
+            }
+
+            public void SaveToStg(StgNode parentNode)
+            {
+                StgNode stgNode = new StgNode(parentNode, "Class");
+                stgNode.Value = this.className;
+                StgNode stgNode2 = new StgNode(parentNode, "State");
+                stgNode2.Value = this.state;
+                if (this.creator != null)
+                {
+                    // The stored creator node is copied again before it is attached, so saving
+                    // never moves the held node under a new parent and the entry can be saved more
+                    // than once.
+                    StgNode stgNode3 = new StgNode(this.creator);
+                    stgNode3.SetParent(parentNode);
+                }
+            }
+        }
+
+        private sealed class DocumentFrameMatcher
+        {
+            public bool MatchesDocumentEntry(FramesLayoutSettings.FrameEntry obj)
+            {
+                // A match on either the host frame or the document itself counts, but only for
+                // entries of the two view-content classes; other classes never match here.
+                return (this.frame == obj.FindHostFrame(this.document as Control) || this.document == obj.GetDocument()) && (obj.Class == "ViewContent" || obj.Class == "MapViewContent");
+            }
+
+            public IFramableDocumentWindow document;
+
+            public IDocumentWindowFrame frame;
+        }
+
+        private sealed class FrameMatcher
+        {
+            public bool MatchesFrameEntry(FramesLayoutSettings.FrameEntry obj)
+            {
+                // Looks up the host frame from the entry's own document, so an entry whose
+                // document is gone matches only if the frame also comes back null.
+                return this.frame == obj.FindHostFrame(obj.GetDocument() as Control);
+            }
+
+            public IDocumentWindowFrame frame;
+        }
+
+        private sealed class ClassIdMatcher
+        {
+            public bool MatchesClassIdEntry(FramesLayoutSettings.FrameEntry l)
+            {
+                // Ordinal string equality; a null class id matches only entries with a null class.
+                return l.Class == this.classId;
+            }
+
+            public string classId;
+        }
+    }
+}

@@ -1,0 +1,101 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Elvora.UTI;
+
+namespace GuiControls
+{
+    /// <summary>
+    /// Control whose sizing, change notification and 2D rendering are all no-ops; only the
+    /// background colour comes from FieldCache.
+    /// </summary>
+    internal class ThemedControl : gp.ControlView
+    {
+        #region Methods
+
+        protected override Color GetBackColor(IUTITheme theme)
+        {
+            return FieldCache.fieldimpl9;
+        }
+
+        /// <summary>
+        /// Empty, so bounds set on this control are never applied.
+        /// </summary>
+        protected override void SetBoundsCore(int x, int y, int width, int height)
+        {
+        }
+
+        public override void NotifyChanged(string name, EventArgs e)
+        {
+        }
+
+        public override void Render2d(gz.RenderContext context)
+        {
+        }
+
+        #endregion
+
+        #region Nested Types
+
+        private class ThemedTextBox : TextBox, ITextHolder
+        {
+            private UTIAbstractEditBoxController m_controller;
+            private IUTITheme m_theme;
+
+            #region Constructors
+
+            public ThemedTextBox(UTIAbstractEditBoxController controller, IUTITheme theme)
+            {
+                this.m_controller = controller;
+                this.m_theme = theme;
+            }
+            #endregion
+
+            #region EventsHandlers
+
+            protected override void OnTextChanged(EventArgs a)
+            {
+                base.OnTextChanged(a);
+            }
+
+            /// <summary>
+            /// On focus, selects the text before the last '.', for example "name" in "name.ext".
+            /// Text without a dot is left unselected.
+            /// </summary>
+            protected override void OnGotFocus(EventArgs a)
+            {
+                base.OnGotFocus(a);
+                var index = this.Text.LastIndexOf(".");
+                if (index >= 0)
+                    this.Select(0, index);
+            }
+
+            protected override void OnLostFocus(EventArgs a)
+            {
+                base.OnLostFocus(a);
+            }
+
+            protected override void OnHandleCreated(EventArgs a)
+            {
+                base.OnHandleCreated(a);
+            }
+
+            #endregion
+
+            #region Methods
+
+            public String GetHeldText()
+            {
+                return this.Text;
+            }
+
+            public void SetHeldText(string value)
+            {
+                this.Text = value;
+            }
+
+            #endregion
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,53 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Elvora.Controls.Dialogs;
+using Elvora.ApplicationPlatform;
+using Elvora.ApplicationEnvironment;
+
+
+namespace Wizards
+{
+    internal partial class WizardController : SimpleWizardController
+    {
+        /// <summary>
+        /// The layers tree takes focus only when a node is selected by keyboard or mouse.
+        /// Selections made from code leave focus where it is.
+        /// </summary>
+        private void LayersTreeView_DataWizardShown(object sender, TreeViewEventArgs e)
+        {
+            switch (e.Action)
+            {
+                case TreeViewAction.ByKeyboard:
+                case TreeViewAction.ByMouse:
+                    _layersTree.Select();
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// This always reports NotChanged, so the wizard never sees pending edits from this
+        /// controller.
+        /// </summary>
+        public override WizardState State
+        {
+            get { return WizardState.NotChanged; }
+        }
+
+        public override void GoNext()
+        {
+        }
+
+        public override void GoPrevious()
+        {
+        }
+
+        private void InitLayersTreeList()
+        {
+        }
+
+        private void OpenHelp()
+        {
+        }
+    }
+}

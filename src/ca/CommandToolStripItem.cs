@@ -1,0 +1,77 @@
+using Data.Schemas;
+using System;
+using System.Drawing;
+using System.Drawing.Design;
+using System.Drawing.Drawing2D; 
+using System.Windows.Forms; 
+
+namespace ca
+{
+    /// <summary>
+    /// Tool strip item for one schema command, drawn with the shared commands-toolbar icon.
+    /// </summary>
+    internal class CommandToolStripItem : ToolStripItem
+    {
+	// variables
+	SchemaRecord _plugin;
+
+	object test;
+	private bool _hovering;
+
+	/// <summary>
+	/// Loaded once for all instances at 16 pixels, which matches the 16 by 16 preferred size below.
+	/// </summary>
+	private static Image LabelPluginItemImage =
+	    Elvora.ApplicationPlatform.ApplicationHost.Current.LoadIcon(Data.Schemas.ResourceStrings.CommandsToolbar, 16);
+
+	/// <summary>
+	/// Initializes a new instance
+	/// </summary>
+	public CommandToolStripItem(SchemaRecord plugin)
+        {			
+		_plugin = plugin;
+        }
+
+		public void ApplyEngine( Elvora.FoundationClasses.Diesel.DieselEngine de)
+		{
+        }
+
+        public override Size GetPreferredSize(Size constrainingSize)
+        {
+           // Fixed size regardless of constraint, so the icon is never scaled.
+           return new Size(16, 16);
+		}			
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			// Drawn unscaled at the item's top-left corner; hover state does not change the
+			// drawing.
+			e.Graphics.DrawImageUnscaled( LabelPluginItemImage, 0, 0 );
+		}
+
+		protected override void OnClick(EventArgs e)
+        {
+		}
+
+		protected override void OnMouseEnter(EventArgs e)
+		{
+}
+
+		protected override void OnMouseLeave(EventArgs e)
+		{
+		}
+
+		public int IconIndex {get {return 0;} set {}}
+
+        public SchemaRecord Command { get { return _plugin; } }
+
+        void CalculateSize()
+        {
+
+            // Sizes the item to its image only when one is set; otherwise the current size is
+            // kept.
+            if (null != Image)
+                base.Size = Image.Size;
+        }
+	}
+}
