@@ -9,8 +9,13 @@ namespace GuiControls
     /// Control whose sizing, change notification and 2D rendering are all no-ops; only the
     /// background colour comes from FieldCache.
     /// </summary>
-    internal class ThemedControl : gp.ControlView
+    internal class ThemedControl : ControlView
     {
+        public ThemedControl(UTIAbstractEditBoxController controller, IUTITheme theme)
+            : base(controller, theme, new ThemedTextBox(controller, theme))
+        {
+        }
+
         #region Methods
 
         protected override Color GetBackColor(IUTITheme theme)
@@ -29,7 +34,7 @@ namespace GuiControls
         {
         }
 
-        public override void Render2d(gz.RenderContext context)
+        public override void Render2d(RenderContext context)
         {
         }
 

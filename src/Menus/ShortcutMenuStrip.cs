@@ -1,11 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Elvora.ApplicationPlatform;
-using Elvora.Cad.Foundation;
-using Elvora.Cad.View;
-using Elvora.Controls;
-using Elvora.Controls.ObjectInspection.PropertyInspector;
-using Env = Elvora.Robur.Environment.Environment;
 
 namespace Menus
 {

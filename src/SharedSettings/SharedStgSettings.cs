@@ -17,7 +17,7 @@ namespace SharedSettings
         /// </summary>
         static SharedStgSettings()
         {
-            Startup2.EnsureInitialized();
+            Bootstrap.Startup2.EnsureInitialized();
             s_Instance = new SharedStgSettings();
         }
 

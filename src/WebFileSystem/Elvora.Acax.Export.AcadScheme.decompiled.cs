@@ -34,7 +34,7 @@ namespace WebFileSystem
 			cacheFolder = GetCacheFolder();
 			// Runs DelayedInitialize 30000 ms after the first use of the type instead of during
 			// static construction, so the first access does not wait for that work.
-			ApplicationHost.Current.InvokeDelayed(30000, new Action(DelayedInitialize), true, false);
+			Elvora.ApplicationPlatform.ApplicationHost.Current.InvokeDelayed(30000, new Action(DelayedInitialize), true, false);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

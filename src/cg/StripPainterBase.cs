@@ -15,7 +15,7 @@ namespace cg
         static StripPainterBase()
         {
             Bootstrap.Startup2.EnsureInitialized();
-            image = Imaging.ResourceLoader.CreateImage(16, hr.RuntimeBootstrap.hkr(89316));
+            image = Imaging.ResourceLoader.CreateImage(16, Startup2.RuntimeBootstrap.hkr(89316));
         }
 
         protected StripPainterBase()

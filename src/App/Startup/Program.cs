@@ -43,7 +43,7 @@ namespace App.Startup
 					{
 					}
 				}
-				if (Environment.OSVersion.Version.Major >= 6)
+				if (Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major >= 6)
 				{
 					SetProcessDPIAware();
 				}

@@ -1,0 +1,25 @@
+using System.Windows.Forms;
+using Shell;
+
+namespace ApplicationHost
+{
+    /// <summary>
+    /// Sets up the platform objects, creates the main window and runs the message loop until it
+    /// closes.
+    /// </summary>
+    internal static class HostApplication
+    {
+        public static void TraceMessage(string path)
+        {
+            Application.Run(CreateMainForm(path));
+        }
+
+        public static MainFormHost CreateMainForm(string path)
+        {
+            MainFormHost form = new MainFormHost();
+            Elvora.ApplicationPlatform.ApplicationHost.Current = new Elvora.ApplicationPlatform.ApplicationHost(form);
+            form.StartPath = path;
+            return form;
+        }
+    }
+}

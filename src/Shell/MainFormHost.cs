@@ -1,0 +1,56 @@
+using System;
+using System.Windows.Forms;
+using Menus;
+using Elvora.Robur.Properties;
+
+namespace Shell
+{
+    /// <summary>
+    /// The main window: the main menu, and the document area the open documents go into.
+    /// </summary>
+    internal class MainFormHost : Form
+    {
+        public MainFormHost()
+        {
+            Text = "Robur";
+            Name = Resources.sMainForm;
+            Width = 1024;
+            Height = 720;
+            StartPosition = FormStartPosition.CenterScreen;
+
+            DocumentArea = new Panel { Dock = DockStyle.Fill };
+            Controls.Add(DocumentArea);
+
+            MainMenu = new ShortcutMenuStrip();
+            FileMenu = AddMenu("File");
+            ViewMenu = AddMenu(Resources.cView);
+            ToolsMenu = AddMenu("Tools");
+            HelpMenu = AddMenu("Help");
+            FileMenu.DropDownItems.Add("Exit", null, delegate { Close(); });
+            MainMenuStrip = MainMenu;
+            Controls.Add(MainMenu);
+        }
+
+        /// <summary>The file named at the start, or empty.</summary>
+        public string StartPath { get; set; }
+
+        public ShortcutMenuStrip MainMenu { get; private set; }
+
+        public ToolStripMenuItem FileMenu { get; private set; }
+
+        public ToolStripMenuItem ViewMenu { get; private set; }
+
+        public ToolStripMenuItem ToolsMenu { get; private set; }
+
+        public ToolStripMenuItem HelpMenu { get; private set; }
+
+        public Panel DocumentArea { get; private set; }
+
+        private ToolStripMenuItem AddMenu(string text)
+        {
+            ToolStripMenuItem item = new ToolStripMenuItem(text);
+            MainMenu.Items.Add(item);
+            return item;
+        }
+    }
+}
