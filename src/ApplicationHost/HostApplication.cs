@@ -1,4 +1,8 @@
 using System.Windows.Forms;
+using App.Project;
+using Elvora.FoundationClasses.Diagnostics;
+using Elvora.Robur.Controls;
+using Elvora.Robur.Environment;
 using Shell;
 
 namespace ApplicationHost
@@ -16,6 +20,8 @@ namespace ApplicationHost
 
         public static MainFormHost CreateMainForm(string path)
         {
+            Environment.App = new RoburApplication(new ProjectHost(new Elvora.ApplicationPlatform.Project("Robur")));
+            ApplicationLogger.AddListener(ErrorsListener.TaskLogListener.Primary);
             MainFormHost form = new MainFormHost();
             Elvora.ApplicationPlatform.ApplicationHost.Current = new Elvora.ApplicationPlatform.ApplicationHost(form);
             form.StartPath = path;

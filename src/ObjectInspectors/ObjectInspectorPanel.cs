@@ -8,7 +8,6 @@ using Elvora.FoundationClasses.Undo;
 using Elvora.Controls.ObjectInspection.PropertyInspector;
 using Elvora.Cad.Foundation;
 using Elvora.Robur.Environment;
-using Elvora.Controls.ObjectInspection.PropertyInspector.Editors;
 using Elvora.FoundationClasses.Persist;
 using Env = Elvora.Robur.Environment.Environment;
 

@@ -23,10 +23,10 @@ namespace Projects2
 		public int Count => this.projects.Count;
 
 		/// <summary>
-		/// Each access calls fun() on the stored host, so the Project comes from the host on every
+		/// Each access calls CurrentProject() on the stored host, so the Project comes from the host on every
 		/// read.
 		/// </summary>
-		public Project this[int index] => this.projects[index].fun();
+		public Project this[int index] => this.projects[index].CurrentProject();
 
 		public IEnumerator<Project> GetEnumerator()
 		{

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Menus;
 using Elvora.Robur.Properties;
+using Elvora.FoundationClasses;
 
 namespace Shell
 {
@@ -26,6 +27,7 @@ namespace Shell
             ViewMenu = AddMenu(Resources.cView);
             ToolsMenu = AddMenu("Tools");
             HelpMenu = AddMenu("Help");
+            FileMenu.DropDownItems.Add(Resources.sOpen + "...", null, delegate { OpenDrawing(); });
             FileMenu.DropDownItems.Add("Exit", null, delegate { Close(); });
             MainMenuStrip = MainMenu;
             Controls.Add(MainMenu);
@@ -45,6 +47,28 @@ namespace Shell
         public ToolStripMenuItem HelpMenu { get; private set; }
 
         public Panel DocumentArea { get; private set; }
+
+        /// <summary>Opens a drawing file in a document window.</summary>
+        public void OpenDrawing(string path)
+        {
+            Elvora.Robur.Environment.Environment.App.Project.OpenDocument(URI.Parse(path), false, true);
+        }
+
+        private void OpenDrawing()
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog { Filter = "Drawings (*.drw)|*.drw|All files (*.*)|*.*" })
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    OpenDrawing(dialog.FileName);
+            }
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (!string.IsNullOrEmpty(StartPath))
+                OpenDrawing(StartPath);
+        }
 
         private ToolStripMenuItem AddMenu(string text)
         {

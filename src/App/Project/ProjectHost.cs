@@ -8,6 +8,9 @@ using System.Windows.Forms;
 using Elvora.ApplicationPlatform;
 using Elvora.FoundationClasses;
 using Elvora.FoundationClasses.Undo;
+using Elvora.FoundationClasses.Diagnostics;
+using Elvora.Cad.View;
+using Elvora.Dwg;
 
 namespace App.Project
 {
@@ -36,6 +39,10 @@ namespace App.Project
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ProjectHost(Elvora.ApplicationPlatform.Project project)
 		{
+			this.project = project;
+			windows = new List<DocumentWindowControl>();
+			transactionManager = new TransactionManager();
+			windowStates = new Dictionary<string, WindowState>();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -51,7 +58,7 @@ namespace App.Project
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Elvora.ApplicationPlatform.Project CurrentProject()
 		{
-			return null;
+			return project;
 		}
 
 		public TransactionManager TransactionManager
@@ -59,7 +66,7 @@ namespace App.Project
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return transactionManager;
 			}
 		}
 
@@ -92,14 +99,14 @@ namespace App.Project
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public IEnumerable<IDocumentWindow> GetWindows()
 		{
-			return null;
+			return windows;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool TryGetWindow(string ID, out IDocumentWindow RDocumentWindow)
 		{
-			RDocumentWindow = null;
-			return true;
+			RDocumentWindow = windows.Find(window => window.UID == ID);
+			return RDocumentWindow != null;
 		}
 
 		public IDocumentWindow this[string ID]
@@ -107,20 +114,34 @@ namespace App.Project
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				IDocumentWindow window;
+				TryGetWindow(ID, out window);
+				return window;
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool ContainsWindow(string ID)
 		{
-			return true;
+			return this[ID] != null;
 		}
 
+		/// <summary>
+		/// Puts a new document window for the URL in the main window's document area; with
+		/// KeepExisting, a window already open for the URL is returned instead.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public IFramableDocumentWindow AddDocumentWindow(string URL, string Caption, bool KeepExisting)
 		{
-			return null;
+			if (KeepExisting && ContainsWindow(URL))
+			{
+				return (IFramableDocumentWindow)this[URL];
+			}
+			DocumentWindowControl window = new DocumentWindowControl(null, Caption, URL, project);
+			window.SetUndoManager(transactionManager);
+			windows.Add(window);
+			((Shell.MainFormHost)Elvora.ApplicationPlatform.ApplicationHost.Current.MainForm).DocumentArea.Controls.Add(window);
+			return window;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -133,7 +154,7 @@ namespace App.Project
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return 0;
+				return windows.Count;
 			}
 		}
 
@@ -142,13 +163,34 @@ namespace App.Project
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return windows.Find(window => window.GetIsActive());
 			}
 		}
 
+		/// <summary>
+		/// Reads the drawing and shows it in a document window, which becomes the active one. A
+		/// drawing that cannot be read is reported to the application's log.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void OpenDocument(URI uri, bool floating, bool keepOpen)
 		{
+			Drawing drawing;
+			try
+			{
+				drawing = Drawing.Open(uri.LocalPath);
+			}
+			catch (Exception e) when (e is System.IO.IOException || e is DwgException || e is UnauthorizedAccessException)
+			{
+				ApplicationLogger.Write(new TaskRecord(null, new TaskIdentity(uri.FileName), e.Message, TaskState.Error, e, null));
+				return;
+			}
+			DocumentWindowControl window = (DocumentWindowControl)AddDocumentWindow(uri.ToString(), uri.FileName, keepOpen);
+			if (window.CadView == null)
+			{
+				drawing.UndoManager = transactionManager;
+				window.CadView = new CadView(drawing);
+			}
+			window.Activate();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -7,7 +7,6 @@ using Elvora.ApplicationPlatform;
 
 using Cad.Tabs;
 using Cad.Windows;
-using DocumentWindows;
 
 namespace App.Tabs {
 	class DocumentTabStrip {
@@ -100,7 +99,7 @@ namespace App.Tabs {
 		/// <summary>
 		/// The bool argument is the fourth parameter and is named e.
 		/// </summary>
-		public DocumentWindowForm CreateDocument(string a, string b, Project c, bool e)  {
+		public DocumentWindowControl CreateDocument(string a, string b, Elvora.ApplicationPlatform.Project c, bool e)  {
 			return null;
 		}
 

@@ -2,6 +2,7 @@ namespace Cad.Windows
 {
     using App.Geometry;
     using App.Tabs;
+    using bx;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -9,6 +10,7 @@ namespace Cad.Windows
     using System.Runtime.InteropServices;
     using System.Windows.Forms;
     using Elvora.ApplicationPlatform;
+    using Elvora.Cad.View;
     using Elvora.Controls.ObjectInspection.PropertyInspector;
     using Elvora.FoundationClasses.Diesel;
     using Elvora.FoundationClasses.Undo;
@@ -17,7 +19,7 @@ namespace Cad.Windows
     /// Document window that shows a DocumentTabStrip inside a HostForm, along with its tool strip
     /// panels, toolbar items, icon and undo state, for the application platform.
     /// </summary>
-    class DocumentWindowControl : UserControl, Elvora.ApplicationPlatform.IDocumentWindow
+    class DocumentWindowControl : UserControl, Elvora.ApplicationPlatform.IDocumentWindow, Elvora.ApplicationPlatform.IFramableDocumentWindow
     {
         /// <summary>
         /// Win32 flag values passed to EnableMenuItem. MF_BYCOMMAND picks the item by its command
@@ -58,7 +60,8 @@ namespace Cad.Windows
         /// <summary>
         /// Undo state attached to this window, exposed through GetUndoManager and SetUndoManager.
         /// </summary>
-        private FloatRect undoManager;
+        private TransactionManager undoManager;
+        private CadView cadView;
 
         
         /// <summary>
@@ -77,20 +80,47 @@ namespace Cad.Windows
         [MethodImpl(MethodImplOptions.NoInlining)]
         public DocumentWindowControl(DocumentTabStrip document, string caption, string identifier, Elvora.ApplicationPlatform.Project project)
         {
+            this.document = document;
+            this.caption = caption;
+            this.identifier = identifier;
+            this.project = project;
+            toolbarItems = new List<PluginToolStrip>();
+            Text = caption;
+            Dock = DockStyle.Fill;
+        }
+
+        /// <summary>
+        /// The view of the window's drawing, filling the window.
+        /// </summary>
+        public CadView CadView
+        {
+            get => cadView;
+            set
+            {
+                cadView = value;
+                cadView.Dock = DockStyle.Fill;
+                Controls.Add(cadView);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void WndProc(ref System.Windows.Forms.Message message)
         {
+            base.WndProc(ref message);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public DocumentTabStrip GetDocument() => 
-            null;
+            document;
 
+        /// <summary>
+        /// Brings the window to the front of its container; it becomes the active document.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Activate()
         {
+            BringToFront();
+            Elvora.Robur.Environment.Environment.App.OnActiveDocumentChanged();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -192,26 +222,29 @@ namespace Cad.Windows
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => 
-                null;
+                project;
         }
 
         public ITransactionManager TransactionManager
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => 
-                null;
+                undoManager;
         }
 
         public string UID
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => 
-                null;
+                identifier;
         }
 
+        /// <summary>
+        /// The window in front of its container is the active one.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool GetIsActive() => 
-            true;
+            Parent != null && Parent.Controls.GetChildIndex(this) == 0;
 
         /// <summary>
         /// Hidden from the property grid, because this is runtime state and not a design-time
@@ -233,7 +266,7 @@ namespace Cad.Windows
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => 
-                null;
+                undoManager;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -276,6 +309,7 @@ namespace Cad.Windows
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
+            base.Dispose(disposing);
         }
 
         /// <summary>
@@ -287,12 +321,13 @@ namespace Cad.Windows
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public FloatRect GetUndoManager() => 
-            FieldCache.fieldimpl31;
+        public TransactionManager GetUndoManager() => 
+            undoManager;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void SetUndoManager(FloatRect value)
+        public void SetUndoManager(TransactionManager value)
         {
+            undoManager = value;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -4,9 +4,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
 using Elvora.Controls.Common;
-using Elvora.ApplicationPlatform.Properties;
-using Elvora.ApplicationPlatform.UI;
-using Elvora.ApplicationPlatform.UI.PFC;
 
 using App.Tabs;
 using Cad.Tabs;

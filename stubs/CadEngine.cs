@@ -1,0 +1,585 @@
+// Stand-in for the CAD engine and drawing database (Elvora.Cad.*, Elvora.Dwg.*), which are outside
+// code and not rebuilt. A drawing holds layers and simple entities (points, lines, text) with
+// coordinates and is read from a small text file, one item a line:
+//   LAYER <name> [hidden]
+//   POINT <layer> <x> <y>
+//   LINE <layer> <x1> <y1> <x2> <y2>
+//   TEXT <layer> <x> <y> <text...>
+// Lines that are empty or start with '#' are skipped. CadView is a control that draws the entities
+// as lines, holds its rotation and view settings and a selection set. Each change of an entity goes
+// into the drawing's undo transactions.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Elvora.Cad.Foundation;
+using Elvora.Cad.Layer;
+using Elvora.Cad.View;
+using Elvora.Dwg;
+using Elvora.FoundationClasses.Persist;
+using Elvora.FoundationClasses.Undo;
+
+namespace Elvora.Dwg
+{
+    public class DwgException : Exception
+    {
+        public DwgException(string message) : base(message)
+        {
+        }
+    }
+
+    /// <summary>The drawing database: layers and entities read from a drawing file.</summary>
+    public class Drawing : IDataLink
+    {
+        private readonly List<DrawingLayer> layers = new List<DrawingLayer>();
+        private readonly List<Entity> entities = new List<Entity>();
+
+        public Drawing(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; private set; }
+
+        public IList<DrawingLayer> Layers
+        {
+            get { return layers; }
+        }
+
+        public IList<Entity> Entities
+        {
+            get { return entities; }
+        }
+
+        /// <summary>Where each change of an entity is recorded; none records nothing.</summary>
+        public TransactionManager UndoManager { get; set; }
+
+        public event EventHandler Changed;
+
+        public static Drawing Open(string path)
+        {
+            Drawing drawing = new Drawing(System.IO.Path.GetFileName(path));
+            string[] lines = File.ReadAllLines(path);
+            for (int i = 0; i < lines.Length; i++)
+            {
+                string line = lines[i].Trim();
+                if (line.Length == 0 || line.StartsWith("#"))
+                    continue;
+                string[] parts = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                try
+                {
+                    drawing.Read(parts, line);
+                }
+                catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+                {
+                    throw new DwgException(string.Format("{0}, line {1}: {2}", drawing.Name, i + 1, line));
+                }
+            }
+
+            return drawing;
+        }
+
+        private void Read(string[] parts, string line)
+        {
+            switch (parts[0].ToUpperInvariant())
+            {
+                case "LAYER":
+                    layers.Add(new DrawingLayer(this, parts[1], parts.Length > 2 && parts[2] == "hidden"));
+                    break;
+                case "POINT":
+                    Add(new DwgPoint(Number(parts[2]), Number(parts[3])), parts[1]);
+                    break;
+                case "LINE":
+                    Add(new DwgLine(Number(parts[2]), Number(parts[3]), Number(parts[4]), Number(parts[5])), parts[1]);
+                    break;
+                case "TEXT":
+                    string text = string.Join(" ", parts, 4, parts.Length - 4);
+                    Add(new DwgText(Number(parts[2]), Number(parts[3]), text), parts[1]);
+                    break;
+                default:
+                    throw new FormatException(line);
+            }
+        }
+
+        private static double Number(string s)
+        {
+            return double.Parse(s, CultureInfo.InvariantCulture);
+        }
+
+        private void Add(Entity entity, string layer)
+        {
+            if (GetLayer(layer) == null)
+                layers.Add(new DrawingLayer(this, layer, false));
+            entity.Drawing = this;
+            entity.Layer = layer;
+            entity.Name = entity.GetType().Name.Substring(3) + " " + (entities.Count + 1);
+            entities.Add(entity);
+        }
+
+        public DrawingLayer GetLayer(string name)
+        {
+            return layers.FirstOrDefault(l => l.Name == name);
+        }
+
+        /// <summary>Applies a change and records it as one undo transaction.</summary>
+        internal void Change(IDataLink item, string description, Action undo, Action redo)
+        {
+            redo();
+            if (UndoManager != null)
+                UndoManager.Add(description, item, delegate { undo(); OnChanged(); }, delegate { redo(); OnChanged(); });
+            OnChanged();
+        }
+
+        internal void OnChanged()
+        {
+            if (Changed != null)
+                Changed(this, EventArgs.Empty);
+        }
+    }
+
+    public class DrawingLayer : ILayer
+    {
+        private readonly Drawing drawing;
+        private VisibilityMode visibility;
+
+        public DrawingLayer(Drawing drawing, string name, bool hidden)
+        {
+            this.drawing = drawing;
+            Name = name;
+            visibility = hidden ? VisibilityMode.Hidden : VisibilityMode.Visible;
+            Category = new LayerCategory(true);
+            LayerContentDescriptor = new LayerContentDescriptor(false);
+        }
+
+        public string Name { get; private set; }
+
+        public LayerCategory Category { get; private set; }
+
+        public LayerContentDescriptor LayerContentDescriptor { get; private set; }
+
+        public VisibilityMode Visibility
+        {
+            get { return visibility; }
+            set
+            {
+                visibility = value;
+                drawing.OnChanged();
+            }
+        }
+    }
+
+    /// <summary>An entity of the drawing; its properties are what the object inspector shows.</summary>
+    public abstract class Entity : ISelectable, IDataLink
+    {
+        [Browsable(false)]
+        public Drawing Drawing { get; internal set; }
+
+        [ReadOnly(true)]
+        public string Name { get; internal set; }
+
+        [ReadOnly(true)]
+        public string Layer { get; internal set; }
+
+        /// <summary>The document the entity was last selected in.</summary>
+        [Browsable(false)]
+        public IDataLink SelectedIn { get; private set; }
+
+        public void OnSelection(IDataLink document)
+        {
+            SelectedIn = document;
+        }
+
+        protected void Set(string property, double old, double value, Action<double> store)
+        {
+            Drawing.Change(this, property + " = " + value.ToString(CultureInfo.InvariantCulture), () => store(old), () => store(value));
+        }
+
+        /// <summary>Draws the entity in view coordinates.</summary>
+        internal abstract void Draw(Graphics g, CadView view, Pen pen);
+
+        /// <summary>Distance in pixels from a point of the view.</summary>
+        internal abstract double Distance(CadView view, PointF p);
+
+        internal abstract IEnumerable<PointF> Points { get; }
+
+        protected static double Distance(PointF p, PointF a, PointF b)
+        {
+            double dx = b.X - a.X, dy = b.Y - a.Y, len = dx * dx + dy * dy;
+            double t = len == 0 ? 0 : Math.Max(0, Math.Min(1, ((p.X - a.X) * dx + (p.Y - a.Y) * dy) / len));
+            double x = a.X + t * dx - p.X, y = a.Y + t * dy - p.Y;
+            return Math.Sqrt(x * x + y * y);
+        }
+    }
+
+    /// <summary>A point, drawn as a small cross.</summary>
+    public class DwgPoint : Entity
+    {
+        private double x, y;
+
+        public DwgPoint(double x, double y)
+        {
+            this.x = x;
+            this.y = y;
+        }
+
+        public double X
+        {
+            get { return x; }
+            set { Set("X", x, value, v => x = v); }
+        }
+
+        public double Y
+        {
+            get { return y; }
+            set { Set("Y", y, value, v => y = v); }
+        }
+
+        internal override IEnumerable<PointF> Points
+        {
+            get { yield return new PointF((float)x, (float)y); }
+        }
+
+        internal override void Draw(Graphics g, CadView view, Pen pen)
+        {
+            PointF p = view.ToScreen(x, y);
+            g.DrawLine(pen, p.X - 4, p.Y, p.X + 4, p.Y);
+            g.DrawLine(pen, p.X, p.Y - 4, p.X, p.Y + 4);
+        }
+
+        internal override double Distance(CadView view, PointF p)
+        {
+            PointF a = view.ToScreen(x, y);
+            return Distance(p, a, a);
+        }
+    }
+
+    /// <summary>A straight line between two points.</summary>
+    public class DwgLine : Entity
+    {
+        private double x1, y1, x2, y2;
+
+        public DwgLine(double x1, double y1, double x2, double y2)
+        {
+            this.x1 = x1;
+            this.y1 = y1;
+            this.x2 = x2;
+            this.y2 = y2;
+        }
+
+        public double StartX
+        {
+            get { return x1; }
+            set { Set("StartX", x1, value, v => x1 = v); }
+        }
+
+        public double StartY
+        {
+            get { return y1; }
+            set { Set("StartY", y1, value, v => y1 = v); }
+        }
+
+        public double EndX
+        {
+            get { return x2; }
+            set { Set("EndX", x2, value, v => x2 = v); }
+        }
+
+        public double EndY
+        {
+            get { return y2; }
+            set { Set("EndY", y2, value, v => y2 = v); }
+        }
+
+        internal override IEnumerable<PointF> Points
+        {
+            get
+            {
+                yield return new PointF((float)x1, (float)y1);
+                yield return new PointF((float)x2, (float)y2);
+            }
+        }
+
+        internal override void Draw(Graphics g, CadView view, Pen pen)
+        {
+            g.DrawLine(pen, view.ToScreen(x1, y1), view.ToScreen(x2, y2));
+        }
+
+        internal override double Distance(CadView view, PointF p)
+        {
+            return Distance(p, view.ToScreen(x1, y1), view.ToScreen(x2, y2));
+        }
+    }
+
+    /// <summary>A text placed at its point.</summary>
+    public class DwgText : DwgPoint
+    {
+        private string text;
+
+        public DwgText(double x, double y, string text) : base(x, y)
+        {
+            this.text = text;
+        }
+
+        public string Text
+        {
+            get { return text; }
+            set
+            {
+                string old = text;
+                Drawing.Change(this, "Text = " + value, () => text = old, () => text = value);
+            }
+        }
+
+        internal override void Draw(Graphics g, CadView view, Pen pen)
+        {
+            PointF p = view.ToScreen(X, Y);
+            GraphicsState state = g.Save();
+            g.TranslateTransform(p.X, p.Y);
+            g.RotateTransform((float)(-view.Rotation * 180 / Math.PI));
+            using (Brush brush = new SolidBrush(pen.Color))
+                g.DrawString(text, view.Font, brush, 0, -view.Font.Height);
+            g.Restore(state);
+        }
+
+        internal override double Distance(CadView view, PointF p)
+        {
+            PointF a = view.ToScreen(X, Y);
+            return Distance(p, a, new PointF(a.X + 6 * text.Length, a.Y));
+        }
+    }
+}
+
+namespace Elvora.Cad.Layer
+{
+    public enum VisibilityMode
+    {
+        Visible,
+        Hidden,
+        Transparent
+    }
+
+    public interface ILayer
+    {
+        string Name { get; }
+
+        LayerCategory Category { get; }
+
+        LayerContentDescriptor LayerContentDescriptor { get; }
+
+        VisibilityMode Visibility { get; set; }
+    }
+
+    public class LayerCategory
+    {
+        public LayerCategory(bool isProjectCategory)
+        {
+            IsProjectCategory = isProjectCategory;
+        }
+
+        public bool IsProjectCategory { get; private set; }
+    }
+
+    public class LayerContentDescriptor
+    {
+        public LayerContentDescriptor(bool isIDUObjects)
+        {
+            IsIDUObjects = isIDUObjects;
+        }
+
+        public bool IsIDUObjects { get; private set; }
+    }
+}
+
+namespace Elvora.Cad.Foundation
+{
+    /// <summary>An object that is told when it is selected in a document.</summary>
+    public interface ISelectable
+    {
+        void OnSelection(IDataLink document);
+    }
+}
+
+namespace Elvora.Cad.View
+{
+    public interface ICadView
+    {
+        Drawing Document { get; }
+    }
+
+    /// <summary>The compass mark the view draws in its corner while enabled.</summary>
+    public class VisualOrientation
+    {
+        private readonly Control view;
+        private bool enabled;
+
+        public VisualOrientation(Control view)
+        {
+            this.view = view;
+        }
+
+        public bool Enabled
+        {
+            get { return enabled; }
+            set
+            {
+                enabled = value;
+                view.Invalidate();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Draws a drawing's entities on visible layers, turned by Rotation about the drawing's
+    /// centre and scaled to fit; a click selects the nearest entity (Ctrl adds to the selection).
+    /// </summary>
+    public class CadView : Control, ICadView
+    {
+        private readonly Drawing drawing;
+        private readonly List<Entity> selection = new List<Entity>();
+        private double rotation;
+        private PointF centre;
+        private float scale;
+
+        public CadView(Drawing drawing)
+        {
+            this.drawing = drawing;
+            VisualOrientation = new VisualOrientation(this);
+            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.UserPaint, true);
+            BackColor = Color.FromArgb(33, 40, 48);
+            ForeColor = Color.White;
+            drawing.Changed += delegate { Invalidate(); };
+        }
+
+        public Drawing Document
+        {
+            get { return drawing; }
+        }
+
+        /// <summary>The turn of the view in radians, counter-clockwise.</summary>
+        public double Rotation
+        {
+            get { return rotation; }
+            set
+            {
+                rotation = value;
+                Invalidate();
+            }
+        }
+
+        public VisualOrientation VisualOrientation { get; private set; }
+
+        public IList<Entity> Selection
+        {
+            get { return selection.AsReadOnly(); }
+        }
+
+        public event EventHandler SelectionChanged;
+
+        /// <summary>Starts drawing again with the current settings.</summary>
+        public void Restart()
+        {
+            Invalidate();
+        }
+
+        public void Select(IEnumerable<Entity> entities)
+        {
+            selection.Clear();
+            selection.AddRange(entities);
+            Invalidate();
+            if (SelectionChanged != null)
+                SelectionChanged(this, EventArgs.Empty);
+        }
+
+        public PointF ToScreen(double x, double y)
+        {
+            double dx = x - centre.X, dy = y - centre.Y;
+            double cos = Math.Cos(rotation), sin = Math.Sin(rotation);
+            return new PointF((float)(Width / 2.0 + scale * (dx * cos - dy * sin)), (float)(Height / 2.0 - scale * (dx * sin + dy * cos)));
+        }
+
+        private IEnumerable<Entity> Visible
+        {
+            get
+            {
+                return drawing.Entities.Where(e =>
+                {
+                    DrawingLayer layer = drawing.GetLayer(e.Layer);
+                    return layer == null || layer.Visibility != VisibilityMode.Hidden;
+                });
+            }
+        }
+
+        private void Fit()
+        {
+            List<PointF> points = drawing.Entities.SelectMany(e => e.Points).ToList();
+            if (points.Count == 0)
+            {
+                scale = 1;
+                return;
+            }
+
+            float minX = points.Min(p => p.X), maxX = points.Max(p => p.X), minY = points.Min(p => p.Y), maxY = points.Max(p => p.Y);
+            centre = new PointF((minX + maxX) / 2, (minY + maxY) / 2);
+            double radius = Math.Max(1e-6, points.Max(p => Math.Sqrt((p.X - centre.X) * (p.X - centre.X) + (p.Y - centre.Y) * (p.Y - centre.Y))));
+            scale = (float)(Math.Max(10, Math.Min(Width, Height) / 2 - 20) / radius);
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            Fit();
+            e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
+            using (Pen pen = new Pen(ForeColor))
+            using (Pen selected = new Pen(Color.DeepSkyBlue, 2))
+            {
+                foreach (Entity entity in Visible)
+                    entity.Draw(e.Graphics, this, selection.Contains(entity) ? selected : pen);
+            }
+
+            if (VisualOrientation.Enabled)
+            {
+                PointF c = new PointF(Width - 30, 30);
+                PointF n = new PointF(c.X - 20 * (float)Math.Sin(rotation), c.Y - 20 * (float)Math.Cos(rotation));
+                using (Pen arrow = new Pen(Color.OrangeRed, 2) { EndCap = LineCap.ArrowAnchor })
+                    e.Graphics.DrawLine(arrow, c, n);
+            }
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            Focus();
+            if (e.Button != MouseButtons.Left)
+                return;
+            Fit();
+            Entity hit = Visible.OrderBy(x => x.Distance(this, e.Location)).FirstOrDefault(x => x.Distance(this, e.Location) <= 6);
+            List<Entity> entities = (ModifierKeys & Keys.Control) != 0 ? new List<Entity>(selection) : new List<Entity>();
+            if (hit != null && !entities.Remove(hit))
+                entities.Add(hit);
+            Select(entities);
+        }
+    }
+
+    /// <summary>The layers of a drawing as property categories, each with its index.</summary>
+    public class CategoryProperties
+    {
+        private readonly List<KeyValuePair<string, int>> categories = new List<KeyValuePair<string, int>>();
+
+        public void InitializeCategories(Drawing document)
+        {
+            categories.Clear();
+            for (int i = 0; i < document.Layers.Count; i++)
+                categories.Add(new KeyValuePair<string, int>(document.Layers[i].Name, i));
+        }
+
+        public ICollection<KeyValuePair<string, int>> GetPairCategoryInIndexCategory()
+        {
+            return categories;
+        }
+    }
+}
