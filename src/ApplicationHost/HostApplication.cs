@@ -18,6 +18,7 @@ namespace ApplicationHost
         {
             MainFormHost form = new MainFormHost();
             Elvora.ApplicationPlatform.ApplicationHost.Current = new Elvora.ApplicationPlatform.ApplicationHost(form);
+            Elvora.ApplicationPlatform.Core.Environment.CurrentEnvironment = new Elvora.ApplicationPlatform.Core.Environment();
             form.StartPath = path;
             return form;
         }

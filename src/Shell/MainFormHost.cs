@@ -1,6 +1,8 @@
 using System;
 using System.Windows.Forms;
 using Menus;
+using Elvora.Robur.Controls;
+using Elvora.Robur.Controls.Model;
 using Elvora.Robur.Properties;
 
 namespace Shell
@@ -26,6 +28,9 @@ namespace Shell
             ViewMenu = AddMenu(Resources.cView);
             ToolsMenu = AddMenu("Tools");
             HelpMenu = AddMenu("Help");
+            FileMenu.DropDownItems.Add(Resources.sRename, null, delegate { string name = ""; NewModelItem.Execute(Resources.sRename, ref name, new ModelEditorInfo()); });
+            FileMenu.DropDownItems.Add("Merge Request...", null, delegate { new MergeRequestDlg().ShowDialog(); });
+            FileMenu.DropDownItems.Add("Password...", null, delegate { string password; PasswordDlg.Execute(out password); });
             FileMenu.DropDownItems.Add("Exit", null, delegate { Close(); });
             MainMenuStrip = MainMenu;
             Controls.Add(MainMenu);

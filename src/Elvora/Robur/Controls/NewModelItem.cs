@@ -8,7 +8,8 @@ using Elvora.Robur.Controls.Model;
 namespace Elvora.Robur.Controls
 {
     /// <summary>
-    /// Prompts for a name. OK is refused while FileNameValidator reports bad characters in it.
+    /// Prompts for a name. OK is enabled while the name is not empty, and refused while
+    /// FileNameValidator reports bad characters in it.
     /// </summary>
     internal class NewModelItem : Elvora.Controls.Dialogs.StoredDlg
     {
@@ -68,6 +69,11 @@ namespace Elvora.Robur.Controls
 
             name = dlg.tbName.Text;
             return true;
+        }
+
+        private void tbName_TextChanged(object sender, EventArgs e)
+        {
+            bAction.Enabled = tbName.Text.Length > 0;
         }
 
         /// <summary>
@@ -136,6 +142,7 @@ namespace Elvora.Robur.Controls
             this.tbName.Name = "tbName";
             this.tbName.Size = new System.Drawing.Size(115, 20);
             this.tbName.TabIndex = 1;
+            this.tbName.TextChanged += new System.EventHandler(this.tbName_TextChanged);
             // 
             // NewModelItem
             // 

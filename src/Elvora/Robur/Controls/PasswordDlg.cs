@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace Elvora.Robur.Controls
 {
     /// <summary>
-    /// Single password prompt. OK starts disabled in the designer.
+    /// Single password prompt. OK is enabled while the box holds more than spaces.
     /// </summary>
     internal class PasswordDlg : Elvora.Controls.Dialogs.StoredDlg
     {
@@ -21,7 +21,7 @@ namespace Elvora.Robur.Controls
         }
 
         /// <summary>
-        /// password is null on cancel. Otherwise it is the trimmed text, which may be empty.
+        /// password is null on cancel. Otherwise it is the trimmed text.
         /// </summary>
         public static bool Execute(out string password)
         {
@@ -35,6 +35,11 @@ namespace Elvora.Robur.Controls
             // Leading and trailing spaces are dropped, so "pw " and "pw" give the same result.
             password = dlg.tbPassword.Text.Trim();
             return true;
+        }
+
+        private void tbPassword_TextChanged(object sender, EventArgs e)
+        {
+            bAction.Enabled = tbPassword.Text.Trim().Length > 0;
         }
 
         /// <summary>
@@ -104,6 +109,7 @@ namespace Elvora.Robur.Controls
             this.tbPassword.PasswordChar = '*';
             this.tbPassword.Size = new System.Drawing.Size(115, 20);
             this.tbPassword.TabIndex = 1;
+            this.tbPassword.TextChanged += new System.EventHandler(this.tbPassword_TextChanged);
             // 
             // PasswordDlg
             // 

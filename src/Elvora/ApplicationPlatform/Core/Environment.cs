@@ -1,0 +1,15 @@
+namespace Elvora.ApplicationPlatform.Core
+{
+    /// <summary>The running platform's environment.</summary>
+    public class Environment
+    {
+        private readonly PersistenceVault persistenceVault = new PersistenceVault();
+
+        public static Environment CurrentEnvironment { get; set; }
+
+        public PersistenceVault PersistenceVault
+        {
+            get { return persistenceVault; }
+        }
+    }
+}
