@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Menus;
 using Elvora.Robur.Controls;
 using Elvora.Robur.Controls.Model;
+using Elvora.Robur.UserSettings;
 using Elvora.Robur.Properties;
 
 namespace Shell
@@ -31,7 +32,10 @@ namespace Shell
             FileMenu.DropDownItems.Add(Resources.sRename, null, delegate { string name = ""; NewModelItem.Execute(Resources.sRename, ref name, new ModelEditorInfo()); });
             FileMenu.DropDownItems.Add("Merge Request...", null, delegate { new MergeRequestDlg().ShowDialog(); });
             FileMenu.DropDownItems.Add("Password...", null, delegate { string password; PasswordDlg.Execute(out password); });
+            FileMenu.DropDownItems.Add(Resources.sInputFileName, null, delegate { string name = ""; InputNameDialog.Execute(Resources.sInputFileName, Resources.sEnterNewName, ref name); });
             FileMenu.DropDownItems.Add("Exit", null, delegate { Close(); });
+            ViewMenu.DropDownItems.Add("Pointer Input Settings...", null, delegate { PointerInputSettingsDlg.Execute(); });
+            HelpMenu.DropDownItems.Add(Resources.mDwlUpdate, null, delegate { string version = Application.ProductVersion; UpdateDlg.Execute(version, version, ""); });
             MainMenuStrip = MainMenu;
             Controls.Add(MainMenu);
         }

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Elvora.Robur.Controls;
 using Elvora.Robur.Controls.Model;
+using Elvora.Robur.UserSettings;
 using Xunit;
 
 namespace Program.Tests
@@ -103,11 +104,74 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void InputNameShowsTheDescriptionAndReturnsTheTypedName()
+        {
+            string value = "old";
+            Task<bool> result = Start(() => InputNameDialog.Execute("Layer", "Enter new name:", ref value));
+            InputNameDialog dlg = TestApp.WaitForForm<InputNameDialog>();
+            Assert.Equal("Enter new name:", Find(dlg, "lDescription").Text);
+            Assert.Equal("old", Find(dlg, "tbValue").Text);
+            Type(dlg, "tbValue", "Plan");
+            Press(dlg, "OkAction");
+
+            Assert.True(Finish(result));
+            Assert.Equal("Plan", value);
+        }
+
+        [Fact]
+        public void InputNameRefusesAnEmptyName()
+        {
+            string value = "old";
+            Task<bool> result = Start(() => InputNameDialog.Execute("Layer", "Enter new name:", ref value));
+            InputNameDialog dlg = TestApp.WaitForForm<InputNameDialog>();
+            Type(dlg, "tbValue", "");
+            Press(dlg, "OkAction");
+
+            Assert.Equal("Empty name", CloseMessage());
+            Assert.False(Finish(result));
+            Assert.Equal("old", value);
+        }
+
+        [Fact]
+        public void PointerInputSettingsOpensFromTheViewMenuAndOkClosesIt()
+        {
+            TestApp.Click(TestApp.Menu("View", "Pointer Input Settings..."));
+            PointerInputSettingsDlg dlg = TestApp.WaitForForm<PointerInputSettingsDlg>();
+            Assert.NotNull(dlg);
+            Press(dlg, "OkAction");
+            Assert.NotNull(TestApp.WaitFor(() => TestApp.Run(() => dlg.Visible) ? null : dlg));
+        }
+
+        [Fact]
+        public void UpdateShowsBothVersionsAndTheNotesAndUpdateSucceeds()
+        {
+            Task<UpdateDlg.UpdateResult> result = Start(() => UpdateDlg.Execute("1.0", "2.0", "Faster drawing."));
+            UpdateDlg dlg = TestApp.WaitForForm<UpdateDlg>();
+            Assert.Equal("Available version: 2.0", Find(dlg, "label2").Text);
+            Assert.Equal("Current version: 1.0", Find(dlg, "label3").Text);
+            Assert.Equal("Faster drawing.", Find(dlg, "textBox1").Text);
+            Press(dlg, "btnUpdate");
+
+            Assert.Equal(UpdateDlg.UpdateResult.Successfully, Finish(result));
+        }
+
+        [Fact]
+        public void UpdateCancelledFails()
+        {
+            Task<UpdateDlg.UpdateResult> result = Start(() => UpdateDlg.Execute("1.0", "2.0", ""));
+            Press(TestApp.WaitForForm<UpdateDlg>(), "CancelAction");
+
+            Assert.Equal(UpdateDlg.UpdateResult.Failed, Finish(result));
+        }
+
+        [Fact]
         public void TheMenuItemsOpenTheirDialogs()
         {
             Opens<NewModelItem>("File", Elvora.Robur.Properties.Resources.sRename);
             Opens<MergeRequestDlg>("File", "Merge Request...");
             Opens<PasswordDlg>("File", "Password...");
+            Opens<InputNameDialog>("File", Elvora.Robur.Properties.Resources.sInputFileName);
+            Opens<UpdateDlg>("Help", Elvora.Robur.Properties.Resources.mDwlUpdate);
         }
 
         private static void Opens<T>(params string[] path) where T : Form

@@ -1,13 +1,7 @@
-using Elvora.ComponentModel;
 using Elvora.Controls;
 using Elvora.Controls.Dialogs;
-using Elvora.FoundationClasses;
-using Elvora.Robur.Dror;
-using Elvora.Robur.Session;
 using Elvora.Robur.Resources;
-using Elvora.Robur.Tools;
 using p = Elvora.Robur.Utils.Preferences;
-using Elvora.Robur.Session.State;
 
 namespace Elvora.Robur.Controls
 {

@@ -7,7 +7,7 @@ namespace Elvora.Robur.UltimateTools
     {
         public static DialogResult ShowMsgBox(string text, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
-            return MessageBox.Show(Form.ActiveForm, text, Application.ProductName, buttons, icon);
+            return MessageBox.Show(Form.ActiveForm, text, System.Windows.Forms.Application.ProductName, buttons, icon);
         }
     }
 }

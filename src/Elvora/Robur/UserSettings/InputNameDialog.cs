@@ -8,7 +8,7 @@ namespace Elvora.Robur.UserSettings
     internal partial class InputNameDialog : StoredDlg
     {
         private InputNameDialog()
-            : base(new QuickAndDirtyDialogPersister(Resources.cFormTitle))
+            : base(new QuickAndDirtyDialogPersister(Application.Resources.Resources.cFormTitle))
         {
             InitializeComponent();
         }
