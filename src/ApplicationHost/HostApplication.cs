@@ -24,6 +24,7 @@ namespace ApplicationHost
             ApplicationLogger.AddListener(ErrorsListener.TaskLogListener.Primary);
             MainFormHost form = new MainFormHost();
             Elvora.ApplicationPlatform.ApplicationHost.Current = new Elvora.ApplicationPlatform.ApplicationHost(form);
+            Elvora.ApplicationPlatform.Core.Environment.CurrentEnvironment = new Elvora.ApplicationPlatform.Core.Environment();
             form.StartPath = path;
             return form;
         }
