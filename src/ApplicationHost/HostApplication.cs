@@ -1,8 +1,10 @@
 using System.Windows.Forms;
 using App.Project;
+using Elvora.ApplicationPlatform.UserSettings;
 using Elvora.FoundationClasses.Diagnostics;
 using Elvora.Robur.Controls;
 using Elvora.Robur.Environment;
+using SharedSettings;
 using Shell;
 
 namespace ApplicationHost
@@ -16,15 +18,19 @@ namespace ApplicationHost
         public static void TraceMessage(string path)
         {
             Application.Run(CreateMainForm(path));
+            RootDataSave.Current.Save();
         }
 
         public static MainFormHost CreateMainForm(string path)
         {
+            Elvora.ApplicationPlatform.Core.Environment.CurrentEnvironment = new Elvora.ApplicationPlatform.Core.Environment();
+            RootDataSave userSettings = new RootDataSave(RootDataSave.DefaultFileName);
+            Elvora.ApplicationPlatform.Core.Environment.CurrentEnvironment.UserInterfaceManager.SaveBag.Set(typeof(IUserSettings).GUID, userSettings);
+            userSettings.Register("Shared", SharedStgSettings.GetInstance());
             Environment.App = new RoburApplication(new ProjectHost(new Elvora.ApplicationPlatform.Project("Robur")));
             ApplicationLogger.AddListener(ErrorsListener.TaskLogListener.Primary);
             MainFormHost form = new MainFormHost();
             Elvora.ApplicationPlatform.ApplicationHost.Current = new Elvora.ApplicationPlatform.ApplicationHost(form);
-            Elvora.ApplicationPlatform.Core.Environment.CurrentEnvironment = new Elvora.ApplicationPlatform.Core.Environment();
             form.StartPath = path;
             return form;
         }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using SettingsPanels;
 using Elvora.ApplicationPlatform.UserSettings;
 using Elvora.Stg;
@@ -21,31 +22,47 @@ namespace Settings
 		{
 			get
 			{
-				return null;
+				return "Layout";
 			}
 		}
 
+        /// <summary>
+        /// A value missing from the node keeps the one set before loading.
+        /// </summary>
         public void LoadFromStg(StgNode node)
 		{
+			string autoSave = node.GetAttributeString("AutoSave");
+			string maxRecent = node.GetAttributeString("MaxRecent");
+			if (autoSave != null)
+			{
+				this.isAutoSave = bool.Parse(autoSave);
+			}
+			if (maxRecent != null)
+			{
+				this.maxRecent = int.Parse(maxRecent, CultureInfo.InvariantCulture);
+			}
 		}
 
         public void SaveToStg(StgNode node)
 		{
+			node.SetAttributeString("AutoSave", this.isAutoSave.ToString());
+			node.SetAttributeString("MaxRecent", this.maxRecent.ToString(CultureInfo.InvariantCulture));
 		}
 
         protected override UserSettingsPanel CreatePanel()
 		{
-			return null;
+			return new SettingsPanel(this);
 		}
 
 		public bool IsAutoSave
 		{
 			get
 			{
-				return true;
+				return this.isAutoSave;
 			}
 			set
 			{
+				this.isAutoSave = value;
 			}
 		}
 
@@ -53,10 +70,11 @@ namespace Settings
 		{
 			get
 			{
-				return 0;
+				return this.maxRecent;
 			}
 			set
 			{
+				this.maxRecent = value;
 			}
 		}
 

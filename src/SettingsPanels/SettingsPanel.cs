@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Settings;
+using Elvora.Robur.Properties;
 using Elvora.ApplicationPlatform.UserSettings;
 
 namespace SettingsPanels
@@ -20,21 +21,63 @@ namespace SettingsPanels
 			this.InitializeComponent();
 		}
 
+		/// <summary>
+		/// A stored interval that is not in the list is added to it, so it shows as it is.
+		/// </summary>
 		protected internal override void OnInit(EventArgs e)
 		{
+			this.isMaximized.Checked = this.settings.IsAutoSave;
+			if (!this.AVIsize.Items.Contains(this.settings.MaxRecent))
+			{
+				this.AVIsize.Items.Add(this.settings.MaxRecent);
+			}
+			this.AVIsize.SelectedItem = this.settings.MaxRecent;
         }
 
 		protected internal override bool OnCommit(CommitEventArgs a)
 		{
+			this.settings.IsAutoSave = this.isMaximized.Checked;
+			this.settings.MaxRecent = (int)this.AVIsize.SelectedItem;
 			return true;
 		}
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing && this.container != null)
+			{
+				this.container.Dispose();
+			}
+			base.Dispose(disposing);
 		}
 
 		private void InitializeComponent()
 		{
+			this.isMaximized = new global::System.Windows.Forms.CheckBox();
+			this.label1 = new global::System.Windows.Forms.Label();
+			this.AVIsize = new global::System.Windows.Forms.ComboBox();
+			this.SuspendLayout();
+			this.isMaximized.AutoSize = true;
+			this.isMaximized.Location = new global::System.Drawing.Point(20, 20);
+			this.isMaximized.Name = "isMaximized";
+			this.isMaximized.TabIndex = 0;
+			this.isMaximized.Text = Resources.sAutoSave;
+			this.label1.AutoSize = true;
+			this.label1.Location = new global::System.Drawing.Point(20, 53);
+			this.label1.Name = "label1";
+			this.label1.TabIndex = 1;
+			this.label1.Text = "Auto save interval, s";
+			this.AVIsize.DropDownStyle = global::System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.AVIsize.Items.AddRange(new object[] { 300, 600, 900, 1800, 3600 });
+			this.AVIsize.Location = new global::System.Drawing.Point(160, 50);
+			this.AVIsize.Name = "AVIsize";
+			this.AVIsize.Size = new global::System.Drawing.Size(100, 21);
+			this.AVIsize.TabIndex = 2;
+			this.Controls.Add(this.isMaximized);
+			this.Controls.Add(this.label1);
+			this.Controls.Add(this.AVIsize);
+			this.Name = "SettingsPanel";
+			this.ResumeLayout(false);
+			this.PerformLayout();
 		}
 
         private UserLayoutSettings settings;

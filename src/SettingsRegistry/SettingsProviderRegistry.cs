@@ -5,6 +5,7 @@ using System.ComponentModel;
 using Elvora.ApplicationPlatform.UserSettings;
 using ProjectSettings;
 using ProxySettings;
+using Settings;
 
 namespace SettingsRegistry
 {
@@ -23,8 +24,12 @@ namespace SettingsRegistry
             m_Entries = new List<ProviderEntry>();
 
             // The order here is the order entries are added; the tree later sorts by sort order,
-            // then name.
-            object[] sources = new object[] { new ProjectSettingsProvider(), new ProxyUserSettings() };
+            // then name. The providers are the parts kept in the user settings store, so what the
+            // pages commit is what the store saves. The drawing-view settings join here as
+            // store.Register("View", ViewSettings.Instance) once CadViewSettings compiles.
+            RootDataSave store = RootDataSave.Current;
+            object[] sources = new object[] { store.GetPart<ProjectSettingsProvider>("Project"), store.GetPart<ProxyUserSettings>("Proxy"),
+                store.GetPart<UserLayoutSettings>("Layout") };
 
             foreach (object source in sources)
             {

@@ -29,8 +29,8 @@ namespace SettingsTree
         }
 
         /// <summary>
-        /// Returns true only for OK; the dialog and every panel it created are disposed before
-        /// returning.
+        /// Returns true only for OK, after every page has committed and the user settings are
+        /// saved; the dialog and every panel it created are disposed before returning.
         /// </summary>
         public static bool ShowSettingsTree(IEnumerable source, string selectedPath, bool expandAll)
         {
@@ -40,7 +40,14 @@ namespace SettingsTree
                 dlg.m_SelectedPath = selectedPath;
                 dlg.m_ExpandAll = expandAll;
 
-                return dlg.ShowDialog() == DialogResult.OK;
+                if (dlg.ShowDialog() != DialogResult.OK)
+                {
+                    return false;
+                }
+
+                RootDataSave.Current.Update();
+                RootDataSave.Current.Save();
+                return true;
             }
         }
 
@@ -186,8 +193,9 @@ namespace SettingsTree
         }
 
         /// <summary>
-        /// Panels are removed and disposed only when closing is not cancelled, so a cancelled close
-        /// keeps their state.
+        /// On OK every created page commits; a page that refuses cancels the close. Panels are
+        /// removed and disposed only when closing is not cancelled, so a cancelled close keeps
+        /// their state.
         /// </summary>
         protected override void OnClosing(CancelEventArgs e)
         {
@@ -196,6 +204,18 @@ namespace SettingsTree
             if (e.Cancel)
             {
                 return;
+            }
+
+            if (this.DialogResult == DialogResult.OK)
+            {
+                foreach (SettingsTreeNode node in m_Nodes)
+                {
+                    if (node.GetPanel() != null && !node.GetPanel().OnCommit(new CommitEventArgs(false)))
+                    {
+                        e.Cancel = true;
+                        return;
+                    }
+                }
             }
 
             foreach (SettingsTreeNode node in m_Nodes)
@@ -344,6 +364,7 @@ namespace SettingsTree
                 }
 
                 node.SetPanel(panel);
+                panel.OnInit(EventArgs.Empty);
 
                 // The size is recorded before docking, so the dialog grows to fit the panel's
                 // designed size. Example: a 454x394 panel in a 456x400 area gives dw=-2, dh=-6, so

@@ -6,6 +6,8 @@ using Elvora.Robur.Controls.Model;
 using Elvora.Robur.UserSettings;
 using Elvora.Robur.Properties;
 using Elvora.FoundationClasses;
+using SettingsRegistry;
+using SettingsTree;
 
 namespace Shell
 {
@@ -36,6 +38,7 @@ namespace Shell
             FileMenu.DropDownItems.Add("Password...", null, delegate { string password; PasswordDlg.Execute(out password); });
             FileMenu.DropDownItems.Add(Resources.sInputFileName, null, delegate { string name = ""; InputNameDialog.Execute(Resources.sInputFileName, Resources.sEnterNewName, ref name); });
             FileMenu.DropDownItems.Add("Exit", null, delegate { Close(); });
+            ToolsMenu.DropDownItems.Add(Resources.sSettings + "...", null, delegate { ShowSettings(); });
             ViewMenu.DropDownItems.Add("Pointer Input Settings...", null, delegate { PointerInputSettingsDlg.Execute(); });
             HelpMenu.DropDownItems.Add(Resources.mDwlUpdate, null, delegate { string version = Application.ProductVersion; UpdateDlg.Execute(version, version, ""); });
             MainMenuStrip = MainMenu;
@@ -70,6 +73,15 @@ namespace Shell
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                     OpenDrawing(dialog.FileName);
             }
+        }
+
+        /// <summary>Opens the settings dialog on the pages of every registered provider.</summary>
+        private void ShowSettings()
+        {
+            SettingsProviderRegistry registry = new SettingsProviderRegistry();
+            registry.BeginInit();
+            SettingsTreeDialog.ShowSettingsTree(new object[] { registry }, null, true);
+            registry.EndInit();
         }
 
         protected override void OnLoad(EventArgs e)

@@ -36,8 +36,14 @@ namespace Program.Tests
             }
         }
 
+        /// <summary>The fresh folder the program keeps its user settings in for this run.</summary>
+        public static string SettingsFolder { get; private set; }
+
         private static void Start()
         {
+            SettingsFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "robur-tests-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(SettingsFolder);
+            Environment.SetEnvironmentVariable(Elvora.ApplicationPlatform.UserSettings.RootDataSave.FolderVariable, SettingsFolder);
             Thread ui = new Thread(() =>
             {
                 try

@@ -4,12 +4,18 @@ namespace Elvora.ApplicationPlatform.Core
     public class Environment
     {
         private readonly PersistenceVault persistenceVault = new PersistenceVault();
+        private readonly UserInterfaceManager userInterfaceManager = new UserInterfaceManager();
 
         public static Environment CurrentEnvironment { get; set; }
 
         public PersistenceVault PersistenceVault
         {
             get { return persistenceVault; }
+        }
+
+        public UserInterfaceManager UserInterfaceManager
+        {
+            get { return userInterfaceManager; }
         }
     }
 }

@@ -34,6 +34,8 @@ namespace Elvora.Robur.UserSettings
             this.lbDefaultShtExportFolderPath = new System.Windows.Forms.Label();
             this.cbDefaultDwgExportFolder = new System.Windows.Forms.ComboBox();
             this.cbDefaultShtExportFolder = new System.Windows.Forms.ComboBox();
+            this.btnDefaultDwgExportFolder = new System.Windows.Forms.Button();
+            this.btnDefaultShtExportFolder = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
             // lbDefaultDwgExportFolderPath
@@ -93,10 +95,32 @@ namespace Elvora.Robur.UserSettings
             this.cbDefaultShtExportFolder.Size = new System.Drawing.Size(231, 21);
             this.cbDefaultShtExportFolder.TabIndex = 3;
             // 
+            // btnDefaultDwgExportFolder
+            // 
+            this.btnDefaultDwgExportFolder.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnDefaultDwgExportFolder.Location = new System.Drawing.Point(491, 18);
+            this.btnDefaultDwgExportFolder.Name = "btnDefaultDwgExportFolder";
+            this.btnDefaultDwgExportFolder.Size = new System.Drawing.Size(26, 23);
+            this.btnDefaultDwgExportFolder.TabIndex = 7;
+            this.btnDefaultDwgExportFolder.Text = "...";
+            this.btnDefaultDwgExportFolder.Click += new System.EventHandler(this.btnDefaultDwgExportFolder_Click);
+            // 
+            // btnDefaultShtExportFolder
+            // 
+            this.btnDefaultShtExportFolder.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnDefaultShtExportFolder.Location = new System.Drawing.Point(491, 45);
+            this.btnDefaultShtExportFolder.Name = "btnDefaultShtExportFolder";
+            this.btnDefaultShtExportFolder.Size = new System.Drawing.Size(26, 23);
+            this.btnDefaultShtExportFolder.TabIndex = 8;
+            this.btnDefaultShtExportFolder.Text = "...";
+            this.btnDefaultShtExportFolder.Click += new System.EventHandler(this.btnDefaultShtExportFolder_Click);
+            // 
             // ProjectEnvironmentSettingsFrame
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Controls.Add(this.btnDefaultShtExportFolder);
+            this.Controls.Add(this.btnDefaultDwgExportFolder);
             this.Controls.Add(this.cbDefaultShtExportFolder);
             this.Controls.Add(this.cbDefaultDwgExportFolder);
             this.Controls.Add(this.lbDefaultShtExportFolderPath);
@@ -104,6 +128,7 @@ namespace Elvora.Robur.UserSettings
             this.Controls.Add(this.lbDefaultBimFolderPath);
             this.Controls.Add(this.lbDefaultDwgExportFolderPath);
             this.Name = "ProjectEnvironmentSettingsFrame";
+            this.Size = new System.Drawing.Size(530, 110);
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -117,5 +142,7 @@ namespace Elvora.Robur.UserSettings
         private System.Windows.Forms.Label lbDefaultShtExportFolderPath;
         private System.Windows.Forms.ComboBox cbDefaultDwgExportFolder;
         private System.Windows.Forms.ComboBox cbDefaultShtExportFolder;
+        private System.Windows.Forms.Button btnDefaultDwgExportFolder;
+        private System.Windows.Forms.Button btnDefaultShtExportFolder;
     }
 }

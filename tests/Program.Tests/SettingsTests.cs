@@ -1,0 +1,142 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Elvora.ApplicationPlatform.UserSettings;
+using ProxySettings;
+using SettingsTree;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>Tools > Settings...: each page through the dialog's own commit path, and the store.</summary>
+    public class SettingsTests
+    {
+        [Fact]
+        public void ProxyPageKeepsTheHostAfterOkAndAfterARestartAndCancelDropsAChange()
+        {
+            SettingsTreeDialog dlg = Open("Proxy");
+            DialogTests.Type(dlg, "tbHost", "proxy.local:3128");
+            Close(dlg, "m_OkButton");
+
+            dlg = Open("Proxy");
+            Assert.Equal("proxy.local:3128", Text(dlg, "tbHost"));
+            DialogTests.Type(dlg, "tbHost", "other:80");
+            Close(dlg, "m_CancelButton");
+
+            dlg = Open("Proxy");
+            Assert.Equal("proxy.local:3128", Text(dlg, "tbHost"));
+            Close(dlg, "m_CancelButton");
+
+            RootDataSave restarted = new RootDataSave(Path.Combine(TestApp.SettingsFolder, "UserSettings.xml"));
+            Assert.Equal("proxy.local:3128", restarted.GetPart<ProxyUserSettings>("Proxy").GetProxyHost());
+        }
+
+        [Fact]
+        public void ProjectPageKeepsTheExportFolders()
+        {
+            SettingsTreeDialog dlg = Open("Project");
+            Assert.True(TestApp.Run(() => ((TextBox)DialogTests.Find(dlg, "tbDefaultBimFolderPath")).ReadOnly));
+            DialogTests.Type(dlg, "cbDefaultDwgExportFolder", "/exports/dwg");
+            DialogTests.Type(dlg, "cbDefaultShtExportFolder", "/exports/sht");
+            Close(dlg, "m_OkButton");
+
+            dlg = Open("Project");
+            Assert.Equal("/exports/dwg", Text(dlg, "cbDefaultDwgExportFolder"));
+            Assert.Equal("/exports/sht", Text(dlg, "cbDefaultShtExportFolder"));
+            Close(dlg, "m_CancelButton");
+        }
+
+        [Fact]
+        public void LayoutPageKeepsAutoSaveAndItsInterval()
+        {
+            SettingsTreeDialog dlg = Open("Layout");
+            Assert.Equal("True", TestApp.Run(() => ((CheckBox)DialogTests.Find(dlg, "isMaximized")).Checked.ToString()));
+            Assert.Equal("1800", Text(dlg, "AVIsize"));
+            TestApp.Run(() => ((CheckBox)DialogTests.Find(dlg, "isMaximized")).Checked = false);
+            TestApp.Run(() => ((ComboBox)DialogTests.Find(dlg, "AVIsize")).SelectedItem = 600);
+            Close(dlg, "m_OkButton");
+
+            dlg = Open("Layout");
+            Assert.Equal("False", TestApp.Run(() => ((CheckBox)DialogTests.Find(dlg, "isMaximized")).Checked.ToString()));
+            Assert.Equal("600", Text(dlg, "AVIsize"));
+            Close(dlg, "m_CancelButton");
+        }
+
+        [Fact]
+        public void StoreKeepsPartsAndStringsAcrossSaveAndLoad()
+        {
+            string file = Path.Combine(NewFolder(), "sub", "UserSettings.xml");
+            RootDataSave store = new RootDataSave(file);
+            Assert.Null(store.GetPart<ProxyUserSettings>("Proxy").GetProxyHost());
+            store.GetPart<ProxyUserSettings>("Proxy").SetProxyHost("a&b<c>\"");
+            Assert.Same(store.GetPart<ProxyUserSettings>("Proxy"), store.Register("Proxy", new ProxyUserSettings()));
+            store.SetString("key/+=", "value");
+            store.SetString("gone", "x");
+            store.RemoveString("gone");
+            store.Save();
+
+            RootDataSave loaded = new RootDataSave(file);
+            string value;
+            Assert.Equal("a&b<c>\"", loaded.GetPart<ProxyUserSettings>("Proxy").GetProxyHost());
+            Assert.True(loaded.TryGetString("key/+=", out value));
+            Assert.Equal("value", value);
+            Assert.False(loaded.TryGetString("gone", out value));
+            Assert.Null(value);
+        }
+
+        [Fact]
+        public void DamagedFileGivesEmptySettingsAndIsKeptAside()
+        {
+            string file = Path.Combine(NewFolder(), "UserSettings.xml");
+            File.WriteAllText(file, "<node name=\"UserSettings\"><node name=\"Proxy\">");
+            RootDataSave store = new RootDataSave(file);
+            Assert.Null(store.GetPart<ProxyUserSettings>("Proxy").GetProxyHost());
+            Assert.True(File.Exists(file + ".damaged"));
+
+            store.GetPart<ProxyUserSettings>("Proxy").SetProxyHost("host");
+            store.Save();
+            Assert.Equal("host", new RootDataSave(file).GetPart<ProxyUserSettings>("Proxy").GetProxyHost());
+
+            File.WriteAllText(file, "<other/>");
+            Assert.Null(new RootDataSave(file).GetPart<ProxyUserSettings>("Proxy").GetProxyHost());
+        }
+
+        private static string NewFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "robur-store-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        /// <summary>Opens Tools > Settings... and selects the page at the path.</summary>
+        internal static SettingsTreeDialog Open(string page)
+        {
+            TestApp.Click(TestApp.Menu("Tools", "Settings..."));
+            SettingsTreeDialog dlg = TestApp.WaitForForm<SettingsTreeDialog>();
+            Assert.True(dlg != null, "Tools > Settings... opened no dialog");
+            TestApp.Run(() =>
+            {
+                TreeView tree = (TreeView)dlg.Controls.Find("m_Tree", true)[0];
+                tree.SelectedNode = Nodes(tree.Nodes).First(n => n.FullPath == page);
+            });
+            return dlg;
+        }
+
+        internal static void Close(SettingsTreeDialog dlg, string button)
+        {
+            DialogTests.Press(dlg, button);
+            Assert.NotNull(TestApp.WaitFor(() => TestApp.Run(() => dlg.Visible) ? null : dlg));
+        }
+
+        internal static string Text(Control dlg, string name)
+        {
+            return TestApp.Run(() => DialogTests.Find(dlg, name).Text);
+        }
+
+        private static System.Collections.Generic.IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
+        {
+            return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
+        }
+    }
+}
