@@ -67,13 +67,14 @@ namespace ObjectInspectors
 
         /// <summary>
         /// The history index is always stored, but the displayed set changes only when the index is
-        /// below the history count.
+        /// below the history count; the inspector then shows it.
         /// </summary>
         public void SetScrollOffset(int value)
         {
             m_SelectedIndex = value;
             if (m_SelectionHistory.Count > m_SelectedIndex)
                 m_DisplayedSet = m_SelectionHistory[m_SelectedIndex];
+            Rebuild();
         }
 
         public PropertyInspector GetInspector()

@@ -40,6 +40,7 @@ namespace Shell
             HelpMenu.DropDownItems.Add(Resources.mDwlUpdate, null, delegate { string version = Application.ProductVersion; UpdateDlg.Execute(version, version, ""); });
             MainMenuStrip = MainMenu;
             Controls.Add(MainMenu);
+            Panels = new DrawingPanels(this);
         }
 
         /// <summary>The file named at the start, or empty.</summary>
@@ -56,6 +57,9 @@ namespace Shell
         public ToolStripMenuItem HelpMenu { get; private set; }
 
         public Panel DocumentArea { get; private set; }
+
+        /// <summary>The tool windows of the active drawing.</summary>
+        public DrawingPanels Panels { get; private set; }
 
         /// <summary>Opens a drawing file in a document window.</summary>
         public void OpenDrawing(string path)

@@ -104,10 +104,12 @@ namespace Elvora.Robur.Controls
 
             /// <summary>
             /// Each record becomes its own item, so duplicate records are kept twice. An empty
-            /// array still bumps the version.
+            /// array still bumps the version. The registered views are asked to repaint, and take
+            /// the new records in then.
             /// </summary>
             public void Write(TaskRecord[] records)
             {
+                WeakReference[] views;
                 lock (m_Lock)
                 {
                     foreach (TaskRecord record in records)
@@ -115,6 +117,13 @@ namespace Elvora.Robur.Controls
                         m_Records.Add(new TaskRecordItem(record));
                     }
                     m_Version++;
+                    views = listeners.ToArray();
+                }
+                foreach (WeakReference reference in views)
+                {
+                    Control view = reference.Target as Control;
+                    if (view != null && view.IsHandleCreated)
+                        view.BeginInvoke(new MethodInvoker(view.Invalidate));
                 }
             }
 
@@ -150,6 +159,10 @@ namespace Elvora.Robur.Controls
         int m_SelectedIndex;
         int m_SortDirection;
         int m_SortColumn;
+        /// <summary>
+        /// The wrapper's version whose records the display order holds.
+        /// </summary>
+        int m_ShownVersion = -1;
         /// <summary>
         /// Store indexes of Records, to display errors with special sorting method, the sort data is not changed
         /// </summary>
@@ -244,9 +257,7 @@ namespace Elvora.Robur.Controls
                     SortDisplayOrder();
                 else
                 {
-                    m_DisplayOrder.Clear();
-                    for (int i = m_Wrapper.GetItems().Count - 1; i >= 0; --i)
-                        m_DisplayOrder.Add(i);
+                    ResetDisplayOrder();
                     m_SortColumn = 0;
                 }
             }
@@ -259,14 +270,22 @@ namespace Elvora.Robur.Controls
                     SortDisplayOrder();
                 else
                 {
-                    m_DisplayOrder.Clear();
-                    for (int i = m_Wrapper.GetItems().Count - 1; i >= 0; --i)
-                        m_DisplayOrder.Add(i);
+                    ResetDisplayOrder();
                     m_SortColumn = 0;
                 }
             }
             m_Header.Invalidate();
             Invalidate();
+        }
+
+        /// <summary>
+        /// Shows every record, newest first.
+        /// </summary>
+        private void ResetDisplayOrder()
+        {
+            m_DisplayOrder.Clear();
+            for (int i = m_Wrapper.GetItems().Count - 1; i >= 0; --i)
+                m_DisplayOrder.Add(i);
         }
 
         private void Header_ItemChanged(object sender, HeaderControlEventArgs e)
@@ -339,6 +358,17 @@ namespace Elvora.Robur.Controls
         protected override void OnPaint(PaintEventArgs e)
         {
             e.Graphics.ResetTransform();
+
+            // Records written since the last paint join the display order in the current sort.
+            if (m_Wrapper.GetVersion() != m_ShownVersion)
+            {
+                m_ShownVersion = m_Wrapper.GetVersion();
+                ResetDisplayOrder();
+                if (m_SortDirection != 0)
+                    SortDisplayOrder();
+                UpdateRecordHeight(false);
+                UpdateScrollBar();
+            }
            
             // Header colours are reread from the current palette on each paint, so a palette
             // change shows on the next redraw.
@@ -388,8 +418,8 @@ namespace Elvora.Robur.Controls
             }
 
             // Example: with a 13 px font and every column wider than 7 px, i stays 0 and the
-            // height is 13 - 5 = 8, so each row takes 8 + 4 = 12 px.
-            fontHeight -= (i + 1) * ColumnOffsetY * 2 + 1;
+            // text keeps the full 13 px, so each row takes 13 + 4 = 17 px.
+            fontHeight -= i * ColumnOffsetY * 2;
             // Skips rows that end above the scroll position, then counts rows until the clip
             // bottom, so only visible rows are drawn.
             for (startIndex = 0; startIndex < m_DisplayOrder.Count && startY + fontHeight + ColumnOffsetY * 2 < m_Scroll.Value; ++startIndex)
@@ -664,7 +694,7 @@ namespace Elvora.Robur.Controls
             {
                 fontHeight -= m_Header.Columns[DescriptionColumn].Width;
             }
-            fontHeight -= (i + 1) * ColumnOffsetY * 2 + 1;
+            fontHeight -= i * ColumnOffsetY * 2;
             for (i = 0; i < m_DisplayOrder.Count; ++i)
             {
                 top = startY - m_Scroll.Value;
@@ -731,7 +761,7 @@ namespace Elvora.Robur.Controls
             {
                 fontHeight -= m_Header.Columns[DescriptionColumn].Width;
             }
-            fontHeight -= (i + 1) * ColumnOffsetY * 2 + 1;
+            fontHeight -= i * ColumnOffsetY * 2;
             for (i = 0; i < selected; ++i)
             {
                 startY += fontHeight + ColumnOffsetY * 2;

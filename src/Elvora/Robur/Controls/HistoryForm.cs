@@ -12,7 +12,7 @@ namespace Elvora.Robur.Controls
 {
     /// <summary>
     /// Shows the transaction history of the application's transaction manager; clicking a row
-    /// redoes up to that transaction.
+    /// undoes or redoes up to that transaction.
     /// </summary>
     class HistoryForm : UserControl
     {
@@ -59,6 +59,11 @@ namespace Elvora.Robur.Controls
         public HistoryForm()
         {
             InitializeComponent();
+            if (TransactionManager != null)
+            {
+                TransactionManager.TransactionOrderModified += ScrollToView;
+                TransactionManager.TransactionOrderModified += Invalidate;
+            }
         }
 
         static HistoryForm()
@@ -154,9 +159,9 @@ namespace Elvora.Robur.Controls
               {
                   e.Graphics.DrawLine(pen, client.Left, client.Top + client.Height, client.Right, client.Top + client.Height);
                   client.Height += 20;
-                  e.Graphics.FillRectangle(brush, client.Left, client.Top + fontHeight, client.Width, client.Height);
+                  e.Graphics.FillRectangle(brush, client.Left, client.Top + client.Height - 20, client.Width, 20);
                   e.Graphics.DrawString("Текущая позиция", Font, Env.GraphManager.GetSolidBrush(palette, 29),
-                              new Rectangle(client.Left + 12 , client.Top + client.Height - 33, client.Width, client.Height));
+                              new Rectangle(client.Left + 12 , client.Top + client.Height - 17, client.Width, client.Height));
               }
           
         }
@@ -196,22 +201,30 @@ namespace Elvora.Robur.Controls
             int fontHeight = Font.Height + 10;
             client.Inflate(-textOffset-5, -3);
             client.Height = 21;
-            // Row stepping must match OnPaint; the marker row adds extra height on both sides of
-            // the hit test.
+            // Row stepping must match OnPaint: a checkpoint row and the marker row come before
+            // the transaction's own row.
             for (ITransaction t = m_LastFirstTransaction; t != null; t = t.NextTransaction)
             {
+                if (t.IsCheckPoint)
+                    client.Height += fontHeight;
                 if (t.NextTransaction == TransactionManager.LastTransaction)
                     client.Height += fontHeight;
-                if (e.Y > client.Top && e.Y <= client.Bottom)
+                if (e.Y > client.Bottom && e.Y <= client.Bottom + fontHeight)
                 {
-                    // Calls Redo until the clicked transaction is the last one. This depends on t
-                    // being reachable through Redo.
+                    // Undoes when the last transaction in effect comes after t, else redoes, until
+                    // t is the last one in effect.
+                    bool undo = false;
+                    for (ITransaction n = t.NextTransaction; n != null; n = n.NextTransaction)
+                        undo |= n == TransactionManager.LastTransaction;
                     while (TransactionManager.LastTransaction != t)
-                        TransactionManager.Redo();
+                    {
+                        if (undo)
+                            TransactionManager.Undo();
+                        else
+                            TransactionManager.Redo();
+                    }
                     break;
                 }
-                if (t.NextTransaction == TransactionManager.LastTransaction)
-                    client.Height += 20;
                 client.Height += fontHeight;
             }
         }
@@ -240,7 +253,10 @@ namespace Elvora.Robur.Controls
             // Unsubscribes before the base dispose, while the application's manager can still be
             // reached.
             if (TransactionManager != null)
+            {
                 TransactionManager.TransactionOrderModified -= ScrollToView;
+                TransactionManager.TransactionOrderModified -= Invalidate;
+            }
             if (disposing)
             {
                 if (components != null)
