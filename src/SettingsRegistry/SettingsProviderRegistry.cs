@@ -29,7 +29,7 @@ namespace SettingsRegistry
             // store.Register("View", ViewSettings.Instance) once CadViewSettings compiles.
             RootDataSave store = RootDataSave.Current;
             object[] sources = new object[] { store.GetPart<ProjectSettingsProvider>("Project"), store.GetPart<ProxyUserSettings>("Proxy"),
-                store.GetPart<UserLayoutSettings>("Layout") };
+                store.GetPart<UserLayoutSettings>("Layout"), store.GetPart<CommonProjectEnvironmentSettings>("CommonProjectEnvironment") };
 
             foreach (object source in sources)
             {

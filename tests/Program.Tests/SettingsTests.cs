@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Elvora.ApplicationPlatform.UserSettings;
+using Elvora.Robur.UserSettings;
 using ProxySettings;
 using SettingsTree;
 using Xunit;
@@ -64,6 +65,40 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void CommonProjectEnvironmentPageKeepsThePathsAndAddsADriveOnce()
+        {
+            SettingsTreeDialog dlg = Open("Project/Common");
+            DialogTests.Type(dlg, "tbUserTemplatesPath", "/templates");
+            DialogTests.Type(dlg, "tbDefaultSettingsPath", "/settings");
+            AddDrive(dlg, "/drives/plans", "plans");
+            DialogTests.Press(dlg, "btnAdd");
+            InputNameDialog url = TestApp.WaitForForm<InputNameDialog>();
+            DialogTests.Type(url, "tbValue", "/DRIVES/plans");
+            DialogTests.Press(url, "OkAction");
+            Assert.Equal("The drive with path '/DRIVES/plans' is already configured.", DialogTests.CloseMessage());
+            Close(dlg, "m_OkButton");
+
+            dlg = Open("Project/Common");
+            Assert.Equal("/templates", Text(dlg, "tbUserTemplatesPath"));
+            Assert.Equal("/settings", Text(dlg, "tbDefaultSettingsPath"));
+            Assert.Equal("plans /drives/plans", TestApp.Run(() => string.Join(";", ((ListView)DialogTests.Find(dlg, "lvDrives")).Items
+                .Cast<ListViewItem>().Select(i => i.Text + " " + i.SubItems[1].Text))));
+            Close(dlg, "m_CancelButton");
+        }
+
+        private static void AddDrive(SettingsTreeDialog dlg, string address, string title)
+        {
+            DialogTests.Press(dlg, "btnAdd");
+            InputNameDialog url = TestApp.WaitForForm<InputNameDialog>();
+            DialogTests.Type(url, "tbValue", address);
+            DialogTests.Press(url, "OkAction");
+            InputNameDialog name = TestApp.WaitFor(() => TestApp.Run(() => Application.OpenForms.OfType<InputNameDialog>().FirstOrDefault(f => f.Visible && f != url)));
+            Assert.Equal(title, Text(name, "tbValue"));
+            DialogTests.Press(name, "OkAction");
+            Assert.NotNull(TestApp.WaitFor(() => TestApp.Run(() => name.Visible) ? null : name));
+        }
+
+        [Fact]
         public void StoreKeepsPartsAndStringsAcrossSaveAndLoad()
         {
             string file = Path.Combine(NewFolder(), "sub", "UserSettings.xml");
@@ -118,7 +153,7 @@ namespace Program.Tests
             TestApp.Run(() =>
             {
                 TreeView tree = (TreeView)dlg.Controls.Find("m_Tree", true)[0];
-                tree.SelectedNode = Nodes(tree.Nodes).First(n => n.FullPath == page);
+                tree.SelectedNode = Nodes(tree.Nodes).First(n => n.FullPath.Replace(tree.PathSeparator, "/") == page);
             });
             return dlg;
         }
