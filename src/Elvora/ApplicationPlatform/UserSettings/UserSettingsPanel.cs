@@ -22,5 +22,21 @@ namespace Elvora.ApplicationPlatform.UserSettings
         {
             return true;
         }
+
+        /// <summary>
+        /// Lets the user pick a folder, starting at the one in the box, and puts it in the box.
+        /// </summary>
+        protected void BrowseFolder(Control box, string description)
+        {
+            using (FolderBrowserDialog dialog = new FolderBrowserDialog())
+            {
+                dialog.Description = description;
+                dialog.SelectedPath = box.Text;
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    box.Text = dialog.SelectedPath;
+                }
+            }
+        }
     }
 }

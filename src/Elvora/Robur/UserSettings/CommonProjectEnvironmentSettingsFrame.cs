@@ -96,19 +96,6 @@ namespace Elvora.Robur.UserSettings
             BrowseFolder(tbDefaultSettingsPath, Properties.Resources.sSelectDefaultSettingsPath);
         }
 
-        private void BrowseFolder(TextBox box, string description)
-        {
-            using (FolderBrowserDialog dialog = new FolderBrowserDialog())
-            {
-                dialog.Description = description;
-                dialog.SelectedPath = box.Text;
-                if (dialog.ShowDialog(this) == DialogResult.OK)
-                {
-                    box.Text = dialog.SelectedPath;
-                }
-            }
-        }
-
         private bool UrlExists(string name)
         {
             foreach (ListViewItem item in lvDrives.Items)

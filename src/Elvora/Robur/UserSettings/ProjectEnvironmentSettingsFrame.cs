@@ -1,5 +1,4 @@
 using System;
-using System.Windows.Forms;
 using Elvora.ApplicationPlatform.UserSettings;
 using ProjectSettings;
 
@@ -54,23 +53,6 @@ namespace Elvora.Robur.UserSettings
         private void btnDefaultShtExportFolder_Click(object sender, EventArgs e)
         {
             BrowseFolder(this.cbDefaultShtExportFolder, Properties.Resources.sDefaultShtFoldersPath);
-        }
-
-        /// <summary>
-        /// Lets the user pick a folder, starting at the one in the box, and puts it in the box.
-        /// </summary>
-        private void BrowseFolder(ComboBox box, string description)
-        {
-            using (FolderBrowserDialog dialog = new FolderBrowserDialog())
-            {
-                dialog.Description = description;
-                dialog.SelectedPath = box.Text;
-
-                if (dialog.ShowDialog(this) == DialogResult.OK)
-                {
-                    box.Text = dialog.SelectedPath;
-                }
-            }
         }
     }
 }
