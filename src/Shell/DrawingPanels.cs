@@ -11,8 +11,9 @@ using Env = Elvora.Robur.Environment.Environment;
 namespace Shell
 {
     /// <summary>
-    /// The tool windows of the active drawing: History, Object inspector and Errors, each shown as
-    /// a tab of an area at the main window's right or bottom side from the View menu.
+    /// The tool windows of the active drawing: History, Layers, Object inspector and Errors, each shown as
+    /// a tab of an area at the main window's right or bottom side from the View menu, and the
+    /// drawing view's orientation dialog.
     /// </summary>
     internal class DrawingPanels
     {
@@ -20,6 +21,7 @@ namespace Shell
         private readonly TabControl bottom = new TabControl { Dock = DockStyle.Bottom, Height = 180, Visible = false };
         private readonly HashSet<CadView> views = new HashSet<CadView>();
         private HistoryForm history;
+        private LayerVisibilityForm layers;
         private ObjectInspectorPanel inspector;
         private ErrorsListener errors;
 
@@ -32,8 +34,15 @@ namespace Shell
             form.Controls.SetChildIndex(side, index);
 
             form.ViewMenu.DropDownItems.Add(Resources.sHistory, null, delegate { Show(side, Resources.sHistory, History); });
+            form.ViewMenu.DropDownItems.Add("Layers", null, delegate { Show(side, "Layers", Layers); });
             form.ViewMenu.DropDownItems.Add("Object inspector", null, delegate { Show(side, "Object inspector", InspectorPage); });
             form.ViewMenu.DropDownItems.Add("Errors", null, delegate { Show(bottom, "Errors", Errors); });
+            form.ViewMenu.DropDownItems.Add("Orientation...", null, delegate
+            {
+                CadView view = Env.App.ActiveDocument as CadView;
+                if (view != null)
+                    CadViewOrientationDlg.Execute(view);
+            });
 
             ContextMenuStrip menu = new ContextMenuStrip();
             menu.Items.Add(Resources.sUndo, null, delegate { Env.App.TransactionManager.Undo(); });
@@ -45,6 +54,11 @@ namespace Shell
         public HistoryForm History
         {
             get { return history ?? (history = new HistoryForm()); }
+        }
+
+        public LayerVisibilityForm Layers
+        {
+            get { return layers ?? (layers = new LayerVisibilityForm()); }
         }
 
         public ObjectInspectorPanel Inspector
@@ -90,7 +104,9 @@ namespace Shell
             area.SelectedTab = page;
         }
 
-        /// <summary>The selection of each drawing shown goes to the inspector.</summary>
+        /// <summary>
+        /// The selection of each drawing shown goes to the inspector; the layer tree is read again.
+        /// </summary>
         private void OnActiveDocumentChanged()
         {
             CadView view = Env.App.ActiveDocument as CadView;
@@ -98,6 +114,8 @@ namespace Shell
                 view.SelectionChanged += delegate { Inspector.SetSource(view.Selection); };
             if (history != null)
                 history.Invalidate();
+            if (layers != null)
+                layers.RefreshView();
         }
     }
 }

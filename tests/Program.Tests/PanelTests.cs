@@ -148,5 +148,67 @@ namespace Program.Tests
             Assert.Equal(new[] { before + 1, before }, rows.Take(2));
             Assert.True(sorted.IndexOf(before) < sorted.IndexOf(before + 1));
         }
+
+        [Fact]
+        public void OrientationTurnsTheViewByLabelButtonAndCompassAndCancelRestoresIt()
+        {
+            CadView view = DrawingTests.OpenRoom();
+            double start = (30 + 15 / 60.0) * System.Math.PI / 180;
+            TestApp.Run(() => view.Rotation = start);
+            TestApp.Click(TestApp.Menu("View", "Orientation..."));
+            CadViewOrientationDlg dlg = TestApp.WaitForForm<CadViewOrientationDlg>();
+            System.Func<string> dms = () => TestApp.Run(() => string.Join(" ", new[] { "tbDegrees", "tbMinutes", "tbSeconds" }.Select(n => dlg.Controls.Find(n, true)[0].Text)));
+            System.Func<double> degrees = () => TestApp.Run(() => view.Rotation * 180 / System.Math.PI);
+            Control compass = DialogTests.Find(dlg, "pCompass");
+            System.Func<double, double> drag = a => TestApp.Run(() =>
+            {
+                double r = a * System.Math.PI / 180;
+                Mouse(compass, "OnMouseDown", (int)System.Math.Round(60 + 50 * System.Math.Sin(r)), (int)System.Math.Round(60 - 50 * System.Math.Cos(r)));
+                return view.Rotation * 180 / System.Math.PI;
+            });
+
+            string opened = dms();
+            TestApp.Run(() => Mouse(DialogTests.Find(dlg, "l90"), "OnClick", 0, 0));
+            string at90 = dms();
+            TestApp.Run(() => ((Button)dlg.Controls.Find("btnRotateLeft", true)[0]).PerformClick());
+            double left = degrees();
+            double[] around = { drag(88), drag(92), drag(178), drag(182) };
+            DialogTests.Press(dlg, "CancelAction");
+            TestApp.WaitFor(() => TestApp.Run(() => dlg.Visible) ? null : dlg);
+
+            Assert.Equal("30 15 0", opened);
+            Assert.Equal("90 0 0", at90);
+            Assert.Equal(135, left, 6);
+            Assert.All(new[] { 272.0, 268.0, 182.0, 178.0 }.Zip(around, (want, got) => System.Math.Abs(want - got)), d => Assert.True(d < 1.5));
+            Assert.Equal(start, TestApp.Run(() => view.Rotation), 9);
+        }
+
+        [Fact]
+        public void TheLayerTreeShowsAndHidesLayersAndRefreshReadsThemAgain()
+        {
+            CadView view = DrawingTests.OpenRoom();
+            TestApp.Run(() => TestApp.Menu("View", "Layers").PerformClick());
+            LayerVisibilityForm panel = TestApp.Form.Panels.Layers;
+            TreeView tree = TestApp.Run(() => panel.Controls.OfType<TreeView>().Single());
+            System.Func<string> shown = () => TestApp.Run(() => string.Join(" ", tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text + (n.Checked ? "+" : "-"))));
+
+            string opened = shown();
+            int picked = TestApp.Run(() =>
+            {
+                tree.Nodes[0].Nodes[0].Checked = false;
+                view.Refresh();
+                PointF a = view.ToScreen(5, 0);
+                Mouse(view, "OnMouseDown", (int)a.X, (int)a.Y);
+                view.Document.GetLayer("Notes").Visibility = Elvora.Cad.Layer.VisibilityMode.Visible;
+                panel.Controls.OfType<ToolStrip>().Single().Items[0].PerformClick();
+                return view.Selection.Count;
+            });
+
+            Assert.Equal("Walls+ Notes-", opened);
+            Assert.Equal(0, picked);
+            Assert.Equal(Elvora.Cad.Layer.VisibilityMode.Hidden, view.Document.GetLayer("Walls").Visibility);
+            Assert.Equal("Walls- Notes+", shown());
+            Assert.Equal(view.Document.Name, TestApp.Run(() => tree.Nodes[0].Text));
+        }
     }
 }

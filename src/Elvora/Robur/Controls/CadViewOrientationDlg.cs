@@ -102,6 +102,7 @@ namespace Elvora.Robur.Controls
             // Both set after CadView is assigned, because they read its current rotation.
             OldRotation = CadView.Rotation;
             Rotation = CadView.Rotation;
+            ShowRotation();
         }
         #endregion
 
@@ -466,7 +467,7 @@ namespace Elvora.Robur.Controls
             }
 
             this.CadView.Rotation = Rotation;
-
+            ShowRotation();
         }
 
         /// <summary>
@@ -486,6 +487,7 @@ namespace Elvora.Robur.Controls
                     Rotation = 2 * System.Math.PI;
             }
             this.CadView.Rotation = Rotation;
+            ShowRotation();
 
         }
 
@@ -503,7 +505,7 @@ namespace Elvora.Robur.Controls
             // bounds 250/500/750.
             int resto = (int)(this.Rotation * 1000 / (2 * System.Math.PI));
             double[] valor = { 0, 250, 500, 750, 1000 };
-            double[] graus = { 0, 90, 180, 270, 0 };
+            double[] graus = { 0, 270, 180, 90, 0 };
 
             System.Int32 indice = System.Array.BinarySearch(valor, resto);
             if (indice < 0)
@@ -514,8 +516,9 @@ namespace Elvora.Robur.Controls
                 indice--;
             }
 
-            // Mirrors the position inside the quarter and adds the next quarter's base. Example:
-            // resto 100 gives (250-100)+250 = 400 thousandths, which is 144°.
+            // Mirrors the position inside the quarter and adds the next quarter's base, so the turn
+            // is counted counter-clockwise and the compass's north follows the pointer. Example:
+            // resto 100 gives (250-100)+750 = 900 thousandths, which is 324°.
             double conv = ((valor[indice + 1]) - resto) + ((graus[indice + 1]) * 1000 / 360);
 
             conv = (conv * 360) / 1000;
@@ -524,7 +527,7 @@ namespace Elvora.Robur.Controls
             Rotation = conv;
 
             this.CadView.Rotation = Rotation;
-            pCompass.Refresh();
+            ShowRotation();
 
             // Raised only for pointer input; the text boxes and buttons do not raise it.
             OnChanged(EventArgs.Empty);
@@ -580,6 +583,7 @@ namespace Elvora.Robur.Controls
 
             this.Rotation = 0;
             this.CadView.Rotation = Rotation;
+            ShowRotation();
 
         }
 
@@ -587,6 +591,7 @@ namespace Elvora.Robur.Controls
         {
             this.Rotation = System.Math.PI * 0.5;
             this.CadView.Rotation = Rotation;
+            ShowRotation();
 
         }
 
@@ -594,6 +599,7 @@ namespace Elvora.Robur.Controls
         {
             this.Rotation = System.Math.PI;
             this.CadView.Rotation = Rotation;
+            ShowRotation();
 
         }
 
@@ -601,9 +607,23 @@ namespace Elvora.Robur.Controls
         {
             this.Rotation = System.Math.PI * 1.5;
             this.CadView.Rotation = Rotation;
+            ShowRotation();
 
         }
         #endregion
+
+        /// <summary>
+        /// Writes the rotation, rounded to whole seconds, into the degree, minute and second
+        /// boxes; their handlers pass it back to the view. The compass is turned to it.
+        /// </summary>
+        private void ShowRotation()
+        {
+            int seconds = (int)System.Math.Round(Rotation * 180.0 / System.Math.PI * 3600);
+            tbDegrees.Text = (seconds / 3600).ToString();
+            tbMinutes.Text = (seconds / 60 % 60).ToString();
+            tbSeconds.Text = (seconds % 60).ToString();
+            pCompass.Refresh();
+        }
 
         private void btnPickFromPlan_Click(object sender, EventArgs e)
         {

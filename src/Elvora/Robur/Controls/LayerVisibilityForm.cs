@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Elvora.ApplicationPlatform;
 using Elvora.Cad.View;
@@ -9,6 +10,7 @@ using Elvora.FoundationClasses;
 using Elvora.FoundationClasses.Undo;
 using Elvora.Robur.Environment;
 using Elvora.Cad.Foundation;
+using Env = Elvora.Robur.Environment.Environment;
 
 
 namespace Elvora.Robur.Controls
@@ -33,21 +35,62 @@ namespace Elvora.Robur.Controls
             RefreshView();
         }
 
+        /// <summary>
+        /// Reads the layers of the active drawing again into the tree, under a node named after
+        /// the drawing; the tree shows only while a drawing is active.
+        /// </summary>
         public void RefreshView()
         {
+            CadView view = Env.App.ActiveDocument as CadView;
+            treeView.BeginUpdate();
+            treeView.Nodes.Clear();
+            treeView.CheckBoxes = true;
+            treeView.Visible = view != null;
+            if (view != null)
+            {
+                TreeNode root = treeView.Nodes.Add(view.Document.Name);
+                foreach (ILayer layer in view.Document.Layers)
+                    InitLayer(root.Nodes.Add(layer.Name), layer, null);
+                root.Checked = root.Nodes.Count > 0 && root.Nodes.Cast<TreeNode>().All(n => n.Checked);
+                new LayerNode(root);
+                root.Expand();
+            }
+            treeView.EndUpdate();
         }
 
         private void InitLayer(TreeNode node, ILayer layer, LayerNode old)
         {
-
+            node.Tag = layer;
+            node.Checked = layer.Visibility != VisibilityMode.Hidden;
         }
 
+        /// <summary>
+        /// Only layers of the project category can be shown or hidden here.
+        /// </summary>
         private void treeView_BeforeCheck(object sender, TreeViewCancelEventArgs e)
         {
+            ILayer layer = e.Node.Tag as ILayer;
+            if (layer != null && !layer.Category.IsProjectCategory)
+                e.Cancel = true;
         }
 
+        /// <summary>
+        /// A layer's check box shows or hides it in the view; the drawing's node passes its
+        /// check on to every layer.
+        /// </summary>
         private void treeView_AfterCheck(object sender, TreeViewEventArgs e)
         {
+            ILayer layer = e.Node.Tag as ILayer;
+            if (layer != null)
+            {
+                layer.Visibility = e.Node.Checked ? VisibilityMode.Visible : VisibilityMode.Hidden;
+                new LayerNode(e.Node.Parent);
+            }
+            else if (e.Action != TreeViewAction.Unknown)
+            {
+                foreach (TreeNode node in e.Node.Nodes)
+                    node.Checked = e.Node.Checked;
+            }
         }
 
         protected override void Dispose(bool disposing)
