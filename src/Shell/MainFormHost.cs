@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Menus;
+using Cad.Tabs;
 using Elvora.Robur.Controls;
 using Elvora.Robur.Controls.Model;
 using Elvora.Robur.UserSettings;
@@ -26,6 +27,7 @@ namespace Shell
 
             DocumentArea = new Panel { Dock = DockStyle.Fill };
             Controls.Add(DocumentArea);
+            Documents = new DocumentTabController(DocumentArea);
 
             MainMenu = new ShortcutMenuStrip();
             FileMenu = AddMenu("File");
@@ -60,6 +62,9 @@ namespace Shell
         public ToolStripMenuItem HelpMenu { get; private set; }
 
         public Panel DocumentArea { get; private set; }
+
+        /// <summary>The document tabs and the tab groups of the document area.</summary>
+        public DocumentTabController Documents { get; private set; }
 
         /// <summary>The tool windows of the active drawing.</summary>
         public DrawingPanels Panels { get; private set; }

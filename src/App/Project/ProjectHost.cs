@@ -127,8 +127,8 @@ namespace App.Project
 		}
 
 		/// <summary>
-		/// Puts a new document window for the URL in the main window's document area; with
-		/// KeepExisting, a window already open for the URL is returned instead.
+		/// Puts a new document window for the URL in the active tab group of the main window's
+		/// document area; with KeepExisting, a window already open for the URL is returned instead.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public IFramableDocumentWindow AddDocumentWindow(string URL, string Caption, bool KeepExisting)
@@ -137,16 +137,17 @@ namespace App.Project
 			{
 				return (IFramableDocumentWindow)this[URL];
 			}
-			DocumentWindowControl window = new DocumentWindowControl(null, Caption, URL, project);
+			DocumentWindowControl window = ((Shell.MainFormHost)Elvora.ApplicationPlatform.ApplicationHost.Current.MainForm).Documents.GetActiveDocument().CreateDocument(Caption, URL, project, false);
 			window.SetUndoManager(transactionManager);
 			windows.Add(window);
-			((Shell.MainFormHost)Elvora.ApplicationPlatform.ApplicationHost.Current.MainForm).DocumentArea.Controls.Add(window);
+			window.Closed += delegate { RemoveWindow(window); };
 			return window;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void RemoveWindow(IDocumentWindow RDocumentWindow)
 		{
+			windows.Remove((DocumentWindowControl)RDocumentWindow);
 		}
 
 		public int WindowsCount

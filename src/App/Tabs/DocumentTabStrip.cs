@@ -43,7 +43,22 @@ namespace App.Tabs {
 
 		bool tracking;
 
-		public DocumentTabStrip(DocumentTabController a) {}
+		/// <summary>
+		/// The group's control fills the controller's host below the tab bar; its document windows
+		/// sit in it, the active one shown.
+		/// </summary>
+		public DocumentTabStrip(DocumentTabController a) {
+			host = a;
+			documents = new List<DocumentWindowControl>();
+			control = new UserControl();
+			control.Dock = DockStyle.Fill;
+			control.BackColor = SystemColors.AppWorkspace;
+			control.Padding = new Padding(Margin);
+			control.Resize += HandleControlResize;
+			control.Click += HandleControlClick;
+			host.GetHostControl().Controls.Add(control);
+			control.BringToFront();
+		}
 
 		void HandleControlPaint(object a, PaintEventArgs b) {}
 
@@ -51,48 +66,73 @@ namespace App.Tabs {
 
 		void HandleControlLeave(object a, EventArgs b) {}
 
-		void HandleControlResize(object a, EventArgs b) {}
+		void HandleControlResize(object a, EventArgs b) {
+			UpdateLayout();
+		}
 
-		void HandleControlClick(object a, EventArgs b) {}
+		void HandleControlClick(object a, EventArgs b) {
+			host.SetActiveDocument(this);
+		}
 
-		void UpdateLayout() {}
+		/// <summary>
+		/// Shows the active window of those placed in the group's control and hides the others.
+		/// </summary>
+		void UpdateLayout() {
+			foreach (DocumentWindowControl document in documents) {
+				if (document.Parent == control) {
+					document.Visible = document == activeDocument;
+				}
+			}
+		}
 
 		public Control Container {
 			get {
-				return null;
+				return control;
 			}
 		}
 
 		public DocumentTabController Host {
 			get {
-				return null;
+				return host;
 			}
 		}
 
 		public bool IsVisible {
 			get {
-				return true;
+				return visible;
 			}
-			set {}
+			set {
+				visible = value;
+				control.Visible = value;
+			}
 		}
 
 		public DocumentWindowControl ActiveDocument {
 			get {
-				return null;
+				return activeDocument;
 			}
-			set {}
+			set {
+				activeDocument = value;
+				UpdateLayout();
+				RefreshTabs();
+			}
 		}
 
 		public bool IsDirty {
 			get {
-				return true;
+				return dirty;
 			}
-			set {}
+			set {
+				dirty = value;
+				if (dirty) {
+					host.GetTabs().Invalidate();
+				}
+			}
 		}
 
 		public IEnumerable<DocumentWindowControl> GetDocuments {
 			get {
-				return null;
+				return documents;
 			}
 		}
 
@@ -100,22 +140,45 @@ namespace App.Tabs {
 		/// The bool argument is the fourth parameter and is named e.
 		/// </summary>
 		public DocumentWindowControl CreateDocument(string a, string b, Elvora.ApplicationPlatform.Project c, bool e)  {
-			return null;
+			DocumentWindowControl window = new DocumentWindowControl(this, a, b, c);
+			window.Visible = false;
+			documents.Add(window);
+			control.Controls.Add(window);
+			window.Closed += delegate { CloseDocument(window); };
+			window.TextChanged += delegate { IsDirty = true; };
+			RefreshTabs();
+			return window;
 		}
 
-		void CloseDocument(DocumentWindowControl a) {}
+		/// <summary>
+		/// Takes the closed window out of the group; the last window left becomes the active one.
+		/// </summary>
+		void CloseDocument(DocumentWindowControl a) {
+			documents.Remove(a);
+			if (activeDocument == a) {
+				activeDocument = documents.Count > 0 ? documents[documents.Count - 1] : null;
+				if (activeDocument != null) {
+					activeDocument.Activate();
+				}
+			}
+			UpdateLayout();
+			RefreshTabs();
+		}
 
 		public bool CanClose(DocumentWindowControl a)  {
-			return true;
+			return documents.Contains(a);
 		}
 
 		public int TabCount {
 			get {
-				return 0;
+				return documents.Count;
 			}
 		}
 
-		void RefreshTabs() {}
+		void RefreshTabs() {
+			dirty = false;
+			host.GetTabs().Refresh();
+		}
 
 		// Gets the document under the specified point
 		DocumentWindowControl GetDocumentAt(Point a) {

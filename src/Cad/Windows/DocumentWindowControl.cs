@@ -57,6 +57,7 @@ namespace Cad.Windows
         private bool inspectorHidden;
         private System.EventHandler loadCompleted;
         private System.Windows.Forms.FormClosingEventHandler formClosing;
+        private System.EventHandler closedHandler;
         /// <summary>
         /// Undo state attached to this window, exposed through GetUndoManager and SetUndoManager.
         /// </summary>
@@ -114,13 +115,31 @@ namespace Cad.Windows
             document;
 
         /// <summary>
-        /// Brings the window to the front of its container; it becomes the active document.
+        /// Makes the window the active one of its tab group and the group the active one; a
+        /// detached window's form is brought to the front.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Activate()
         {
-            BringToFront();
-            Elvora.Robur.Environment.Environment.App.OnActiveDocumentChanged();
+            if (activating)
+            {
+                return;
+            }
+            activating = true;
+            try
+            {
+                document.ActiveDocument = this;
+                document.Host.SetActiveDocument(document);
+                if (hostForm != null && Parent == hostForm)
+                {
+                    hostForm.Activate();
+                }
+                Elvora.Robur.Environment.Environment.App.OnActiveDocumentChanged();
+            }
+            finally
+            {
+                activating = false;
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -142,14 +161,38 @@ namespace Cad.Windows
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void Close(System.Windows.Forms.FormClosingEventArgs e)
         {
+            if (formClosing != null)
+            {
+                formClosing(this, e);
+            }
         }
 
         /// <summary>
-        /// Closes the window and returns whether the close went ahead.
+        /// Closes the window and returns whether the close went ahead: a FormClosing handler or
+        /// the tab group can keep it open. A detached window's form closes with it.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Close()
         {
+            if (closed)
+            {
+                return true;
+            }
+            System.Windows.Forms.FormClosingEventArgs e = new System.Windows.Forms.FormClosingEventArgs(CloseReason.UserClosing, false);
+            Close(e);
+            if (e.Cancel || !document.CanClose(this))
+            {
+                return false;
+            }
+            closed = true;
+            HostForm form = hostForm;
+            OnClosed(EventArgs.Empty);
+            Dispose();
+            if (form != null)
+            {
+                form.CloseHost();
+            }
+            Elvora.Robur.Environment.Environment.App.OnActiveDocumentChanged();
             return true;
         }
 
@@ -184,10 +227,12 @@ namespace Cad.Windows
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
+                closedHandler += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
+                closedHandler -= value;
             }
         }
 
@@ -196,10 +241,12 @@ namespace Cad.Windows
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
+                formClosing += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
+                formClosing -= value;
             }
         }
 
@@ -240,11 +287,11 @@ namespace Cad.Windows
         }
 
         /// <summary>
-        /// The window in front of its container is the active one.
+        /// The active window of its tab group is the active one.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool GetIsActive() => 
-            Parent != null && Parent.Controls.GetChildIndex(this) == 0;
+            document.ActiveDocument == this;
 
         /// <summary>
         /// Hidden from the property grid, because this is runtime state and not a design-time
@@ -272,6 +319,10 @@ namespace Cad.Windows
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void OnClosed(System.EventArgs e)
         {
+            if (closedHandler != null)
+            {
+                closedHandler(this, e);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -345,11 +396,12 @@ namespace Cad.Windows
             true;
 
         /// <summary>
-        /// The form that hosts this control.
+        /// The form that hosts this control when it is detached from its tab group, made on first
+        /// use.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public System.Windows.Forms.Form GetHostForm() => 
-            null;
+            hostForm ?? (hostForm = new HostForm(this));
 
         /// <summary>
         /// The dock position is reported as a plain int.
@@ -370,44 +422,72 @@ namespace Cad.Windows
         {
             private DocumentWindowControl owner;
 
+            /// <summary>
+            /// Set while the form's own closing closes the owner, so the owner does not close the
+            /// form again.
+            /// </summary>
+            private bool closing;
+
             [MethodImpl(MethodImplOptions.NoInlining)]
             public HostForm(DocumentWindowControl owner)
             {
                 this.owner = owner;
+                Text = owner.Text;
+                ShowInTaskbar = false;
+                owner.TextChanged += delegate { Text = owner.Text; };
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnActivated(System.EventArgs e)
             {
+                base.OnActivated(e);
+                owner.Activate();
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnLoad(System.EventArgs e)
             {
+                base.OnLoad(e);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnResize(System.EventArgs e)
             {
+                base.OnResize(e);
             }
 
             /// <summary>
             /// Closing arrives here as a cancellable event, so setting Cancel keeps the window
-            /// open.
+            /// open: closing the form closes its document window.
             /// </summary>
             [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
             {
+                base.OnClosing(e);
+                closing = true;
+                if (!e.Cancel)
+                {
+                    e.Cancel = !owner.Close();
+                }
+                closing = false;
             }
 
             /// <summary>
-            /// Returning true marks the key as handled, so it is not passed on to any further
-            /// processing.
+            /// Closes the form after its document window closed, unless the form is closing
+            /// already.
             /// </summary>
+            public void CloseHost()
+            {
+                if (!closing)
+                {
+                    Close();
+                }
+            }
+
             [MethodImpl(MethodImplOptions.NoInlining)]
             protected override bool ProcessCmdKey(ref System.Windows.Forms.Message message, System.Windows.Forms.Keys keyData)
             {
-                return true;
+                return base.ProcessCmdKey(ref message, keyData);
             }
         }
     }

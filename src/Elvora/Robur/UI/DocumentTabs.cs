@@ -65,7 +65,29 @@ namespace Elvora.Robur.UI
 		SolidBrush m_InactiveTextBrush;
 
 
-		public DocumentTabs(DocumentTabController host) {}
+		/// <summary>
+		/// Tab bar of the controller's host: repaints when the groups or the active group change.
+		/// </summary>
+		public DocumentTabs(DocumentTabController host) {
+			m_Host = host;
+			SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.UserPaint, true);
+			Height = Font.Height + (int)Math.Round(12f * guiscale);
+			mi_DetachWindow = new MenuItemEx();
+			mi_DetachWindow.Text = Elvora.Robur.Properties.Resources.sDetachWindow;
+			mi_DetachWindow.Image = ic_window_detach;
+			mi_DetachWindow.Click += mi_DetachWindow_Click;
+			mi_OrganizeWindow = new MenuItemEx();
+			mi_OrganizeWindow.Text = Elvora.Robur.Properties.Resources.sOrganizeWindow;
+			mi_OrganizeWindow.Click += mi_OrganizeWindow_Click;
+			mi_CloseWindow = new MenuItemEx();
+			mi_CloseWindow.Text = Elvora.Robur.Properties.Resources.sClose;
+			mi_CloseWindow.Image = ic_window_close;
+			mi_CloseWindow.Click += mi_CloseWindow_Click;
+			m_ContextMenu = new ContextMenuEx();
+			m_ContextMenu.Items.AddRange(new ToolStripItem[] { mi_DetachWindow, mi_OrganizeWindow, mi_CloseWindow });
+			m_Host.ActiveDocumentChanged += delegate { Invalidate(); };
+			m_Host.DocumentsChanged += delegate { Invalidate(); };
+		}
 
 		static System.Drawing.Image ic_window_detach {
 			get {
@@ -79,60 +101,173 @@ namespace Elvora.Robur.UI
 			}
 		}
 
-		void mi_CloseWindow_Click(object sender, EventArgs e) {}
+		void mi_CloseWindow_Click(object sender, EventArgs e) {
+			m_ContextDocument.Close();
+		}
 
-		void mi_OrganizeWindow_Click(object sender, EventArgs e) {}
+		/// <summary>
+		/// Puts every detached window back in its tab group and closes the forms they were in.
+		/// </summary>
+		void mi_OrganizeWindow_Click(object sender, EventArgs e) {
+			foreach (DocumentTabStrip block in m_Host.GetDocuments()) {
+				foreach (DocumentWindowControl window in block.GetDocuments) {
+					if (window.Parent != block.Container) {
+						Form form = window.FindForm();
+						block.Container.Controls.Add(window);
+						form.Hide();
+					}
+				}
+				block.ActiveDocument = block.ActiveDocument;
+			}
+		}
 
-		void mi_DetachWindow_Click(object sender, EventArgs e) {}
+		/// <summary>
+		/// Moves the window out of its tab group into a form of its own, of the same size; its
+		/// tab stays.
+		/// </summary>
+		void mi_DetachWindow_Click(object sender, EventArgs e) {
+			DocumentWindowControl window = m_ContextDocument;
+			if (window.Parent != window.GetDocument().Container) {
+				return;
+			}
+			Form form = window.GetHostForm();
+			form.ClientSize = window.Size;
+			form.Controls.Add(window);
+			window.Visible = true;
+			form.Show(FindForm());
+			window.Activate();
+		}
 
 
 		public Theming2.ColorScheme Theme
 		{
 			get {
-				return null;
+				return m_Theme;
 			}
-			set {}
+			set {
+				m_Theme = value;
+				m_ActiveTextBrush = null;
+				m_InactiveTextBrush = null;
+				Invalidate();
+			}
 		}
 
 		Brush ActiveTextBrush {
 			get {
-				return null;
+				return m_ActiveTextBrush ?? (m_ActiveTextBrush = new SolidBrush(m_Theme != null ? m_Theme.ActiveTextColor : SystemColors.ControlText));
 			}	
 		}
 
 		Brush InactiveTextBrush {
 			get {
-				return null;
+				return m_InactiveTextBrush ?? (m_InactiveTextBrush = new SolidBrush(m_Theme != null ? m_Theme.InactiveTextColor : SystemColors.GrayText));
 			}
 		}
 
 		/// <summary>
-		/// The cut is a float, so a corner cut can be a fraction of a pixel.
+		/// The cut is a float, so a corner cut can be a fraction of a pixel; the tab's outline is
+		/// rounded at its top corners by it.
 		/// </summary>
 		static GraphicsPath CreateBorderPath(Rectangle rect, float cut)  {
-			return null;
+			return cc.PathFactory.CreateTopRoundedPath(rect, (int)Math.Round(cut));
 		}
 
-		protected override void OnPaint(PaintEventArgs e) {}
+		protected override void OnPaint(PaintEventArgs e) {
+			base.OnPaint(e);
+			e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
+			Point mouse = PointToClient(MousePosition);
+			foreach (Tab tab in LayoutTabs(e.Graphics)) {
+				bool active = tab.Block == m_Host.GetActiveDocument() && tab.Block.ActiveDocument == tab.Window;
+				FillTab(e.Graphics, tab.Block, tab.Window, tab.Bounds, active, tab.Bounds.Contains(mouse));
+			}
+			foreach (DocumentTabStrip block in m_Host.GetDocuments()) {
+				block.IsDirty = false;
+			}
+		}
 
-		void FillTab(Graphics g, DocumentTabStrip block, DocumentWindowControl window, Rectangle rect, bool active, bool hilighted) {}
+		void FillTab(Graphics g, DocumentTabStrip block, DocumentWindowControl window, Rectangle rect, bool active, bool hilighted) {
+			using (GraphicsPath path = CreateBorderPath(rect, 4f * guiscale))
+			using (Brush ground = new SolidBrush(active ? SystemColors.Window : hilighted ? SystemColors.ControlLightLight : SystemColors.ControlLight))
+			using (Pen border = new Pen(m_Theme != null ? m_Theme.DocumentOutlineColor : SystemColors.ControlDark)) {
+				g.FillPath(ground, path);
+				g.DrawPath(border, path);
+			}
+			Rectangle text = new Rectangle(rect.X + 6, rect.Y, rect.Width - 6 - 2 * ICON_BUTTON_WIDTH, rect.Height);
+			using (Font bold = new Font(Font, FontStyle.Bold))
+			using (StringFormat format = new StringFormat { LineAlignment = StringAlignment.Center, Trimming = StringTrimming.EllipsisCharacter, FormatFlags = StringFormatFlags.NoWrap }) {
+				g.DrawString(window.Text, active ? bold : Font, active ? ActiveTextBrush : InactiveTextBrush, text, format);
+			}
+			if (active || hilighted) {
+				Rectangle detach = new Rectangle(rect.Right - 2 * ICON_BUTTON_WIDTH, rect.Y + (rect.Height - ICON_BUTTON_WIDTH) / 2, ICON_BUTTON_WIDTH, ICON_BUTTON_WIDTH);
+				Rectangle close = detach;
+				close.Offset(ICON_BUTTON_WIDTH, 0);
+				detach.Inflate(-ICON_BUTTON_WIDTH / 4, -ICON_BUTTON_WIDTH / 4);
+				close.Inflate(-ICON_BUTTON_WIDTH / 4, -ICON_BUTTON_WIDTH / 4);
+				g.DrawRectangle(Pens.DimGray, detach.X, detach.Y + 2, detach.Width - 2, detach.Height - 2);
+				g.DrawLine(Pens.DimGray, detach.X + 2, detach.Y, detach.Right, detach.Y);
+				g.DrawLine(Pens.DimGray, detach.Right, detach.Y, detach.Right, detach.Bottom - 2);
+				g.DrawLine(Pens.DimGray, close.Left, close.Top, close.Right, close.Bottom);
+				g.DrawLine(Pens.DimGray, close.Left, close.Bottom, close.Right, close.Top);
+			}
+		}
 		
-		protected override void OnMouseMove(MouseEventArgs e) {}
+		protected override void OnMouseMove(MouseEventArgs e) {
+			base.OnMouseMove(e);
+			Invalidate();
+		}
 
-		protected override void OnMouseLeave(EventArgs e) {}
+		protected override void OnMouseLeave(EventArgs e) {
+			base.OnMouseLeave(e);
+			Invalidate();
+		}
 
-		protected override void OnMouseEnter(EventArgs e) {}
+		protected override void OnMouseEnter(EventArgs e) {
+			base.OnMouseEnter(e);
+			Invalidate();
+		}
 		
-		protected override void OnDoubleClick(EventArgs e) {}
+		protected override void OnDoubleClick(EventArgs e) {
+			base.OnDoubleClick(e);
+		}
 		
-		protected override void OnMouseClick(MouseEventArgs e) {}
+		/// <summary>
+		/// A left click activates the tab's window, or on its buttons detaches or closes it; a
+		/// right click opens the tab menu for it.
+		/// </summary>
+		protected override void OnMouseClick(MouseEventArgs e) {
+			base.OnMouseClick(e);
+			int button;
+			DocumentWindowControl window = GetDocumentAtPoint(e.Location, out button);
+			if (window == null) {
+				return;
+			}
+			m_ContextDocument = window;
+			if (e.Button == MouseButtons.Right) {
+				m_ContextMenu.Show(this, e.Location);
+			} else if (button == 1) {
+				mi_DetachWindow.PerformClick();
+			} else if (button == 2) {
+				mi_CloseWindow.PerformClick();
+			} else {
+				m_Host.HandleTabChanged(window, EventArgs.Empty);
+			}
+		}
 		
 		/// <summary>
 		/// C# requires button to be assigned on every return path, including when no document is
-		/// found.
+		/// found. It is 1 on the detach button, 2 on the close button, else 0.
 		/// </summary>
 		DocumentWindowControl GetDocumentAtPoint(Point pt, out int button) {
 			button = 0;
+			using (Graphics g = CreateGraphics()) {
+				foreach (Tab tab in LayoutTabs(g)) {
+					if (tab.Bounds.Contains(pt)) {
+						int fromRight = tab.Bounds.Right - pt.X;
+						button = fromRight < ICON_BUTTON_WIDTH ? 2 : fromRight < 2 * ICON_BUTTON_WIDTH ? 1 : 0;
+						return tab.Window;
+					}
+				}
+			}
 			return null;
 		}
 
@@ -140,12 +275,44 @@ namespace Elvora.Robur.UI
 		/// Takes a Graphics and a Font because text measurement depends on both.
 		/// </summary>
 		int GetTabOriginalWidth(Graphics g, Font font, DocumentWindowControl window)  {
-			return 0;
+			using (Font bold = new Font(font, FontStyle.Bold)) {
+				return Math.Min(MAXIMUM_WIDTH, (int)Math.Ceiling(GetStringSize(g, bold, window.Text).Width) + EXTRA_WIDTH + 2 * ICON_BUTTON_WIDTH);
+			}
 		}
 
 		// Gets the size of the specified string in specified graphics
 		SizeF GetStringSize(Graphics g, Font font, string s) {
-			return new SizeF();
+			return g.MeasureString(s, font);
+		}
+
+		/// <summary>
+		/// The tabs of every group's windows from left to right; when they do not fit, every
+		/// width is scaled down alike.
+		/// </summary>
+		System.Collections.Generic.List<Tab> LayoutTabs(Graphics g) {
+			System.Collections.Generic.List<Tab> list = new System.Collections.Generic.List<Tab>();
+			int total = 0;
+			foreach (DocumentTabStrip block in m_Host.GetDocuments()) {
+				foreach (DocumentWindowControl window in block.GetDocuments) {
+					Tab tab = new Tab { Block = block, Window = window };
+					tab.Bounds.Width = GetTabOriginalWidth(g, Font, window);
+					total += tab.Bounds.Width + 2;
+					list.Add(tab);
+				}
+			}
+			float scale = total > ClientSize.Width - 4 && total > 0 ? (ClientSize.Width - 4) / (float)total : 1f;
+			int x = 2;
+			foreach (Tab tab in list) {
+				tab.Bounds = new Rectangle(x, 3, (int)(tab.Bounds.Width * scale), ClientSize.Height - 3);
+				x += tab.Bounds.Width + 2;
+			}
+			return list;
+		}
+
+		class Tab {
+			public DocumentTabStrip Block;
+			public DocumentWindowControl Window;
+			public Rectangle Bounds;
 		}
 	}
 	#endregion
