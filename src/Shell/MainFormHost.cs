@@ -37,6 +37,8 @@ namespace Shell
             FileMenu.DropDownItems.Add("Merge Request...", null, delegate { new MergeRequestDlg().ShowDialog(); });
             FileMenu.DropDownItems.Add("Password...", null, delegate { string password; PasswordDlg.Execute(out password); });
             FileMenu.DropDownItems.Add(Resources.sInputFileName, null, delegate { string name = ""; InputNameDialog.Execute(Resources.sInputFileName, Resources.sEnterNewName, ref name); });
+            FileMenu.DropDownItems.Add("Server Login...", null, delegate { ServerLogin(false); });
+            FileMenu.DropDownItems.Add("Remove Stored Login...", null, delegate { ServerLogin(true); });
             FileMenu.DropDownItems.Add("Exit", null, delegate { Close(); });
             ToolsMenu.DropDownItems.Add(Resources.sSettings + "...", null, delegate { ShowSettings(); });
             ViewMenu.DropDownItems.Add("Pointer Input Settings...", null, delegate { PointerInputSettingsDlg.Execute(); });
@@ -86,6 +88,27 @@ namespace Shell
             registry.BeginInit();
             SettingsTreeDialog.ShowSettingsTree(new object[] { registry }, null, true);
             registry.EndInit();
+        }
+
+        /// <summary>Asks for a server, then for its login (kept if the user asks), or forgets the kept one.</summary>
+        private static void ServerLogin(bool remove)
+        {
+            string server = "";
+            if (!InputNameDialog.Execute("Server Login", Resources.mSpecifyServerName, ref server))
+                return;
+            string url = server.Contains("://") ? server : "http://" + server;
+            string login, password;
+            try
+            {
+                if (remove)
+                    LoginPasswordDlg.RemovePasswordStore(url);
+                else
+                    LoginPasswordDlg.Execute(url, out login, out password);
+            }
+            catch (UriFormatException e)
+            {
+                Elvora.Robur.ExceptionHandler.Report(e, true);
+            }
         }
 
         protected override void OnLoad(EventArgs e)

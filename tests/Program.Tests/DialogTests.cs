@@ -172,11 +172,22 @@ namespace Program.Tests
             Opens<PasswordDlg>("File", "Password...");
             Opens<InputNameDialog>("File", Elvora.Robur.Properties.Resources.sInputFileName);
             Opens<UpdateDlg>("Help", Elvora.Robur.Properties.Resources.mDwlUpdate);
+
+            TestApp.Click(TestApp.Menu("File", "Server Login..."));
+            InputNameDialog server = TestApp.WaitForForm<InputNameDialog>();
+            Type(server, "tbValue", "store.example");
+            Press(server, "OkAction");
+            Cancel<LoginPasswordDlg>("Server Login...");
         }
 
         private static void Opens<T>(params string[] path) where T : Form
         {
             TestApp.Click(TestApp.Menu(path));
+            Cancel<T>(path);
+        }
+
+        private static void Cancel<T>(params string[] path) where T : Form
+        {
             T dlg = TestApp.WaitForForm<T>();
             Assert.True(dlg != null, string.Join(" > ", path) + " opened no " + typeof(T).Name);
             Press(dlg, "CancelAction");

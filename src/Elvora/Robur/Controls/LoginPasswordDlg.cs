@@ -23,7 +23,7 @@ namespace Elvora.Robur.Controls
         private CheckBox cbSavePassword;
         /// <summary>
         /// Passed to both Protect and Unprotect. Changing it makes every saved entry fail to
-        /// decrypt, and Execute then returns false.
+        /// decrypt, and Execute then shows the dialog empty.
         /// </summary>
         private static byte[] AditionalEntropy = new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00 };
 
@@ -63,9 +63,9 @@ namespace Elvora.Robur.Controls
         }
 
         /// <summary>
-        /// Returns false on cancel, and also when a saved entry is not valid Base64 or fails to
-        /// decrypt. In those two cases the dialog is never shown. login and password are null
-        /// whenever false is returned.
+        /// Returns false on cancel. A saved entry that is not valid Base64 or fails to decrypt is
+        /// reported and the dialog shows empty. login and password are null whenever false is
+        /// returned.
         /// </summary>
         public static bool Execute(string url, out string login, out string password)
         {
@@ -105,10 +105,10 @@ namespace Elvora.Robur.Controls
                             // Ticked so that pressing OK saves the entry again.
                             dlg.cbSavePassword.Checked = true;
 
-                            // Saved text is "login§password". The password box set above is
-                            // replaced only when the split gives exactly two parts.
+                            // Saved text is "login§password", split at the first '§'. The password
+                            // box set above is replaced only when the split gives two parts.
                             System.Collections.Generic.List<string> vals = new System.Collections.Generic.List<string>
-                                (System.Text.UTF8Encoding.UTF8.GetString(passwordBytes).Split('§'));
+                                (System.Text.UTF8Encoding.UTF8.GetString(passwordBytes).Split(new[] { '§' }, 2));
 
                             if (vals.Count >= 1)
                                 dlg.tbLogin.Text = vals[0];
@@ -117,18 +117,14 @@ namespace Elvora.Robur.Controls
                         }
                         catch (CryptographicException ex)
                         {
-                            ExceptionHandler.Report(ex, false);
-
                             // Could not decrypt
-                            return false;
+                            ExceptionHandler.Report(ex, false);
                         }
                     }
                     catch (FormatException fe)
                     {
-                        ExceptionHandler.Report(fe, false);
-
                         // Could not convert from Base64 string
-                        return false;
+                        ExceptionHandler.Report(fe, false);
                     }
                 }
             }
