@@ -7,7 +7,8 @@
 //   TEXT <layer> <x> <y> <text...>
 // Lines that are empty or start with '#' are skipped. CadView is a control that draws the entities
 // as lines, holds its rotation and view settings and a selection set. Each change of an entity goes
-// into the drawing's undo transactions.
+// into the drawing's undo transactions. Drawing colours (CadColor) are red, green and blue parts,
+// picked in a CadColorComboBox; the layer standards table (Elvora.Dwg.Smt) is a fixed short list.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -581,5 +582,156 @@ namespace Elvora.Cad.View
         {
             return categories;
         }
+    }
+}
+
+namespace Elvora.Cad.Foundation
+{
+    /// <summary>A drawing colour given by its red, green and blue parts; equal parts, equal colours.</summary>
+    public class CadColor
+    {
+        public CadColor(int red, int green, int blue)
+        {
+            Red = red;
+            Green = green;
+            Blue = blue;
+        }
+
+        public int Red { get; private set; }
+
+        public int Green { get; private set; }
+
+        public int Blue { get; private set; }
+
+        public static implicit operator CadColor(Color color)
+        {
+            return new CadColor(color.R, color.G, color.B);
+        }
+
+        public Color ToColor()
+        {
+            return Color.FromArgb(Red, Green, Blue);
+        }
+
+        public override bool Equals(object obj)
+        {
+            CadColor other = obj as CadColor;
+            return other != null && other.Red == Red && other.Green == Green && other.Blue == Blue;
+        }
+
+        public override int GetHashCode()
+        {
+            return (Red << 16) | (Green << 8) | Blue;
+        }
+
+        public override string ToString()
+        {
+            return string.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}", Red, Green, Blue);
+        }
+    }
+}
+
+namespace Elvora.Cad.View
+{
+    /// <summary>
+    /// A drop-down list of drawing colours, each drawn as a swatch; a colour not in the list is
+    /// added when it is set.
+    /// </summary>
+    public class CadColorComboBox : ComboBox
+    {
+        public CadColorComboBox()
+        {
+            DropDownStyle = ComboBoxStyle.DropDownList;
+            DrawMode = DrawMode.OwnerDrawFixed;
+            foreach (Color color in new[] { Color.Red, Color.Yellow, Color.Lime, Color.Cyan, Color.Blue, Color.Magenta, Color.White, Color.Gray, Color.Black })
+            {
+                Items.Add((CadColor)color);
+            }
+        }
+
+        public event EventHandler ColorChanged;
+
+        public CadColor SelectedCadColor
+        {
+            get { return SelectedItem as CadColor; }
+            set
+            {
+                if (value != null && !Items.Contains(value))
+                {
+                    Items.Add(value);
+                }
+
+                SelectedItem = value;
+            }
+        }
+
+        protected override void OnSelectedIndexChanged(EventArgs e)
+        {
+            base.OnSelectedIndexChanged(e);
+            if (ColorChanged != null)
+            {
+                ColorChanged(this, e);
+            }
+        }
+
+        protected override void OnDrawItem(DrawItemEventArgs e)
+        {
+            e.DrawBackground();
+            if (e.Index >= 0)
+            {
+                CadColor color = (CadColor)Items[e.Index];
+                Rectangle swatch = new Rectangle(e.Bounds.X + 2, e.Bounds.Y + 2, 20, e.Bounds.Height - 4);
+                using (Brush brush = new SolidBrush(color.ToColor()))
+                {
+                    e.Graphics.FillRectangle(brush, swatch);
+                }
+
+                e.Graphics.DrawRectangle(Pens.Black, swatch);
+                TextRenderer.DrawText(e.Graphics, color.ToString(), e.Font, new Point(swatch.Right + 4, e.Bounds.Y + 1), e.ForeColor);
+            }
+
+            e.DrawFocusRectangle();
+        }
+    }
+
+    /// <summary>A 3D drawing canvas; a legend canvas only shows the legend of another one.</summary>
+    public class Panel3d : Control
+    {
+        public bool LegendCanvas { get; set; }
+    }
+}
+
+namespace Elvora.Dwg.Smt
+{
+    /// <summary>
+    /// A row of the engine's layer standards table: what a layer holds and the field it belongs to.
+    /// </summary>
+    public class LayerStandard
+    {
+        private static readonly LayerStandard[] standards =
+        {
+            new LayerStandard("Axes", "Layout"),
+            new LayerStandard("Walls", "Model"),
+            new LayerStandard("Openings", "Model"),
+            new LayerStandard("Dimensions", "Annotation"),
+            new LayerStandard("Text", "Annotation"),
+            new LayerStandard("Hatching", "Annotation"),
+        };
+
+        private LayerStandard(string description, string field)
+        {
+            DescriptionStandard = description;
+            this.field = field;
+        }
+
+        /// <summary>The standards table.</summary>
+        public static IList<LayerStandard> Standards
+        {
+            get { return standards; }
+        }
+
+        public string DescriptionStandard { get; private set; }
+
+        public string field { get; private set; }
     }
 }

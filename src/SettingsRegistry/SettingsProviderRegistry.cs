@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Elvora.ApplicationPlatform.UserSettings;
+using Elvora.Robur.UserSettings;
 using ProjectSettings;
 using ProxySettings;
 using Settings;
@@ -29,7 +30,8 @@ namespace SettingsRegistry
             // store.Register("View", ViewSettings.Instance) once CadViewSettings compiles.
             RootDataSave store = RootDataSave.Current;
             object[] sources = new object[] { store.GetPart<ProjectSettingsProvider>("Project"), store.GetPart<ProxyUserSettings>("Proxy"),
-                store.GetPart<UserLayoutSettings>("Layout"), store.GetPart<CommonProjectEnvironmentSettings>("CommonProjectEnvironment") };
+                store.GetPart<UserLayoutSettings>("Layout"), store.GetPart<CommonProjectEnvironmentSettings>("CommonProjectEnvironment"),
+                store.GetPart<LayerStandardSettings>("LayerStandards") };
 
             foreach (object source in sources)
             {

@@ -99,6 +99,29 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void LayerStandardsPageListsTheStandardsAndKeepsAnEditedLayer()
+        {
+            SettingsTreeDialog dlg = Open("Layer Standards");
+            DataGridView grid = (DataGridView)DialogTests.Find(dlg, "pgLayers");
+            Assert.Equal("Layer description 250 True|Layer", TestApp.Run(() => string.Join("|", grid.Columns.Cast<DataGridViewColumn>()
+                .Where(c => c.Visible).Select(c => c.HeaderText + (c.ReadOnly ? " " + c.Width + " True" : "")))));
+            Assert.Equal(6, TestApp.Run(() => grid.Rows.Count));
+            TestApp.Run(() =>
+            {
+                grid.CurrentCell = grid.Rows[1].Cells["LayerName"];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "A-WALL";
+            });
+            Close(dlg, "m_OkButton");
+
+            dlg = Open("Layer Standards");
+            grid = (DataGridView)DialogTests.Find(dlg, "pgLayers");
+            Assert.Equal("Axes Axes|Walls A-WALL", TestApp.Run(() => string.Join("|", grid.Rows.Cast<DataGridViewRow>().Take(2)
+                .Select(r => r.Cells["Description"].Value + " " + r.Cells["LayerName"].Value))));
+            Close(dlg, "m_CancelButton");
+        }
+
+        [Fact]
         public void StoreKeepsPartsAndStringsAcrossSaveAndLoad()
         {
             string file = Path.Combine(NewFolder(), "sub", "UserSettings.xml");

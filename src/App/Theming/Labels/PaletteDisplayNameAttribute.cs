@@ -7,5 +7,13 @@ namespace App.Theming.Labels
     /// </summary>
     internal sealed class PaletteDisplayNameAttribute : DisplayNameAttribute
     {
+        /// <summary>
+        /// The label is the Properties.Resources string of that name, or the name itself when
+        /// there is none.
+        /// </summary>
+        public PaletteDisplayNameAttribute(string key)
+            : base(Elvora.Robur.Properties.Resources.ResourceManager.GetString(key) ?? key)
+        {
+        }
     }
 }

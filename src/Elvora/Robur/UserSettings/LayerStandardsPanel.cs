@@ -14,10 +14,20 @@ namespace Elvora.Robur.UserSettings
         private List<LayerStandardRow> m_LayerStandards;
         private System.ComponentModel.IContainer components;
         private Elvora.Controls.ObjectInspection.PropertyGrid.PropertyGrid pgLayers;
+        private LayerStandardSettings m_Settings;
 
         public LayerStandardsPanel()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Must be set before OnInit.
+        /// </summary>
+        internal LayerStandardSettings Settings
+        {
+            get { return m_Settings; }
+            set { m_Settings = value; }
         }
 
         /// <summary>
@@ -63,8 +73,8 @@ namespace Elvora.Robur.UserSettings
             public String LayerName
             {
                 get { return m_Layer; }
-                // Edits only the row's copy of the layer name; the wrapped LayerStandard is not
-                // written.
+                // Edits only the row's copy of the layer name, which OnCommit writes to the
+                // settings; the wrapped LayerStandard is not written.
                 set { m_Layer = value; }
             }
 
@@ -78,10 +88,30 @@ namespace Elvora.Robur.UserSettings
         #region UserSettingsPanel
 
         /// <summary>
-        /// Always accepts the commit without writing the rows back anywhere.
+        /// One row per standard of the table, with the layer the settings hold for it.
+        /// </summary>
+        protected internal override void OnInit(EventArgs e)
+        {
+            base.OnInit(e);
+
+            m_LayerStandards = new List<LayerStandardRow>();
+            foreach (LayerStandard standard in LayerStandard.Standards)
+            {
+                m_LayerStandards.Add(new LayerStandardRow(m_Settings.GetLayerName(standard), standard));
+            }
+            pgLayers.DataSource = new BindingList<LayerStandardRow>(m_LayerStandards);
+        }
+
+        /// <summary>
+        /// Writes each row's layer name to the settings, the edit in progress included.
         /// </summary>
         protected internal override bool OnCommit(CommitEventArgs e)
         {
+            pgLayers.EndEdit();
+            foreach (LayerStandardRow row in m_LayerStandards)
+            {
+                m_Settings.SetLayerName(row.Key, row.LayerName);
+            }
             return true;
         }
 
