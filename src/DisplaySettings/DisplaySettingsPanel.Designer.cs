@@ -51,7 +51,7 @@ namespace DisplaySettings
             // cbFillColor
             // 
             this.cbFillColor.FormattingEnabled = true;
-            this.cbFillColor.Location = new System.Drawing.Point(121, 124);
+            this.cbFillColor.Location = new System.Drawing.Point(140, 164);
             this.cbFillColor.Name = "cbFillColor";
             this.cbFillColor.Size = new System.Drawing.Size(150, 21);
             this.cbFillColor.TabIndex = 3;
@@ -59,13 +59,15 @@ namespace DisplaySettings
             // 
             // groupBoxPattern
             // 
+            this.groupBoxPattern.Controls.Add(this.cbPatternColor);
+            this.groupBoxPattern.Controls.Add(this.lblPatternColor);
             this.groupBoxPattern.Controls.Add(this.lblPatternExample);
             this.groupBoxPattern.Controls.Add(this.rbCrossHatch);
             this.groupBoxPattern.Controls.Add(this.rbWithPattern);
             this.groupBoxPattern.Controls.Add(this.rbNoPattern);
-            this.groupBoxPattern.Location = new System.Drawing.Point(6, 132);
+            this.groupBoxPattern.Location = new System.Drawing.Point(6, 192);
             this.groupBoxPattern.Name = "groupBoxPattern";
-            this.groupBoxPattern.Size = new System.Drawing.Size(294, 241);
+            this.groupBoxPattern.Size = new System.Drawing.Size(440, 175);
             this.groupBoxPattern.TabIndex = 2;
             this.groupBoxPattern.TabStop = false;
             this.groupBoxPattern.Text = "bggroupbox3";
@@ -83,7 +85,7 @@ namespace DisplaySettings
             // 
             this.rbCrossHatch.AutoSize = true;
             this.rbCrossHatch.Checked = true;
-            this.rbCrossHatch.Location = new System.Drawing.Point(18, 204);
+            this.rbCrossHatch.Location = new System.Drawing.Point(18, 101);
             this.rbCrossHatch.Name = "rbCrossHatch";
             this.rbCrossHatch.Size = new System.Drawing.Size(102, 17);
             this.rbCrossHatch.TabIndex = 2;
@@ -94,7 +96,7 @@ namespace DisplaySettings
             // rbWithPattern
             // 
             this.rbWithPattern.AutoSize = true;
-            this.rbWithPattern.Location = new System.Drawing.Point(18, 163);
+            this.rbWithPattern.Location = new System.Drawing.Point(18, 75);
             this.rbWithPattern.Name = "rbWithPattern";
             this.rbWithPattern.Size = new System.Drawing.Size(95, 17);
             this.rbWithPattern.TabIndex = 1;
@@ -113,8 +115,6 @@ namespace DisplaySettings
             // 
             // groupBoxScale
             // 
-            this.groupBoxScale.Controls.Add(this.cbPatternColor);
-            this.groupBoxScale.Controls.Add(this.lblPatternColor);
             this.groupBoxScale.Controls.Add(this.lblScale);
             this.groupBoxScale.Controls.Add(this.tbCustomScale);
             this.groupBoxScale.Controls.Add(this.lblScaleFactor);
@@ -125,7 +125,7 @@ namespace DisplaySettings
             this.groupBoxScale.Controls.Add(this.chkProportional);
             this.groupBoxScale.Location = new System.Drawing.Point(6, 43);
             this.groupBoxScale.Name = "groupBoxScale";
-            this.groupBoxScale.Size = new System.Drawing.Size(294, 83);
+            this.groupBoxScale.Size = new System.Drawing.Size(440, 115);
             this.groupBoxScale.TabIndex = 1;
             this.groupBoxScale.TabStop = false;
             this.groupBoxScale.Text = "bggroupbox2";
@@ -133,7 +133,7 @@ namespace DisplaySettings
             // cbPatternColor
             // 
             this.cbPatternColor.FormattingEnabled = true;
-            this.cbPatternColor.Location = new System.Drawing.Point(118, 104);
+            this.cbPatternColor.Location = new System.Drawing.Point(140, 136);
             this.cbPatternColor.Name = "cbPatternColor";
             this.cbPatternColor.Size = new System.Drawing.Size(135, 21);
             this.cbPatternColor.TabIndex = 9;
@@ -142,7 +142,7 @@ namespace DisplaySettings
             // lblPatternColor
             // 
             this.lblPatternColor.AutoSize = true;
-            this.lblPatternColor.Location = new System.Drawing.Point(6, 111);
+            this.lblPatternColor.Location = new System.Drawing.Point(15, 140);
             this.lblPatternColor.Margin = new System.Windows.Forms.Padding(3);
             this.lblPatternColor.Name = "lblPatternColor";
             this.lblPatternColor.Size = new System.Drawing.Size(104, 13);
@@ -160,7 +160,7 @@ namespace DisplaySettings
             // 
             // tbCustomScale
             // 
-            this.tbCustomScale.Location = new System.Drawing.Point(122, 40);
+            this.tbCustomScale.Location = new System.Drawing.Point(140, 40);
             this.tbCustomScale.Name = "tbCustomScale";
             this.tbCustomScale.Size = new System.Drawing.Size(134, 20);
             this.tbCustomScale.TabIndex = 2;
@@ -176,7 +176,7 @@ namespace DisplaySettings
             // 
             // tbScaleFactor
             // 
-            this.tbScaleFactor.Location = new System.Drawing.Point(122, 14);
+            this.tbScaleFactor.Location = new System.Drawing.Point(140, 14);
             this.tbScaleFactor.Name = "tbScaleFactor";
             this.tbScaleFactor.Size = new System.Drawing.Size(58, 20);
             this.tbScaleFactor.TabIndex = 4;
@@ -184,7 +184,7 @@ namespace DisplaySettings
             // lblSelect
             // 
             this.lblSelect.AutoSize = true;
-            this.lblSelect.Location = new System.Drawing.Point(183, 17);
+            this.lblSelect.Location = new System.Drawing.Point(210, 17);
             this.lblSelect.Name = "lblSelect";
             this.lblSelect.Size = new System.Drawing.Size(73, 13);
             this.lblSelect.TabIndex = 3;
@@ -193,7 +193,8 @@ namespace DisplaySettings
             // cbScaleFactors
             // 
             this.cbScaleFactors.FormattingEnabled = true;
-            this.cbScaleFactors.Location = new System.Drawing.Point(122, 13);
+            this.cbScaleFactors.Items.AddRange(new object[] { "1", "2", "5", "10", "20", "50", "100" });
+            this.cbScaleFactors.Location = new System.Drawing.Point(300, 13);
             this.cbScaleFactors.Name = "cbScaleFactors";
             this.cbScaleFactors.Size = new System.Drawing.Size(52, 21);
             this.cbScaleFactors.TabIndex = 5;
@@ -235,7 +236,7 @@ namespace DisplaySettings
             // rbModelsAsFills
             // 
             this.rbModelsAsFills.AutoSize = true;
-            this.rbModelsAsFills.Location = new System.Drawing.Point(17, 126);
+            this.rbModelsAsFills.Location = new System.Drawing.Point(17, 166);
             this.rbModelsAsFills.Name = "rbModelsAsFills";
             this.rbModelsAsFills.Size = new System.Drawing.Size(101, 17);
             this.rbModelsAsFills.TabIndex = 1;
@@ -246,6 +247,7 @@ namespace DisplaySettings
             // 
             this.Controls.Add(this.groupBoxDisplay);
             this.Name = "DisplaySettingsPanel";
+            this.Size = new System.Drawing.Size(454, 394);
             this.groupBoxDisplay.ResumeLayout(false);
             this.groupBoxDisplay.PerformLayout();
             this.groupBoxPattern.ResumeLayout(false);

@@ -58,11 +58,33 @@ namespace DisplaySettings
         protected internal override void OnInit(EventArgs e)
         {
             base.OnInit(e);
+
+            this.rbModelsAsLines.Checked = !m_Settings.ModelsAsFills;
+            this.rbModelsAsFills.Checked = m_Settings.ModelsAsFills;
+            this.cbFillColor.SelectedCadColor = m_Settings.FillColor;
+            this.rbNoPattern.Checked = m_Settings.Pattern == ApplicationSettings.HatchPattern.None;
+            this.rbWithPattern.Checked = m_Settings.Pattern == ApplicationSettings.HatchPattern.WithPattern;
+            this.rbCrossHatch.Checked = m_Settings.Pattern == ApplicationSettings.HatchPattern.CrossHatch;
+            this.cbPatternColor.SelectedCadColor = m_Settings.PatternColor;
+            this.tbScaleFactor.Text = m_Settings.ScaleFactor;
+            this.tbCustomScale.Text = m_Settings.CustomScale;
+            this.chkAutoAdjustScale.Checked = m_Settings.AutoAdjustScale;
+            this.chkProportional.Checked = m_Settings.Proportional;
         }
 
         protected internal override bool OnCommit(CommitEventArgs e)
         {
             base.OnCommit(e);
+
+            m_Settings.ModelsAsFills = this.rbModelsAsFills.Checked;
+            m_Settings.FillColor = this.cbFillColor.SelectedCadColor;
+            m_Settings.Pattern = this.rbNoPattern.Checked ? ApplicationSettings.HatchPattern.None
+                : this.rbWithPattern.Checked ? ApplicationSettings.HatchPattern.WithPattern : ApplicationSettings.HatchPattern.CrossHatch;
+            m_Settings.PatternColor = this.cbPatternColor.SelectedCadColor;
+            m_Settings.ScaleFactor = this.tbScaleFactor.Text;
+            m_Settings.CustomScale = this.tbCustomScale.Text;
+            m_Settings.AutoAdjustScale = this.chkAutoAdjustScale.Checked;
+            m_Settings.Proportional = this.chkProportional.Checked;
 
             return true;
         }
@@ -107,8 +129,15 @@ namespace DisplaySettings
             return null;
         }
 
+        /// <summary>
+        /// A factor picked from the list becomes the scale factor.
+        /// </summary>
         private void cbScaleFactors_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            if (this.cbScaleFactors.SelectedItem != null)
+            {
+                this.tbScaleFactor.Text = this.cbScaleFactors.SelectedItem.ToString();
+            }
         }
 
         private void cbPatternColor_ColorChanged(object sender, System.EventArgs e)

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using AppSettingsState;
 using Elvora.ApplicationPlatform.UserSettings;
 using Elvora.Robur.UserSettings;
 using ProjectSettings;
@@ -31,7 +32,7 @@ namespace SettingsRegistry
             RootDataSave store = RootDataSave.Current;
             object[] sources = new object[] { store.GetPart<ProjectSettingsProvider>("Project"), store.GetPart<ProxyUserSettings>("Proxy"),
                 store.GetPart<UserLayoutSettings>("Layout"), store.GetPart<CommonProjectEnvironmentSettings>("CommonProjectEnvironment"),
-                store.GetPart<LayerStandardSettings>("LayerStandards") };
+                store.GetPart<LayerStandardSettings>("LayerStandards"), store.GetPart<ApplicationSettings>("Display") };
 
             foreach (object source in sources)
             {

@@ -122,6 +122,40 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void DisplayPageKeepsItsChoicesAndNoControlOverlapsOrIsClipped()
+        {
+            SettingsTreeDialog dlg = Open("Display");
+            Control page = TestApp.Run(() => DialogTests.Find(dlg, "groupBoxDisplay").Parent);
+            Assert.Equal("", TestApp.Run(() => string.Join(" ", Overlaps(page))));
+            TestApp.Run(() =>
+            {
+                ((RadioButton)page.Controls.Find("rbModelsAsFills", true)[0]).Checked = true;
+                ((ComboBox)page.Controls.Find("cbFillColor", true)[0]).SelectedIndex = 4;
+                ((RadioButton)page.Controls.Find("rbWithPattern", true)[0]).Checked = true;
+                page.Controls.Find("tbScaleFactor", true)[0].Text = "5";
+            });
+            Close(dlg, "m_OkButton");
+
+            dlg = Open("Display");
+            Assert.Equal("True 0, 0, 255 True False 5", TestApp.Run(() => string.Join(" ", new object[] {
+                ((RadioButton)DialogTests.Find(dlg, "rbModelsAsFills")).Checked, ((ComboBox)DialogTests.Find(dlg, "cbFillColor")).SelectedItem,
+                ((RadioButton)DialogTests.Find(dlg, "rbWithPattern")).Checked, ((RadioButton)DialogTests.Find(dlg, "rbCrossHatch")).Checked,
+                DialogTests.Find(dlg, "tbScaleFactor").Text })));
+            Close(dlg, "m_CancelButton");
+        }
+
+        /// <summary>Controls that stick out of their parent or overlap a sibling, by name.</summary>
+        private static System.Collections.Generic.IEnumerable<string> Overlaps(Control parent)
+        {
+            Control[] children = parent.Controls.Cast<Control>().ToArray();
+            return children.Where(c => c.Dock == DockStyle.None && !new System.Drawing.Rectangle(System.Drawing.Point.Empty, parent.Size).Contains(c.Bounds))
+                .Select(c => c.Name + " out")
+                .Concat(children.SelectMany(c => children.Where(d => string.CompareOrdinal(c.Name, d.Name) < 0 && c.Bounds.IntersectsWith(d.Bounds))
+                    .Select(d => c.Name + "/" + d.Name)))
+                .Concat(children.SelectMany(Overlaps));
+        }
+
+        [Fact]
         public void StoreKeepsPartsAndStringsAcrossSaveAndLoad()
         {
             string file = Path.Combine(NewFolder(), "sub", "UserSettings.xml");
