@@ -47,6 +47,9 @@ namespace Elvora.Dwg
 
         public string Name { get; private set; }
 
+        /// <summary>The password the drawing is protected with; null for none.</summary>
+        public string Password { get; set; }
+
         public IList<DrawingLayer> Layers
         {
             get { return layers; }

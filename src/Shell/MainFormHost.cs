@@ -39,6 +39,7 @@ namespace Shell
             FileMenu.DropDownItems.Add(Resources.sInputFileName, null, delegate { string name = ""; InputNameDialog.Execute(Resources.sInputFileName, Resources.sEnterNewName, ref name); });
             FileMenu.DropDownItems.Add("Server Login...", null, delegate { ServerLogin(false); });
             FileMenu.DropDownItems.Add("Remove Stored Login...", null, delegate { ServerLogin(true); });
+            FileMenu.DropDownItems.Add("Drawing Password...", null, delegate { new Wizards.WizardController().Execute("Drawing", null); });
             FileMenu.DropDownItems.Add("Exit", null, delegate { Close(); });
             ToolsMenu.DropDownItems.Add(Resources.sSettings + "...", null, delegate { ShowSettings(); });
             ViewMenu.DropDownItems.Add("Pointer Input Settings...", null, delegate { PointerInputSettingsDlg.Execute(); });

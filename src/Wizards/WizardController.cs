@@ -36,14 +36,25 @@ namespace Wizards
 
         public override void GoNext()
         {
+            ShowFrame(FrameIndex + 1);
         }
 
         public override void GoPrevious()
         {
+            ShowFrame(FrameIndex - 1);
         }
 
+        /// <summary>Lists the layers of the active drawing.</summary>
         private void InitLayersTreeList()
         {
+            Elvora.Cad.View.CadView view = Elvora.Robur.Environment.Environment.App.ActiveDocument as Elvora.Cad.View.CadView;
+            if (view != null)
+            {
+                foreach (Elvora.Dwg.DrawingLayer layer in view.Document.Layers)
+                {
+                    _layersTree.Nodes.Add(layer.Name);
+                }
+            }
         }
 
         private void OpenHelp()

@@ -26,8 +26,8 @@ namespace Elvora.Robur.Controls
       }
 
       /// <summary>
-      /// A mismatch cancels validation, which keeps focus in the confirm box. The check is
-      /// case-sensitive and is skipped when protection is off.
+      /// A mismatch is told and cancels validation, which keeps focus in the confirm box. The
+      /// check is case-sensitive and is skipped when protection is off.
       /// </summary>
       private void tbPasswordConfirm_Validating(object sender, CancelEventArgs e)
       {
@@ -35,7 +35,10 @@ namespace Elvora.Robur.Controls
             return;
 
          if (tbPassword.Text != tbPasswordConfirm.Text)
+         {
             e.Cancel = true;
+            MessageBox.Show(Properties.Resources.sPasswordsNotMatched, cbPasswordProtection.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+         }
       }
 
       /// <summary>
