@@ -456,7 +456,7 @@ namespace CadViewSettings
 
         public string GetPath(object moniker)
         {
-            return "Рабочая среда/Элементы управления\\Поведение";
+            return "Рабочая среда/Элементы управления/Поведение";
         }
 
         /// <summary>
