@@ -415,6 +415,12 @@ namespace Elvora.Cad.View
         Drawing Document { get; }
     }
 
+    /// <summary>A window that shows a drawing's view.</summary>
+    public interface ICadViewForm
+    {
+        CadView CadView { get; }
+    }
+
     /// <summary>The compass mark the view draws in its corner while enabled.</summary>
     public class VisualOrientation
     {

@@ -1,9 +1,11 @@
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Cad.Pages;
 using Cad.Windows;
 using Elvora.Cad.View;
 using Elvora.Robur.UI;
+using Elvora.Robur.UserSettings;
 using Xunit;
 using Env = Elvora.Robur.Environment.Environment;
 
@@ -41,12 +43,14 @@ namespace Program.Tests
         internal static void TabMenu(DocumentWindowControl window, string text)
         {
             ClickTab(window, MouseButtons.Right);
-            TestApp.Run(() =>
+            ToolStripItem item = TestApp.Run(() =>
             {
                 ContextMenuStrip menu = (ContextMenuStrip)typeof(DocumentTabs).GetField("m_ContextMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Tabs);
-                menu.Items.Cast<ToolStripItem>().First(i => i.Text == text).PerformClick();
                 menu.Close();
+                return menu.Items.Cast<ToolStripItem>().First(i => i.Text == text);
             });
+            TestApp.Form.BeginInvoke(new System.Action(item.PerformClick));
+            TestApp.Run(() => { });
         }
 
         internal static DocumentWindowControl WindowOf(CadView view)
@@ -78,6 +82,37 @@ namespace Program.Tests
             Assert.True(back);
             Assert.True(TestApp.Run(() => one.IsDisposed && Env.App.Project.ActiveDocument == two));
             Assert.False(TestApp.Run(() => TestApp.Form.Documents.GetActiveDocument().GetDocuments.Contains(one)));
+        }
+
+        [Fact]
+        public void PageMenuRenamesEditsAndClosesOthersOrAllButAPageThatRefuses()
+        {
+            DocumentWindowControl[] pages = new[] { DrawingTests.OpenRoom(), DrawingTests.OpenRoom(), DrawingTests.OpenRoom() }.Select(WindowOf).ToArray();
+            PageWindowFrame refusing = (PageWindowFrame)pages[2].Tag;
+            System.ComponentModel.CancelEventHandler refuse = (sender, e) => e.Cancel = true;
+            refusing.Closing += refuse;
+
+            TabMenu(pages[1], "Rename");
+            InputNameDialog dlg = TestApp.WaitForForm<InputNameDialog>();
+            DialogTests.Type(dlg, "tbValue", "Ground floor");
+            DialogTests.Press(dlg, "OkAction");
+            TestApp.WaitFor(() => TestApp.Run(() => dlg.Visible) ? null : dlg);
+            TabMenu(pages[1], "Close others");
+            string[] left = TestApp.Run(() => TestApp.Form.Documents.GetActiveDocument().GetDocuments.Select(w => w.Text).ToArray());
+            int count = TestApp.Run(() => refusing.CountPages());
+            TabMenu(pages[2], "Edit");
+            int edited = TestApp.Run(() => refusing.GetActiveIndex());
+            object active = TestApp.Run(() => Env.App.ActiveDocument);
+            refusing.Closing -= refuse;
+            TabMenu(pages[1], "Close all");
+
+            Assert.Equal(new[] { "Ground floor", pages[2].Text }, left);
+            Assert.Equal(2, count);
+            Assert.Equal(1, edited);
+            Assert.Same(pages[2].CadView, active);
+            Assert.True(pages[0].IsDisposed);
+            Assert.Empty(TestApp.Run(() => TestApp.Form.Documents.GetActiveDocument().GetDocuments.ToArray()));
+            Assert.Null(TestApp.Run(() => Env.App.ActiveDocument));
         }
     }
 }

@@ -4,7 +4,9 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Elvora.ApplicationPlatform;
+using Elvora.Controls.Common;
 
+using Cad.Pages;
 using Cad.Tabs;
 using Cad.Windows;
 
@@ -141,6 +143,7 @@ namespace App.Tabs {
 		/// </summary>
 		public DocumentWindowControl CreateDocument(string a, string b, Elvora.ApplicationPlatform.Project c, bool e)  {
 			DocumentWindowControl window = new DocumentWindowControl(this, a, b, c);
+			window.Tag = new PageWindowFrame(new PageItem(), window, control);
 			window.Visible = false;
 			documents.Add(window);
 			control.Controls.Add(window);

@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using DocumentWindows;
+using System.Linq;
+using Cad.Windows;
 using PluginManagement;
 using Elvora.ApplicationPlatform;
 using Elvora.Controls;
@@ -22,7 +23,7 @@ namespace Cad.Pages
         private Control owner;
         private List<PluginRegistry.MenuEntry> leaders;
         private Elvora.Controls.Common.PageItem selectedPageItem;
-        private DocumentWindowForm windowForm;
+        private DocumentWindowControl windowForm;
         private object tag;
         private int index;
 
@@ -43,12 +44,17 @@ namespace Cad.Pages
         private bool bIsSubclassed;
         private bool bIsCreated;
 
+        private bool supportClose = true;
+        private bool supportRename = true;
+        private bool supportEdit = true;
+        private bool supportRemove = true;
+
         private ILayoutStorage layoutStorage;
 
         /// <summary>
         /// Only stores its references. No event wiring is done here.
         /// </summary>
-        public PageWindowFrame(Elvora.Controls.Common.PageItem pageItem, DocumentWindowForm windowForm, Control owner)
+        public PageWindowFrame(Elvora.Controls.Common.PageItem pageItem, DocumentWindowControl windowForm, Control owner)
         {
             this.owner = owner;
             this.selectedPageItem = pageItem;
@@ -60,10 +66,12 @@ namespace Cad.Pages
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
+                aftPageItemEdit += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
+                aftPageItemEdit -= value;
             }
         }
 
@@ -72,22 +80,42 @@ namespace Cad.Pages
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
+                fwdPageItemClick += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
+                fwdPageItemClick -= value;
             }
         }
 
+        /// <summary>
+        /// The page's tab text, which is its document window's caption.
+        /// </summary>
         public string Caption
         {
-            get { return null; }
-            set { }
+            get { return windowForm.Text; }
+            set { windowForm.Text = value; }
         }
 
+        /// <summary>
+        /// Closes the page's document window unless a Closing handler or the window itself keeps
+        /// it open.
+        /// </summary>
         public bool Close()
         {
-            return true;
+            if (!CanClose())
+            {
+                return false;
+            }
+            CancelEventArgs e = new CancelEventArgs();
+            OnClosing(e);
+            if (e.Cancel)
+            {
+                return false;
+            }
+            bIsClosed = windowForm.Close();
+            return bIsClosed;
         }
 
         /// <summary>
@@ -95,7 +123,7 @@ namespace Cad.Pages
         /// </summary>
         private bool CanClose()
         {
-            return true;
+            return !bIsClosed && SupportClose;
         }
 
         public event CancelEventHandler Closing
@@ -103,10 +131,12 @@ namespace Cad.Pages
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
+                aftClose += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
+                aftClose -= value;
             }
         }
 
@@ -136,7 +166,7 @@ namespace Cad.Pages
 
         public System.Windows.Forms.Control Control
         {
-            get { return null; }
+            get { return windowForm; }
         }
 
         public event CreateMenuEventHandler CreateMenu
@@ -144,10 +174,12 @@ namespace Cad.Pages
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
+                eventCreateMenu += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
+                eventCreateMenu -= value;
             }
         }
 
@@ -156,19 +188,33 @@ namespace Cad.Pages
         /// </summary>
         public void DoCreateMenu(CreateMenuEventArgs args)
         {
+            OnCreateMenu(args);
         }
 
         public Elvora.ApplicationPlatform.IFramableDocumentWindow Document
         {
-            get { return null; }
+            get { return windowForm; }
         }
 
+        /// <summary>
+        /// Asks for a new caption; an accepted one is set and AfterRename raised.
+        /// </summary>
         public void Rename()
         {
+            string name = Caption;
+            if (Elvora.Robur.UserSettings.InputNameDialog.Execute(Elvora.Robur.Properties.Resources.sRename, Elvora.Robur.Properties.Resources.sEnterNewName, ref name))
+            {
+                Caption = name;
+                OnAfterRename(EventArgs.Empty);
+            }
         }
 
         public void RefreshView()
         {
+            if (CadView != null)
+            {
+                CadView.Invalidate();
+            }
         }
 
         /// <summary>
@@ -176,61 +222,61 @@ namespace Cad.Pages
         /// </summary>
         public bool SupportClose
         {
-            get { return true; }
-            set { }
+            get { return supportClose; }
+            set { supportClose = value; }
         }
 
         public bool SupportRename
         {
-            get { return true; }
-            set { }
+            get { return supportRename; }
+            set { supportRename = value; }
         }
 
         public bool SupportEdit
         {
-            get { return true; }
-            set { }
+            get { return supportEdit; }
+            set { supportEdit = value; }
         }
 
         public bool SupportRemove
         {
-            get { return true; }
-            set { }
+            get { return supportRemove; }
+            set { supportRemove = value; }
         }
 
         public string UID
         {
-            get { return null; }
+            get { return windowForm.UID; }
         }
 
         public Elvora.Cad.View.CadView CadView
         {
-            get { return null; }
+            get { return windowForm.CadView; }
         }
 
         public object Tag
         {
-            get { return null; }
-            set { }
+            get { return tag; }
+            set { tag = value; }
         }
 
         /// <summary>
         /// The ISynchronizeInvoke members exist so that callers on other threads can marshal work
-        /// onto the thread of the frame.
+        /// onto the thread of the frame, which is the thread of its owner control.
         /// </summary>
         public IAsyncResult BeginInvoke(Delegate method, object[] args)
         {
-            return null;
+            return owner.BeginInvoke(method, args);
         }
 
         public object EndInvoke(IAsyncResult result)
         {
-            return null;
+            return owner.EndInvoke(result);
         }
 
         public object Invoke(Delegate method, object[] args)
         {
-            return null;
+            return owner.Invoke(method, args);
         }
 
         /// <summary>
@@ -239,17 +285,24 @@ namespace Cad.Pages
         /// </summary>
         public bool InvokeRequired
         {
-            get { return true; }
+            get { return owner.InvokeRequired; }
         }
 
         public IntPtr Handle
         {
-            get { return FieldCache.fieldimpl21; }
+            get { return windowForm.Handle; }
         }
 
+        /// <summary>
+        /// The entries of the page's tab menu, made on first use.
+        /// </summary>
         public List<PluginRegistry.MenuEntry> GetPageEntries()
         {
-            return null;
+            if (leaders == null)
+            {
+                DoCreateMenu(new CreateMenuEventArgs());
+            }
+            return leaders;
         }
 
         /// <summary>
@@ -259,10 +312,11 @@ namespace Cad.Pages
         {
             get
             {
-                return null;
+                return layoutStorage;
             }
             set
             {
+                layoutStorage = value;
             }
         }
 
@@ -271,10 +325,12 @@ namespace Cad.Pages
         /// </summary>
         public void SelectEntry(PluginRegistry.MenuEntry entry, bool selected)
         {
+            entry.Selected = selected;
         }
 
         public void RemoveEntry(PluginRegistry.MenuEntry entry)
         {
+            leaders.Remove(entry);
         }
 
         /// <summary>
@@ -282,6 +338,10 @@ namespace Cad.Pages
         /// </summary>
         private void OnClosing(CancelEventArgs e)
         {
+            if (aftClose != null)
+            {
+                aftClose(this, e);
+            }
         }
 
         private void OnRemoving(CancelEventArgs e)
@@ -290,10 +350,37 @@ namespace Cad.Pages
 
         public void OnAfterRename(EventArgs args)
         {
+            if (aftPageItemEdit != null)
+            {
+                aftPageItemEdit(this, args);
+            }
         }
 
+        /// <summary>
+        /// Puts the entries of the actions the page supports in the menu being made, then lets the
+        /// CreateMenu handlers add theirs; the page keeps them all as its entries.
+        /// </summary>
         private void OnCreateMenu(CreateMenuEventArgs args)
         {
+            if (SupportClose)
+            {
+                args.Entries.Add(new PluginRegistry.MenuEntry(Elvora.Robur.Properties.Resources.sClose, OnCloseMenu));
+                args.Entries.Add(new PluginRegistry.MenuEntry("Close all", OnCloseAllMenu));
+                args.Entries.Add(new PluginRegistry.MenuEntry("Close others", OnCloseOthersMenu));
+            }
+            if (SupportRename)
+            {
+                args.Entries.Add(new PluginRegistry.MenuEntry(Elvora.Robur.Properties.Resources.sRename, OnRenameMenu));
+            }
+            if (SupportEdit)
+            {
+                args.Entries.Add(new PluginRegistry.MenuEntry("Edit", OnEditMenu));
+            }
+            if (eventCreateMenu != null)
+            {
+                eventCreateMenu(this, args);
+            }
+            leaders = args.Entries;
         }
 
         /// <summary>
@@ -302,22 +389,56 @@ namespace Cad.Pages
         /// </summary>
         private void OnCloseMenu(object sender, MenuActionEventArgs e)
         {
+            Close();
         }
 
         private void OnCloseAllMenu(object sender, MenuActionEventArgs e)
         {
+            foreach (PageWindowFrame page in GetPages())
+            {
+                page.Close();
+            }
         }
 
         private void OnCloseOthersMenu(object sender, MenuActionEventArgs e)
         {
+            foreach (PageWindowFrame page in GetPages())
+            {
+                if (page != this)
+                {
+                    page.Close();
+                }
+            }
         }
 
         private void OnRenameMenu(object sender, MenuActionEventArgs e)
         {
+            Rename();
         }
 
+        /// <summary>
+        /// Editing is raised and the page's window becomes the active one, its view taking the
+        /// input.
+        /// </summary>
         private void OnEditMenu(object sender, MenuActionEventArgs e)
         {
+            if (fwdPageItemClick != null)
+            {
+                fwdPageItemClick(this, EventArgs.Empty);
+            }
+            windowForm.Activate();
+            if (CadView != null)
+            {
+                CadView.Focus();
+            }
+        }
+
+        /// <summary>
+        /// The frames of the pages in the tab set of this page's window, in tab order.
+        /// </summary>
+        private List<PageWindowFrame> GetPages()
+        {
+            return windowForm.GetDocument().GetDocuments.Select(window => (PageWindowFrame)window.Tag).ToList();
         }
 
         /// <summary>
@@ -325,12 +446,12 @@ namespace Cad.Pages
         /// </summary>
         public int CountPages()
         {
-            return 0;
+            return windowForm.GetDocument().TabCount;
         }
 
         public int GetActiveIndex()
         {
-            return 0;
+            return windowForm.GetDocument().GetDocuments.ToList().IndexOf(windowForm.GetDocument().ActiveDocument);
         }
     }
 }

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Elvora.Controls.Common;
 
 using App.Tabs;
+using Cad.Pages;
 using Cad.Tabs;
 using Cad.Windows;
 
@@ -101,8 +102,11 @@ namespace Elvora.Robur.UI
 			}
 		}
 
+		/// <summary>
+		/// Closes the window through its page frame, whose Closing handlers can keep it open.
+		/// </summary>
 		void mi_CloseWindow_Click(object sender, EventArgs e) {
-			m_ContextDocument.Close();
+			((PageWindowFrame)m_ContextDocument.Tag).Close();
 		}
 
 		/// <summary>
@@ -243,6 +247,7 @@ namespace Elvora.Robur.UI
 			}
 			m_ContextDocument = window;
 			if (e.Button == MouseButtons.Right) {
+				AddPageEntries((PageWindowFrame)window.Tag);
 				m_ContextMenu.Show(this, e.Location);
 			} else if (button == 1) {
 				mi_DetachWindow.PerformClick();
@@ -307,6 +312,25 @@ namespace Elvora.Robur.UI
 				x += tab.Bounds.Width + 2;
 			}
 			return list;
+		}
+
+		/// <summary>
+		/// Puts the page's own entries below the window items, those whose text the menu has
+		/// already standing for the same action.
+		/// </summary>
+		void AddPageEntries(PageWindowFrame page) {
+			while (m_ContextMenu.Items.Count > 3) {
+				m_ContextMenu.Items.RemoveAt(3);
+			}
+			m_ContextMenu.Items.Add(new ToolStripSeparator());
+			foreach (PluginManagement.PluginRegistry.MenuEntry entry in page.GetPageEntries()) {
+				if (entry.Text != mi_CloseWindow.Text) {
+					PluginManagement.PluginRegistry.MenuEntry item = entry;
+					ToolStripMenuItem menuItem = new ToolStripMenuItem(entry.Text, null, delegate { item.Execute(page); });
+					menuItem.Checked = entry.Selected;
+					m_ContextMenu.Items.Add(menuItem);
+				}
+			}
 		}
 
 		class Tab {

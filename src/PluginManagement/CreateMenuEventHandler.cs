@@ -1,0 +1,4 @@
+namespace PluginManagement
+{
+    internal delegate void CreateMenuEventHandler(object sender, CreateMenuEventArgs e);
+}
