@@ -7,7 +7,8 @@
 //   TEXT <layer> <x> <y> <text...>
 // Lines that are empty or start with '#' are skipped. CadView is a control that draws the entities
 // as lines, holds its rotation and view settings and a selection set. Each change of an entity goes
-// into the drawing's undo transactions.
+// into the drawing's undo transactions. All views draw with one set of view settings (grips of the
+// selection, selection frame and fill, multisampling) and one render driver: GDI+ smooths, GDI not.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -30,6 +31,15 @@ namespace Elvora.Dwg
     {
         public DwgException(string message) : base(message)
         {
+        }
+    }
+
+    public static class Helper
+    {
+        /// <summary>Reports an engine error to the user in a message box.</summary>
+        public static void ShowError(Exception error, IWin32Window owner)
+        {
+            MessageBox.Show(owner, error.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
     }
 
@@ -435,18 +445,28 @@ namespace Elvora.Cad.View
 
     /// <summary>
     /// Draws a drawing's entities on visible layers, turned by Rotation about the drawing's
-    /// centre and scaled to fit; a click selects the nearest entity (Ctrl adds to the selection).
+    /// centre and scaled to fit; a click selects the nearest entity (Ctrl adds to the selection),
+    /// a drag on empty ground draws a selection frame (to the right: what it contains, to the left:
+    /// what it touches). The selection shows its grips; a clicked grip is the selected one. All
+    /// views draw with the same view settings and render driver.
     /// </summary>
     public class CadView : Control, ICadView
     {
+        private static readonly List<CadView> views = new List<CadView>();
+        private static CadViewSettings viewSettings = new CadViewSettings();
+        private static ProgramDriver driver = ProgramDriver.Drivers[0];
         private readonly Drawing drawing;
         private readonly List<Entity> selection = new List<Entity>();
         private double rotation;
         private PointF centre;
         private float scale;
+        private Point? frameStart;
+        private Point frameEnd;
+        private PointF? hoverGrip, selectedGrip;
 
         public CadView(Drawing drawing)
         {
+            views.Add(this);
             this.drawing = drawing;
             VisualOrientation = new VisualOrientation(this);
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.UserPaint, true);
@@ -480,6 +500,54 @@ namespace Elvora.Cad.View
 
         public event EventHandler SelectionChanged;
 
+        /// <summary>The render driver of every view; a driver without multisampling draws unsmoothed.</summary>
+        public static string DriverName
+        {
+            get { return driver.Name; }
+            set
+            {
+                ProgramDriver next = ProgramDriver.Drivers.FirstOrDefault(d => d.Name == value);
+                if (next == null)
+                    throw new DwgException("There is no render driver " + value + ".");
+                driver = next;
+                views.ForEach(v => v.Restart());
+            }
+        }
+
+        public static bool IsMultisamplingAvailable
+        {
+            get { return driver.Multisampling; }
+        }
+
+        /// <summary>No driver is ever locked in this stand-in.</summary>
+        public static bool IsDriverLocked
+        {
+            get { return false; }
+        }
+
+        /// <summary>A copy of the settings the views draw with.</summary>
+        public static CadViewSettings GetViewSettings()
+        {
+            return Copy(viewSettings);
+        }
+
+        /// <summary>Every view draws again with a copy of the settings; multisampling the driver lacks is refused.</summary>
+        public static void SetViewSettings(CadViewSettings settings)
+        {
+            if (settings.Multisampling && !IsMultisamplingAvailable)
+                throw new DwgException("The render driver " + driver.Name + " has no multisampling.");
+            viewSettings = Copy(settings);
+            views.ForEach(v => v.Restart());
+        }
+
+        private static CadViewSettings Copy(CadViewSettings settings)
+        {
+            CadViewSettings copy = new CadViewSettings();
+            foreach (System.Reflection.PropertyInfo property in typeof(CadViewSettings).GetProperties())
+                property.SetValue(copy, property.GetValue(settings, null), null);
+            return copy;
+        }
+
         /// <summary>Starts drawing again with the current settings.</summary>
         public void Restart()
         {
@@ -490,6 +558,7 @@ namespace Elvora.Cad.View
         {
             selection.Clear();
             selection.AddRange(entities);
+            hoverGrip = selectedGrip = null;
             Invalidate();
             if (SelectionChanged != null)
                 SelectionChanged(this, EventArgs.Empty);
@@ -514,6 +583,27 @@ namespace Elvora.Cad.View
             }
         }
 
+        /// <summary>The points of the selected entities, where their grips are.</summary>
+        private IEnumerable<PointF> Grips
+        {
+            get { return selection.SelectMany(e => e.Points).Distinct(); }
+        }
+
+        private PointF? GripAt(Point location)
+        {
+            int half = 2 * viewSettings.GripSize + 1;
+            return Grips.Cast<PointF?>().FirstOrDefault(p =>
+            {
+                PointF s = ToScreen(p.Value.X, p.Value.Y);
+                return Math.Abs(s.X - location.X) <= half && Math.Abs(s.Y - location.Y) <= half;
+            });
+        }
+
+        private Rectangle Frame
+        {
+            get { return Rectangle.FromLTRB(Math.Min(frameStart.Value.X, frameEnd.X), Math.Min(frameStart.Value.Y, frameEnd.Y), Math.Max(frameStart.Value.X, frameEnd.X), Math.Max(frameStart.Value.Y, frameEnd.Y)); }
+        }
+
         private void Fit()
         {
             List<PointF> points = drawing.Entities.SelectMany(e => e.Points).ToList();
@@ -533,12 +623,29 @@ namespace Elvora.Cad.View
         {
             base.OnPaint(e);
             Fit();
-            e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
+            e.Graphics.SmoothingMode = viewSettings.Multisampling && IsMultisamplingAvailable ? SmoothingMode.AntiAlias : SmoothingMode.None;
             using (Pen pen = new Pen(ForeColor))
             using (Pen selected = new Pen(Color.DeepSkyBlue, 2))
             {
                 foreach (Entity entity in Visible)
                     entity.Draw(e.Graphics, this, selection.Contains(entity) ? selected : pen);
+            }
+
+            using (GripDrawing grips = new GripDrawing(viewSettings))
+            {
+                foreach (PointF p in Grips)
+                    grips.DrawGrip(new CadGripsPoint { Location = Point.Round(ToScreen(p.X, p.Y)), Highlighted = p == hoverGrip, Selected = p == selectedGrip }, e.Graphics);
+            }
+
+            if (frameStart != null && viewSettings.ShowFrame)
+            {
+                bool contains = frameEnd.X >= frameStart.Value.X;
+                Color color = (contains ? viewSettings.FrameContainsBackColor : viewSettings.FrameIntersectBackColor).ToColor();
+                if (viewSettings.FillFrame)
+                    using (Brush fill = new SolidBrush(Color.FromArgb(255 - viewSettings.FillTransparency, color)))
+                        e.Graphics.FillRectangle(fill, Frame);
+                using (Pen border = new Pen(color) { DashStyle = contains ? DashStyle.Solid : DashStyle.Dash })
+                    e.Graphics.DrawRectangle(border, Frame);
             }
 
             if (VisualOrientation.Enabled)
@@ -557,12 +664,182 @@ namespace Elvora.Cad.View
             if (e.Button != MouseButtons.Left)
                 return;
             Fit();
+            selectedGrip = GripAt(e.Location);
+            if (selectedGrip != null)
+            {
+                Invalidate();
+                return;
+            }
+
             Entity hit = Visible.OrderBy(x => x.Distance(this, e.Location)).FirstOrDefault(x => x.Distance(this, e.Location) <= 6);
             List<Entity> entities = (ModifierKeys & Keys.Control) != 0 ? new List<Entity>(selection) : new List<Entity>();
             if (hit != null && !entities.Remove(hit))
                 entities.Add(hit);
             Select(entities);
+            if (hit == null)
+                frameStart = frameEnd = e.Location;
         }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            PointF? grip = frameStart == null ? GripAt(e.Location) : null;
+            if (frameStart != null || grip != hoverGrip)
+            {
+                frameEnd = e.Location;
+                hoverGrip = grip;
+                Invalidate();
+            }
+        }
+
+        /// <summary>A frame dragged to the right selects what it contains, to the left what it touches.</summary>
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            if (frameStart == null)
+                return;
+            frameEnd = e.Location;
+            Rectangle frame = Frame;
+            Func<PointF, bool> inside = p => frame.Contains(Point.Round(ToScreen(p.X, p.Y)));
+            bool contains = frameEnd.X >= frameStart.Value.X;
+            frameStart = null;
+            if (frame.Width > 2 || frame.Height > 2)
+                Select(Visible.Where(x => contains ? x.Points.All(inside) : x.Points.Any(inside)).ToList());
+            Invalidate();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            views.Remove(this);
+            base.Dispose(disposing);
+        }
+    }
+
+    /// <summary>
+    /// What every CadView draws with: multisampling (smoothing), the grips of the selection and
+    /// the selection frame, its fill and colours.
+    /// </summary>
+    public class CadViewSettings
+    {
+        public CadViewSettings()
+        {
+            Multisampling = true;
+            GripSize = 2;
+            GripColor = new CadColor(0, 0, 255);
+            SelectedGripColor = new CadColor(255, 0, 0);
+            HighlightedGripColor = new CadColor(255, 0, 255);
+            GripBorderColor = new CadColor(255, 255, 255);
+            DynamicFrame = true;
+            ShowFrame = true;
+            FillFrame = true;
+            FillTransparency = 180;
+            FrameContainsBackColor = new CadColor(0, 0, 255);
+            FrameIntersectBackColor = new CadColor(0, 255, 0);
+        }
+
+        public bool Multisampling { get; set; }
+
+        /// <summary>1 to 4; a grip is a square of 4 x GripSize + 3 pixels.</summary>
+        public int GripSize { get; set; }
+
+        public CadColor GripColor { get; set; }
+
+        public CadColor SelectedGripColor { get; set; }
+
+        /// <summary>The colour of the grip under the mouse.</summary>
+        public CadColor HighlightedGripColor { get; set; }
+
+        public CadColor GripBorderColor { get; set; }
+
+        public bool LayerPickMode { get; set; }
+
+        public bool DynamicFrame { get; set; }
+
+        public bool ShowFrame { get; set; }
+
+        public bool FillFrame { get; set; }
+
+        /// <summary>0 (opaque) to 255 (clear): how much of the drawing shows through the frame's fill.</summary>
+        public int FillTransparency { get; set; }
+
+        /// <summary>The fill of a frame dragged to the right, which selects what it contains.</summary>
+        public CadColor FrameContainsBackColor { get; set; }
+
+        /// <summary>The fill of a frame dragged to the left, which selects what it touches.</summary>
+        public CadColor FrameIntersectBackColor { get; set; }
+    }
+
+    /// <summary>A render driver of the views: GDI+ smooths (multisampling), GDI does not.</summary>
+    public class ProgramDriver
+    {
+        public static readonly IList<ProgramDriver> Drivers = new[] { new ProgramDriver("GDI+", true), new ProgramDriver("GDI", false) };
+
+        private ProgramDriver(string name, bool multisampling)
+        {
+            Name = name;
+            Multisampling = multisampling;
+        }
+
+        public string Name { get; private set; }
+
+        public bool Multisampling { get; private set; }
+
+        public override string ToString()
+        {
+            return Name;
+        }
+    }
+
+    /// <summary>A grip to draw: where, and whether it is under the mouse or the selected one.</summary>
+    public class CadGripsPoint
+    {
+        public Point Location { get; set; }
+
+        public bool Highlighted { get; set; }
+
+        public bool Selected { get; set; }
+    }
+
+    /// <summary>Draws grips as squares of the settings' size and colours, with their border colour.</summary>
+    public class GripDrawing : IDisposable
+    {
+        private readonly CadViewSettings settings;
+        private readonly Pen border;
+
+        public GripDrawing(CadViewSettings settings)
+        {
+            this.settings = settings;
+            border = new Pen(settings.GripBorderColor.ToColor());
+        }
+
+        public void DrawGrip(CadGripsPoint grip, Graphics g)
+        {
+            int half = 2 * settings.GripSize + 1;
+            Rectangle box = new Rectangle(grip.Location.X - half, grip.Location.Y - half, 2 * half, 2 * half);
+            CadColor color = grip.Selected ? settings.SelectedGripColor : grip.Highlighted ? settings.HighlightedGripColor : settings.GripColor;
+            using (Brush brush = new SolidBrush(color.ToColor()))
+                g.FillRectangle(brush, box);
+            g.DrawRectangle(border, box);
+        }
+
+        public void Dispose()
+        {
+            border.Dispose();
+        }
+    }
+
+    /// <summary>What a right click does: act as Enter, open the context menu, or open it where there is one.</summary>
+    public enum ContextMenuBehavior
+    {
+        Entered,
+        ContextMenu,
+        ContextMenuIfSupported
+    }
+
+    /// <summary>How a layer is picked for selection.</summary>
+    public enum LayerSelectMode
+    {
+        Context
     }
 
     /// <summary>The layers of a drawing as property categories, each with its index.</summary>
@@ -580,6 +857,118 @@ namespace Elvora.Cad.View
         public ICollection<KeyValuePair<string, int>> GetPairCategoryInIndexCategory()
         {
             return categories;
+        }
+    }
+}
+
+namespace Elvora.Cad.Foundation
+{
+    /// <summary>A drawing colour given by its red, green and blue parts; equal parts, equal colours.</summary>
+    public class CadColor
+    {
+        public CadColor(int red, int green, int blue)
+        {
+            Red = red;
+            Green = green;
+            Blue = blue;
+        }
+
+        public int Red { get; private set; }
+
+        public int Green { get; private set; }
+
+        public int Blue { get; private set; }
+
+        public static implicit operator CadColor(Color color)
+        {
+            return new CadColor(color.R, color.G, color.B);
+        }
+
+        public Color ToColor()
+        {
+            return Color.FromArgb(Red, Green, Blue);
+        }
+
+        public override bool Equals(object obj)
+        {
+            CadColor other = obj as CadColor;
+            return other != null && other.Red == Red && other.Green == Green && other.Blue == Blue;
+        }
+
+        public override int GetHashCode()
+        {
+            return (Red << 16) | (Green << 8) | Blue;
+        }
+
+        public override string ToString()
+        {
+            return string.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}", Red, Green, Blue);
+        }
+    }
+}
+
+namespace Elvora.Cad.View
+{
+    /// <summary>
+    /// A drop-down list of drawing colours, each drawn as a swatch; a colour not in the list is
+    /// added when it is set. Identifier names the setting the colour belongs to.
+    /// </summary>
+    public class CadColorComboBox : ComboBox
+    {
+        public CadColorComboBox()
+        {
+            DropDownStyle = ComboBoxStyle.DropDownList;
+            DrawMode = DrawMode.OwnerDrawFixed;
+            foreach (Color color in new[] { Color.Red, Color.Yellow, Color.Lime, Color.Cyan, Color.Blue, Color.Magenta, Color.White, Color.Gray, Color.Black })
+            {
+                Items.Add((CadColor)color);
+            }
+        }
+
+        public event EventHandler ColorChanged;
+
+        public string Identifier { get; set; }
+
+        public CadColor SelectedCadColor
+        {
+            get { return SelectedItem as CadColor; }
+            set
+            {
+                if (value != null && !Items.Contains(value))
+                {
+                    Items.Add(value);
+                }
+
+                SelectedItem = value;
+            }
+        }
+
+        protected override void OnSelectedIndexChanged(EventArgs e)
+        {
+            base.OnSelectedIndexChanged(e);
+            if (ColorChanged != null)
+            {
+                ColorChanged(this, e);
+            }
+        }
+
+        protected override void OnDrawItem(DrawItemEventArgs e)
+        {
+            e.DrawBackground();
+            if (e.Index >= 0)
+            {
+                CadColor color = (CadColor)Items[e.Index];
+                Rectangle swatch = new Rectangle(e.Bounds.X + 2, e.Bounds.Y + 2, 20, e.Bounds.Height - 4);
+                using (Brush brush = new SolidBrush(color.ToColor()))
+                {
+                    e.Graphics.FillRectangle(brush, swatch);
+                }
+
+                e.Graphics.DrawRectangle(Pens.Black, swatch);
+                TextRenderer.DrawText(e.Graphics, color.ToString(), e.Font, new Point(swatch.Right + 4, e.Bounds.Y + 1), e.ForeColor);
+            }
+
+            e.DrawFocusRectangle();
         }
     }
 }

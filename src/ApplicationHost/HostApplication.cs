@@ -27,6 +27,7 @@ namespace ApplicationHost
             RootDataSave userSettings = new RootDataSave(RootDataSave.DefaultFileName);
             Elvora.ApplicationPlatform.Core.Environment.CurrentEnvironment.UserInterfaceManager.SaveBag.Set(typeof(IUserSettings).GUID, userSettings);
             userSettings.Register("Shared", SharedStgSettings.GetInstance());
+            userSettings.Register("View", CadViewSettings.ViewSettings.Instance);
             Environment.App = new RoburApplication(new ProjectHost(new Elvora.ApplicationPlatform.Project("Robur")));
             ApplicationLogger.AddListener(ErrorsListener.TaskLogListener.Primary);
             MainFormHost form = new MainFormHost();

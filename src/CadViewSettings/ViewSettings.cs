@@ -1,19 +1,25 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Globalization;
+using System.Reflection;
 
 using Elvora.Stg;
 using Elvora.ApplicationPlatform.UserSettings;
 
 using Elvora.Cad.View;
 using Elvora.Cad.Foundation;
+using Elvora.Robur.Properties;
 
 namespace CadViewSettings
 {
     /// <summary>
     /// Single shared holder of the view preferences. The same object is saved through
-    /// IStgSerializable and is also the only moniker handed to the settings dialog.
+    /// IStgSerializable and is the provider of the view's settings pages. The grips and selection
+    /// settings are the drawing views' own (CadViewSettings), handed to them by Save.
     /// </summary>
-    internal sealed class ViewSettings : IStgSerializable, IUserSettingsProvider
+    internal sealed class ViewSettings : Elvora.Cad.View.CadViewSettings, IStgSerializable, IUserSettingsProvider
     {
         /// <summary>
         /// Created once by the static initializer, so every caller shares one instance. The private
@@ -375,6 +381,30 @@ namespace CadViewSettings
                 m_SelectBehavior = value;
             }
         }
+        private bool m_ContextMenuEnabled = true;
+        public bool ContextMenuEnabled
+        {
+            get
+            {
+                return m_ContextMenuEnabled;
+            }
+            set
+            {
+                m_ContextMenuEnabled = value;
+            }
+        }
+        private bool m_MenuClickDurationEnabled = true;
+        public bool MenuClickDurationEnabled
+        {
+            get
+            {
+                return m_MenuClickDurationEnabled;
+            }
+            set
+            {
+                m_MenuClickDurationEnabled = value;
+            }
+        }
         private bool m_DoubleClickEnabled = false;
         public bool DoubleClickEnabled
         {
@@ -428,15 +458,53 @@ namespace CadViewSettings
             }
         }
 
-        #region IStgSerializable Members
-
-        public void SaveToStg(StgNode node)
+        /// <summary>
+        /// Hands the grips and selection settings to the drawing views. Multisampling is the driver
+        /// page's, set on the views directly, so it is taken from them, as far as their driver has it.
+        /// </summary>
+        public void Save()
         {
+            Multisampling = CadView.GetViewSettings().Multisampling && CadView.IsMultisamplingAvailable;
+            CadView.SetViewSettings(this);
         }
 
+        #region IStgSerializable Members
+
+        /// <summary>
+        /// Each settable property is kept under its name, a colour as its ARGB value; the render
+        /// driver and multisampling are kept as the drawing views have them.
+        /// </summary>
+        public void SaveToStg(StgNode node)
+        {
+            Multisampling = CadView.GetViewSettings().Multisampling;
+            node.SetAttributeString("DriverName", CadView.DriverName);
+            foreach (PropertyInfo property in GetType().GetProperties())
+            {
+                object value = property.CanWrite ? property.GetValue(this, null) : null;
+                if (value != null)
+                {
+                    node.SetAttributeString(property.Name, value is CadColor ? ((CadColor)value).ToColor().ToArgb().ToString(CultureInfo.InvariantCulture)
+                        : TypeDescriptor.GetConverter(property.PropertyType).ConvertToInvariantString(value));
+                }
+            }
+        }
+
+        /// <summary>A value missing from the node keeps the one set before; the drawing views take the result.</summary>
         public void LoadFromStg(StgNode node)
         {
-           
+            foreach (PropertyInfo property in GetType().GetProperties())
+            {
+                string text = node.GetAttributeString(property.Name);
+                if (property.CanWrite && text != null)
+                {
+                    property.SetValue(this, property.PropertyType == typeof(CadColor) ? (CadColor)Color.FromArgb(int.Parse(text, CultureInfo.InvariantCulture))
+                        : TypeDescriptor.GetConverter(property.PropertyType).ConvertFromInvariantString(text), null);
+                }
+            }
+
+            CadView.DriverName = node.GetAttributeString("DriverName") ?? CadView.DriverName;
+            Multisampling = Multisampling && CadView.IsMultisamplingAvailable;
+            CadView.SetViewSettings(this);
         }
 
         #endregion
@@ -449,14 +517,17 @@ namespace CadViewSettings
         /// <returns></returns>
         public IEnumerable GetMonikers()
         {
-            // The provider exposes exactly one moniker, itself. GetPath, GetSortOrder and
-            // CreatePanel therefore ignore their moniker argument.
+            // The behaviour page's moniker is the provider itself; the driver, grips and selection
+            // pages are named by their titles. GetSortOrder ignores the moniker.
             yield return this;
+            yield return Resources.sDriver;
+            yield return Resources.sGrips;
+            yield return Resources.sSelectMode;
         }
 
         public string GetPath(object moniker)
         {
-            return "Рабочая среда/Элементы управления\\Поведение";
+            return moniker == this ? "Рабочая среда/Элементы управления/Поведение" : Resources.sCadView + "/" + moniker;
         }
 
         /// <summary>
@@ -471,7 +542,22 @@ namespace CadViewSettings
         public UserSettingsPanel CreatePanel(object moniker)
         {
             // Each call builds a new panel bound to this instance. Edits reach these properties
-            // only when that panel's OnCommit runs.
+            // only when that panel's OnCommit runs, picked colours at once.
+            if (Equals(moniker, Resources.sDriver))
+            {
+                return new Elvora.Robur.UserSettings.CadViewDriverFrame();
+            }
+
+            if (Equals(moniker, Resources.sGrips))
+            {
+                return new Elvora.Robur.UserSettings.CadViewGripsFrame(this);
+            }
+
+            if (Equals(moniker, Resources.sSelectMode))
+            {
+                return new Elvora.Robur.UserSettings.CadViewSelectModeFrame(this);
+            }
+
             return new Elvora.Robur.UserSettings.CadViewWindowsNormality(this);
         }
 

@@ -25,11 +25,11 @@ namespace SettingsRegistry
 
             // The order here is the order entries are added; the tree later sorts by sort order,
             // then name. The providers are the parts kept in the user settings store, so what the
-            // pages commit is what the store saves. The drawing-view settings join here as
-            // store.Register("View", ViewSettings.Instance) once CadViewSettings compiles.
+            // pages commit is what the store saves.
             RootDataSave store = RootDataSave.Current;
             object[] sources = new object[] { store.GetPart<ProjectSettingsProvider>("Project"), store.GetPart<ProxyUserSettings>("Proxy"),
-                store.GetPart<UserLayoutSettings>("Layout"), store.GetPart<CommonProjectEnvironmentSettings>("CommonProjectEnvironment") };
+                store.GetPart<UserLayoutSettings>("Layout"), store.GetPart<CommonProjectEnvironmentSettings>("CommonProjectEnvironment"),
+                store.Register("View", CadViewSettings.ViewSettings.Instance) };
 
             foreach (object source in sources)
             {

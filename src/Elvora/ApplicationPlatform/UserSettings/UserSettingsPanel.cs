@@ -1,5 +1,9 @@
 using System;
+using System.Collections;
+using System.Linq;
 using System.Windows.Forms;
+using Elvora.Cad.Foundation;
+using Elvora.Cad.View;
 
 namespace Elvora.ApplicationPlatform.UserSettings
 {
@@ -21,6 +25,30 @@ namespace Elvora.ApplicationPlatform.UserSettings
         protected internal virtual bool OnCommit(CommitEventArgs e)
         {
             return true;
+        }
+
+        /// <summary>Shows in the combo the colour the settings hold under the combo's identifier.</summary>
+        protected void UpdateColor(object settings, CadColorComboBox combo)
+        {
+            combo.SelectedCadColor = (CadColor)settings.GetType().GetProperty(combo.Identifier).GetValue(settings, null);
+        }
+
+        /// <summary>The render drivers of the drawing views.</summary>
+        protected ArrayList GetDrivers()
+        {
+            return new ArrayList(ProgramDriver.Drivers.ToList());
+        }
+
+        /// <summary>The render driver the drawing views use.</summary>
+        protected ProgramDriver GetDriver()
+        {
+            return ProgramDriver.Drivers.First(d => d.Name == CadView.DriverName);
+        }
+
+        /// <summary>Whether the drawing views' render driver may not be changed now.</summary>
+        protected bool ActiveDriverLocked
+        {
+            get { return CadView.IsDriverLocked; }
         }
 
         /// <summary>

@@ -72,9 +72,11 @@ namespace Elvora.Robur.UserSettings
             e.Graphics.Clear(this.pGripsSize.BackColor);
             CadGripsPoint cadGripsPoint = new CadGripsPoint();
             cadGripsPoint.Location = new Point(32, 32);
-            // The preview draws with the current user settings, not m_Settings, so colour choices
-            // made on this page and not yet saved may not show.
-            using (GripDrawing gripDrawing = new GripDrawing(Settings.CurrentUserSettings.GetSettings() as Elvora.Cad.View.CadViewSettings))
+            // The preview draws with the drawing views' settings, not m_Settings, so colour choices
+            // made on this page and not yet saved may not show; the size is the slider's.
+            Elvora.Cad.View.CadViewSettings viewSettings = CadView.GetViewSettings();
+            viewSettings.GripSize = this.trackGripSize.Value;
+            using (GripDrawing gripDrawing = new GripDrawing(viewSettings))
             {
                 gripDrawing.DrawGrip(cadGripsPoint, e.Graphics);
             }

@@ -12,11 +12,11 @@ namespace Elvora.Robur.UserSettings
         public CadViewSelectModeFrame(ViewSettings settings)
         {
             this.InitializeComponent();
-            // Unlike the grips page, Settings is assigned before the identifiers are set, so
-            // UpdateColor runs while both combos still have no identifier.
-            this.Settings = settings;
+            // Assigned after the identifiers are set, because the setter's UpdateColor calls need
+            // them to find each colour.
             this.cContains.Identifier = "FrameContainsBackColor";
             this.cIntersect.Identifier = "FrameIntersectBackColor";
+            this.Settings = settings;
         }
 
         public ViewSettings Settings

@@ -60,8 +60,8 @@ namespace Elvora.Robur.UserSettings
 
         protected internal override void OnInit(EventArgs e)
         {
-            this.cbUseContextMenu.Checked = Settings.SnapToGrid;
-            this.cbUseMenuClickDuration.Checked = Settings.ShowRulers;
+            this.cbUseContextMenu.Checked = Settings.ContextMenuEnabled;
+            this.cbUseMenuClickDuration.Checked = Settings.MenuClickDurationEnabled;
             this.cbUseDoubleClick.Checked = Settings.DoubleClickEnabled;
             this.tbMenuClickDuration.Text = Settings.MenuClickDuration.ToString();
 
@@ -74,7 +74,7 @@ namespace Elvora.Robur.UserSettings
 
             // A value that has no case here leaves every radio button in that group unchecked.
             // This group and the unselect group have no ContextMenuIfSupported option.
-            switch (Settings.RightClickBehavior)
+            switch (Settings.SelectBehavior)
             {
                 case ContextMenuBehavior.Entered:
                     smEnter.Checked = true;
@@ -84,7 +84,7 @@ namespace Elvora.Robur.UserSettings
                     break;
             }
 
-            switch (Settings.SelectBehavior)
+            switch (Settings.RightClickBehavior)
             {
                 case ContextMenuBehavior.Entered:
                     cmEnter.Checked = true;
@@ -110,8 +110,8 @@ namespace Elvora.Robur.UserSettings
 
         protected internal override bool OnCommit(CommitEventArgs e)
         {
-            Settings.SnapToGrid = this.cbUseContextMenu.Checked;
-            Settings.ShowRulers = this.cbUseMenuClickDuration.Checked;
+            Settings.ContextMenuEnabled = this.cbUseContextMenu.Checked;
+            Settings.MenuClickDurationEnabled = this.cbUseMenuClickDuration.Checked;
             Settings.DoubleClickEnabled = this.cbUseDoubleClick.Checked;
             // int.Parse throws on empty or non-digit text, so this relies on the Validating
             // handler having rejected such input. MaxLength 6 caps the text at 999999, which
@@ -126,15 +126,15 @@ namespace Elvora.Robur.UserSettings
 
             // Radio buttons in one GroupBox are mutually exclusive, so at most one of these
             // assignments applies.
-            if (cmContext.Checked == true) Settings.SelectBehavior = ContextMenuBehavior.ContextMenu;
-            if (cmEnter.Checked == true) Settings.SelectBehavior = ContextMenuBehavior.Entered;
-            if (cmContextIfSupported.Checked == true) Settings.SelectBehavior = ContextMenuBehavior.ContextMenuIfSupported;
+            if (cmContext.Checked == true) Settings.RightClickBehavior = ContextMenuBehavior.ContextMenu;
+            if (cmEnter.Checked == true) Settings.RightClickBehavior = ContextMenuBehavior.Entered;
+            if (cmContextIfSupported.Checked == true) Settings.RightClickBehavior = ContextMenuBehavior.ContextMenuIfSupported;
 
             if (usmContext.Checked == true) Settings.UnselectBehavior = ContextMenuBehavior.ContextMenu;
             if (usmEnter.Checked == true) Settings.UnselectBehavior = ContextMenuBehavior.Entered;
 
-            if (smContext.Checked == true)  Settings.RightClickBehavior = ContextMenuBehavior.ContextMenu;
-            if (smEnter.Checked == true) Settings.RightClickBehavior = ContextMenuBehavior.Entered;
+            if (smContext.Checked == true)  Settings.SelectBehavior = ContextMenuBehavior.ContextMenu;
+            if (smEnter.Checked == true) Settings.SelectBehavior = ContextMenuBehavior.Entered;
 
             return true;
         }
@@ -325,7 +325,7 @@ namespace Elvora.Robur.UserSettings
             // 
             this.gbUnselectMode.Controls.Add(this.usmContext);
             this.gbUnselectMode.Controls.Add(this.usmEnter);
-            this.gbUnselectMode.Location = new System.Drawing.Point(345, 143);
+            this.gbUnselectMode.Location = new System.Drawing.Point(345, 166);
             this.gbUnselectMode.Name = "gbUnselectMode";
             this.gbUnselectMode.Size = new System.Drawing.Size(337, 69);
             this.gbUnselectMode.TabIndex = 3;
@@ -362,7 +362,7 @@ namespace Elvora.Robur.UserSettings
             this.gbCommandMode.Controls.Add(this.cmEnter);
             this.gbCommandMode.Location = new System.Drawing.Point(345, 74);
             this.gbCommandMode.Name = "gbCommandMode";
-            this.gbCommandMode.Size = new System.Drawing.Size(337, 69);
+            this.gbCommandMode.Size = new System.Drawing.Size(337, 92);
             this.gbCommandMode.TabIndex = 3;
             this.gbCommandMode.TabStop = false;
             this.gbCommandMode.Text = Resources.StringResources.GroupBoxRMBinCommandMode;
@@ -402,6 +402,7 @@ namespace Elvora.Robur.UserSettings
             // 
             // CadViewWindowsNormality
             // 
+            this.Size = new System.Drawing.Size(700, 250);
             this.Controls.Add(this.gbRightButtonSettings);
             this.Controls.Add(this.gbSelectMode);
             this.Controls.Add(this.gbCommandMode);
