@@ -7,8 +7,10 @@
 //   TEXT <layer> <x> <y> <text...>
 // Lines that are empty or start with '#' are skipped. CadView is a control that draws the entities
 // as lines, holds its rotation and view settings and a selection set. Each change of an entity goes
-// into the drawing's undo transactions. All views draw with one set of view settings (grips of the
-// selection, selection frame and fill, multisampling) and one render driver: GDI+ smooths, GDI not.
+// into the drawing's undo transactions. Drawing colours (CadColor) are red, green and blue parts,
+// picked in a CadColorComboBox; the layer standards table (Elvora.Dwg.Smt) is a fixed short list.
+// All views draw with one set of view settings (grips of the selection, selection frame and fill,
+// multisampling) and one render driver: GDI+ smooths, GDI not.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -55,6 +57,9 @@ namespace Elvora.Dwg
         }
 
         public string Name { get; private set; }
+
+        /// <summary>The password the drawing is protected with; null for none.</summary>
+        public string Password { get; set; }
 
         public IList<DrawingLayer> Layers
         {
@@ -970,5 +975,46 @@ namespace Elvora.Cad.View
 
             e.DrawFocusRectangle();
         }
+    }
+
+    /// <summary>A 3D drawing canvas; a legend canvas only shows the legend of another one.</summary>
+    public class Panel3d : Control
+    {
+        public bool LegendCanvas { get; set; }
+    }
+}
+
+namespace Elvora.Dwg.Smt
+{
+    /// <summary>
+    /// A row of the engine's layer standards table: what a layer holds and the field it belongs to.
+    /// </summary>
+    public class LayerStandard
+    {
+        private static readonly LayerStandard[] standards =
+        {
+            new LayerStandard("Axes", "Layout"),
+            new LayerStandard("Walls", "Model"),
+            new LayerStandard("Openings", "Model"),
+            new LayerStandard("Dimensions", "Annotation"),
+            new LayerStandard("Text", "Annotation"),
+            new LayerStandard("Hatching", "Annotation"),
+        };
+
+        private LayerStandard(string description, string field)
+        {
+            DescriptionStandard = description;
+            this.field = field;
+        }
+
+        /// <summary>The standards table.</summary>
+        public static IList<LayerStandard> Standards
+        {
+            get { return standards; }
+        }
+
+        public string DescriptionStandard { get; private set; }
+
+        public string field { get; private set; }
     }
 }
