@@ -201,7 +201,7 @@ namespace Elvora.Robur.UI
 			using (StringFormat format = new StringFormat { LineAlignment = StringAlignment.Center, Trimming = StringTrimming.EllipsisCharacter, FormatFlags = StringFormatFlags.NoWrap }) {
 				g.DrawString(window.Text, active ? bold : Font, active ? ActiveTextBrush : InactiveTextBrush, text, format);
 			}
-			if (active || hilighted) {
+			if ((active || hilighted) && rect.Width > 3 * ICON_BUTTON_WIDTH) {
 				Rectangle detach = new Rectangle(rect.Right - 2 * ICON_BUTTON_WIDTH, rect.Y + (rect.Height - ICON_BUTTON_WIDTH) / 2, ICON_BUTTON_WIDTH, ICON_BUTTON_WIDTH);
 				Rectangle close = detach;
 				close.Offset(ICON_BUTTON_WIDTH, 0);
@@ -260,14 +260,15 @@ namespace Elvora.Robur.UI
 		
 		/// <summary>
 		/// C# requires button to be assigned on every return path, including when no document is
-		/// found. It is 1 on the detach button, 2 on the close button, else 0.
+		/// found. It is 1 on the detach button, 2 on the close button, else 0; a tab squeezed too
+		/// narrow shows no buttons.
 		/// </summary>
 		DocumentWindowControl GetDocumentAtPoint(Point pt, out int button) {
 			button = 0;
 			using (Graphics g = CreateGraphics()) {
 				foreach (Tab tab in LayoutTabs(g)) {
 					if (tab.Bounds.Contains(pt)) {
-						int fromRight = tab.Bounds.Right - pt.X;
+						int fromRight = tab.Bounds.Width > 3 * ICON_BUTTON_WIDTH ? tab.Bounds.Right - pt.X : int.MaxValue;
 						button = fromRight < ICON_BUTTON_WIDTH ? 2 : fromRight < 2 * ICON_BUTTON_WIDTH ? 1 : 0;
 						return tab.Window;
 					}
