@@ -24,16 +24,18 @@ namespace DockWindows
 		{
             this.devilApp = devilApp;
 			this.windowId = windowId;
+			this.windowInfo = windowInfo;
 
             isVisible = false;
             this.defaultDocking = defaultDocking;
+            dockingFrame = defaultDocking;
 		}
 
 		public RecordInfo Descriptor
 		{
 			get
 			{
-				return null;
+				return windowInfo;
 			}
 		}
 
@@ -41,29 +43,45 @@ namespace DockWindows
 		{
 			get
 			{
-				return null;
+				return windowInfo.Title;
 			}
 		}
 
+		/// <summary>
+		/// Whether the window has its tab in its docking area.
+		/// </summary>
 		public bool IsVisible
 		{
 			get
 			{
-				return true;
+				return isVisible;
 			}
 			set
 			{
+				isVisible = value;
+				if (value)
+				{
+					Panel.ShowWindow(this);
+				}
+				else
+				{
+					Panel.HideWindow(this);
+				}
 			}
 		}
 
+		/// <summary>
+		/// The side the window is docked to; setting it moves the window there.
+		/// </summary>
 		public ToolWindowDocking DockingFrame
 		{
 			get
 			{
-				return FieldCache.fieldimpl32;
+				return dockingFrame;
 			}
 			set
 			{
+				Dock(value);
 			}
 		}
 
@@ -71,10 +89,11 @@ namespace DockWindows
 		{
 			get
 			{
-				return true;
+				return isFloating;
 			}
 			set
 			{
+				isFloating = value;
 			}
 		}
 
@@ -98,21 +117,27 @@ namespace DockWindows
 		{
 			get
 			{
-				return null;
+				return tooltip ?? Title;
 			}
 		}
 
+		/// <summary>
+		/// The window's content once made, else null.
+		/// </summary>
 		public Control UserControl
 		{
 			get
 			{
-				return null;
+				return control;
 			}
 		}
 
+		/// <summary>
+		/// The window's content, made from its descriptor on first use.
+		/// </summary>
 		public Control GetControl()
 		{
-			return null;
+			return control ?? (control = windowInfo.CreateControl());
 		}
 
 		public bool CanActivate(DieselEngine engine)
@@ -120,19 +145,36 @@ namespace DockWindows
 			return true;
 		}
 
+		/// <summary>
+		/// Shows the window as the open tab of its area, unfolding the area.
+		/// </summary>
 		public void Activate(DieselEngine engine)
 		{
+			IsVisible = true;
+			Panel.Expand();
 		}
 
+		/// <summary>
+		/// Moves the window to the area of the side; a shown window is shown there.
+		/// </summary>
 		public void Dock(ToolWindowDocking docking)
 		{
+			if (isVisible)
+			{
+				Panel.HideWindow(this);
+			}
+			dockingFrame = docking;
+			if (isVisible)
+			{
+				Panel.ShowWindow(this);
+			}
 		}
 
 		public DockingArea Panel
 		{
 			get
 			{
-				return null;
+				return devilApp.GetArea(dockingFrame);
 			}
 		}
 
@@ -163,6 +205,8 @@ namespace DockWindows
         private string tooltip;
 
         private ToolWindowDocking defaultDocking;
+
+        private ToolWindowDocking dockingFrame;
 
         private bool isVisible = false;
 

@@ -1,24 +1,26 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using CommonWindows;
 using Elvora.Cad.View;
 using Elvora.Robur.Controls;
 using Elvora.Robur.Environment;
 using Elvora.Robur.Properties;
 using ObjectInspectors;
+using Records;
+using Elvora.Robur.UI;
 using Env = Elvora.Robur.Environment.Environment;
 
 namespace Shell
 {
     /// <summary>
-    /// The tool windows of the active drawing: History, Layers, Object inspector and Errors, each shown as
-    /// a tab of an area at the main window's right or bottom side from the View menu, and the
+    /// The tool windows of the active drawing: History, Layers, Object inspector and Errors, each
+    /// docked at the main window's right or bottom side and shown from the View menu, and the
     /// drawing view's orientation dialog.
     /// </summary>
     internal class DrawingPanels
     {
-        private readonly TabControl side = new TabControl { Dock = DockStyle.Right, Width = 320, Visible = false };
-        private readonly TabControl bottom = new TabControl { Dock = DockStyle.Bottom, Height = 180, Visible = false };
+        private readonly CommonWindowManager windows;
         private readonly HashSet<CadView> views = new HashSet<CadView>();
         private HistoryForm history;
         private LayerVisibilityForm layers;
@@ -27,16 +29,16 @@ namespace Shell
 
         public DrawingPanels(MainFormHost form)
         {
-            int index = form.Controls.GetChildIndex(form.DocumentArea) + 1;
-            form.Controls.Add(bottom);
-            form.Controls.SetChildIndex(bottom, index);
-            form.Controls.Add(side);
-            form.Controls.SetChildIndex(side, index);
-
-            form.ViewMenu.DropDownItems.Add(Resources.sHistory, null, delegate { Show(side, Resources.sHistory, History); });
-            form.ViewMenu.DropDownItems.Add("Layers", null, delegate { Show(side, "Layers", Layers); });
-            form.ViewMenu.DropDownItems.Add("Object inspector", null, delegate { Show(side, "Object inspector", InspectorPage); });
-            form.ViewMenu.DropDownItems.Add("Errors", null, delegate { Show(bottom, "Errors", Errors); });
+            windows = form.Windows;
+            windows.Add("History", new RecordInfo(Resources.sHistory, () => History), ToolWindowDocking.Right);
+            windows.Add("Layers", new RecordInfo("Layers", () => Layers), ToolWindowDocking.Right);
+            windows.Add("ObjectInspector", new RecordInfo("Object inspector", () => InspectorPage), ToolWindowDocking.Right);
+            windows.Add("EventLog", new RecordInfo("Errors", () => Errors), ToolWindowDocking.Bottom);
+            foreach (ICommonWindow window in windows.Windows.Values)
+            {
+                ICommonWindow shown = window;
+                form.ViewMenu.DropDownItems.Add(window.Title, null, delegate { shown.Activate(null); });
+            }
             form.ViewMenu.DropDownItems.Add("Orientation...", null, delegate
             {
                 CadView view = Env.App.ActiveDocument as CadView;
@@ -89,26 +91,13 @@ namespace Shell
             }
         }
 
-        private static void Show(TabControl area, string title, Control panel)
-        {
-            TabPage page = area.TabPages.Cast<TabPage>().FirstOrDefault(p => p.Controls.Contains(panel));
-            if (page == null)
-            {
-                page = new TabPage(title);
-                panel.Dock = DockStyle.Fill;
-                page.Controls.Add(panel);
-                area.TabPages.Add(page);
-            }
-
-            area.Visible = true;
-            area.SelectedTab = page;
-        }
-
         /// <summary>
-        /// The selection of each drawing shown goes to the inspector; the layer tree is read again.
+        /// The selection of each drawing shown goes to the inspector; the layer tree is read again;
+        /// the areas that auto-hide fold.
         /// </summary>
         private void OnActiveDocumentChanged()
         {
+            windows.OnDieselStarting();
             CadView view = Env.App.ActiveDocument as CadView;
             if (view != null && views.Add(view))
                 view.SelectionChanged += delegate { Inspector.SetSource(view.Selection); };

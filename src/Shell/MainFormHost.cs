@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Menus;
 using Cad.Tabs;
+using CommonWindows;
 using Elvora.Robur.Controls;
 using Elvora.Robur.Controls.Model;
 using Elvora.Robur.UserSettings;
@@ -28,6 +29,7 @@ namespace Shell
             DocumentArea = new Panel { Dock = DockStyle.Fill };
             Controls.Add(DocumentArea);
             Documents = new DocumentTabController(DocumentArea);
+            Windows = new CommonWindowManager(this);
 
             MainMenu = new ShortcutMenuStrip();
             FileMenu = AddMenu("File");
@@ -68,6 +70,9 @@ namespace Shell
 
         /// <summary>The document tabs and the tab groups of the document area.</summary>
         public DocumentTabController Documents { get; private set; }
+
+        /// <summary>The tool windows and the docking areas at the sides that hold them.</summary>
+        public CommonWindowManager Windows { get; private set; }
 
         /// <summary>The tool windows of the active drawing.</summary>
         public DrawingPanels Panels { get; private set; }

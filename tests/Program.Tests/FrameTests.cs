@@ -53,6 +53,31 @@ namespace Program.Tests
             TestApp.Run(() => { });
         }
 
+        /// <summary>Clicks the docking area at the tab of the window, or at one of its caption's buttons.</summary>
+        private static void ClickArea(Docking.DockingArea area, string windowOrButton, MouseButtons button = MouseButtons.Left)
+        {
+            TestApp.Run(() =>
+            {
+                System.Drawing.Point at = System.Drawing.Point.Empty;
+                PropertyInfo bounds = typeof(Docking.DockingArea).GetProperty(windowOrButton, BindingFlags.Instance | BindingFlags.NonPublic);
+                if (bounds != null)
+                {
+                    System.Drawing.Rectangle r = (System.Drawing.Rectangle)bounds.GetValue(area);
+                    at = new System.Drawing.Point(r.X + r.Width / 2, r.Y + r.Height / 2);
+                }
+                else
+                {
+                    MethodInfo tab = typeof(Docking.DockingArea).GetMethod("GetTab", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(System.Drawing.Point) }, null);
+                    for (int y = 0; y < area.Height && at.IsEmpty; y += 4)
+                        for (int x = 0; x < area.Width && at.IsEmpty; x += 4)
+                            if (tab.Invoke(area, new object[] { new System.Drawing.Point(x, y) }) is DockWindows.WindowEntry w && w.Title == windowOrButton)
+                                at = new System.Drawing.Point(x + 2, y + 2);
+                }
+                typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(area, new object[] { new MouseEventArgs(button, 1, at.X, at.Y, 0) });
+            });
+        }
+
         internal static DocumentWindowControl WindowOf(CadView view)
         {
             return (DocumentWindowControl)view.Parent;
@@ -113,6 +138,37 @@ namespace Program.Tests
             Assert.True(pages[0].IsDisposed);
             Assert.Empty(TestApp.Run(() => TestApp.Form.Documents.GetActiveDocument().GetDocuments.ToArray()));
             Assert.Null(TestApp.Run(() => Env.App.ActiveDocument));
+        }
+
+        [Fact]
+        public void ToolWindowsSwitchByTabFoldWhenAutoHiddenStayWhenPinnedCloseAndMove()
+        {
+            Docking.DockingArea right = TestApp.Form.Windows.GetArea(ToolWindowDocking.Right), bottom = TestApp.Form.Windows.GetArea(ToolWindowDocking.Bottom);
+            Control history = TestApp.Form.Panels.History, layers = TestApp.Form.Panels.Layers;
+            System.Func<string> seen = () => TestApp.Run(() => (history.Visible ? "H" : "-") + (layers.Visible ? "L" : "-") + (right.Width > 200 ? " open" : " folded"));
+            TestApp.Run(() => { TestApp.Menu("View", "History").PerformClick(); TestApp.Menu("View", "Layers").PerformClick(); });
+
+            string opened = seen();
+            ClickArea(right, "History");
+            string switched = seen();
+            ClickArea(right, "HideButtonBounds");
+            string autoHidden = seen();
+            ClickArea(right, "Layers");
+            string unfolded = seen();
+            DrawingTests.OpenRoom();
+            string foldedByWork = seen();
+            ClickArea(right, "Layers");
+            ClickArea(right, "HideButtonBounds");
+            DrawingTests.OpenRoom();
+            string pinned = seen();
+            ClickArea(right, "CloseButtonBounds");
+            string closed = seen();
+            ClickArea(right, "History", MouseButtons.Right);
+            TestApp.Run(() => ((ToolStripMenuItem)right.ContextMenu.Items[1]).DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Bottom").PerformClick());
+
+            Assert.Equal(new[] { "-L open", "H- open", "-- folded", "-L open", "-- folded", "-L open", "H- open" }, new[] { opened, switched, autoHidden, unfolded, foldedByWork, pinned, closed });
+            Assert.True(TestApp.Run(() => history.Parent == bottom && history.Visible && TestApp.Form.Windows["History"].DockingFrame == ToolWindowDocking.Bottom));
+            TestApp.Run(() => { TestApp.Form.Windows["History"].DockingFrame = ToolWindowDocking.Right; TestApp.Form.Windows["Layers"].Activate(null); });
         }
     }
 }
