@@ -137,7 +137,7 @@ namespace DockWindows
 		/// </summary>
 		public Control GetControl()
 		{
-			return control ?? (control = windowInfo.CreateControl());
+			return control ?? (control = windowInfo.Create());
 		}
 
 		public bool CanActivate(DieselEngine engine)

@@ -30,10 +30,10 @@ namespace Shell
         public DrawingPanels(MainFormHost form)
         {
             windows = form.Windows;
-            windows.Add("History", new RecordInfo(Resources.sHistory, () => History), ToolWindowDocking.Right);
-            windows.Add("Layers", new RecordInfo("Layers", () => Layers), ToolWindowDocking.Right);
-            windows.Add("ObjectInspector", new RecordInfo("Object inspector", () => InspectorPage), ToolWindowDocking.Right);
-            windows.Add("EventLog", new RecordInfo("Errors", () => Errors), ToolWindowDocking.Bottom);
+            windows.Add("History", new RecordInfo { Title = Resources.sHistory, Create = () => History }, ToolWindowDocking.Right);
+            windows.Add("Layers", new RecordInfo { Title = "Layers", Create = () => Layers }, ToolWindowDocking.Right);
+            windows.Add("ObjectInspector", new RecordInfo { Title = "Object inspector", Create = () => InspectorPage }, ToolWindowDocking.Right);
+            windows.Add("EventLog", new RecordInfo { Title = "Errors", Create = () => Errors }, ToolWindowDocking.Bottom);
             foreach (ICommonWindow window in windows.Windows.Values)
             {
                 ICommonWindow shown = window;
