@@ -17,6 +17,7 @@ namespace ApplicationHost
     {
         public static void TraceMessage(string path)
         {
+            ApplicationLogger.AddListener(ErrorsListener.TaskLogListener.Primary);
             Application.Run(CreateMainForm(path));
             RootDataSave.Current.Save();
         }
@@ -29,7 +30,6 @@ namespace ApplicationHost
             userSettings.Register("Shared", SharedStgSettings.GetInstance());
             userSettings.Register("View", CadViewSettings.ViewSettings.Instance);
             Environment.App = new RoburApplication(new ProjectHost(new Elvora.ApplicationPlatform.Project("Robur")));
-            ApplicationLogger.AddListener(ErrorsListener.TaskLogListener.Primary);
             MainFormHost form = new MainFormHost();
             Elvora.ApplicationPlatform.ApplicationHost.Current = new Elvora.ApplicationPlatform.ApplicationHost(form);
             form.StartPath = path;

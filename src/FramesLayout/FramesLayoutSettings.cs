@@ -24,7 +24,7 @@ namespace FramesLayout
 
             public void LoadFromStg(StgNode stgNode)
             {
-                // Unknown child names are skipped, so a missing "Class" or "State" leaves the
+                // Unknown child names are skipped, so a missing "Class", "State" or "Visible" leaves the
                 // field at whatever it held before loading.
                 foreach (StgNode stgNode2 in stgNode.ValueNodes)
                 {
@@ -36,6 +36,9 @@ namespace FramesLayout
                             break;
                         case "State":
                             this.state = stgNode2.Value;
+                            break;
+                        case "Visible":
+                            this.isVisible = bool.Parse(stgNode2.Value);
                             break;
                         case "Creator":
                             // The creator node is copied whole rather than kept as a value, so any
@@ -52,6 +55,7 @@ namespace FramesLayout
                 stgNode.Value = this.className;
                 StgNode stgNode2 = new StgNode(parentNode, "State");
                 stgNode2.Value = this.state;
+                new StgNode(parentNode, "Visible").Value = this.isVisible.ToString();
                 if (this.creator != null)
                 {
                     // The stored creator node is copied again before it is attached, so saving

@@ -3,6 +3,9 @@ using System.Windows.Forms;
 using Menus;
 using Cad.Tabs;
 using CommonWindows;
+using FramesLayout;
+using Settings;
+using Elvora.ApplicationPlatform.UserSettings;
 using Elvora.Robur.Controls;
 using Elvora.Robur.Controls.Model;
 using Elvora.Robur.UserSettings;
@@ -122,11 +125,24 @@ namespace Shell
             }
         }
 
+        /// <summary>The tool windows come back as they were left.</summary>
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+            RootDataSave.Current.GetPart<FramesLayoutSettings>("FramesLayout").Apply(Windows);
             if (!string.IsNullOrEmpty(StartPath))
                 OpenDrawing(StartPath);
+        }
+
+        /// <summary>
+        /// The layout of the tool windows is kept for the next start when the layout settings
+        /// save it.
+        /// </summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            base.OnFormClosing(e);
+            if (!e.Cancel && RootDataSave.Current.GetPart<UserLayoutSettings>("Layout").IsAutoSave)
+                RootDataSave.Current.GetPart<FramesLayoutSettings>("FramesLayout").Scrape(Windows);
         }
 
         private ToolStripMenuItem AddMenu(string text)

@@ -170,5 +170,50 @@ namespace Program.Tests
             Assert.True(TestApp.Run(() => history.Parent == bottom && history.Visible && TestApp.Form.Windows["History"].DockingFrame == ToolWindowDocking.Bottom));
             TestApp.Run(() => { TestApp.Form.Windows["History"].DockingFrame = ToolWindowDocking.Right; TestApp.Form.Windows["Layers"].Activate(null); });
         }
+
+        [Fact]
+        public void ClosingKeepsTheToolWindowsLayoutAndTheNextStartBringsItBack()
+        {
+            object environment = Elvora.ApplicationPlatform.Core.Environment.CurrentEnvironment, app = Env.App, host = Elvora.ApplicationPlatform.ApplicationHost.Current;
+            System.Func<bool, Shell.MainFormHost> start = autoSave => TestApp.Run(() =>
+            {
+                Shell.MainFormHost started = ApplicationHost.HostApplication.CreateMainForm(null);
+                Elvora.ApplicationPlatform.UserSettings.RootDataSave.Current.GetPart<Settings.UserLayoutSettings>("Layout").IsAutoSave = autoSave;
+                started.Show();
+                return started;
+            });
+            System.Action<Shell.MainFormHost> exit = f => TestApp.Run(() => { f.Close(); Elvora.ApplicationPlatform.UserSettings.RootDataSave.Current.Save(); });
+            System.Func<Shell.MainFormHost, string> layout = f => TestApp.Run(() => string.Join(" ", f.Windows.Windows.Select(w => w.Key + ":" + (w.Value.IsVisible ? w.Value.DockingFrame.ToString() : "-")))
+                + " " + string.Join(" ", new[] { ToolWindowDocking.Left, ToolWindowDocking.Right, ToolWindowDocking.Bottom }.Select(d => f.Windows.GetArea(d).IsAutoHide ? "fold" : "open")));
+            try
+            {
+                Shell.MainFormHost first = start(true);
+                TestApp.Run(() => { first.ViewMenu.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Layers").PerformClick(); first.ViewMenu.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "History").PerformClick(); });
+                Docking.DockingArea right = first.Windows.GetArea(ToolWindowDocking.Right);
+                ClickArea(right, "Layers", MouseButtons.Right);
+                TestApp.Run(() => ((ToolStripMenuItem)right.ContextMenu.Items[1]).DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Left").PerformClick());
+                ClickArea(right, "HideButtonBounds");
+                string left = layout(first);
+                exit(first);
+
+                Shell.MainFormHost next = start(false);
+                string restored = layout(next);
+                TestApp.Run(() => next.Windows["History"].IsVisible = false);
+                exit(next);
+                Shell.MainFormHost last = start(true);
+                string unsaved = layout(last);
+                exit(last);
+
+                Assert.Equal("History:Right Layers:Left ObjectInspector:- EventLog:- open fold open", left);
+                Assert.Equal(left, restored);
+                Assert.Equal(left, unsaved);
+            }
+            finally
+            {
+                Elvora.ApplicationPlatform.Core.Environment.CurrentEnvironment = (Elvora.ApplicationPlatform.Core.Environment)environment;
+                Env.App = (Elvora.Robur.Environment.RoburApplication)app;
+                Elvora.ApplicationPlatform.ApplicationHost.Current = (Elvora.ApplicationPlatform.ApplicationHost)host;
+            }
+        }
     }
 }
