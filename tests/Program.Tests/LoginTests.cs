@@ -21,7 +21,7 @@ namespace Program.Tests
 
             Assert.Equal(new[] { "ann", "pw§1" }, LogIn(url, null, null));
             string stored = TestApp.Run(() => { string value; RootDataSave.Current.TryGetString(DefaultEntry, out value); return value; });
-            Assert.DoesNotContain("pw", stored);
+            Assert.DoesNotContain("pw§1", System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(stored)));
         }
 
         [Fact]
