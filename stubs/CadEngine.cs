@@ -1024,3 +1024,164 @@ namespace Elvora.Dwg.Smt
         public string field { get; private set; }
     }
 }
+
+namespace Elvora.Cad.Foundation
+{
+    /// <summary>A point or direction in the drawing's space.</summary>
+    public struct Vector3D
+    {
+        public Vector3D(double x, double y, double z)
+        {
+            X = x;
+            Y = y;
+            Z = z;
+        }
+
+        public double X;
+        public double Y;
+        public double Z;
+    }
+
+    public struct Vector2D
+    {
+        public Vector2D(double x, double y)
+        {
+            X = x;
+            Y = y;
+        }
+
+        public double X;
+        public double Y;
+    }
+
+    public struct RectangleD
+    {
+        public RectangleD(double x, double y, double width, double height)
+        {
+            X = x;
+            Y = y;
+            Width = width;
+            Height = height;
+        }
+
+        public double X;
+        public double Y;
+        public double Width;
+        public double Height;
+
+        public bool Contains(double x, double y)
+        {
+            return x >= X && x <= X + Width && y >= Y && y <= Y + Height;
+        }
+    }
+}
+
+namespace Elvora.Cad.View.Hints
+{
+    /// <summary>Whether a selection frame takes the objects inside it or those it crosses too.</summary>
+    public enum FrameSelectType
+    {
+        Window,
+        Crossing
+    }
+}
+
+namespace Elvora.Cad.View
+{
+    /// <summary>A handle of an object that the view draws and the user drags.</summary>
+    public interface IGrip
+    {
+        Vector3D Location { get; set; }
+    }
+
+    /// <summary>
+    /// The objects a view or a layer of it can select, and which of them are selected. This one
+    /// holds the objects it is given; a layer's own set overrides what it keeps differently.
+    /// </summary>
+    public class SelectionSet : System.Collections.IEnumerable
+    {
+        private readonly List<object> objects = new List<object>();
+        private readonly List<object> selected = new List<object>();
+
+        public SelectionSet()
+        {
+        }
+
+        public SelectionSet(System.Collections.IEnumerable objects)
+        {
+            foreach (object item in objects)
+            {
+                this.objects.Add(item);
+                selected.Add(item);
+            }
+        }
+
+        public virtual int Count
+        {
+            get { return selected.Count; }
+        }
+
+        public virtual void Clear()
+        {
+            selected.Clear();
+        }
+
+        /// <summary>Takes the selected objects out of the set.</summary>
+        public virtual void Erase()
+        {
+            objects.RemoveAll(selected.Contains);
+            selected.Clear();
+        }
+
+        public virtual System.Collections.IEnumerator GetEnumerator()
+        {
+            return selected.GetEnumerator();
+        }
+
+        public virtual IEnumerable<KeyValuePair<double, object>> GetObjectsAtPoint(Vector3D point, Predicate<object> match, int count)
+        {
+            return Enumerable.Empty<KeyValuePair<double, object>>();
+        }
+
+        public virtual void GetObjectsByFrame(Hints.FrameSelectType type, RectangleD frame, Predicate<object> match, Action<object> action)
+        {
+        }
+
+        public virtual void GetObjectsByPolygon(Hints.FrameSelectType type, List<Vector2D> points, Predicate<object> match, Action<object> action)
+        {
+        }
+
+        public virtual System.Collections.IEnumerable GetSelectable()
+        {
+            return objects;
+        }
+
+        public virtual bool IsEnable(object item)
+        {
+            return true;
+        }
+
+        public virtual bool IsOwned(object item)
+        {
+            return objects.Contains(item);
+        }
+
+        public virtual bool IsSelected(object item)
+        {
+            return selected.Contains(item);
+        }
+
+        public virtual void Select(object item, bool select)
+        {
+            if (!select)
+                selected.Remove(item);
+            else if (IsOwned(item) && !selected.Contains(item))
+                selected.Add(item);
+        }
+
+        public virtual IEnumerable<IGrip> GetObjectGrips(object item)
+        {
+            return Enumerable.Empty<IGrip>();
+        }
+    }
+}
