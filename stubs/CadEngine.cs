@@ -10,7 +10,9 @@
 // into the drawing's undo transactions. Drawing colours (CadColor) are red, green and blue parts,
 // picked in a CadColorComboBox; the layer standards table (Elvora.Dwg.Smt) is a fixed short list.
 // All views draw with one set of view settings (grips of the selection, selection frame and fill,
-// multisampling) and one render driver: GDI+ smooths, GDI not.
+// multisampling) and one render driver: GDI+ smooths, GDI not. A view also draws, hit-tests and
+// selects through its layers (CadViewLayer), which draw with a CadPen in drawing coordinates and
+// give the grips of their selection by kind.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -58,6 +60,9 @@ namespace Elvora.Dwg
 
         public string Name { get; private set; }
 
+        /// <summary>The full path of the file the drawing was read from; null for a new one.</summary>
+        public string FileName { get; private set; }
+
         /// <summary>The password the drawing is protected with; null for none.</summary>
         public string Password { get; set; }
 
@@ -78,7 +83,7 @@ namespace Elvora.Dwg
 
         public static Drawing Open(string path)
         {
-            Drawing drawing = new Drawing(System.IO.Path.GetFileName(path));
+            Drawing drawing = new Drawing(System.IO.Path.GetFileName(path)) { FileName = System.IO.Path.GetFullPath(path) };
             string[] lines = File.ReadAllLines(path);
             for (int i = 0; i < lines.Length; i++)
             {
@@ -480,6 +485,8 @@ namespace Elvora.Cad.View
             views.Add(this);
             this.drawing = drawing;
             VisualOrientation = new VisualOrientation(this);
+            Layers = new CadViewLayerCollection(this);
+            Window = new CadViewWindow();
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.UserPaint, true);
             BackColor = Color.FromArgb(33, 40, 48);
             ForeColor = Color.White;
@@ -582,6 +589,81 @@ namespace Elvora.Cad.View
             return new PointF((float)(Width / 2.0 + scale * (dx * cos - dy * sin)), (float)(Height / 2.0 - scale * (dx * sin + dy * cos)));
         }
 
+        /// <summary>The layers the view draws over the drawing, hit-tests and selects through.</summary>
+        public CadViewLayerCollection Layers { get; private set; }
+
+        public CadViewWindow Window { get; private set; }
+
+        /// <summary>The drawing's point under a point of the view.</summary>
+        public Vector3D ToDrawing(PointF p)
+        {
+            double u = (p.X - Width / 2.0) / scale, v = (Height / 2.0 - p.Y) / scale;
+            double cos = Math.Cos(rotation), sin = Math.Sin(rotation);
+            return new Vector3D(centre.X + u * cos + v * sin, centre.Y - u * sin + v * cos, 0);
+        }
+
+        /// <summary>The corners of the limits of the visible layers.</summary>
+        private IEnumerable<PointF> LayerLimits
+        {
+            get
+            {
+                foreach (CadViewLayer layer in Layers.Where(l => l.Visible))
+                {
+                    BoundingBox2D box;
+                    if (layer.GetLimits(out box))
+                    {
+                        yield return new PointF((float)box.MinX, (float)box.MinY);
+                        yield return new PointF((float)box.MaxX, (float)box.MaxY);
+                    }
+                }
+            }
+        }
+
+        /// <summary>The grips of each kind the view edits, of the current layer's selection.</summary>
+        private IEnumerable<PointF> LayerGrips
+        {
+            get
+            {
+                CadViewLayer layer = Window.CurrentLayer;
+                if (layer == null || !layer.Visible || layer.SelectionSet.Count == 0)
+                    return Enumerable.Empty<PointF>();
+                return CadViewLayer.GripKinds.SelectMany(kind => layer.SelectionSet.GetObjectGrips(kind) ?? Enumerable.Empty<IGrip>())
+                    .Select(grip => new PointF((float)grip.Location.X, (float)grip.Location.Y));
+            }
+        }
+
+        /// <summary>Each visible layer draws its objects, then its selected ones highlighted.</summary>
+        private void PaintLayers(Graphics g)
+        {
+            foreach (CadViewLayer layer in Layers.Where(l => l.Visible))
+            {
+                layer.Paint(new CadPen(g, this, ForeColor));
+                foreach (object item in layer.SelectionSet)
+                    layer.HilightObject(new CadPen(g, this, Color.DeepSkyBlue), item);
+            }
+        }
+
+        /// <summary>
+        /// Clears the layers' selections; with pick, selects the enabled layer object nearest the
+        /// point, within six pixels, and makes its layer the current one.
+        /// </summary>
+        private bool PickLayerObject(Point location, bool pick)
+        {
+            foreach (CadViewLayer layer in Layers)
+                layer.SelectionSet.Clear();
+            Window.CurrentLayer = null;
+            Vector3D point = ToDrawing(location);
+            var nearest = Layers.Where(l => pick && l.Visible)
+                .SelectMany(l => l.SelectionSet.GetObjectsAtPoint(point, l.SelectionSet.IsEnable, 1).Select(hit => new { Layer = l, Hit = hit }))
+                .Where(h => h.Hit.Key * scale <= 6).OrderBy(h => h.Hit.Key).FirstOrDefault();
+            if (nearest == null)
+                return false;
+            Window.CurrentLayer = nearest.Layer;
+            nearest.Layer.SelectionSet.Select(nearest.Hit.Value, true);
+            Invalidate();
+            return true;
+        }
+
         private IEnumerable<Entity> Visible
         {
             get
@@ -597,7 +679,7 @@ namespace Elvora.Cad.View
         /// <summary>The points of the selected entities, where their grips are.</summary>
         private IEnumerable<PointF> Grips
         {
-            get { return selection.SelectMany(e => e.Points).Distinct(); }
+            get { return selection.SelectMany(e => e.Points).Concat(LayerGrips).Distinct(); }
         }
 
         private PointF? GripAt(Point location)
@@ -617,7 +699,7 @@ namespace Elvora.Cad.View
 
         private void Fit()
         {
-            List<PointF> points = drawing.Entities.SelectMany(e => e.Points).ToList();
+            List<PointF> points = drawing.Entities.SelectMany(e => e.Points).Concat(LayerLimits).ToList();
             if (points.Count == 0)
             {
                 scale = 1;
@@ -641,6 +723,8 @@ namespace Elvora.Cad.View
                 foreach (Entity entity in Visible)
                     entity.Draw(e.Graphics, this, selection.Contains(entity) ? selected : pen);
             }
+
+            PaintLayers(e.Graphics);
 
             using (GripDrawing grips = new GripDrawing(viewSettings))
             {
@@ -687,7 +771,7 @@ namespace Elvora.Cad.View
             if (hit != null && !entities.Remove(hit))
                 entities.Add(hit);
             Select(entities);
-            if (hit == null)
+            if (!PickLayerObject(e.Location, hit == null) && hit == null)
                 frameStart = frameEnd = e.Location;
         }
 
@@ -1182,6 +1266,163 @@ namespace Elvora.Cad.View
         public virtual IEnumerable<IGrip> GetObjectGrips(object item)
         {
             return Enumerable.Empty<IGrip>();
+        }
+    }
+}
+
+namespace Elvora.Cad.Foundation
+{
+    /// <summary>A box of the drawing's plane given by its lowest and highest corners.</summary>
+    public struct BoundingBox2D
+    {
+        public BoundingBox2D(double minX, double minY, double maxX, double maxY)
+        {
+            MinX = minX;
+            MinY = minY;
+            MaxX = maxX;
+            MaxY = maxY;
+        }
+
+        public double MinX;
+        public double MinY;
+        public double MaxX;
+        public double MaxY;
+    }
+}
+
+namespace Elvora.Cad.View
+{
+    /// <summary>
+    /// A layer of a view over the drawing: it draws its own objects, gives their limits, and
+    /// hit-tests, selects and gives grips through its selection set. Its objects take edits
+    /// while it is enabled.
+    /// </summary>
+    public abstract class CadViewLayer
+    {
+        /// <summary>The kinds of grips a view asks a selection set for: points that move, directions that turn.</summary>
+        public static readonly string[] GripKinds = { "POINT", "ALIGN DIRECTION" };
+
+        protected CadViewLayer()
+        {
+            IsEnabled = true;
+        }
+
+        /// <summary>The view the layer was added to.</summary>
+        public CadView View { get; internal set; }
+
+        public bool IsEnabled { get; set; }
+
+        public abstract Guid LayerGuid { get; }
+
+        public abstract string Name { get; }
+
+        public abstract SelectionSet SelectionSet { get; }
+
+        public abstract bool Visible { get; set; }
+
+        internal bool GetLimits(out BoundingBox2D limits)
+        {
+            return OnGetLimits(out limits);
+        }
+
+        internal void Paint(CadPen pen)
+        {
+            OnPaint(pen);
+        }
+
+        internal void HilightObject(CadPen pen, object item)
+        {
+            OnHilightObject(pen, item);
+        }
+
+        /// <summary>The box the layer's objects take; false when it has none.</summary>
+        protected abstract bool OnGetLimits(out BoundingBox2D limits);
+
+        protected abstract void OnGetSnapObjects(ObjectSnapEventArgs e);
+
+        protected abstract void OnPaint(CadPen pen);
+
+        protected abstract void OnHilightObject(CadPen pen, object item);
+
+        protected abstract void OnDynamicDraw(CadPen pen, Vector3D location);
+
+        protected abstract string OnGetAuxiliaryText(Vector3D location);
+    }
+
+    /// <summary>The layers of a view; a layer added or taken out is drawn or gone at once.</summary>
+    public class CadViewLayerCollection : System.Collections.ObjectModel.Collection<CadViewLayer>
+    {
+        private readonly CadView view;
+
+        public CadViewLayerCollection(CadView view)
+        {
+            this.view = view;
+        }
+
+        protected override void InsertItem(int index, CadViewLayer item)
+        {
+            item.View = view;
+            base.InsertItem(index, item);
+            view.Invalidate();
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            this[index].View = null;
+            base.RemoveItem(index);
+            view.Invalidate();
+        }
+    }
+
+    /// <summary>The state of a view's window: the layer whose selection is edited.</summary>
+    public class CadViewWindow
+    {
+        public CadViewLayer CurrentLayer { get; set; }
+    }
+
+    /// <summary>The points a layer offers to object snap.</summary>
+    public class ObjectSnapEventArgs : EventArgs
+    {
+    }
+
+    /// <summary>Draws in the drawing's coordinates on a view: lines, circles of a size in pixels and text.</summary>
+    public class CadPen
+    {
+        private readonly Graphics graphics;
+        private readonly CadView view;
+
+        public CadPen(Graphics graphics, CadView view, Color color)
+        {
+            this.graphics = graphics;
+            this.view = view;
+            Color = color;
+        }
+
+        public Color Color { get; set; }
+
+        public void DrawLine(Vector3D from, Vector3D to)
+        {
+            using (Pen pen = new Pen(Color))
+                graphics.DrawLine(pen, view.ToScreen(from.X, from.Y), view.ToScreen(to.X, to.Y));
+        }
+
+        public void DrawCircle(Vector3D centre, float radius)
+        {
+            PointF p = view.ToScreen(centre.X, centre.Y);
+            using (Pen pen = new Pen(Color))
+                graphics.DrawEllipse(pen, p.X - radius, p.Y - radius, 2 * radius, 2 * radius);
+        }
+
+        /// <summary>Writes the text from the point along the direction, in the view's font.</summary>
+        public void DrawText(Vector3D position, Vector3D direction, string text)
+        {
+            PointF p = view.ToScreen(position.X, position.Y);
+            GraphicsState state = graphics.Save();
+            graphics.TranslateTransform(p.X, p.Y);
+            graphics.RotateTransform((float)(-(Math.Atan2(direction.Y, direction.X) + view.Rotation) * 180 / Math.PI));
+            using (Brush brush = new SolidBrush(Color))
+                graphics.DrawString(text, view.Font, brush, 0, -view.Font.Height);
+            graphics.Restore(state);
         }
     }
 }

@@ -5,6 +5,7 @@ using CommonWindows;
 using Elvora.Cad.View;
 using Elvora.Robur.Controls;
 using Elvora.Robur.Environment;
+using Elvora.Robur.Notes;
 using Elvora.Robur.Properties;
 using ObjectInspectors;
 using Records;
@@ -26,6 +27,7 @@ namespace Shell
         private LayerVisibilityForm layers;
         private ObjectInspectorPanel inspector;
         private ErrorsListener errors;
+        private NotesControl notes;
 
         public DrawingPanels(MainFormHost form)
         {
@@ -34,6 +36,7 @@ namespace Shell
             windows.Add("Layers", new RecordInfo { Title = "Layers", Create = () => Layers }, ToolWindowDocking.Right);
             windows.Add("ObjectInspector", new RecordInfo { Title = "Object inspector", Create = () => InspectorPage }, ToolWindowDocking.Right);
             windows.Add("EventLog", new RecordInfo { Title = "Errors", Create = () => Errors }, ToolWindowDocking.Bottom);
+            windows.Add("Notes", new RecordInfo { Title = "Notes", Create = () => Notes }, ToolWindowDocking.Right);
             foreach (ICommonWindow window in windows.Windows.Values)
             {
                 ICommonWindow shown = window;
@@ -73,6 +76,20 @@ namespace Shell
             get { return errors ?? (errors = new ErrorsListener(ErrorsListener.TaskLogListener.Primary)); }
         }
 
+        /// <summary>The notes page, loaded when it is first shown.</summary>
+        public NotesControl Notes
+        {
+            get
+            {
+                if (notes == null)
+                {
+                    notes = new NotesControl();
+                    notes.RefreshNotes();
+                }
+                return notes;
+            }
+        }
+
         /// <summary>The inspector under a strip whose buttons walk its history of selections.</summary>
         private Control InspectorPage
         {
@@ -101,6 +118,12 @@ namespace Shell
             CadView view = Env.App.ActiveDocument as CadView;
             if (view != null && views.Add(view))
                 view.SelectionChanged += delegate { Inspector.SetSource(view.Selection); };
+            // Each drawing's view draws its notes through a note layer; the notes service and page hold the active one's.
+            if (view != null && !view.Layers.OfType<NoteLayer>().Any())
+                view.Layers.Add(new NoteLayer());
+            NotesService.Instance.SwapNotes(view == null ? null : view.Layers.OfType<NoteLayer>().First().Notes);
+            if (notes != null)
+                notes.RefreshNotes();
             if (history != null)
                 history.Invalidate();
             if (layers != null)

@@ -177,7 +177,7 @@ namespace Program.Tests
             });
         }
 
-        private static Bitmap Render(CadView view)
+        internal static Bitmap Render(CadView view)
         {
             return TestApp.Run(() =>
             {

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Notes.Aggregate;
@@ -11,12 +14,21 @@ using Elvora.Cad.Foundation;
 using Elvora.Cad.View;
 using Elvora.ComponentModel;
 using Elvora.FoundationClasses;
-using Elvora.FoundationClasses.Json;
+using Elvora.FoundationClasses.Diagnostics;
 using Elvora.Robur.Notes;
 using Elvora.Stg;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using NoteHelpers;
 
 namespace Elvora.Robur.Notes
 {
+	/// <summary>
+	/// The notes of the active drawing, as the notes page's script reaches them: lists as JSON,
+	/// notes and comments made, changed and deleted by their id (each change is kept in the
+	/// drawing's notes file and drawn at once), the page's filter state. A call about a note or
+	/// comment that is not there returns null.
+	/// </summary>
 	[ComVisible(true)]
 	public class NotesService
 	{
@@ -25,26 +37,59 @@ namespace Elvora.Robur.Notes
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return s_Instance;
 			}
 		}
 
+		/// <summary>Raised with the id of a note selected in the drawing's view.</summary>
+		public event Action<string> NoteSelected;
+
+		/// <summary>
+		/// The notes whose text or comments hold the filter text and that match the filter state,
+		/// as a JSON array, sorted by a field (text, status, author, created, modified, view;
+		/// a leading '-' sorts down; none keeps their order).
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string GetNotes(string filter, string sort)
 		{
-			return null;
+			IEnumerable<Note> notes = m_Notes.Where(note => string.IsNullOrEmpty(filter) || TextContainsFunc(note, filter));
+			foreach (KeyValuePair<string, object> field in m_Filter)
+			{
+				notes = notes.Where(note => string.Equals(Convert.ToString(Field(note, field.Key), CultureInfo.InvariantCulture), Convert.ToString(field.Value, CultureInfo.InvariantCulture), StringComparison.OrdinalIgnoreCase));
+			}
+			if (!string.IsNullOrEmpty(sort))
+			{
+				string name = sort.TrimStart('-');
+				notes = sort.StartsWith("-") ? notes.OrderByDescending(note => Field(note, name)) : notes.OrderBy(note => Field(note, name));
+			}
+			return Json(writer =>
+			{
+				writer.WriteStartArray();
+				foreach (Note note in notes)
+				{
+					Serialize(writer, note);
+				}
+				writer.WriteEndArray();
+			});
 		}
 
+		/// <summary>
+		/// Pins a note to the active drawing at the anchor ("x,y[,z]"), drawn by a copy of the
+		/// view (a label when none is given).
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Note PostNotes(string anchor, string text, NoteView view)
 		{
-			return null;
+			Note note = new Note { Text = text, Anchor = Note.ParseVector(anchor), View = (view ?? new LabelNote()).Clone() };
+			note.ViewLabel = NoteHelper.GetViewLabel(Elvora.Robur.Environment.Environment.App.ActiveDocument as CadView);
+			Notes_CollectionChanged(notes => notes.Add(note));
+			return note;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string PutNotes(string noteId, string text)
 		{
-			return null;
+			return Change(noteId, note => note.Text = text);
 		}
 
 		/// <summary>
@@ -54,96 +99,171 @@ namespace Elvora.Robur.Notes
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Note PutNotes(string noteId, NoteView view)
 		{
-			return null;
+			Note note;
+			if (!TryGetNote(noteId, out note))
+			{
+				return null;
+			}
+			Change(noteId, changed => changed.View = view.Clone());
+			return note;
 		}
 
+		/// <summary>Sets a property of the note's view (such as a polyline's points).</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string PutNotes(string noteId, string name, object value)
 		{
-			return null;
+			Note note;
+			if (!TryGetNote(noteId, out note) || note.View == null || !note.View.GetDictionary().ContainsKey(name))
+			{
+				return null;
+			}
+			return Change(noteId, changed => changed.View.GetDictionary()[name] = value);
 		}
 
+		/// <summary>Takes the note off the drawing; returns its id.</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string DeleteNotes(string noteId)
 		{
-			return null;
+			Note note;
+			if (!TryGetNote(noteId, out note))
+			{
+				return null;
+			}
+			Notes_CollectionChanged(notes => notes.Remove(note));
+			return noteId;
 		}
 
+		/// <summary>Gives the note a status, a value of NoteStatus; another value is refused.</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string ChangeStatusNotes(string noteId, int status)
 		{
-			return null;
+			if (!Enum.IsDefined(typeof(NoteStatus), status))
+			{
+				return null;
+			}
+			return Change(noteId, note => note.Status = (NoteStatus)status);
 		}
 
+		/// <summary>Adds a comment of the user's to the note; returns the comment.</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string PostComments(string noteId, string text)
 		{
-			return null;
+			Note note;
+			if (!TryGetNote(noteId, out note))
+			{
+				return null;
+			}
+			Comment comment = new Comment { Text = text };
+			Notes_CollectionChanged(notes => note.Comments.Add(comment));
+			return Json(writer => Serialize(writer, comment));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string PutComments(string noteId, string commentId, string text)
 		{
-			return null;
+			Note note;
+			if (!TryGetNote(noteId, out note) || !note.Comments.Contains(commentId))
+			{
+				return null;
+			}
+			Comment comment = note.Comments[commentId];
+			Notes_CollectionChanged(notes =>
+			{
+				comment.Text = text;
+				comment.Modified = DateTime.UtcNow;
+			});
+			return Json(writer => Serialize(writer, comment));
 		}
 
+		/// <summary>Sets a field of the comment by its name; a comment has only its text to set.</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string PutComments(string noteId, string commentId, string name, object value)
 		{
-			return null;
+			return name == "text" ? PutComments(noteId, commentId, Convert.ToString(value, CultureInfo.InvariantCulture)) : null;
 		}
 
+		/// <summary>Takes the comment off the note; returns its id.</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string DeleteComments(string noteId, string commentId)
 		{
-			return null;
+			Note note;
+			if (!TryGetNote(noteId, out note) || !note.Comments.Contains(commentId))
+			{
+				return null;
+			}
+			Notes_CollectionChanged(notes => note.Comments.Remove(commentId));
+			return commentId;
 		}
 
+		/// <summary>What the notes can be filtered by: the statuses, and the authors and view kinds of the notes.</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string GetNotesFilter()
 		{
-			return null;
+			return JsonConvert.SerializeObject(new Dictionary<string, IEnumerable<string>>
+			{
+				{ "status", Enum.GetNames(typeof(NoteStatus)) },
+				{ "author", m_Notes.Select(note => note.Author).Distinct() },
+				{ "view", m_Notes.Where(note => note.View != null).Select(note => note.View.Alias).Distinct() }
+			});
 		}
 
+		/// <summary>The filter state as a JSON object: the field each filtered note's field equals.</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string GetFilterState()
 		{
-			return null;
+			return JsonConvert.SerializeObject(m_Filter.ToDictionary(field => field.Key, field => field.Value));
 		}
 
+		/// <summary>Sets the filter state from a JSON object such as {"status":"Accept"}; empty clears it.</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SetFilterState(string filter)
 		{
+			m_Filter.Clear();
+			if (string.IsNullOrEmpty(filter))
+			{
+				return;
+			}
+			foreach (JProperty field in JObject.Parse(filter).Properties())
+			{
+				m_Filter[field.Name] = field.Value.ToString();
+			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool TryGetNote(string id, out Note note)
 		{
-			// The out value is cleared before returning, so callers must check it even when the
-			// method reports success.
-			note = null;
-			return true;
+			note = id != null && m_Notes.Contains(id) ? m_Notes[id] : null;
+			return note != null;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public IEnumerable<Note> GetNotesInternal()
 		{
-			return null;
+			return m_Notes;
 		}
 
+		/// <summary>Makes the notes of another drawing the service's; none leaves it with none.</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SwapNotes(NoteCollection notes)
 		{
+			m_Notes = notes ?? new NoteCollection();
 		}
 
+		/// <summary>Tells the note selected in the drawing's view to those that show the notes.</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void OnNoteSelected(string id)
 		{
+			if (NoteSelected != null)
+			{
+				NoteSelected(id);
+			}
 		}
 
+		/// <summary>Writes a line of the notes page to the program's log.</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Log(string line)
 		{
+			ApplicationLogger.Write(new TaskRecord(null, new TaskIdentity("Notes"), line, TaskState.Message, null, null));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -152,15 +272,68 @@ namespace Elvora.Robur.Notes
 			return null;
 		}
 
+		/// <summary>The user who writes notes and comments here.</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string AuthorName()
 		{
-			return null;
+			return System.Environment.UserName;
 		}
 
+		/// <summary>
+		/// Makes a change to the notes, keeps them in the drawing's notes file and draws the
+		/// active view again.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void Notes_CollectionChanged(Action<NoteCollection> action)
 		{
+			action(m_Notes);
+			m_Notes.Save();
+			CadView view = Elvora.Robur.Environment.Environment.App.ActiveDocument as CadView;
+			if (view != null)
+			{
+				view.Invalidate();
+			}
+		}
+
+		/// <summary>Changes the note and marks it changed; returns it as JSON.</summary>
+		private string Change(string noteId, Action<Note> change)
+		{
+			Note note;
+			if (!TryGetNote(noteId, out note))
+			{
+				return null;
+			}
+			Notes_CollectionChanged(notes =>
+			{
+				change(note);
+				note.Modified = DateTime.UtcNow;
+			});
+			return Json(writer => Serialize(writer, note));
+		}
+
+		/// <summary>A field of the note by the name the JSON gives it.</summary>
+		private static IComparable Field(Note note, string name)
+		{
+			switch (name)
+			{
+				case "text": return note.Text;
+				case "status": return note.Status;
+				case "author": return note.Author;
+				case "created": return note.Created;
+				case "modified": return note.Modified;
+				case "view": return note.View == null ? null : note.View.Alias;
+				default: return null;
+			}
+		}
+
+		private string Json(Action<JsonWriter> write)
+		{
+			StringWriter text = new StringWriter(CultureInfo.InvariantCulture);
+			using (JsonWriter writer = new JsonTextWriter(text))
+			{
+				write(writer);
+			}
+			return text.ToString();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -178,22 +351,60 @@ namespace Elvora.Robur.Notes
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void Serialize(JsonWriter a, Note b)
 		{
+			a.WriteStartObject();
+			Write(a, "id", b.Id, "text", b.Text, "status", b.Status.ToString(), "author", b.Author, "created", b.Created, "modified", b.Modified,
+				"viewLabel", b.ViewLabel, "anchor", Note.Format(b.Anchor), "direction", Note.Format(b.AlignDirection));
+			if (b.View != null)
+			{
+				a.WritePropertyName("view");
+				Serialize(a, b.View);
+			}
+			a.WritePropertyName("comments");
+			a.WriteStartArray();
+			foreach (Comment comment in b.Comments)
+			{
+				Serialize(a, comment);
+			}
+			a.WriteEndArray();
+			a.WriteEndObject();
 		}
 
+		/// <summary>The view's kind as "alias" and its properties.</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void Serialize(JsonWriter a, NoteView b)
 		{
+			a.WriteStartObject();
+			Write(a, "alias", b.Alias);
+			foreach (KeyValuePair<string, object> property in b.GetDictionary())
+			{
+				Write(a, property.Key, property.Value);
+			}
+			a.WriteEndObject();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void Serialize(JsonWriter a, Comment b)
 		{
+			a.WriteStartObject();
+			Write(a, "id", b.Id, "text", b.Text, "author", b.Author, "created", b.Created, "modified", b.Modified);
+			a.WriteEndObject();
 		}
 
+		/// <summary>Writes names and values given in turn.</summary>
+		private static void Write(JsonWriter writer, params object[] fields)
+		{
+			for (int i = 0; i < fields.Length; i += 2)
+			{
+				writer.WritePropertyName((string)fields[i]);
+				writer.WriteValue(fields[i + 1]);
+			}
+		}
+
+		/// <summary>Whether the note's text or one of its comments holds the text, in any case.</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static bool TextContainsFunc(Note a, string b)
 		{
-			return true;
+			return new[] { a.Text }.Concat(a.Comments.Select(comment => comment.Text)).Any(text => text != null && text.IndexOf(b, StringComparison.OrdinalIgnoreCase) >= 0);
 		}
 
 		/// <summary>
@@ -202,6 +413,8 @@ namespace Elvora.Robur.Notes
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private NotesService()
 		{
+			m_Filter = new DynamicDictionary();
+			m_Notes = new NoteCollection();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -235,66 +448,152 @@ namespace NoteHelpers
 	{
 		/// <summary>
 		/// Takes three collections: new notes, old notes and the target set; callers must keep that
-		/// order, since all three share one type.
+		/// order, since all three share one type. The new notes are another copy's changes to the
+		/// old ones, which the target started from: the notes added there are added, those deleted
+		/// there are deleted, and a note changed there since takes those changes, its own when the
+		/// target did not change it, and its comments' in any case.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void MergeNotes(NoteCollection newNotes, NoteCollection oldNotes, NoteCollection notes)
 		{
+			foreach (Note old in oldNotes.Where(old => !newNotes.Contains(old.Id)))
+			{
+				notes.Remove(old.Id);
+			}
+			foreach (Note newNote in newNotes)
+			{
+				if (!oldNotes.Contains(newNote.Id))
+				{
+					if (!notes.Contains(newNote.Id))
+					{
+						notes.Add(CleanNote(newNote));
+					}
+					continue;
+				}
+				Note old = oldNotes[newNote.Id];
+				if (!notes.Contains(newNote.Id))
+				{
+					continue;
+				}
+				Note note = notes[newNote.Id];
+				CommentCollection deleted = new CommentCollection();
+				CommentCollection changed = new CommentCollection();
+				foreach (Comment comment in old.Comments.Where(comment => !newNote.Comments.Contains(comment.Id)))
+				{
+					deleted.Add(comment);
+				}
+				foreach (Comment comment in newNote.Comments.Where(comment => !old.Comments.Contains(comment.Id) || comment.Modified > old.Comments[comment.Id].Modified))
+				{
+					changed.Add(comment);
+				}
+				MergeComments(note.Comments, deleted, changed);
+				if (newNote.Modified > old.Modified && note.Modified <= old.Modified)
+				{
+					Note theirs = CleanNote(newNote);
+					theirs.Comments = note.Comments;
+					notes[notes.IndexOf(note)] = theirs;
+				}
+			}
 		}
 
 		/// <summary>
 		/// Takes changed, deleted and new comment sets; the order matters because all three share
-		/// one type.
+		/// one type. The comments to change lose the deleted ones and take copies of the new ones,
+		/// in place of those with the same id.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void MergeComments(CommentCollection changed, CommentCollection deleted, CommentCollection newComments)
 		{
+			foreach (Comment comment in deleted)
+			{
+				changed.Remove(comment.Id);
+			}
+			foreach (Comment comment in newComments)
+			{
+				if (changed.Contains(comment.Id))
+				{
+					changed[changed.IndexOf(changed[comment.Id])] = CleanComment(comment);
+				}
+				else
+				{
+					changed.Add(CleanComment(comment));
+				}
+			}
 		}
 
+		/// <summary>A copy of the note that shares nothing with it.</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static Note CleanNote(Note newNote)
 		{
-			return null;
+			StgNode node = new StgNode(null, "Note");
+			newNote.SaveToStg(node);
+			Note note = new Note();
+			note.LoadFromStg(node);
+			return note;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static Comment CleanComment(Comment newComment)
 		{
-			return null;
+			return new Comment { Id = newComment.Id, Text = newComment.Text, Author = newComment.Author, Created = newComment.Created, Modified = newComment.Modified };
 		}
 
+		/// <summary>The label of a drawing's view: its drawing's name; none without a view.</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string GetViewLabel(CadView cadView)
 		{
-			return null;
+			return cadView == null ? null : cadView.Document.Name;
 		}
 
 		/// <summary>
 		/// Marked obsolete; it advances the shared position index as it reads, so the index must
-		/// point at the start of the points text.
+		/// point at the start of the points text. Points stand apart by spaces or ';'.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[Obsolete]
 		public static void ParsePoints(string text, ref int position, List<Vector3D> points)
 		{
+			while (position < text.Length)
+			{
+				if (" \t;".IndexOf(text[position]) >= 0)
+				{
+					position++;
+					continue;
+				}
+				points.Add(ParseVector(text, ref position));
+			}
 		}
 
+		/// <summary>Reads "x,y" or "x,y,z"; z is 0 when it is left out.</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[Obsolete]
 		public static Vector3D ParseVector(string text, ref int position)
 		{
-			return default(Vector3D);
+			double x = ParseDouble(text, ref position);
+			double y = ParseDouble(text, ref position);
+			bool z = position < text.Length && text[position] == ',';
+			return new Vector3D(x, y, z ? ParseDouble(text, ref position) : 0);
 		}
 
 		/// <summary>
 		/// Marked obsolete; the position is passed by reference so successive reads continue where
-		/// the last one stopped.
+		/// the last one stopped. Spaces and a comma before the number are skipped; a text that holds
+		/// no number there throws FormatException.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[Obsolete]
 		public static double ParseDouble(string text, ref int position)
 		{
-			return 0;
+			while (position < text.Length && " ,".IndexOf(text[position]) >= 0)
+			{
+				position++;
+			}
+			int start = position;
+			while (position < text.Length && "0123456789+-.eE".IndexOf(text[position]) >= 0)
+			{
+				position++;
+			}
+			return double.Parse(text.Substring(start, position - start), NumberStyles.Float, CultureInfo.InvariantCulture);
 		}
 	}
 }
@@ -317,11 +616,12 @@ namespace Elvora.Robur.Notes
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return m_Note;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				m_Note = value;
 			}
 		}
 
@@ -332,24 +632,32 @@ namespace Elvora.Robur.Notes
 
 		public abstract IEnumerable<IGrip> GetGrips(CadView cadView);
 
+		/// <summary>A view of the same kind and properties, of no note yet.</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public NoteView Clone()
 		{
-			return null;
+			StgNode node = new StgNode(null, "View");
+			SaveToStg(node);
+			NoteView copy = (NoteView)Activator.CreateInstance(GetType());
+			copy.LoadFromStg(node);
+			return copy;
 		}
 
 		/// <summary>
 		/// The public save and load methods pair with the protected virtual hooks, so subclasses
-		/// add their own fields through the hooks.
+		/// add their own fields through the hooks. The node keeps the view's alias.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SaveToStg(StgNode node)
 		{
+			node.SetAttributeString("alias", Alias);
+			OnSaveToStg(node);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void LoadFromStg(StgNode node)
 		{
+			OnLoadFromStg(node);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -362,15 +670,22 @@ namespace Elvora.Robur.Notes
 		{
 		}
 
+		/// <summary>The view's properties by name, defined by the kind of view on first use.</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DynamicDictionary GetDictionary()
 		{
-			return null;
+			if (m_Dictionary == null)
+			{
+				DefineProperties();
+			}
+			return m_Dictionary;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void DefineProperties()
 		{
+			m_Dictionary = new DynamicDictionary();
+			OnDefineProperties();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -386,7 +701,7 @@ namespace Elvora.Robur.Notes
 		public static bool TryGetViewType(string alias, out Type value)
 		{
 			value = null;
-			return true;
+			return alias != null && NoteAliases.TryGetValue(alias, out value);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
