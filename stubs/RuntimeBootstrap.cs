@@ -52,6 +52,10 @@ namespace Handles
 /// </summary>
 internal static class FieldCache
 {
+    public static Interop.Native.NativeApi.UintTriple fieldimpl3;
+    public static Interop.Native.NativeApi.JjRecord fieldimpl4;
+    public static Interop.Native.NativeApi.Blocks fieldimpl5;
+    public static System.RuntimeMethodHandle fieldimpl6;
     public static System.Drawing.Color fieldimpl9;
 }
 

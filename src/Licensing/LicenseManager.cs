@@ -110,7 +110,7 @@ namespace Licensing
 
             public override bool Decrypt(byte[] data)
             {
-                return this.hasp != null;
+                return this.IsLoggedIn();
             }
 
             public override bool IsLoggedIn()
@@ -246,17 +246,17 @@ namespace Licensing
 
             public override bool Decrypt(byte[] data)
             {
-                return true;
+                return this.session != null;
             }
 
             public override bool IsLoggedIn()
             {
-                return true;
+                return this.session != null;
             }
 
             public override bool Login(string vendorCode)
             {
-                return true;
+                return this.session != null;
             }
 
             public override void Dispose()
@@ -265,7 +265,7 @@ namespace Licensing
 
             public override int FeatureId()
             {
-                return 0;
+                return this.featureId;
             }
 
             public override bool GetExpired(out DateTime expiry)
@@ -281,7 +281,7 @@ namespace Licensing
 
             public override bool LicenceInfo(LicenseModel.LicenseInfo info)
             {
-                return true;
+                return this.session != null;
             }
 
             public override string Number()
@@ -539,6 +539,9 @@ namespace Licensing
         private long expiryTicks;
 
         private byte[][] packets;
+
+        /// <summary>The feature numbers the manager was made for, one session each.</summary>
+        private readonly int[] features;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private string GetHostName(int type)
@@ -901,10 +904,22 @@ namespace Licensing
             }
         }
 
+        /// <summary>The details of the first session that is logged in, or null when none is.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal LicenseModel.LicenseInfo CreateLicenseInfo()
         {
-            return default;
+            foreach (SessionBase session in this.sessions)
+            {
+                LicenseModel.LicenseInfo info = new LicenseModel.LicenseInfo();
+                info.SetNumber(session.Number());
+                info.SetHost(session.Host());
+                info.SetFeatureId(session.FeatureId());
+                if (session.IsLoggedIn() && session.LicenceInfo(info))
+                {
+                    return info;
+                }
+            }
+            return null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -916,11 +931,19 @@ namespace Licensing
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal LicenseManager(bool enabled, params int[] features)
         {
+            this.IsEnabled = enabled;
+            this.features = features;
+            this.InitializeSessions();
         }
 
+        /// <summary>
+        /// One session a feature: a HASP key is asked only through the verified HASP runtime,
+        /// otherwise the network session of the native protection library.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void InitializeSessions()
         {
+            this.sessions = Array.ConvertAll(this.features, id => LicenseManager.haspLibraryVerified ? new HaspSession(id) : (SessionBase)new NetworkSession(id));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -931,6 +954,10 @@ namespace Licensing
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void Refresh()
         {
+            if (this.IsEnabled)
+            {
+                this.EnsureLoggedIn();
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -943,10 +970,19 @@ namespace Licensing
         {
         }
 
+        /// <summary>The expiry date of the first logged-in session that has one; null when none has.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private DateTime? ReadValidDate()
+        internal DateTime? ReadValidDate()
         {
-            return default;
+            foreach (SessionBase session in this.sessions)
+            {
+                DateTime expiry;
+                if (session.IsLoggedIn() && session.GetExpired(out expiry))
+                {
+                    return expiry;
+                }
+            }
+            return null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -991,6 +1027,14 @@ namespace Licensing
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void EnsureLoggedIn()
         {
+            byte[] vendorKey = HaspSession.ReadVendorKey();
+            foreach (SessionBase session in this.sessions)
+            {
+                if (!session.IsLoggedIn())
+                {
+                    session.Login(vendorKey == null ? null : System.Text.Encoding.ASCII.GetString(vendorKey));
+                }
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -51,6 +51,7 @@ namespace Shell
             ToolsMenu.DropDownItems.Add(Resources.sSettings + "...", null, delegate { ShowSettings(); });
             ViewMenu.DropDownItems.Add("Pointer Input Settings...", null, delegate { PointerInputSettingsDlg.Execute(); });
             HelpMenu.DropDownItems.Add(Resources.mDwlUpdate, null, delegate { string version = Application.ProductVersion; UpdateDlg.Execute(version, version, ""); });
+            HelpMenu.DropDownItems.Add("Licence...", null, delegate { LicenceDlg.Execute(); });
             MainMenuStrip = MainMenu;
             Controls.Add(MainMenu);
             Panels = new DrawingPanels(this);

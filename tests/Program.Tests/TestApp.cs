@@ -58,7 +58,8 @@ namespace Program.Tests
             {
                 try
                 {
-                    typeof(MainFormHost).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
+                    // Executing the assembly makes it the entry assembly, as a real start does.
+                    AppDomain.CurrentDomain.ExecuteAssembly(typeof(MainFormHost).Assembly.Location, new string[0]);
                 }
                 catch (Exception e)
                 {

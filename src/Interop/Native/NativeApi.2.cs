@@ -76,5 +76,27 @@ namespace Interop.Native
 
 			public uint Length;
 		}
+
+		/// <summary>
+		/// Outcome of a call into the native library. The default is a refusal, so a call that
+		/// answers nothing grants nothing.
+		/// </summary>
+		public enum JjRecord
+		{
+			Refused,
+			Ok
+		}
+
+		public enum js
+		{
+		}
+
+		public enum jo
+		{
+		}
+
+		public enum jr
+		{
+		}
 	}
 }

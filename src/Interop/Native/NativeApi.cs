@@ -268,6 +268,15 @@ namespace Interop.Native
 				{
 				}
 
+				/// <summary>
+				/// Opens the library's licence session, or gives null when the library refuses one.
+				/// </summary>
+				public static Session ajp()
+				{
+					uint id;
+					return NativeProtection.ProtectionLibrary.OpenSession(out id) == JjRecord.Ok ? new Session(id) : null;
+				}
+
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public JjRecord Connect(VersionInfo version, string scope)
 				{

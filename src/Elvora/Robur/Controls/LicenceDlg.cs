@@ -6,14 +6,9 @@ using System.Windows.Forms;
 using Elvora.Controls.Dialogs;
 
 using tp = Elvora.Controls;
-using ik = Elvora.Robur.Dror;
-using Elvora.Robur.Security;
-using Elvora.Robur.Providers;
 using Elvora.Robur.Resources;
-using Elvora.Robur.Security.Config;
 using Elvora.Robur.Session;
 using Elvora.FoundationClasses;
-using Elvora.Robur.Session.State;
 using p = Elvora.Robur.Utils.Preferences;
 
 namespace Elvora.Robur.Controls
@@ -24,6 +19,14 @@ namespace Elvora.Robur.Controls
     class LicenceDlg : SimpleDlg
     {
         private System.ComponentModel.IContainer components = null;
+        private Label lProduct;
+        private Label lVersion;
+        private Label lCopyright;
+        private Label lCompany;
+        private TextBox tbDescription;
+        private Label lKey;
+        private Label lState;
+        private LinkLabel lElvoraHomePage;
 
         #region initilization
 
@@ -39,6 +42,30 @@ namespace Elvora.Robur.Controls
             LicenceDlg dlg = new LicenceDlg();
 
             return dlg.Navigate();
+        }
+
+        protected override void DoInit()
+        {
+            lProduct.Text = AssemblyProduct;
+            lVersion.Text = "Version " + AssemblyVersion;
+            lCopyright.Text = AssemblyCopyright;
+            lCompany.Text = AssemblyCompany;
+            tbDescription.Text = AssemblyDescription;
+
+            // The program's own feature, as the licence manager finds it from its sessions.
+            Licensing.LicenseManager manager = new Licensing.LicenseManager(true, Licensing.LicenseManager.FeatureOne);
+            manager.Refresh();
+            LicenseModel.LicenseInfo info = manager.CreateLicenseInfo();
+            if (info == null)
+            {
+                lKey.Text = Properties.Resources.sHaspNotFound;
+                lState.Text = Properties.Resources.sInactiveLicence;
+                return;
+            }
+
+            lKey.Text = string.Format("{0} {1} ({2}), feature {3}", Properties.Resources.nKey, info.GetNumber(), info.GetHost(), info.GetFeatureId());
+            DateTime? expiry = manager.ReadValidDate();
+            lState.Text = expiry < DateTime.Now ? string.Format(Properties.Resources.sLicenceExpired, expiry) : Properties.Resources.sActiveLicence;
         }
 
         #endregion
@@ -176,12 +203,71 @@ namespace Elvora.Robur.Controls
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(LicenceDlg));
+            this.lProduct = new Label();
+            this.lVersion = new Label();
+            this.lCopyright = new Label();
+            this.lCompany = new Label();
+            this.tbDescription = new TextBox();
+            this.lKey = new Label();
+            this.lState = new Label();
+            this.lElvoraHomePage = new LinkLabel();
             this.SuspendLayout();
+            // 
+            // the product lines
+            // 
+            Label[] lines = { this.lProduct, this.lVersion, this.lCopyright, this.lCompany };
+            string[] names = { "lProduct", "lVersion", "lCopyright", "lCompany" };
+            for (int i = 0; i < lines.Length; i++)
+            {
+                lines[i].Location = new System.Drawing.Point(12, 12 + 22 * i);
+                lines[i].Name = names[i];
+                lines[i].Size = new System.Drawing.Size(360, 18);
+                lines[i].TabIndex = i;
+            }
+            // 
+            // tbDescription
+            // 
+            this.tbDescription.Location = new System.Drawing.Point(12, 100);
+            this.tbDescription.Multiline = true;
+            this.tbDescription.Name = "tbDescription";
+            this.tbDescription.ReadOnly = true;
+            this.tbDescription.Size = new System.Drawing.Size(360, 60);
+            this.tbDescription.TabIndex = 4;
+            // 
+            // lKey
+            // 
+            this.lKey.Location = new System.Drawing.Point(12, 170);
+            this.lKey.Name = "lKey";
+            this.lKey.Size = new System.Drawing.Size(360, 18);
+            this.lKey.TabIndex = 5;
+            // 
+            // lState
+            // 
+            this.lState.Location = new System.Drawing.Point(12, 192);
+            this.lState.Name = "lState";
+            this.lState.Size = new System.Drawing.Size(360, 18);
+            this.lState.TabIndex = 6;
+            // 
+            // lElvoraHomePage
+            // 
+            this.lElvoraHomePage.Location = new System.Drawing.Point(12, 216);
+            this.lElvoraHomePage.Name = "lElvoraHomePage";
+            this.lElvoraHomePage.Size = new System.Drawing.Size(360, 18);
+            this.lElvoraHomePage.TabIndex = 7;
+            this.lElvoraHomePage.TabStop = true;
+            this.lElvoraHomePage.Text = "www.vendor.example";
+            this.lElvoraHomePage.LinkClicked += new LinkLabelLinkClickedEventHandler(this.lElvoraHomePage_LinkClicked);
             // 
             // LicenceDlg
             // 
             resources.ApplyResources(this, "$this");
+            this.ClientSize = new System.Drawing.Size(384, 244);
+            this.Controls.AddRange(new Control[] { this.lProduct, this.lVersion, this.lCopyright, this.lCompany, this.tbDescription, this.lKey, this.lState, this.lElvoraHomePage });
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
             this.Name = "LicenceDlg";
+            this.Text = "Licence";
             this.ResumeLayout(false);
 
         }

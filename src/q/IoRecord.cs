@@ -1,0 +1,7 @@
+namespace q
+{
+    /// <summary>The record a licence's details were read from.</summary>
+    internal class IoRecord
+    {
+    }
+}
