@@ -47,6 +47,7 @@ class ButtonView : ControlView
         {
             this.c = c;
             this.t = t;
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
         }
 
         protected override void OnMouseDown(MouseEventArgs e)
@@ -100,10 +101,8 @@ class ButtonView : ControlView
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            // Clearing to transparent before drawing lets the themed background show through
-            // around the button.
-            e.Graphics.Clear(Color.Transparent);
-
+            // The background painted before, with the transparent back colour, is the parent's,
+            // so the themed background shows through around the button.
             {
                 RenderContext g = new RenderContext(e.Graphics);
 

@@ -17,10 +17,23 @@ class ControlView : ViewBase, IDisposable
     }
 
     /// <summary>
-    /// Layout placement is ignored, so a hosted control keeps the bounds set on it directly.
+    /// Takes the rectangle and puts the hosted control there, on the control that owns the view,
+    /// in the theme's colours.
     /// </summary>
     public override void Applay(float х, float у, float ю, float я, Boolean р, Boolean е)
     {
+        base.Applay(х, у, ю, я, р, е);
+
+        float ox, oy;
+        Control owner = FindOwnerControl(out ox, out oy);
+
+        if (control != null && owner != null && control.Parent != owner)
+        {
+            owner.Controls.Add(control);
+        }
+
+        UpdateHosting();
+        SetBoundsCore((int)(ox + х), (int)(oy + у), (int)ю, (int)я);
     }
 
     protected virtual System.Drawing.Color GetForeColor(IUTITheme ы)

@@ -24,9 +24,13 @@ class DialogView : ViewLayout, IDisposable
         borderWidth = new UTIDimension(2f, UTIDimensionUnit.Millimeter);
     }
 
+    /// <summary>
+    /// The controller's EventData, when it is a text, is the dialog's title.
+    /// </summary>
     public DialogView(UTIViewController controller, IUTITheme theme)
         : base(controller, theme)
     {
+        title = controller.EventData as string;
     }
 
     public override bool Visible
@@ -160,6 +164,9 @@ class DialogView : ViewLayout, IDisposable
             this.painter = new ViewPainter(this, h);
             this.FormBorderStyle = FormBorderStyle.None;
             this.Text = h.title;
+            this.BackColor = h.Theme.BackgroundColor;
+            this.ForeColor = h.Theme.ForegroundColor;
+            this.Font = h.Theme.Font.ToFont();
             this.UpdateCaptionHeight();
         }
 
@@ -194,15 +201,26 @@ class DialogView : ViewLayout, IDisposable
         {
             e.Graphics.Clear(BackColor);
             painter.PaintView(e);
+            // The title stands in the caption strip, since the window has no native caption.
+            TextRenderer.DrawText(e.Graphics, Text, Font, new Rectangle(0, 0, Width, captionHeight), ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
             // A 2-pixel frame in the fore colour stands in for the missing native border.
             e.Graphics.DrawRectangle(new Pen(ForeColor, 2), 0, 0, Width - 1, Height - 1);
         }
 
+        /// <summary>
+        /// Enter ends the dialog with OK and Escape with Cancel; other keys, such as Tab, work as
+        /// in any window.
+        /// </summary>
         protected override bool ProcessDialogKey(Keys keyData)
         {
-            // Returning true consumes every dialog key, so Enter, Escape and Tab do nothing by
-            // default.
-            return true;
+            if (keyData == Keys.Enter || keyData == Keys.Escape)
+            {
+                h.SetResult(keyData == Keys.Enter ? Elvora.UTI.DialogResult.OK : Elvora.UTI.DialogResult.Cancel);
+                h.CloseDialog();
+                return true;
+            }
+
+            return base.ProcessDialogKey(keyData);
         }
 
         UTIDialogController DialogController

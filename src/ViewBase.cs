@@ -162,8 +162,17 @@ class ViewBase : IUTIView
 
     public IUTITheme Theme { get; set; }
 
+    /// <summary>
+    /// The control that hosts this view, asked of the layout chain up to the root, with the
+    /// view's offset in it.
+    /// </summary>
     public virtual Control FindOwnerControl(out float ь, out float Ь)
     {
+        if (layout != null)
+        {
+            return layout.FindOwnerControl(out ь, out Ь);
+        }
+
         ь = 0;
         Ь = 0;
 
@@ -224,11 +233,11 @@ class ViewBase : IUTIView
     }
 
     /// <summary>
-    /// The base view never reports a hit, so pointer dispatch through HitTest finds no target.
+    /// The view itself when it is visible and the point lies within its bounds, else null.
     /// </summary>
-    public ViewBase HitTest(float x, float y)
+    public virtual ViewBase HitTest(float x, float y)
     {
-        return null;
+        return Visible && x >= X && x < X + Width && y >= Y && y < Y + Height ? this : null;
     }
 
     /// <summary>

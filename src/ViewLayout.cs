@@ -56,6 +56,22 @@ class ViewLayout : ViewBase, IUTILayout, IUTIView, IUTILayoutEngine
         }
     }
 
+    /// <summary>
+    /// Takes the rectangle, then stacks the children in it from the top, one grid high each and as
+    /// wide as the layout, inside a margin of one grid on every side.
+    /// </summary>
+    public override void Applay(float x, float y, float width, float height, Boolean fillWidth, Boolean fillHeight)
+    {
+        base.Applay(x, y, width, height, fillWidth, fillHeight);
+
+        float grid = Theme.GridSize;
+
+        for (int i = 0; i < children.Count; i++)
+        {
+            Applay(children[i], x + grid, y + grid * (i + 1), width - 2 * grid, grid, true, false);
+        }
+    }
+
     public List<ViewBase> GetChildren()
     {
         // Returns the live list, so changes by the caller alter the layout directly.
@@ -123,6 +139,14 @@ class ViewLayout : ViewBase, IUTILayout, IUTIView, IUTILayoutEngine
     public int IndexOf(IUTIView view)
     {
         return children.IndexOf(view as ViewBase);
+    }
+
+    /// <summary>
+    /// The child under the point, else the layout itself when the point lies within it.
+    /// </summary>
+    public override ViewBase HitTest(float x, float y)
+    {
+        return FindChildAt(x, y) ?? base.HitTest(x, y);
     }
 
     public ViewBase FindChildAt(float x, float y)

@@ -40,26 +40,24 @@ class ViewPainter
             {
                 ViewLayout l = (ViewLayout)s;
                 List<ViewBase> children = l.GetChildren();
-                // Popping from a stack built from the child list draws children in reverse list
-                // order.
-                Stack<ViewBase> stack = new Stack<ViewBase>(children);
                 Stopwatch stw;
 
                 stw = new Stopwatch();
 
                 stw.Start();
 
+                // The views may move the origin; the painter's own, such as the offset of a
+                // transparent child painting its parent, comes back afterwards.
+                System.Drawing.Drawing2D.GraphicsState state = e.Graphics.Save();
+
                 e.Graphics.Clear(c.BackColor);
 
-                while (stack.Count != 0)
+                // Visible children are drawn in list order, like ViewLayout.Render2d.
+                foreach (ViewBase view in children)
                 {
-                    ViewBase view;
-
-                    view = stack.Pop();
-
                     // The hovered view is skipped here so it can be drawn last, on top of its
                     // siblings.
-                    if (view != null && !Object.ReferenceEquals(view, o))
+                    if (view != null && view.Visible && !Object.ReferenceEquals(view, o))
                     {
                         view.Render2d(g);
                     }
@@ -70,7 +68,7 @@ class ViewPainter
                     o.Render2d(g);
                 }
 
-                e.Graphics.ResetTransform();
+                e.Graphics.Restore(state);
                 // Holds the elapsed paint time in milliseconds.
                 blocked = stw.ElapsedMilliseconds;
             }

@@ -6,8 +6,8 @@ using Elvora.UTI;
 namespace GuiControls
 {
     /// <summary>
-    /// Control whose sizing, change notification and 2D rendering are all no-ops; only the
-    /// background colour comes from FieldCache.
+    /// An edit box hosted as a view: the text box draws itself, so change notification and 2D
+    /// rendering are no-ops; the background colour comes from FieldCache.
     /// </summary>
     internal class ThemedControl : ControlView
     {
@@ -23,11 +23,9 @@ namespace GuiControls
             return FieldCache.fieldimpl9;
         }
 
-        /// <summary>
-        /// Empty, so bounds set on this control are never applied.
-        /// </summary>
         protected override void SetBoundsCore(int x, int y, int width, int height)
         {
+            base.SetBoundsCore(x, y, width, height);
         }
 
         public override void NotifyChanged(string name, EventArgs e)

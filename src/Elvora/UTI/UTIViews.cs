@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 
 namespace Elvora.UTI
 {
@@ -46,10 +47,14 @@ namespace Elvora.UTI
         Color BackgroundColor { get; }
 
         float GridSize { get; }
+
+        IUTIFont Font { get; }
     }
 
     public interface IUTIFont
     {
+        /// <summary>The GDI+ font; a family this machine lacks gives way to the default font's.</summary>
+        Font ToFont();
     }
 
     public interface IUTIIcon
@@ -107,6 +112,13 @@ namespace Elvora.UTI
         public UTIFontFamily Family { get; set; }
 
         public UTIDimension Size { get; set; }
+
+        public Font ToFont()
+        {
+            string name = Family.ToString();
+            FontFamily family = FontFamily.Families.FirstOrDefault(f => f.Name == name) ?? SystemFonts.DefaultFont.FontFamily;
+            return new Font(family, Size.Value, Size.Unit == UTIDimensionUnit.Pixel ? GraphicsUnit.Pixel : GraphicsUnit.Millimeter);
+        }
     }
 
     public class UTIPointerEvent : EventArgs
