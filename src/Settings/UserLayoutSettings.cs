@@ -1,4 +1,6 @@
+using System;
 using System.Globalization;
+using Elvora.Robur.UserSettings;
 using SettingsPanels;
 using Elvora.ApplicationPlatform.UserSettings;
 using Elvora.Stg;
@@ -33,6 +35,7 @@ namespace Settings
 		{
 			string autoSave = node.GetAttributeString("AutoSave");
 			string maxRecent = node.GetAttributeString("MaxRecent");
+			string colorTheme = node.GetAttributeString("ColorTheme");
 			if (autoSave != null)
 			{
 				this.isAutoSave = bool.Parse(autoSave);
@@ -41,12 +44,17 @@ namespace Settings
 			{
 				this.maxRecent = int.Parse(maxRecent, CultureInfo.InvariantCulture);
 			}
+			if (colorTheme != null)
+			{
+				this.colorTheme = (WindowsColorTheme)Enum.Parse(typeof(WindowsColorTheme), colorTheme);
+			}
 		}
 
         public void SaveToStg(StgNode node)
 		{
 			node.SetAttributeString("AutoSave", this.isAutoSave.ToString());
 			node.SetAttributeString("MaxRecent", this.maxRecent.ToString(CultureInfo.InvariantCulture));
+			node.SetAttributeString("ColorTheme", this.colorTheme.ToString());
 		}
 
         protected override UserSettingsPanel CreatePanel()
@@ -78,6 +86,19 @@ namespace Settings
 			}
 		}
 
+		/// <summary>The colour theme of the main window, kept by its name.</summary>
+		public WindowsColorTheme ColorTheme
+		{
+			get
+			{
+				return this.colorTheme;
+			}
+			set
+			{
+				this.colorTheme = value;
+			}
+		}
+
 		private void Initialize()
 		{
 		}
@@ -91,5 +112,7 @@ namespace Settings
 		private int maxRecent;
 
 		private long lastSaveTicks;
+
+		private WindowsColorTheme colorTheme;
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Settings;
+using Elvora.Robur.UserSettings;
 using Elvora.Robur.Properties;
 using Elvora.ApplicationPlatform.UserSettings;
 
@@ -32,12 +33,14 @@ namespace SettingsPanels
 				this.AVIsize.Items.Add(this.settings.MaxRecent);
 			}
 			this.AVIsize.SelectedItem = this.settings.MaxRecent;
+			this.colorTheme.SelectedItem = this.settings.ColorTheme;
         }
 
 		protected internal override bool OnCommit(CommitEventArgs a)
 		{
 			this.settings.IsAutoSave = this.isMaximized.Checked;
 			this.settings.MaxRecent = (int)this.AVIsize.SelectedItem;
+			this.settings.ColorTheme = (WindowsColorTheme)this.colorTheme.SelectedItem;
 			return true;
 		}
 
@@ -55,6 +58,8 @@ namespace SettingsPanels
 			this.isMaximized = new global::System.Windows.Forms.CheckBox();
 			this.label1 = new global::System.Windows.Forms.Label();
 			this.AVIsize = new global::System.Windows.Forms.ComboBox();
+			this.label2 = new global::System.Windows.Forms.Label();
+			this.colorTheme = new global::System.Windows.Forms.ComboBox();
 			this.SuspendLayout();
 			this.isMaximized.AutoSize = true;
 			this.isMaximized.Location = new global::System.Drawing.Point(20, 20);
@@ -72,9 +77,22 @@ namespace SettingsPanels
 			this.AVIsize.Name = "AVIsize";
 			this.AVIsize.Size = new global::System.Drawing.Size(100, 21);
 			this.AVIsize.TabIndex = 2;
+			this.label2.AutoSize = true;
+			this.label2.Location = new global::System.Drawing.Point(20, 86);
+			this.label2.Name = "label2";
+			this.label2.TabIndex = 3;
+			this.label2.Text = "Colour theme";
+			this.colorTheme.DropDownStyle = global::System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.colorTheme.Items.AddRange(new object[] { WindowsColorTheme.System, WindowsColorTheme.Black, WindowsColorTheme.Blue });
+			this.colorTheme.Location = new global::System.Drawing.Point(160, 83);
+			this.colorTheme.Name = "colorTheme";
+			this.colorTheme.Size = new global::System.Drawing.Size(100, 21);
+			this.colorTheme.TabIndex = 4;
 			this.Controls.Add(this.isMaximized);
 			this.Controls.Add(this.label1);
 			this.Controls.Add(this.AVIsize);
+			this.Controls.Add(this.label2);
+			this.Controls.Add(this.colorTheme);
 			this.Name = "SettingsPanel";
 			this.ResumeLayout(false);
 			this.PerformLayout();
@@ -89,5 +107,9 @@ namespace SettingsPanels
 		private global::System.Windows.Forms.Label label1;
 
         private global::System.Windows.Forms.ComboBox AVIsize;
+
+		private global::System.Windows.Forms.Label label2;
+
+		private global::System.Windows.Forms.ComboBox colorTheme;
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Menus;
 using Cad.Tabs;
@@ -13,6 +14,7 @@ using Elvora.Robur.Properties;
 using Elvora.FoundationClasses;
 using SettingsRegistry;
 using SettingsTree;
+using cg;
 
 namespace Shell
 {
@@ -29,7 +31,7 @@ namespace Shell
             Height = 720;
             StartPosition = FormStartPosition.CenterScreen;
 
-            DocumentArea = new Panel { Dock = DockStyle.Fill };
+            DocumentArea = new bw.SystemColorPanel { Dock = DockStyle.Fill };
             Controls.Add(DocumentArea);
             Documents = new DocumentTabController(DocumentArea);
             Windows = new CommonWindowManager(this);
@@ -53,6 +55,8 @@ namespace Shell
             HelpMenu.DropDownItems.Add(Resources.mDwlUpdate, null, delegate { string version = Application.ProductVersion; UpdateDlg.Execute(version, version, ""); });
             MainMenuStrip = MainMenu;
             Controls.Add(MainMenu);
+            StatusBar = new StatusStrip { AutoSize = false };
+            Controls.Add(StatusBar);
             Panels = new DrawingPanels(this);
         }
 
@@ -68,6 +72,8 @@ namespace Shell
         public ToolStripMenuItem ToolsMenu { get; private set; }
 
         public ToolStripMenuItem HelpMenu { get; private set; }
+
+        public StatusStrip StatusBar { get; private set; }
 
         public Panel DocumentArea { get; private set; }
 
@@ -100,8 +106,10 @@ namespace Shell
         {
             SettingsProviderRegistry registry = new SettingsProviderRegistry();
             registry.BeginInit();
-            SettingsTreeDialog.ShowSettingsTree(new object[] { registry }, null, true);
+            bool ok = SettingsTreeDialog.ShowSettingsTree(new object[] { registry }, null, true);
             registry.EndInit();
+            if (ok)
+                ApplyColorTheme();
         }
 
         /// <summary>Asks for a server, then for its login (kept if the user asks), or forgets the kept one.</summary>
@@ -129,6 +137,7 @@ namespace Shell
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+            ApplyColorTheme();
             RootDataSave.Current.GetPart<FramesLayoutSettings>("FramesLayout").Apply(Windows);
             if (!string.IsNullOrEmpty(StartPath))
                 OpenDrawing(StartPath);
@@ -143,6 +152,43 @@ namespace Shell
             base.OnFormClosing(e);
             if (!e.Cancel && RootDataSave.Current.GetPart<UserLayoutSettings>("Layout").IsAutoSave)
                 RootDataSave.Current.GetPart<FramesLayoutSettings>("FramesLayout").Scrape(Windows);
+        }
+
+        /// <summary>
+        /// Paints the menu, every tool strip, the status strip and the document tabs in the colour
+        /// theme of the layout settings: the system look, or the Black or Blue scheme.
+        /// </summary>
+        private void ApplyColorTheme()
+        {
+            WindowsColorTheme theme = RootDataSave.Current.GetPart<UserLayoutSettings>("Layout").ColorTheme;
+            Theming2.ColorScheme scheme = theme == WindowsColorTheme.Black ? new ce.ThemeColorTable() : theme == WindowsColorTheme.Blue ? (Theming2.ColorScheme)new cf.ThemeColorTableAlt() : null;
+            StripPainterBase painter = scheme == null ? (StripPainterBase)new ci.PlainStripRenderer() : new ch.ThemedStripRenderer(scheme);
+            painter.ApplyTheme(this);
+            ApplyToStrips(painter, Controls);
+            Documents.GetTabs().Theme = scheme;
+        }
+
+        private static void ApplyToStrips(StripPainterBase painter, Control.ControlCollection controls)
+        {
+            foreach (Control control in controls)
+            {
+                if (control is StatusStrip)
+                    painter.ApplyToStatusStrip((StatusStrip)control);
+                else if (control is ToolStrip)
+                    ApplyToToolStrip(painter, (ToolStrip)control);
+                ApplyToStrips(painter, control.Controls);
+            }
+        }
+
+        /// <summary>The strip and the drop-downs of its items, such as the menus of the main menu.</summary>
+        private static void ApplyToToolStrip(StripPainterBase painter, ToolStrip strip)
+        {
+            painter.ApplyToToolStrip(strip);
+            foreach (ToolStripDropDownItem item in strip.Items.OfType<ToolStripDropDownItem>())
+            {
+                if (item.HasDropDownItems)
+                    ApplyToToolStrip(painter, item.DropDown);
+            }
         }
 
         private ToolStripMenuItem AddMenu(string text)

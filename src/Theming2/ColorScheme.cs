@@ -73,6 +73,21 @@ namespace Theming2
         /// Lets a scheme decide whether status bar buttons draw a top border line.
         /// </summary>
         public abstract bool DrawStatusBarButtonTopBorder { get; }
+
+        /// <summary>
+        /// Brushes and pens of the colours above, made on first use and kept with the scheme; the
+        /// gradient sets give their start colour.
+        /// </summary>
+        private Brush toolbarGroundColorBrush, statusBarGroundColorBrush, documentOutlineColorBrush, statusBarButtonHighlightedBrush, statusBarButtonSelectedBrush;
+        private Pen documentOutlineColorPen, buttonsDefaultColorPen;
+
+        public Brush ToolbarGroundColorBrush { get { return toolbarGroundColorBrush ?? (toolbarGroundColorBrush = new SolidBrush(ToolbarGroundColor)); } }
+        public Brush StatusBarGroundColorBrush { get { return statusBarGroundColorBrush ?? (statusBarGroundColorBrush = new SolidBrush(StatusBarColors.StartColor)); } }
+        public Brush DocumentOutlineColorBrush { get { return documentOutlineColorBrush ?? (documentOutlineColorBrush = new SolidBrush(DocumentOutlineColor)); } }
+        public Brush StatusBarButtonHighlightedBrush { get { return statusBarButtonHighlightedBrush ?? (statusBarButtonHighlightedBrush = new SolidBrush(StatusBarButtonHighlighted.StartColor)); } }
+        public Brush StatusBarButtonSelectedBrush { get { return statusBarButtonSelectedBrush ?? (statusBarButtonSelectedBrush = new SolidBrush(StatusBarButtonSelected.StartColor)); } }
+        public Pen DocumentOutlineColorPen { get { return documentOutlineColorPen ?? (documentOutlineColorPen = new Pen(DocumentOutlineColor)); } }
+        public Pen ButtonsDefaultColorPen { get { return buttonsDefaultColorPen ?? (buttonsDefaultColorPen = new Pen(ButtonsDefaultColor)); } }
     }
 
     #endregion    

@@ -25,7 +25,7 @@ namespace bw
 
         private StripPainterBase Renderer
         {
-            get { return null; }
+            get { return new ci.PlainStripRenderer(); }
         }  
 
 
@@ -61,8 +61,7 @@ namespace bw
         System.ComponentModel.DesignerSerializationVisibility.Hidden)]
         public override Font Font
         {
-            // Returns null rather than a font, so callers reading Font must handle null.
-            get { return null; }
+            get { return SystemFonts.DefaultFont; }
             set { }
         }
 

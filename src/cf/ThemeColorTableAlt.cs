@@ -1,12 +1,12 @@
 using System.Drawing;
 using Elvora.Controls.Common;
-using cd;
+using Theming2;
 
 namespace cf
 {
     /// <summary>
-    /// This table returns the same values as ThemeColorTable: Color.Empty for plain colours,
-    /// unassigned gradient fields, and the top border on.
+    /// The blue scheme (Blue): pale blue toolbars and menus under the system's dark text, blue tabs
+    /// with dark blue text, a deep blue status bar with white text.
     /// </summary>
     internal class ThemeColorTableAlt : ColorScheme
     {
@@ -23,35 +23,38 @@ namespace cf
 
         public ThemeColorTableAlt()
         {
+            highlightDocumentColors = new GradientItemColors(Color.FromArgb(227, 239, 255), Color.FromArgb(199, 224, 252));
+            highlightActiveDocumentColors = new GradientItemColors(Color.FromArgb(255, 241, 200), Color.FromArgb(255, 215, 120));
+            activeDocumentColors = new GradientItemColors(Color.FromArgb(255, 255, 255), Color.FromArgb(215, 232, 252));
+            tabsGroundColorsNormal = new GradientItemColors(Color.FromArgb(215, 232, 252), Color.FromArgb(185, 212, 248));
+            tabsGroundColorsHot = new GradientItemColors(Color.FromArgb(235, 244, 255), Color.FromArgb(210, 229, 252));
+            tabsGroundColorsSelected = new GradientItemColors(Color.FromArgb(255, 255, 255), Color.FromArgb(232, 241, 252));
+            statusBarColors = new GradientItemColors(Color.FromArgb(59, 96, 156), Color.FromArgb(42, 74, 128));
+            statusBarButtonNormal = new GradientItemColors(Color.FromArgb(59, 96, 156), Color.FromArgb(42, 74, 128));
+            statusBarButtonSelected = new GradientItemColors(Color.FromArgb(101, 147, 207), Color.FromArgb(76, 120, 184));
+            statusBarButtonHighlighted = new GradientItemColors(Color.FromArgb(130, 170, 225), Color.FromArgb(101, 147, 207));
         }
 
-        /// <summary>
-        /// Color.Empty is returned for every plain colour; brushes and pens built from it depend on
-        /// the base class.
-        /// </summary>
         public override Color DefaultBackgroundColor
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(191, 219, 255); }
         }
 
         public override Color ActiveTextColor
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(21, 66, 139); }
         }
 
         public override Color InactiveTextColor
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(30, 57, 91); }
         }
 
         public override Color ButtonsDefaultColor
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(255, 255, 255); }
         }
 
-        /// <summary>
-        /// This field is never assigned, so it keeps its default value.
-        /// </summary>
         public override GradientItemColors HighlightDocumentColors
         {
             get { return highlightDocumentColors; }
@@ -69,52 +72,52 @@ namespace cf
 
         public override Color DocumentGroundColors
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(141, 178, 227); }
         }
 
         public override Color DocumentWindowOutsideBorderColor
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(101, 147, 207); }
         }
 
         public override Color DocumentWindowInsideBorderColor
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(191, 219, 255); }
         }
 
         public override Color ToolbarGroundColor
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(191, 219, 255); }
         }
 
         public override Color ToolbarBorderColor
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(101, 147, 207); }
         }
 
         public override Color ToolbarGripColor1
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(39, 65, 118); }
         }
 
         public override Color ToolbarGripColor2
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(255, 255, 255); }
         }
 
         public override Color MenuSelectedGround
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(255, 231, 162); }
         }
 
         public override Color MenuSelectedBorder
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(255, 189, 105); }
         }
 
         public override Color MenuStartGradientGround
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(227, 239, 255); }
         }
 
         public override GradientItemColors TabsGroundColorsNormal
@@ -134,37 +137,37 @@ namespace cf
 
         public override Color ActiveCaptionColor
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(101, 147, 207); }
         }
 
         public override Color InactiveCaptionColor
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(165, 195, 235); }
         }
 
         public override Color GradientActiveCaptionColor
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(141, 178, 227); }
         }
 
         public override Color GradientInactiveCaptionColor
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(200, 218, 240); }
         }
 
         public override Color ActiveCaptionTextColor
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(255, 255, 255); }
         }
 
         public override Color InactiveCaptionTextColor
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(30, 57, 91); }
         }
 
         public override Color DocumentOutlineColor
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(101, 147, 207); }
         }
 
         public override GradientItemColors StatusBarColors
@@ -174,22 +177,22 @@ namespace cf
 
         public override Color StatusBarSpliterColor1
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(101, 147, 207); }
         }
 
         public override Color StatusBarSpliterColor2
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(30, 57, 91); }
         }
 
         public override Color StatusBarTextColor
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(255, 255, 255); }
         }
 
         public override Color StatusBarButtonTextColor
         {
-            get { return Color.Empty; }
+            get { return Color.FromArgb(255, 255, 255); }
         }
 
         public override GradientItemColors StatusBarButtonNormal

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 using Shell;
-using cd;
+using Theming2;
 using cg;
 using cj;
 

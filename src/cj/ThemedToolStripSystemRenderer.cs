@@ -3,7 +3,8 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Elvora.DBEF.Windows;
-using cd;
+using Elvora.Cad.Foundation;
+using Theming2;
 
 namespace cj
 {
@@ -32,10 +33,7 @@ namespace cj
         #region 方法（保护的）
         protected override void OnRenderGrip(ToolStripGripRenderEventArgs e)
         {
-            // The base grip is drawn before the background fill and again after it, so the final
-            // grip sits on top of the toolbar colour.
-            base.OnRenderGrip(e);
-
+            // The grip is drawn after the background fill, so it sits on top of the toolbar colour.
             Graphics aGraphics = e.Graphics;
 
             //获取扶手位置
@@ -47,15 +45,15 @@ namespace cj
         }
 
         /// <summary>
-        /// Status strips and all other strips get separate ground brushes, and the whole strip
-        /// bounds are filled, so no system background shows through.
+        /// Status strips and all other strips get separate ground brushes, and the whole strip is
+        /// filled (in its own coordinates), so no system background shows through.
         /// </summary>
         protected override void OnRenderToolStripBackground(ToolStripRenderEventArgs e)
         {
             if ( e.ToolStrip is StatusStrip )
-                e.Graphics.FillRectangle(colorScheme.StatusBarGroundColorBrush, e.ToolStrip.Bounds);
+                e.Graphics.FillRectangle(colorScheme.StatusBarGroundColorBrush, e.AffectedBounds);
             else
-                e.Graphics.FillRectangle(colorScheme.ToolbarGroundColorBrush, e.ToolStrip.Bounds);
+                e.Graphics.FillRectangle(colorScheme.ToolbarGroundColorBrush, e.AffectedBounds);
         }
 
         protected override void OnRenderToolStripPanelBackground(ToolStripPanelRenderEventArgs e)
@@ -186,8 +184,8 @@ namespace cj
 
         protected override void OnRenderDropDownButtonBackground(ToolStripItemRenderEventArgs e)
         {
-            // aRect stays empty unless the item is selected or pressed, so the gradients and arrow
-            // below are placed at the origin with zero size when the button is idle.
+            // aRect stays empty unless the item is selected or pressed: an idle button gets only
+            // the divider, no gradients and no arrow.
             Rectangle aRect = new Rectangle();
             //绘制按钮区
             if ( e.Item.Selected || e.Item.Pressed )
@@ -220,6 +218,8 @@ namespace cj
             e.Graphics.DrawLine(colorScheme.DocumentOutlineColorPen,
                                                 e.Item.ContentRectangle.X, e.Item.ContentRectangle.Y,
                                                 e.Item.ContentRectangle.X, e.Item.ContentRectangle.Y + e.Item.ContentRectangle.Height);
+            if ( aRect.IsEmpty )
+                return;
 
             //绘制效果
             Rectangle aWholeRect = new Rectangle(aRect.X - aRect.Width, aRect.Y, aRect.Width * 2, aRect.Height);
@@ -288,6 +288,11 @@ namespace cj
             }
             else
                 base.OnRenderButtonBackground(e);
+        }
+
+        private static RectangleD RectangleToD(Rectangle rect)
+        {
+            return new RectangleD(rect.X, rect.Y, rect.Width, rect.Height);
         }
         #endregion
     }

@@ -150,6 +150,7 @@ namespace Elvora.Robur.UI
 			}
 			set {
 				m_Theme = value;
+				BackColor = value != null ? value.DocumentGroundColors : Color.Empty;
 				m_ActiveTextBrush = null;
 				m_InactiveTextBrush = null;
 				Invalidate();
@@ -190,8 +191,10 @@ namespace Elvora.Robur.UI
 		}
 
 		void FillTab(Graphics g, DocumentTabStrip block, DocumentWindowControl window, Rectangle rect, bool active, bool hilighted) {
+			GradientItemColors colors = m_Theme == null ? null : active ? m_Theme.TabsGroundColorsSelected : hilighted ? m_Theme.TabsGroundColorsHot : m_Theme.TabsGroundColorsNormal;
 			using (GraphicsPath path = CreateBorderPath(rect, 4f * guiscale))
-			using (Brush ground = new SolidBrush(active ? SystemColors.Window : hilighted ? SystemColors.ControlLightLight : SystemColors.ControlLight))
+			using (Brush ground = colors != null ? new LinearGradientBrush(new Point(0, rect.Top), new Point(0, rect.Bottom + 1), colors.StartColor, colors.StopColor)
+				: (Brush)new SolidBrush(active ? SystemColors.Window : hilighted ? SystemColors.ControlLightLight : SystemColors.ControlLight))
 			using (Pen border = new Pen(m_Theme != null ? m_Theme.DocumentOutlineColor : SystemColors.ControlDark)) {
 				g.FillPath(ground, path);
 				g.DrawPath(border, path);
@@ -201,17 +204,18 @@ namespace Elvora.Robur.UI
 			using (StringFormat format = new StringFormat { LineAlignment = StringAlignment.Center, Trimming = StringTrimming.EllipsisCharacter, FormatFlags = StringFormatFlags.NoWrap }) {
 				g.DrawString(window.Text, active ? bold : Font, active ? ActiveTextBrush : InactiveTextBrush, text, format);
 			}
-			if ((active || hilighted) && rect.Width > 3 * ICON_BUTTON_WIDTH) {
+			if ((active || hilighted) && rect.Width > 3 * ICON_BUTTON_WIDTH)
+			using (Pen icon = new Pen(m_Theme != null ? m_Theme.InactiveTextColor : Color.DimGray)) {
 				Rectangle detach = new Rectangle(rect.Right - 2 * ICON_BUTTON_WIDTH, rect.Y + (rect.Height - ICON_BUTTON_WIDTH) / 2, ICON_BUTTON_WIDTH, ICON_BUTTON_WIDTH);
 				Rectangle close = detach;
 				close.Offset(ICON_BUTTON_WIDTH, 0);
 				detach.Inflate(-ICON_BUTTON_WIDTH / 4, -ICON_BUTTON_WIDTH / 4);
 				close.Inflate(-ICON_BUTTON_WIDTH / 4, -ICON_BUTTON_WIDTH / 4);
-				g.DrawRectangle(Pens.DimGray, detach.X, detach.Y + 2, detach.Width - 2, detach.Height - 2);
-				g.DrawLine(Pens.DimGray, detach.X + 2, detach.Y, detach.Right, detach.Y);
-				g.DrawLine(Pens.DimGray, detach.Right, detach.Y, detach.Right, detach.Bottom - 2);
-				g.DrawLine(Pens.DimGray, close.Left, close.Top, close.Right, close.Bottom);
-				g.DrawLine(Pens.DimGray, close.Left, close.Bottom, close.Right, close.Top);
+				g.DrawRectangle(icon, detach.X, detach.Y + 2, detach.Width - 2, detach.Height - 2);
+				g.DrawLine(icon, detach.X + 2, detach.Y, detach.Right, detach.Y);
+				g.DrawLine(icon, detach.Right, detach.Y, detach.Right, detach.Bottom - 2);
+				g.DrawLine(icon, close.Left, close.Top, close.Right, close.Bottom);
+				g.DrawLine(icon, close.Left, close.Bottom, close.Right, close.Top);
 			}
 		}
 		
