@@ -74,6 +74,9 @@ namespace Elvora.Dwg
         /// <summary>Where each change of an entity is recorded; none records nothing.</summary>
         public TransactionManager UndoManager { get; set; }
 
+        /// <summary>Opened read-only: its project refuses the changes of its entities.</summary>
+        public bool ReadOnly { get; set; }
+
         public event EventHandler Changed;
 
         public static Drawing Open(string path)

@@ -178,13 +178,25 @@ namespace DockWindows
 			}
 		}
 
+		/// <summary>
+		/// Shows the window's tooltip text under its tab in its docking area; the target is the
+		/// tab's bounds there.
+		/// </summary>
 		public void DisplayTooltip(object a)
 		{
+			Rectangle tab = (Rectangle)a;
+			toolTip.Show(TooltipText, Panel, tab.Left, tab.Bottom);
 		}
 
         public void HideTooltip(object a)
 		{
+			toolTip.Hide(Panel);
 		}
+
+		/// <summary>
+		/// One tooltip serves every tool window: LayoutState lets one show at a time.
+		/// </summary>
+		private static readonly ToolTip toolTip = new ToolTip();
 
 		private CommonWindowManager devilApp;
 

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
+using Cad.Pages;
 using CommonWindows;
 using Elvora.ApplicationPlatform;
 using Elvora.Robur.UI;
@@ -9,12 +11,15 @@ using Elvora.Stg;
 namespace FramesLayout
 {
     /// <summary>
-    /// One entry a frame: a tool window (its id, the side it is docked to, whether it is open) or
-    /// a docking area ("DockingArea", its side, whether it stays open rather than auto-hiding).
+    /// One entry a frame: a tool window (its id, the side it is docked to, whether it is open), a
+    /// docking area ("DockingArea", its side, whether it stays open rather than auto-hiding) or a
+    /// document's page ("ViewContent", the document's id, its layout as the creator node).
     /// </summary>
     internal partial class FramesLayoutSettings
     {
         private const string AreaClass = "DockingArea";
+
+        private const string DocumentClass = "ViewContent";
 
         public FramesLayoutSettings()
         {
@@ -43,7 +48,7 @@ namespace FramesLayout
         /// <summary>Takes the layout of the tool windows and of their docking areas as it is now.</summary>
         public void Scrape(CommonWindowManager manager)
         {
-            entries.Clear();
+            entries.RemoveAll(entry => entry.Class != DocumentClass);
             foreach (KeyValuePair<string, ICommonWindow> window in manager.Windows)
             {
                 entries.Add(new FrameEntry(window.Key, window.Value.DockingFrame.ToString(), window.Value.IsVisible));
@@ -75,17 +80,45 @@ namespace FramesLayout
             }
         }
 
+        /// <summary>
+        /// The page's storage keeps the layout of the page in the entry of its document, over the
+        /// one kept before; a storage that keeps nothing leaves the entry as it is.
+        /// </summary>
+        public void Scrape(string document, PageWindowFrame page)
+        {
+            FrameEntry kept = FindDocument(document);
+            StgNode layout = new StgNode(null, "Creator");
+            if (page.LayoutStorage.Scrape(layout, kept == null ? null : kept.Creator, page) && layout.ValueNodes.Any())
+            {
+                entries.Remove(kept);
+                entries.Add(new FrameEntry(DocumentClass, document, true, layout));
+            }
+        }
+
+        /// <summary>The page's storage gives the page the layout kept for its document, if any.</summary>
+        public void Apply(string document, PageWindowFrame page)
+        {
+            FrameEntry kept = FindDocument(document);
+            page.LayoutStorage.Applay(kept == null ? null : kept.Creator, page);
+        }
+
+        private FrameEntry FindDocument(string document)
+        {
+            return entries.Find(entry => entry.Class == DocumentClass && entry.State == document);
+        }
+
         public partial class FrameEntry
         {
             public FrameEntry()
             {
             }
 
-            public FrameEntry(string className, string state, bool isVisible)
+            public FrameEntry(string className, string state, bool isVisible, StgNode creator = null)
             {
                 this.className = className;
                 this.state = state;
                 this.isVisible = isVisible;
+                this.creator = creator;
             }
 
             public string Class
@@ -101,6 +134,11 @@ namespace FramesLayout
             public bool IsVisible
             {
                 get { return isVisible; }
+            }
+
+            public StgNode Creator
+            {
+                get { return creator; }
             }
 
             /// <summary>The frame of the control, or of the nearest control holding it that has one.</summary>

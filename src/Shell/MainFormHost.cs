@@ -40,6 +40,7 @@ namespace Shell
             ToolsMenu = AddMenu("Tools");
             HelpMenu = AddMenu("Help");
             FileMenu.DropDownItems.Add(Resources.sOpen + "...", null, delegate { OpenDrawing(); });
+            FileMenu.DropDownItems.Add(Resources.sOpenReadOnly + "...", null, delegate { OpenDrawing(true); });
             FileMenu.DropDownItems.Add(Resources.sRename, null, delegate { string name = ""; NewModelItem.Execute(Resources.sRename, ref name, new ModelEditorInfo()); });
             FileMenu.DropDownItems.Add("Merge Request...", null, delegate { new MergeRequestDlg().ShowDialog(); });
             FileMenu.DropDownItems.Add("Password...", null, delegate { string password; PasswordDlg.Execute(out password); });
@@ -86,11 +87,15 @@ namespace Shell
             Elvora.Robur.Environment.Environment.App.Project.OpenDocument(URI.Parse(path), false, true);
         }
 
-        private void OpenDrawing()
+        private void OpenDrawing(bool readOnly = false)
         {
             using (OpenFileDialog dialog = new OpenFileDialog { Filter = "Drawings (*.drw)|*.drw|All files (*.*)|*.*" })
             {
-                if (dialog.ShowDialog(this) == DialogResult.OK)
+                if (dialog.ShowDialog(this) != DialogResult.OK)
+                    return;
+                if (readOnly)
+                    Elvora.Robur.Environment.Environment.App.Project.OpenDocumentReadOnly(URI.Parse(dialog.FileName), false, true);
+                else
                     OpenDrawing(dialog.FileName);
             }
         }
@@ -135,12 +140,13 @@ namespace Shell
         }
 
         /// <summary>
-        /// The layout of the tool windows is kept for the next start when the layout settings
-        /// save it.
+        /// Closing closes the project, unless one of its windows refuses; the layout of the tool
+        /// windows is kept for the next start when the layout settings save it.
         /// </summary>
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             base.OnFormClosing(e);
+            e.Cancel = e.Cancel || !Elvora.Robur.Environment.Environment.App.Project.Close();
             if (!e.Cancel && RootDataSave.Current.GetPart<UserLayoutSettings>("Layout").IsAutoSave)
                 RootDataSave.Current.GetPart<FramesLayoutSettings>("FramesLayout").Scrape(Windows);
         }

@@ -1,6 +1,10 @@
 using Tooltips;
 
 namespace App.Layouts {
+	/// <summary>
+	/// The one tooltip host showing a tooltip, and what for: a new host hides the tooltip of the
+	/// one before it.
+	/// </summary>
 	static class LayoutState {
 
 		/// <summary>
@@ -12,12 +16,39 @@ namespace App.Layouts {
 
 		static object state;
 		
-		public static void Reset() {}
+		/// <summary>
+		/// Hides the tooltip shown, if any.
+		/// </summary>
+		public static void Reset() {
+			if (host != null) {
+				host.HideTooltip(state);
+			}
+			host = null;
+			state = null;
+			version++;
+		}
 
-		public static void SetLayout(ITooltipHost a) {}
+		public static void SetLayout(ITooltipHost a) {
+			SetLayoutWithState(a, null);
+		}
 
-		public static void SetLayoutWithState(ITooltipHost a, object b) {}
+		/// <summary>
+		/// Has the host show its tooltip for the target, unless it shows it already.
+		/// </summary>
+		public static void SetLayoutWithState(ITooltipHost a, object b) {
+			if (a == host && Equals(b, state)) {
+				return;
+			}
+			Reset();
+			host = a;
+			state = b;
+			Update();
+		}
 
-		static void Update() {}
+		static void Update() {
+			if (host != null) {
+				host.DisplayTooltip(state);
+			}
+		}
 	}
 }

@@ -11,6 +11,11 @@ using Elvora.FoundationClasses.Undo;
 using Elvora.FoundationClasses.Diagnostics;
 using Elvora.Cad.View;
 using Elvora.Dwg;
+using Elvora.ApplicationPlatform.UserSettings;
+using App.Layouts.Passthrough;
+using App.Layouts.Storage;
+using Cad.Pages;
+using FramesLayout;
 
 namespace App.Project
 {
@@ -42,17 +47,53 @@ namespace App.Project
 			this.project = project;
 			windows = new List<DocumentWindowControl>();
 			transactionManager = new TransactionManager();
+			transactionManager.CreateTransaction += OnCreateTransaction;
 			windowStates = new Dictionary<string, WindowState>();
 		}
 
+		/// <summary>
+		/// A change of a drawing opened read-only is refused, and the user told so once the change
+		/// is undone.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnCreateTransaction(object sender, CreateTransactionEventArgs e)
 		{
+			Entity changed = e.Transaction.IdObject as Entity;
+			if (changed != null && changed.Drawing.ReadOnly)
+			{
+				e.Cancel = true;
+				Form main = Elvora.ApplicationPlatform.ApplicationHost.Current.MainForm;
+				main.BeginInvoke((MethodInvoker)delegate { MessageBox.Show(main, changed.Drawing.Name + " is read-only: the change is refused.", Elvora.Robur.Properties.Resources.nReadOnly, MessageBoxButtons.OK, MessageBoxIcon.Warning); });
+			}
 		}
 
+		/// <summary>
+		/// A window whose drawing has loaded gets the layout kept for its page.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnWindowInitialized(object sender, EventArgs e)
 		{
+			DocumentWindowControl window = (DocumentWindowControl)sender;
+			RootDataSave.Current.GetPart<FramesLayoutSettings>("FramesLayout").Apply(window.UID, (PageWindowFrame)window.Tag);
+		}
+
+		/// <summary>
+		/// A closing window leaves its page's layout in the user settings, and its place with the
+		/// project when it is detached; a window closed in its tab group keeps no place.
+		/// </summary>
+		private void OnWindowClosed(object sender, EventArgs e)
+		{
+			DocumentWindowControl window = (DocumentWindowControl)sender;
+			RootDataSave.Current.GetPart<FramesLayoutSettings>("FramesLayout").Scrape(window.UID, (PageWindowFrame)window.Tag);
+			if (window.GetDockPosition() != 0)
+			{
+				window.SaveLayout();
+			}
+			else
+			{
+				window.ResetLayout();
+			}
+			RemoveWindow(window);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -70,20 +111,45 @@ namespace App.Project
 			}
 		}
 
+		/// <summary>
+		/// Closes the project: its windows, then its undo history; false when a window refuses,
+		/// which keeps the project open.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool Close()
 		{
-			return true;
+			return TryClose(true);
 		}
 
+		/// <summary>
+		/// The undo history of the closed drawings goes; a drawing opened later starts a new one.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ReleaseEnvironment()
 		{
+			transactionManager = new TransactionManager();
+			transactionManager.CreateTransaction += OnCreateTransaction;
 		}
 
+		/// <summary>
+		/// Closes the windows one by one; the first whose closing handlers refuse stops it, the
+		/// windows left stay open and false is returned. With close, the project lets go of its
+		/// environment once all are closed.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool TryClose(bool close)
 		{
+			foreach (DocumentWindowControl window in windows.ToArray())
+			{
+				if (!window.Close())
+				{
+					return false;
+				}
+			}
+			if (close)
+			{
+				ReleaseEnvironment();
+			}
 			return true;
 		}
 
@@ -140,7 +206,8 @@ namespace App.Project
 			DocumentWindowControl window = ((Shell.MainFormHost)Elvora.ApplicationPlatform.ApplicationHost.Current.MainForm).Documents.GetActiveDocument().CreateDocument(Caption, URL, project, false);
 			window.SetUndoManager(transactionManager);
 			windows.Add(window);
-			window.Closed += delegate { RemoveWindow(window); };
+			((IDocumentWindow)window).Load += OnWindowInitialized;
+			window.Closed += OnWindowClosed;
 			return window;
 		}
 
@@ -168,12 +235,19 @@ namespace App.Project
 			}
 		}
 
-		/// <summary>
-		/// Reads the drawing and shows it in a document window, which becomes the active one. A
-		/// drawing that cannot be read is reported to the application's log.
-		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void OpenDocument(URI uri, bool floating, bool keepOpen)
+		{
+			Open(uri, floating, keepOpen, false);
+		}
+
+		/// <summary>
+		/// Reads the drawing and shows it in a document window, which becomes the active one. A
+		/// drawing that cannot be read is reported to the application's log. The window gets the
+		/// layout kept for its page; floating, or left detached when it last closed, it opens in a
+		/// form of its own. A read-only drawing refuses changes and its page keeps no layout.
+		/// </summary>
+		private void Open(URI uri, bool floating, bool keepOpen, bool readOnly)
 		{
 			Drawing drawing;
 			try
@@ -185,11 +259,18 @@ namespace App.Project
 				ApplicationLogger.Write(new TaskRecord(null, new TaskIdentity(uri.FileName), e.Message, TaskState.Error, e, null));
 				return;
 			}
-			DocumentWindowControl window = (DocumentWindowControl)AddDocumentWindow(uri.ToString(), uri.FileName, keepOpen);
+			DocumentWindowControl window = (DocumentWindowControl)AddDocumentWindow(uri.ToString(), readOnly ? uri.FileName + " (" + Elvora.Robur.Properties.Resources.nReadOnly + ")" : uri.FileName, keepOpen);
 			if (window.CadView == null)
 			{
 				drawing.UndoManager = transactionManager;
+				drawing.ReadOnly = readOnly;
+				((PageWindowFrame)window.Tag).LayoutStorage = readOnly ? PassthroughLayoutStorage.Instance2 : LayoutStorage.Instance;
 				window.CadView = new CadView(drawing);
+				window.OnLoadCompleted(EventArgs.Empty);
+				if (floating || windowStates.ContainsKey(window.UID))
+				{
+					((Shell.MainFormHost)Elvora.ApplicationPlatform.ApplicationHost.Current.MainForm).Documents.GetTabs().Detach(window);
+				}
 			}
 			window.Activate();
 		}
@@ -197,6 +278,39 @@ namespace App.Project
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void OpenDocumentReadOnly(URI uri, bool floating, bool keepOpen)
 		{
+			Open(uri, floating, keepOpen, true);
+		}
+
+		internal void SaveWindowState(string id, Rectangle bounds, bool maximized)
+		{
+			windowStates[id] = new WindowState { Bounds = bounds, IsMaximized = maximized };
+		}
+
+		internal void ResetWindowState(string id)
+		{
+			windowStates.Remove(id);
+		}
+
+		/// <summary>
+		/// Gives the form of the window the bounds kept for it, maximized if it was; false when
+		/// none are kept.
+		/// </summary>
+		internal bool RestoreWindowState(DocumentWindowControl window)
+		{
+			WindowState state;
+			if (!windowStates.TryGetValue(window.UID, out state))
+			{
+				return false;
+			}
+			Form form = window.GetHostForm();
+			form.StartPosition = FormStartPosition.Manual;
+			form.WindowState = FormWindowState.Normal;
+			form.Bounds = state.Bounds;
+			if (state.IsMaximized)
+			{
+				window.Maximize();
+			}
+			return true;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -142,9 +142,13 @@ namespace Cad.Windows
             }
         }
 
+        /// <summary>
+        /// Maximizes the window's own form; it shows so once the window is detached.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Maximize()
         {
+            GetHostForm().WindowState = FormWindowState.Maximized;
         }
 
         public string ClassUID
@@ -258,10 +262,12 @@ namespace Cad.Windows
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
+                loadHandler += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
+                loadHandler -= value;
             }
         }
 
@@ -364,11 +370,16 @@ namespace Cad.Windows
         }
 
         /// <summary>
-        /// Raises the load-completed notification once the document has finished loading.
+        /// Raises the load-completed notification, IDocumentWindow.Load, once the document has
+        /// finished loading.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnLoadCompleted(System.EventArgs e)
         {
+            if (loadHandler != null)
+            {
+                loadHandler(this, e);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -381,19 +392,31 @@ namespace Cad.Windows
             undoManager = value;
         }
 
+        /// <summary>
+        /// Drops the place the project keeps for the window.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ResetLayout()
         {
+            ((App.Project.ProjectHost)Elvora.Robur.Environment.Environment.App.Project).ResetWindowState(UID);
         }
 
+        /// <summary>
+        /// The project keeps the place of a detached window: its form's bounds (those it has when
+        /// not maximized) and whether it is maximized.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SaveLayout()
         {
+            if (GetDockPosition() != 0)
+            {
+                ((App.Project.ProjectHost)Elvora.Robur.Environment.Environment.App.Project).SaveWindowState(UID, hostForm.WindowState == FormWindowState.Normal ? hostForm.Bounds : hostForm.RestoreBounds, GetIsMaximized());
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool GetIsMaximized() => 
-            true;
+            hostForm != null && hostForm.WindowState == FormWindowState.Maximized;
 
         /// <summary>
         /// The form that hosts this control when it is detached from its tab group, made on first
@@ -404,11 +427,12 @@ namespace Cad.Windows
             hostForm ?? (hostForm = new HostForm(this));
 
         /// <summary>
-        /// The dock position is reported as a plain int.
+        /// The dock position is reported as a plain int: 0 in its tab group, 1 detached in its own
+        /// form.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int GetDockPosition() => 
-            0;
+            hostForm != null && Parent == hostForm ? 1 : 0;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int GetZOrder() => 

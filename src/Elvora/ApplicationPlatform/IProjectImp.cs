@@ -11,5 +11,10 @@ namespace Elvora.ApplicationPlatform
         IDocumentWindow ActiveDocument { get; }
 
         void OpenDocument(URI uri, bool floating, bool keepOpen);
+
+        void OpenDocumentReadOnly(URI uri, bool floating, bool keepOpen);
+
+        /// <summary>Closes the project's windows; false when one refuses and the project stays open.</summary>
+        bool Close();
     }
 }

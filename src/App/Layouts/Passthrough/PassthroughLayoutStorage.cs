@@ -5,6 +5,10 @@ using App.Layouts.Storage;
 
 namespace App.Layouts.Passthrough {
 
+	/// <summary>
+	/// A storage that keeps and applies nothing, for pages whose layout is not kept (those of a
+	/// drawing opened read-only).
+	/// </summary>
 	class PassthroughLayoutStorage : LayoutStorage {
 
         /// <summary>

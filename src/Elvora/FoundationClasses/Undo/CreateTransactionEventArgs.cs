@@ -1,8 +1,9 @@
-using System;
+using System.ComponentModel;
 
 namespace Elvora.FoundationClasses.Undo
 {
-    public class CreateTransactionEventArgs : EventArgs
+    /// <summary>A transaction about to be recorded; Cancel refuses it.</summary>
+    public class CreateTransactionEventArgs : CancelEventArgs
     {
         public CreateTransactionEventArgs(ITransaction transaction)
         {

@@ -29,11 +29,25 @@ namespace Elvora.FoundationClasses.Undo
 
         public event Action TransactionOrderModified;
 
-        /// <summary>Records a step that has already been done, with the actions that undo and redo it.</summary>
+        /// <summary>Raised before a transaction is recorded; a handler can refuse it.</summary>
+        public event EventHandler<CreateTransactionEventArgs> CreateTransaction;
+
+        /// <summary>
+        /// Records a step that has already been done, with the actions that undo and redo it; a
+        /// step that a CreateTransaction handler refuses is undone and not recorded (null).
+        /// </summary>
         public ITransaction Add(string description, IDataLink changed, Action undo, Action redo)
         {
-            transactions.RemoveRange(applied, transactions.Count - applied);
             Transaction transaction = new Transaction(this, description, changed, undo, redo);
+            CreateTransactionEventArgs e = new CreateTransactionEventArgs(transaction);
+            if (CreateTransaction != null)
+                CreateTransaction(this, e);
+            if (e.Cancel)
+            {
+                undo();
+                return null;
+            }
+            transactions.RemoveRange(applied, transactions.Count - applied);
             transactions.Add(transaction);
             applied++;
             OnModified();

@@ -116,6 +116,7 @@ namespace Elvora.Robur.UI
 			foreach (DocumentTabStrip block in m_Host.GetDocuments()) {
 				foreach (DocumentWindowControl window in block.GetDocuments) {
 					if (window.Parent != block.Container) {
+						window.SaveLayout();
 						Form form = window.FindForm();
 						block.Container.Controls.Add(window);
 						form.Hide();
@@ -125,17 +126,22 @@ namespace Elvora.Robur.UI
 			}
 		}
 
-		/// <summary>
-		/// Moves the window out of its tab group into a form of its own, of the same size; its
-		/// tab stays.
-		/// </summary>
 		void mi_DetachWindow_Click(object sender, EventArgs e) {
-			DocumentWindowControl window = m_ContextDocument;
+			Detach(m_ContextDocument);
+		}
+
+		/// <summary>
+		/// Moves the window out of its tab group into a form of its own, where the project kept it
+		/// when it was last detached, else of the same size; its tab stays.
+		/// </summary>
+		public void Detach(DocumentWindowControl window) {
 			if (window.Parent != window.GetDocument().Container) {
 				return;
 			}
 			Form form = window.GetHostForm();
-			form.ClientSize = window.Size;
+			if (!((App.Project.ProjectHost)Elvora.Robur.Environment.Environment.App.Project).RestoreWindowState(window)) {
+				form.ClientSize = window.Size;
+			}
 			form.Controls.Add(window);
 			window.Visible = true;
 			form.Show(FindForm());
