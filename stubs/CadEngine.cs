@@ -189,8 +189,15 @@ namespace Elvora.Dwg
     }
 
     /// <summary>An entity of the drawing; its properties are what the object inspector shows.</summary>
-    public abstract class Entity : ISelectable, IDataLink
+    public abstract class Entity : ISelectable, IDataLink, Elvora.ComponentModel.Drawings.Interface.IEntity, HProp
     {
+        /// <summary>Every entity can give its properties to others.</summary>
+        [Browsable(false)]
+        public Elvora.ComponentModel.ComponentType ComponentType
+        {
+            get { return new Elvora.ComponentModel.ComponentType(Elvora.ComponentModel.ComponentType.EseType.PropSource); }
+        }
+
         [Browsable(false)]
         public Drawing Drawing { get; internal set; }
 
@@ -503,6 +510,9 @@ namespace Elvora.Cad.View
         }
 
         public VisualOrientation VisualOrientation { get; private set; }
+
+        /// <summary>The points given to the view's pointer, in drawing coordinates, for the next command.</summary>
+        public List<Vector3D> Pointer { get; } = new List<Vector3D>();
 
         public IList<Entity> Selection
         {
@@ -1182,6 +1192,365 @@ namespace Elvora.Cad.View
         public virtual IEnumerable<IGrip> GetObjectGrips(object item)
         {
             return Enumerable.Empty<IGrip>();
+        }
+    }
+}
+
+namespace Elvora.ComponentModel
+{
+    /// <summary>What kind of component an entity is.</summary>
+    public class ComponentType
+    {
+        public enum EseType
+        {
+            PropSource
+        }
+
+        public ComponentType(EseType type)
+        {
+            Type = type;
+        }
+
+        public EseType Type { get; private set; }
+    }
+}
+
+namespace Elvora.ComponentModel.Drawings.Interface
+{
+    public interface IEntity
+    {
+        ComponentType ComponentType { get; }
+    }
+
+    /// <summary>An input device of a document: what is pushed to it is input typed into the drawing.</summary>
+    public interface IInputDevice
+    {
+        void Push(string text);
+    }
+}
+
+namespace Elvora.Dwg
+{
+    /// <summary>An object whose properties (its layer) can be given to others.</summary>
+    public interface HProp
+    {
+        string Layer { get; }
+    }
+
+    /// <summary>Copies, additions, removals and layer changes of entities; each change is undoable.</summary>
+    public static class EntityCopier
+    {
+        /// <summary>A copy of the entity that belongs to no drawing, moved by dx and dy.</summary>
+        public static Entity Clone(Entity entity, double dx, double dy)
+        {
+            DwgLine line = entity as DwgLine;
+            DwgText text = entity as DwgText;
+            DwgPoint point = entity as DwgPoint;
+            Entity copy = line != null ? new DwgLine(line.StartX + dx, line.StartY + dy, line.EndX + dx, line.EndY + dy)
+                : text != null ? new DwgText(text.X + dx, text.Y + dy, text.Text) : (Entity)new DwgPoint(point.X + dx, point.Y + dy);
+            copy.Layer = entity.Layer;
+            return copy;
+        }
+
+        internal static Entity Add(Drawing drawing, Entity entity)
+        {
+            entity.Drawing = drawing;
+            entity.Name = entity.GetType().Name.Substring(3) + " " + (drawing.Entities.Count + 1);
+            drawing.Change(entity, "Add " + entity.Name, () => drawing.Entities.Remove(entity), () => drawing.Entities.Add(entity));
+            return entity;
+        }
+
+        internal static void Erase(Entity entity)
+        {
+            Drawing drawing = entity.Drawing;
+            int index = drawing.Entities.IndexOf(entity);
+            drawing.Change(entity, "Erase " + entity.Name, () => drawing.Entities.Insert(index, entity), () => drawing.Entities.Remove(entity));
+        }
+
+        internal static void SetLayer(Entity entity, string layer)
+        {
+            string old = entity.Layer;
+            entity.Drawing.Change(entity, "Layer = " + layer, () => entity.Layer = old, () => entity.Layer = layer);
+        }
+
+        /// <summary>Moves each point of the entity to where the function takes it.</summary>
+        internal static void Transform(Entity entity, Func<Vector3D, Vector3D> move)
+        {
+            DwgLine line = entity as DwgLine;
+            DwgPoint point = entity as DwgPoint;
+            if (line != null)
+            {
+                Vector3D start = move(new Vector3D(line.StartX, line.StartY, 0)), end = move(new Vector3D(line.EndX, line.EndY, 0));
+                line.StartX = start.X;
+                line.StartY = start.Y;
+                line.EndX = end.X;
+                line.EndY = end.Y;
+            }
+            else
+            {
+                Vector3D p = move(new Vector3D(point.X, point.Y, 0));
+                point.X = p.X;
+                point.Y = p.Y;
+            }
+        }
+    }
+}
+
+namespace Elvora.Dwg.Smt
+{
+    /// <summary>Gives the properties of a source entity to others.</summary>
+    public static class EntityPropertiesHelper
+    {
+        internal static Entity Source { get; set; }
+
+        internal static bool Keep { get; set; }
+
+        /// <summary>
+        /// The source's layer goes to the entities selected next in the source's drawing, in one
+        /// undo transaction; once, or each time until the command is ended when keep is set.
+        /// </summary>
+        public static void Import(HProp source, bool keep)
+        {
+            Source = (Entity)source;
+            Keep = keep;
+        }
+    }
+}
+
+namespace Elvora.Cad.Runtime.Drawings.Top
+{
+    using System.Runtime.CompilerServices;
+    using Elvora.ComponentModel.Drawings.Interface;
+    using Elvora.Dwg.Smt;
+
+    /// <summary>
+    /// The engine's side of a drawing shown in a view: its selection (the main working group),
+    /// its undo transactions, its input devices, and the commands it runs on a selection with
+    /// the points given to the view's pointer. A command takes the pointer's points and leaves
+    /// the pointer empty.
+    /// </summary>
+    public class ActiveDocument
+    {
+        private static readonly ConditionalWeakTable<CadView, ActiveDocument> documents = new ConditionalWeakTable<CadView, ActiveDocument>();
+        private readonly CadView view;
+
+        private ActiveDocument(CadView view)
+        {
+            this.view = view;
+            MainWorkingGroup = new WorkingGroup(view);
+            InputDevices = new InputDeviceCollection();
+            InputDevices.Add("STRINGER", new StringerDevice(view));
+            view.SelectionChanged += delegate { GiveProperties(); };
+        }
+
+        /// <summary>The document of the view; null for none.</summary>
+        public static ActiveDocument Of(CadView view)
+        {
+            return view == null ? null : documents.GetValue(view, v => new ActiveDocument(v));
+        }
+
+        public WorkingGroup MainWorkingGroup { get; private set; }
+
+        public InputDeviceCollection InputDevices { get; private set; }
+
+        public Transaction CreateTransaction(string name)
+        {
+            return new Transaction(view.Document.UndoManager, name, view.Document);
+        }
+
+        /// <summary>Ends what is under way: the pointer's points and a giving of properties are dropped.</summary>
+        public void End()
+        {
+            view.Pointer.Clear();
+            EntityPropertiesHelper.Source = null;
+        }
+
+        /// <summary>
+        /// Runs a command on the entities of the set: arx.move and arx.copy from the first point
+        /// to the second; arx.scale about the first point by the distance to the second;
+        /// arx.spin about the first point by the angle of the second; arx.mirror across the line
+        /// through both; arx.align moves the first point to the second and, with four, turns the
+        /// line from the first to the third along the line from the second to the fourth;
+        /// arx.erase needs none. Gives the entities changed, or the copies made.
+        /// </summary>
+        public IList<Entity> ExecuteCommand(string command, SelectionSet set, Vector3D[] points)
+        {
+            List<Entity> entities = set.OfType<Entity>().ToList();
+            int needed = command == "arx.erase" ? 0 : 2;
+            if (points.Length < needed)
+                throw new DwgException(command + " needs " + needed + " points given to the pointer, as x,y; it has " + points.Length + ".");
+            Vector3D a = needed > 0 ? points[0] : new Vector3D(), b = needed > 0 ? points[1] : new Vector3D();
+            double dx = b.X - a.X, dy = b.Y - a.Y, length = Math.Sqrt(dx * dx + dy * dy);
+            if (length == 0 && (command == "arx.scale" || command == "arx.spin" || command == "arx.mirror"))
+                throw new DwgException(command + " needs two different points.");
+            Func<Vector3D, Vector3D> move = p => new Vector3D(p.X + dx, p.Y + dy, p.Z);
+            switch (command)
+            {
+                case "arx.move":
+                    break;
+                case "arx.copy":
+                    entities = entities.Select(e => EntityCopier.Add(view.Document, EntityCopier.Clone(e, 0, 0))).ToList();
+                    break;
+                case "arx.scale":
+                    move = p => new Vector3D(a.X + (p.X - a.X) * length, a.Y + (p.Y - a.Y) * length, p.Z);
+                    break;
+                case "arx.spin":
+                    move = Turn(a, Math.Atan2(dy, dx), p => p);
+                    break;
+                case "arx.mirror":
+                    move = p =>
+                    {
+                        double along = ((p.X - a.X) * dx + (p.Y - a.Y) * dy) / (length * length);
+                        return new Vector3D(2 * (a.X + along * dx) - p.X, 2 * (a.Y + along * dy) - p.Y, p.Z);
+                    };
+                    break;
+                case "arx.align":
+                    if (points.Length >= 4)
+                        move = Turn(b, Math.Atan2(points[3].Y - b.Y, points[3].X - b.X) - Math.Atan2(points[2].Y - a.Y, points[2].X - a.X), move);
+                    break;
+                case "arx.erase":
+                    entities.ForEach(EntityCopier.Erase);
+                    return entities;
+                default:
+                    throw new DwgException("There is no command " + command + ".");
+            }
+
+            entities.ForEach(e => EntityCopier.Transform(e, move));
+            view.Pointer.Clear();
+            return entities;
+        }
+
+        /// <summary>The function, then a turn by the angle about the centre.</summary>
+        private static Func<Vector3D, Vector3D> Turn(Vector3D centre, double angle, Func<Vector3D, Vector3D> before)
+        {
+            double cos = Math.Cos(angle), sin = Math.Sin(angle);
+            return v =>
+            {
+                Vector3D p = before(v);
+                return new Vector3D(centre.X + (p.X - centre.X) * cos - (p.Y - centre.Y) * sin, centre.Y + (p.X - centre.X) * sin + (p.Y - centre.Y) * cos, p.Z);
+            };
+        }
+
+        /// <summary>The source of Import gives its layer to the entities newly selected in its drawing.</summary>
+        private void GiveProperties()
+        {
+            Entity source = EntityPropertiesHelper.Source;
+            List<Entity> targets = view.Selection.Where(e => source != null && e != source && e.Drawing == source.Drawing && e.Layer != source.Layer).ToList();
+            if (targets.Count == 0)
+                return;
+            using (CreateTransaction("PROPERTIES"))
+                targets.ForEach(e => EntityCopier.SetLayer(e, source.Layer));
+            if (!EntityPropertiesHelper.Keep)
+                EntityPropertiesHelper.Source = null;
+        }
+    }
+
+    public class WorkingGroup
+    {
+        public WorkingGroup(CadView view)
+        {
+            Selection = new DocumentSelection(view);
+        }
+
+        public DocumentSelection Selection { get; private set; }
+    }
+
+    /// <summary>The entities selected in the document's view.</summary>
+    public class DocumentSelection : System.Collections.IEnumerable
+    {
+        private readonly CadView view;
+
+        public DocumentSelection(CadView view)
+        {
+            this.view = view;
+        }
+
+        public System.Collections.IEnumerable GetOnlyMyElements(Type type)
+        {
+            return view.Selection.Where(type.IsInstanceOfType).ToList();
+        }
+
+        public void Clear()
+        {
+            view.Select(Enumerable.Empty<Entity>());
+        }
+
+        public System.Collections.IEnumerator GetEnumerator()
+        {
+            return view.Selection.GetEnumerator();
+        }
+    }
+
+    /// <summary>The input devices of a document by name; a name without a device gives null.</summary>
+    public class InputDeviceCollection
+    {
+        private readonly Dictionary<string, IInputDevice> devices = new Dictionary<string, IInputDevice>();
+
+        public IInputDevice this[string name]
+        {
+            get
+            {
+                IInputDevice device;
+                return devices.TryGetValue(name, out device) ? device : null;
+            }
+        }
+
+        public void Add(string name, IInputDevice device)
+        {
+            devices.Add(name, device);
+        }
+    }
+
+    /// <summary>
+    /// The typed input of a drawing. Each word of the text pushed, separated by blanks, ';' or
+    /// control characters, is a point x,y or x,y,z given to the view's pointer.
+    /// </summary>
+    internal class StringerDevice : IInputDevice
+    {
+        private readonly CadView view;
+
+        public StringerDevice(CadView view)
+        {
+            this.view = view;
+        }
+
+        public void Push(string text)
+        {
+            foreach (string word in (text ?? "").Split(new[] { ' ', ';', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                double[] parts = word.Split(',').Select(p =>
+                {
+                    double value;
+                    return double.TryParse(p, NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : double.NaN;
+                }).ToArray();
+                if (parts.Length < 2 || parts.Length > 3 || parts.Any(double.IsNaN))
+                    throw new DwgException("The drawing takes points as x,y or x,y,z, not " + word + ".");
+                view.Pointer.Add(new Vector3D(parts[0], parts[1], parts.Length > 2 ? parts[2] : 0));
+            }
+        }
+    }
+
+    /// <summary>
+    /// An undo transaction of a drawing: the changes made while it is open are undone and redone
+    /// as one step under its name; set Cancel and they are undone when it closes.
+    /// </summary>
+    public class Transaction : IDisposable
+    {
+        private readonly TransactionManager manager;
+
+        public Transaction(TransactionManager manager, string name, Drawing drawing)
+        {
+            this.manager = manager;
+            if (manager != null)
+                manager.BeginGroup(name, drawing);
+        }
+
+        public bool Cancel { get; set; }
+
+        public void Dispose()
+        {
+            if (manager != null)
+                manager.EndGroup(Cancel);
         }
     }
 }

@@ -32,6 +32,7 @@ namespace ApplicationHost
             Environment.App = new RoburApplication(new ProjectHost(new Elvora.ApplicationPlatform.Project("Robur")));
             MainFormHost form = new MainFormHost();
             Elvora.ApplicationPlatform.ApplicationHost.Current = new Elvora.ApplicationPlatform.ApplicationHost(form);
+            Elvora.ApplicationEnvironment.Application.Environment.ActiveShell.PluginFactory.Start(System.AppDomain.CurrentDomain.BaseDirectory);
             form.StartPath = path;
             return form;
         }

@@ -10,7 +10,6 @@ using Elvora.ApplicationPlatform.Workbench;
 using Elvora.FoundationClasses;
 using Elvora.FoundationClasses.Collections;
 
-using Fluent;
 
 using Elvora.ComponentModel;
 using Elvora.ComponentModel.Drawings.Interface;
@@ -69,9 +68,9 @@ namespace CadCommands
 		[cmd("cpaste")]
 		object @cpaste(object[] a)
 		{
-			// Needs at least two arguments, weight then step, both boxed ints; fewer returns 0
+			// Needs at least two arguments, weight then step, both ints; fewer or others return 0
 			// without touching the clipboard.
-			if (a == null || a.Length < 2)
+			if (a == null || a.Length < 2 || !(a[0] is int) || !(a[1] is int))
 				return 0;
 
 			int weight = (int)a[0];
@@ -101,9 +100,8 @@ namespace CadCommands
 
 			public override string ToString()
 			{
-				// Drops the first two characters of the type name, so a name shorter than two
-				// characters throws here.
-				return type.Name.Substring(2);
+				// Drops the first two characters of the type name; a shorter name gives nothing.
+				return type.Name.Substring(Math.Min(2, type.Name.Length));
 			}
 
 			public override bool Equals(object a)
@@ -256,13 +254,15 @@ namespace CadCommands
 
 			ActiveDocument doc = Application.Environment.ActiveShell.ActiveDocument;
 
-			// Everything the arx command changes is grouped under one SCALE transaction; unlike
-			// move and copy, this transaction is never cancelled here.
+			// Everything the arx command changes is grouped under one SCALE transaction, which a
+			// failed command cancels.
 			using (Transaction ts = Application.Environment.ActiveShell.ActiveDocument.CreateTransaction("SCALE"))
 			{
 				// Assumes the active view is a CadView; any other view type throws on this cast.
 				CadView cadview = (CadView)Application.Environment.ActiveWindow.ActiveView;
+				ts.Cancel = true;
 				doc.ExecuteCommand("arx.scale", new SelectionSet(doc.MainWorkingGroup.Selection), cadview.Pointer.ToArray());
+				ts.Cancel = false;
 			}
 		}
 
@@ -277,7 +277,9 @@ namespace CadCommands
 			using (Transaction ts = Application.Environment.ActiveShell.ActiveDocument.CreateTransaction("ROTATE"))
 			{
 				CadView cadview = (CadView)Application.Environment.ActiveWindow.ActiveView;
+				ts.Cancel = true;
 				doc.ExecuteCommand("arx.spin", new SelectionSet(doc.MainWorkingGroup.Selection), cadview.Pointer.ToArray());
+				ts.Cancel = false;
 			}
 		}
 
@@ -292,7 +294,9 @@ namespace CadCommands
 			using (Transaction ts = Application.Environment.ActiveShell.ActiveDocument.CreateTransaction("MIRROR"))
 			{
 				CadView cadview = (CadView)Application.Environment.ActiveWindow.ActiveView;
+				ts.Cancel = true;
 				doc.ExecuteCommand("arx.mirror", new SelectionSet(doc.MainWorkingGroup.Selection), cadview.Pointer.ToArray());
+				ts.Cancel = false;
 			}
 		}
 
@@ -307,7 +311,9 @@ namespace CadCommands
 			using (Transaction ts = Application.Environment.ActiveShell.ActiveDocument.CreateTransaction("ALIGN"))
 			{
 				CadView cadview = (CadView)Application.Environment.ActiveWindow.ActiveView;
+				ts.Cancel = true;
 				doc.ExecuteCommand("arx.align", new SelectionSet(doc.MainWorkingGroup.Selection), cadview.Pointer.ToArray());
+				ts.Cancel = false;
 			}
 		}
 
@@ -404,7 +410,7 @@ namespace CadCommands
 		[cmd("cmd")]
 		void @cmd(object[] a)
 		{
-			if (a == null)
+			if (a == null || a.Length == 0)
 				return;
 
 			// Text is pushed through the input device named STRINGER; when the document has none,
@@ -582,7 +588,7 @@ namespace CadCommands
 		[cmd("ccursor")]
 		object @ccursor(object[] a)
 		{
-			if (a == null)
+			if (a == null || a.Length < 2)
 				return null;
 
 			List<TypeKey> types = new List<TypeKey>();
@@ -591,12 +597,11 @@ namespace CadCommands
 			foreach (Type i in Application.Services.CreateServices.GetAssert(Application.Services.CreateServices.Types))
 			{
 				// Only public ApplicationObject subclasses that expose a CurrentCursor property
-				// are collected, and each one's cursor is read through a static call that receives
-				// the plugin factory.
+				// are collected, and each one's cursor is read through its static property.
 				if (i.IsSubclassOf(typeof(ApplicationObject)) && i.GetProperty("CurrentCursor") != null && i.IsPublic)
 				{
 					types.Add(new TypeKey(i));
-					cursors.Add(i.InvokeMember("CurrentCursor", BindingFlags.GetProperty | BindingFlags.Static | BindingFlags.NonPublic, null, null, new object[] { Application.Environment.ActiveShell.PluginFactory }));
+					cursors.Add(i.InvokeMember("CurrentCursor", BindingFlags.GetProperty | BindingFlags.Static | BindingFlags.Public, null, null, null));
 				}
 			}
 
@@ -608,7 +613,7 @@ namespace CadCommands
 			{
 				// The second argument is a one-based index into the cursor list; a failure to set
 				// the resource is ignored, but a bad index throws again on the return line.
-				App.Current.Resources["defaultCursor"] = cursors[(int)a[1] - 1];
+				Application.Current.Resources["defaultCursor"] = cursors[(int)a[1] - 1];
 			}
 			catch (System.Exception)
 			{

@@ -53,6 +53,7 @@ namespace Shell
             HelpMenu.DropDownItems.Add(Resources.mDwlUpdate, null, delegate { string version = Application.ProductVersion; UpdateDlg.Execute(version, version, ""); });
             MainMenuStrip = MainMenu;
             Controls.Add(MainMenu);
+            CommandBars = new CommandBars(this);
             Panels = new DrawingPanels(this);
         }
 
@@ -76,6 +77,9 @@ namespace Shell
 
         /// <summary>The tool windows and the docking areas at the sides that hold them.</summary>
         public CommonWindowManager Windows { get; private set; }
+
+        /// <summary>The command line, the toolbars and the plug-in list.</summary>
+        public CommandBars CommandBars { get; private set; }
 
         /// <summary>The tool windows of the active drawing.</summary>
         public DrawingPanels Panels { get; private set; }

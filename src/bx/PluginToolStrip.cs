@@ -1,6 +1,14 @@
 using System;
+using System.Linq;
 using System.Windows.Forms; 
+using bz;
+using ca;
+using cb;
 using Data.Documents;
+using Data.Lists;
+using Data.Modules;
+using Data.Schemas;
+using Elvora.UI.Dock;
 using ToolDescriptors;
 
 namespace bx
@@ -19,10 +27,30 @@ namespace bx
 
 	    public PluginToolStrip(string theme, DocumentRecord[] attributes2Display)
 	    {		
+		Reload(theme, attributes2Display);
 	    }
 
+	/// <summary>
+	/// Shows the records: a button for each record with a command line, and for its sections a
+	/// command item for each schema and a layer drop-down for each list. The theme names the strip.
+	/// </summary>
 	public void Reload(string theme, DocumentRecord[] plugins)
 	{
+		Text = theme;
+		_attributes2Display = plugins;
+		Items.Clear();
+		foreach (DocumentRecord record in plugins)
+		{
+			if (record.DocumentPath() != null)
+				AddPluginItem(new ToolDescriptor(record.DocumentTitle(), record.DocumentPath()), new string[0], theme, Items, record);
+			foreach (ModuleBase section in record.Sections())
+			{
+				if (section is SchemaRecord)
+					Items.Add(new CommandToolStripItem((SchemaRecord)section));
+				else if (section is ListRecord)
+					Items.Add(new DropDownButton2((ListRecord)section));
+			}
+		}
 	}
 
 	private void OnButtonClick(object sender, EventArgs e)
@@ -33,12 +61,18 @@ namespace bx
 	{
 	}
 
+	/// <summary>Runs the tool's command line, with the registers as its arguments, in the command line.</summary>
 	private void button_Click(object sender, ToolDescriptor descriptor, string[] registers, string plugin)
 	{
+		CommandLineView.Instance.Execute(string.Join(" ", new[] { descriptor.Command }.Concat(registers)));
 	}
 
 	private static void AddPluginItem(ToolDescriptor descriptor, string[] registers, string plugin, ToolStripItemCollection items, object value)
 	{
+		SizedToolStripButton button = new SizedToolStripButton { Text = descriptor.Title, ToolTipText = descriptor.Command, Tag = value, DisplayStyle = ToolStripItemDisplayStyle.Text };
+		button.Font = new System.Drawing.Font(button.Font.FontFamily, 6.5f);
+		button.Click += delegate { ((PluginToolStrip)button.Owner).button_Click(button, descriptor, registers, plugin); };
+		items.Add(button);
 	}
 
 	private void OnMenuOpening(object sender, EventArgs e)

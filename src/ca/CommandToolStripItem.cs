@@ -1,4 +1,6 @@
+using cc;
 using Data.Schemas;
+using Elvora.UI.Dock;
 using System;
 using System.Drawing;
 using System.Drawing.Design;
@@ -30,6 +32,7 @@ namespace ca
 	public CommandToolStripItem(SchemaRecord plugin)
         {			
 		_plugin = plugin;
+		ToolTipText = plugin.SchemaName();
         }
 
 		public void ApplyEngine( Elvora.FoundationClasses.Diesel.DieselEngine de)
@@ -44,21 +47,33 @@ namespace ca
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
-			// Drawn unscaled at the item's top-left corner; hover state does not change the
-			// drawing.
+			// Drawn unscaled at the item's top-left corner, on a rounded highlight while the
+			// mouse is over it.
+			if (_hovering)
+				using (GraphicsPath path = PathFactory.CreateRoundedPath(new Rectangle(0, 0, Width - 1, Height - 1), 3))
+					e.Graphics.FillPath(SystemBrushes.Highlight, path);
 			e.Graphics.DrawImageUnscaled( LabelPluginItemImage, 0, 0 );
 		}
 
+		/// <summary>Runs the command in the command line.</summary>
 		protected override void OnClick(EventArgs e)
         {
+			base.OnClick(e);
+			CommandLineView.Instance.Execute(_plugin.SchemaName());
 		}
 
 		protected override void OnMouseEnter(EventArgs e)
 		{
+			base.OnMouseEnter(e);
+			_hovering = true;
+			Invalidate();
 }
 
 		protected override void OnMouseLeave(EventArgs e)
 		{
+			base.OnMouseLeave(e);
+			_hovering = false;
+			Invalidate();
 		}
 
 		public int IconIndex {get {return 0;} set {}}

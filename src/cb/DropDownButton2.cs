@@ -1,15 +1,20 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
+using Cad.Windows;
 using Data.Layers;
 using Data.Lists;
+using Elvora.Cad.Layer;
+using Elvora.Dwg;
 
 namespace cb
 {
     /// <summary>
     /// Tool strip button that holds a list of layers and a drop-down with its own timer and open
-    /// state.
+    /// state. The drop-down lists the layers of the drawing of the document window the button is
+    /// in, checked while shown; a click on one shows or hides it.
     /// </summary>
     internal class DropDownButton2 : ToolStripButton
     {
@@ -20,6 +25,12 @@ namespace cb
 
         public DropDownButton2(ListRecord list)
         {
+            _layers = list.ListValues().Select(name => new LayerRecord(name, null)).ToList();
+            Text = "Layers";
+            DisplayStyle = ToolStripItemDisplayStyle.Text;
+            Padding = new Padding(0, 0, 10, 0);
+            _dropDown = new DropDownContainer();
+            _dropDown.Closed += dropDown_Closed;
         }
 
         public ToolStripRenderer ItemRenderer
@@ -29,14 +40,24 @@ namespace cb
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
+            base.OnMouseDown(e);
+            if (IsDropDownOpen)
+                HideDropDown();
+            else
+                ShowDropDown();
         }
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
+            base.OnMouseUp(e);
         }
 
+        /// <summary>The button with a down arrow at its right.</summary>
         protected override void OnPaint(PaintEventArgs e)
         {
+            base.OnPaint(e);
+            int x = Width - 9, y = Height / 2 - 1;
+            e.Graphics.FillPolygon(SystemBrushes.ControlText, new[] { new Point(x, y), new Point(x + 6, y), new Point(x + 3, y + 3) });
         }
 
         /// <summary>
@@ -50,22 +71,39 @@ namespace cb
 
         public override Size GetPreferredSize(Size constrainingSize)
         {
-            // Uses the base size unchanged, so the drop-down does not add width.
+            // Uses the base size unchanged; the padding leaves room for the arrow.
             return base.GetPreferredSize(constrainingSize);
         }
 
         public void ShowDropDown()
         {
+            Control window = Owner;
+            while (window != null && !(window is DocumentWindowControl))
+                window = window.Parent;
+            Drawing drawing = window == null ? null : ((DocumentWindowControl)window).CadView.Document;
+            _dropDown.Items.Clear();
+            foreach (LayerRecord record in _layers)
+            {
+                DrawingLayer layer = drawing == null ? null : drawing.GetLayer(record.LayerName());
+                ToolStripButton item = new ToolStripButton(record.LayerName()) { Checked = layer != null && layer.Visibility != VisibilityMode.Hidden, Enabled = layer != null };
+                item.Click += delegate { layer.Visibility = layer.Visibility == VisibilityMode.Hidden ? VisibilityMode.Visible : VisibilityMode.Hidden; };
+                _dropDown.Items.Add(item);
+            }
+
+            ((DropDownContainer)_dropDown).LayoutItems();
+            _dropDown.Show(Owner, DropDownLocation);
+            _isDropDownOpen = true;
         }
 
         public void HideDropDown()
         {
+            _dropDown.Close();
         }
 
+        /// <summary>Below the button, in the strip's coordinates.</summary>
         public Point DropDownLocation
         {
-            // Always the origin (0,0), not a position relative to the button.
-            get { return Point.Empty; }
+            get { return new Point(Bounds.Left, Bounds.Bottom); }
         }
 
         /// <summary>
@@ -83,6 +121,7 @@ namespace cb
 
         private void dropDown_Closed(object sender, EventArgs e)
         {
+            _isDropDownOpen = false;
         }
 
         /// <summary>
@@ -94,8 +133,10 @@ namespace cb
             {
             }
 
+            /// <summary>Sizes the drop-down to its items.</summary>
             public void LayoutItems()
             {
+                Size = GetPreferredSize(Size.Empty);
             }
         }
     }

@@ -204,7 +204,7 @@ namespace Program.Tests
                 string unsaved = layout(last);
                 exit(last);
 
-                Assert.Equal("History:Right Layers:Left ObjectInspector:- EventLog:- open fold open", left);
+                Assert.Equal("CommandLineView:- History:Right Layers:Left ObjectInspector:- EventLog:- open fold open", left);
                 Assert.Equal(left, restored);
                 Assert.Equal(left, unsaved);
             }

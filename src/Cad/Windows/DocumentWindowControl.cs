@@ -3,9 +3,13 @@ namespace Cad.Windows
     using App.Geometry;
     using App.Tabs;
     using bx;
+    using Data.Documents;
+    using Data.Lists;
+    using Data.Modules;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
+    using System.Linq;
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
     using System.Windows.Forms;
@@ -91,7 +95,8 @@ namespace Cad.Windows
         }
 
         /// <summary>
-        /// The view of the window's drawing, filling the window.
+        /// The view of the window's drawing, filling the window below its toolbar of the
+        /// drawing's layers.
         /// </summary>
         public CadView CadView
         {
@@ -101,6 +106,10 @@ namespace Cad.Windows
                 cadView = value;
                 cadView.Dock = DockStyle.Fill;
                 Controls.Add(cadView);
+                toolbarItems.Add(new PluginToolStrip("Layers", new[] { new DocumentRecord("Layers", null, new ModuleBase[] { new ListRecord(value.Document.Layers.Select(l => l.Name).ToArray()) }) }));
+                topPanel = new ToolStripPanel { Dock = DockStyle.Top };
+                topPanel.Join(toolbarItems[0]);
+                Controls.Add(topPanel);
             }
         }
 
@@ -332,11 +341,11 @@ namespace Cad.Windows
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public List<PluginToolStrip> GetToolbarItems() => 
-            null;
+            toolbarItems;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public System.Windows.Forms.ToolStripPanel GetTopPanel() => 
-            null;
+            topPanel;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public System.Windows.Forms.ToolStripPanel GetBottomPanel() => 

@@ -24,16 +24,24 @@ namespace Data.Documents
 
 		private ModuleBase[] sections;
 
+		/// <summary>A toolbar entry: its title, the command line it runs, and the items it shows.</summary>
+		public DocumentRecord(string title, string path, ModuleBase[] sections)
+		{
+			documentTitle = title;
+			documentPath = path;
+			this.sections = sections;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string DocumentTitle()
 		{
-			return null;
+			return documentTitle;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string DocumentPath()
 		{
-			return null;
+			return documentPath;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -75,7 +83,7 @@ namespace Data.Documents
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ModuleBase[] Sections()
 		{
-			return null;
+			return sections;
 		}
 	}
 }

@@ -9,16 +9,22 @@ namespace Data.Layers
 
 		private string layerColor;
 
+		public LayerRecord(string name, string color)
+		{
+			layerName = name;
+			layerColor = color;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string LayerName()
 		{
-			return null;
+			return layerName;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string LayerColor()
 		{
-			return null;
+			return layerColor;
 		}
 	}
 }

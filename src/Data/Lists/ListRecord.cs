@@ -7,10 +7,15 @@ namespace Data.Lists
 	{
 		private string[] listValues;
 
+		public ListRecord(string[] values)
+		{
+			listValues = values;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string[] ListValues()
 		{
-			return null;
+			return listValues;
 		}
 	}
 }

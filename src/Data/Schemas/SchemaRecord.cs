@@ -17,10 +17,16 @@ namespace Data.Schemas
 
 		private bool isStrict;
 
+		/// <summary>A command, by the name it is run with.</summary>
+		public SchemaRecord(string name)
+		{
+			schemaName = name;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string SchemaName()
 		{
-			return null;
+			return schemaName;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -15,5 +15,11 @@ namespace Elvora.ApplicationPlatform
         public static ApplicationHost Current { get; set; }
 
         public Form MainForm { get; private set; }
+
+        /// <summary>The named icon at the size, loaded by the image loader.</summary>
+        public System.Drawing.Image LoadIcon(string name, int size)
+        {
+            return Imaging.ResourceLoader.CreateImage(size, name);
+        }
     }
 }

@@ -11,6 +11,9 @@ namespace Elvora.FoundationClasses.Undo
     {
         private readonly List<Transaction> transactions = new List<Transaction>();
         private int applied;
+        private List<Action> groupUndo, groupRedo;
+        private string groupDescription;
+        private IDataLink groupChanged;
 
         public ITransaction FirstTransaction
         {
@@ -32,12 +35,39 @@ namespace Elvora.FoundationClasses.Undo
         /// <summary>Records a step that has already been done, with the actions that undo and redo it.</summary>
         public ITransaction Add(string description, IDataLink changed, Action undo, Action redo)
         {
+            if (groupUndo != null)
+            {
+                groupUndo.Insert(0, undo);
+                groupRedo.Add(redo);
+                return null;
+            }
+
             transactions.RemoveRange(applied, transactions.Count - applied);
             Transaction transaction = new Transaction(this, description, changed, undo, redo);
             transactions.Add(transaction);
             applied++;
             OnModified();
             return transaction;
+        }
+
+        /// <summary>Gathers the steps added until EndGroup into one transaction with the description.</summary>
+        public void BeginGroup(string description, IDataLink changed)
+        {
+            groupDescription = description;
+            groupChanged = changed;
+            groupUndo = new List<Action>();
+            groupRedo = new List<Action>();
+        }
+
+        /// <summary>Adds the steps gathered as one transaction, if there are any, or undoes them when cancelled.</summary>
+        public void EndGroup(bool cancel)
+        {
+            List<Action> undo = groupUndo, redo = groupRedo;
+            groupUndo = groupRedo = null;
+            if (cancel)
+                undo.ForEach(action => action());
+            else if (undo.Count > 0)
+                Add(groupDescription, groupChanged, () => undo.ForEach(action => action()), () => redo.ForEach(action => action()));
         }
 
         public void Undo()

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.IO;
-using Elvora.FoundationClasses.Json;
+using Newtonsoft.Json;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -64,25 +64,19 @@ namespace Elvora.Robur.Controls
                     sw.Write("  ");
             }
             /// <summary>
-            /// This reads items until the array ends, or until an object closes. A "Kind" property
-            /// creates a new item, and the "Name" that follows sets the title of the last item
-            /// added.
+            /// This reads items until the array ends. A "Kind" property creates a new item, the
+            /// "Name" that follows sets the title of the last item added, and its "Items" are read
+            /// into its children.
             /// </summary>
             private void ReadItems(JsonReader jsonReader, List<ToolbarItem> items)
             {
                 while (jsonReader.Read())
                 {
-                    bool bBreak = false;
                     switch (jsonReader.TokenType)
                     {
                         case JsonToken.EndArray:
                             {
                                 return;
-                            }
-                        case JsonToken.EndObject:
-                            {
-                                bBreak = true;
-                                break;
                             }
                         case JsonToken.PropertyName:
                             {
@@ -94,27 +88,6 @@ namespace Elvora.Robur.Controls
                                             // Folder. An unknown kind name makes Enum.Parse throw.
                                             var kind = (ToolbarData)Enum.Parse(typeof(ToolbarData), (string)(jsonReader.Read() ? jsonReader.Value : "Folder"));
                                             var item = kind == ToolbarData.Folder ? ToolbarItem.CreateEmpty() : ToolbarItem.CreateFromName(string.Empty);
-                                            // The parent is found by taking the name just before
-                                            // "Items" in the reader path. If no item has that
-                                            // title, FirstOrDefault returns null and Children
-                                            // throws.
-                                            var p = jsonReader.Path.LastIndexOf("\"Items\"");
-                                            if (p > 0)
-                                            {
-                                                var path = jsonReader.Path.Substring(0, p - 1);
-                                                var lastDot = path.LastIndexOf('.');
-                                                if (lastDot > 0)
-                                                {
-                                                    var name = path.Substring(lastDot + 1);
-                                                    items.FirstOrDefault(itm => itm.Title == name).Children.Add(item);
-                                                }
-                                                else
-                                                    items.Add(item);
-                                            }
-
-                                            // This add runs even after the item was attached to a
-                                            // parent, so a nested item also appears in the
-                                            // top-level list.
                                             items.Add(item);
                                             break;
                                         }
@@ -129,22 +102,18 @@ namespace Elvora.Robur.Controls
                                         }
                                     case "Items":
                                         {
-                                            ReadItems(jsonReader, items);
+                                            ReadItems(jsonReader, items.Last().Children);
                                             break;
                                         }
                                 }
                                 break;
                             }
                     }
-
-                    if (bBreak)
-                        break;
                 }
             }
             /// <summary>
-            /// JSON is written by hand with two spaces per level. Titles are not escaped, so a
-            /// title containing a quote makes the output invalid. Every object ends with "},"
-            /// including the last one.
+            /// JSON is written by hand with two spaces per level, titles as JSON strings, and a
+            /// comma between objects.
             /// </summary>
             private void WriteItems(StreamWriter sw, int level, List<ToolbarItem> items)
             {
@@ -162,7 +131,7 @@ namespace Elvora.Robur.Controls
                     sw.WriteLine();
                     WriteIndent(sw, level + 2);
                     sw.Write("\"Name\": ");
-                    sw.Write("\"{0}\"", item.Title);
+                    sw.Write(JsonConvert.ToString(item.Title));
                     switch (item.Data)
                     {
                         case ToolbarData.Toolbar:
@@ -187,7 +156,7 @@ namespace Elvora.Robur.Controls
                     }
                     sw.WriteLine();
                     WriteIndent(sw, level + 1);
-                    sw.Write("},");
+                    sw.Write(item == items.Last() ? "}" : "},");
                 }
                 if (items.Count == 0)
                     sw.Write("]");
@@ -368,6 +337,7 @@ namespace Elvora.Robur.Controls
         private void PrepareTreeNode(TreeNode node, ToolbarItem item)
         {
             int imageIndex = 2;
+            node.Tag = item.Data;
             switch (item.Data)
             {
                 case ToolbarData.Toolbar:
@@ -410,6 +380,8 @@ namespace Elvora.Robur.Controls
                     }
                 case ToolbarData.Folder:
                     {
+                        foreach (var subItem in item.Children)
+                            PrepareTreeNode(node.Nodes.Add(string.Empty), subItem);
                         if (imageListTrg.Images.ContainsKey("2"))
                             imageIndex = 2;
                         if (item.Children.Count > 0 && imageListTrg.Images.ContainsKey(item.Children[0].Title))
@@ -434,32 +406,23 @@ namespace Elvora.Robur.Controls
             }
         }
         /// <summary>
-        /// Nodes built in the tree carry no Tag, so the item kind is rebuilt from the icon. Index 0
-        /// is a toolbar with its children, 1 is an empty folder, and anything else is a command. A
-        /// folder's children are not kept.
+        /// The item kind is the node's Tag: a folder keeps its title and children, and anything
+        /// else is a command named by its text.
         /// </summary>
         private ToolbarItem StoreTreeNode(TreeNode node)
         {
-            var item = node.Tag as ToolbarItem;
+            ToolbarItem item;
 
-            if (item == null)
+            if (Equals(node.Tag, ToolbarData.Folder))
             {
-                if (node.ImageIndex == 0)
-                {
-                    item = ToolbarItem.CreateRoot();
-                    item.Title = node.Text;
-                    foreach (TreeNode subNode in node.Nodes)
-                        item.Children.Add(StoreTreeNode(subNode));
-                }
-                else if (node.ImageIndex == 1)
-                {
-                    item = ToolbarItem.CreateEmpty();
-                    item.Title = node.Text;
-                }
-                else
-                {
-                    item = ToolbarItem.CreateFromName(node.Text);
-                }
+                item = ToolbarItem.CreateEmpty();
+                item.Title = node.Text;
+                foreach (TreeNode subNode in node.Nodes)
+                    item.Children.Add(StoreTreeNode(subNode));
+            }
+            else
+            {
+                item = ToolbarItem.CreateFromName(node.Text);
             }
 
             return item;
@@ -484,12 +447,13 @@ namespace Elvora.Robur.Controls
         protected override bool DoCommit()
         {
             StoreActiveToolbar();
-            var fileName = cbTolbars.SelectedItem.ToString();
+            var fileName = cbTolbars.SelectedItem != null ? cbTolbars.SelectedItem.ToString() : Path.GetFileName(AppCommon.ToolbarPath);
             string toolbarName = AppCommon.ToolbarFolder;
             toolbarName = Path.Combine(toolbarName, fileName);
             if (!toolbarName.Contains(AppCommon.ToolbarExtension))
                 toolbarName += string.Format(".{0}", AppCommon.ToolbarExtension);
             new ToolbarPersistence().SaveToolbarSet(toolbarName, Toolbars, HotKeys);
+            AppCommon.ToolbarPath = toolbarName;
             return true;
         }
         public static bool Execute(string toolbarPath)
@@ -505,19 +469,11 @@ namespace Elvora.Robur.Controls
             }
         }
         /// <summary>
-        /// The menu opens only on a selected node whose icon is not index 2.
+        /// Remove is offered only with a node selected.
         /// </summary>
         private void contextMenuStrip1_Opening(object sender, CancelEventArgs e)
         {
-            e.Cancel = tvToolbar.SelectedNode == null;
-            if (tvToolbar.SelectedNode != null)
-                if (tvToolbar.SelectedNode.ImageIndex == 2)
-                {
-                    e.Cancel = true;
-                    return;
-                }
-                else
-                    e.Cancel = false;
+            tsmRemove.Enabled = tvToolbar.SelectedNode != null;
         }
         private void tsmRemove_Click(object sender, EventArgs e)
         {
@@ -568,14 +524,15 @@ namespace Elvora.Robur.Controls
         }
 
         /// <summary>
-        /// Items from the command list add a node named after the command. Dragged tree nodes are
-        /// copied by text only. The new node's icon is the command's group index when that image is
-        /// available, and 2 otherwise.
+        /// Items from the command list add a node named after the command, and dragged tree nodes
+        /// move with theirs, into the folder dropped on or the folder of the command dropped on.
+        /// The new node's icon is the command's group index when that image is available, and 2
+        /// otherwise.
         /// </summary>
         private void tvToolbar_DragDrop(object sender, DragEventArgs e)
         {
             Point targetPoint = tvToolbar.PointToClient(new Point(e.X, e.Y));
-            TreeNode targetNode = tvToolbar.GetNodeAt(targetPoint);
+            TreeNode targetNode = FolderOf(tvToolbar.GetNodeAt(targetPoint));
             TreeNode newNode = null;
             if (e.Data.GetDataPresent(typeof(ListViewItem)))
             {
@@ -585,19 +542,20 @@ namespace Elvora.Robur.Controls
                 }
                 else
                     newNode = targetNode.Nodes.Add(((ToolbarInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).UiName);
+                newNode.Tag = ToolbarData.Command;
             }
             else if (e.Data.GetDataPresent(typeof(TreeNode)))
             {
-                if (targetNode == null)
-                {
-                    newNode = tvToolbar.Nodes.Add(((TreeNode)e.Data.GetData(typeof(TreeNode))).Text);
-                }
-                else
-                {
-                    newNode = targetNode.Nodes.Add(((TreeNode)e.Data.GetData(typeof(TreeNode))).Text);
-                }
-
+                newNode = (TreeNode)e.Data.GetData(typeof(TreeNode));
+                // A node does not move into itself or a node under it.
+                for (TreeNode node = targetNode; node != null; node = node.Parent)
+                    if (node == newNode)
+                        return;
+                newNode.Remove();
+                (targetNode == null ? tvToolbar.Nodes : targetNode.Nodes).Add(newNode);
             }
+            if (newNode == null)
+                return;
             var index = 2;
             if (e.Data.GetDataPresent(typeof(ListViewItem)))
             {
@@ -618,28 +576,10 @@ namespace Elvora.Robur.Controls
 
                 }
             }
-            // newNode is null when the drop carried neither a list item nor a tree node, and then
-            // this line throws.
             newNode.ImageIndex = index;
             newNode.SelectedImageIndex = index;
-            // Dropping onto a node adds a clone of the new node under the target, selects and
-            // expands it, and then removes the target node from the tree.
-            if (targetNode != null)
-            {
-                newNode.Name = targetNode.Nodes.Count.ToString();
-                targetNode.Nodes.Add(newNode.Clone() as TreeNode);
-                tvToolbar.SelectedNode = targetNode.Nodes[newNode.Name] as TreeNode;
-                tvToolbar.SelectedNode.EnsureVisible();
-                tvToolbar.SelectedNode.ExpandAll();
-                if (targetNode.ImageIndex == 2)
-                    targetNode.ExpandAll();
-                try
-                {
-                    tvToolbar.Nodes.Remove(targetNode);
-                }
-                catch (Exception ex) { throw ex; }
-
-            }
+            tvToolbar.SelectedNode = newNode;
+            newNode.EnsureVisible();
 
         }
 
@@ -656,13 +596,13 @@ namespace Elvora.Robur.Controls
         }
         private void cbTolbars_SelectedIndexChanged(object sender, EventArgs e)
         {
-            AppCommon.ToolbarPath = AppCommon.ToolbarFolder + "\\" + cbTolbars.SelectedItem.ToString();
+            AppCommon.ToolbarPath = Path.Combine(AppCommon.ToolbarFolder, cbTolbars.SelectedItem.ToString());
             ChangeToolbarForm(true);
         }
         private void tsmAddFolder_Click(object sender, EventArgs e)
         {
-            var selectedNode = tvToolbar.SelectedNode;
-            var newNode = new TreeNode("Folder");
+            var selectedNode = FolderOf(tvToolbar.SelectedNode);
+            var newNode = new TreeNode("Folder") { Tag = ToolbarData.Folder };
             newNode.ImageIndex = 2;
             newNode.SelectedImageIndex = 2;
             if (selectedNode == null)
@@ -670,7 +610,7 @@ namespace Elvora.Robur.Controls
             else
                 selectedNode.Nodes.Add(newNode);
             tvToolbar.SelectedNode = newNode;
-            tvToolbar.StartLabelEdit();
+            newNode.BeginEdit();
         }
         private void btnSetHotKey_Click(object sender, EventArgs e)
         {
@@ -739,6 +679,7 @@ namespace Elvora.Robur.Controls
 
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(UserToolbarsDlg));
             this.label2 = new System.Windows.Forms.Label();
             this.label3 = new System.Windows.Forms.Label();
