@@ -1255,7 +1255,7 @@ namespace Elvora.Dwg
         internal static Entity Add(Drawing drawing, Entity entity)
         {
             entity.Drawing = drawing;
-            entity.Name = entity.GetType().Name.Substring(3) + " " + (drawing.Entities.Count + 1);
+            entity.Name = entity.GetType().Name.Substring(3) + " " + (drawing.Entities.Max(e => (int?)int.Parse(e.Name.Substring(e.Name.LastIndexOf(' ') + 1))) + 1 ?? 1);
             drawing.Change(entity, "Add " + entity.Name, () => drawing.Entities.Remove(entity), () => drawing.Entities.Add(entity));
             return entity;
         }
