@@ -31,6 +31,8 @@ namespace cb
             Padding = new Padding(0, 0, 10, 0);
             _dropDown = new DropDownContainer();
             _dropDown.Closed += dropDown_Closed;
+            _timer = new Timer { Interval = 200 };
+            _timer.Tick += timer_Tick;
         }
 
         public ToolStripRenderer ItemRenderer
@@ -41,9 +43,10 @@ namespace cb
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
+            // A click that has just closed the drop-down does not open it again.
             if (IsDropDownOpen)
                 HideDropDown();
-            else
+            else if (!_timer.Enabled)
                 ShowDropDown();
         }
 
@@ -117,11 +120,13 @@ namespace cb
 
         private void timer_Tick(object sender, EventArgs e)
         {
+            _timer.Stop();
         }
 
         private void dropDown_Closed(object sender, EventArgs e)
         {
             _isDropDownOpen = false;
+            _timer.Start();
         }
 
         /// <summary>
