@@ -59,6 +59,7 @@ namespace Shell
             Controls.Add(MainMenu);
             StatusBar = new StatusStrip { AutoSize = false };
             Controls.Add(StatusBar);
+            CommandBars = new CommandBars(this);
             Panels = new DrawingPanels(this);
         }
 
@@ -84,6 +85,9 @@ namespace Shell
 
         /// <summary>The tool windows and the docking areas at the sides that hold them.</summary>
         public CommonWindowManager Windows { get; private set; }
+
+        /// <summary>The command line, the toolbars and the plug-in list.</summary>
+        public CommandBars CommandBars { get; private set; }
 
         /// <summary>The tool windows of the active drawing.</summary>
         public DrawingPanels Panels { get; private set; }
