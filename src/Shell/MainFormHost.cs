@@ -34,6 +34,7 @@ namespace Shell
             DocumentArea = new bw.SystemColorPanel { Dock = DockStyle.Fill };
             Controls.Add(DocumentArea);
             Documents = new DocumentTabController(DocumentArea);
+            Elvora.Robur.Environment.Environment.App.ActiveDocumentChanged += delegate { ApplyColorTheme(); };
             Windows = new CommonWindowManager(this);
 
             MainMenu = new ShortcutMenuStrip();
@@ -188,6 +189,8 @@ namespace Shell
                 else if (control is ToolStrip)
                     ApplyToToolStrip(painter, (ToolStrip)control);
                 ApplyToStrips(painter, control.Controls);
+                if (control is ToolStripPanel && control.Controls.Count > 0)
+                    ((ToolStripPanel)control).Renderer = ((ToolStrip)control.Controls[0]).Renderer;
             }
         }
 
