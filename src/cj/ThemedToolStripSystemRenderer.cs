@@ -67,14 +67,10 @@ namespace cj
         {
             if ( e.Item.Selected || e.Item.Pressed )
             {
-                GraphicsPath path = new global::System.Drawing.Drawing2D.GraphicsPath();
-                // Four 4-pixel quarter arcs make a rounded rectangle; the right and bottom arcs
-                // start one pixel in so the outline stays inside the content rectangle.
-                path.AddArc(e.Item.ContentRectangle.Left, e.Item.ContentRectangle.Top, 4, 4, 180, 90);
-                path.AddArc(e.Item.ContentRectangle.Right - 4 - 1, e.Item.ContentRectangle.Top, 4, 4, 270, 90);
-                path.AddArc(e.Item.ContentRectangle.Right - 4 - 1, e.Item.ContentRectangle.Bottom - 4 - 1, 4, 4, 0, 90);
-                path.AddArc(e.Item.ContentRectangle.Left, e.Item.ContentRectangle.Bottom - 4 - 1, 4, 4, 90, 90);
-                path.CloseAllFigures();
+                // A rounded rectangle one pixel in at the right and bottom, so the outline stays
+                // inside the content rectangle.
+                Rectangle r = e.Item.ContentRectangle;
+                GraphicsPath path = cc.PathFactory.CreateRoundedPath(new Rectangle(r.Left, r.Top, r.Width - 1, r.Height - 1), 2);
 
                 // The fill goes first and the outline second, so the border is not covered by the
                 // fill.
@@ -191,12 +187,7 @@ namespace cj
             if ( e.Item.Selected || e.Item.Pressed )
             {
                 aRect = e.Item.ContentRectangle;
-                GraphicsPath path = new global::System.Drawing.Drawing2D.GraphicsPath();
-                path.AddArc(aRect.Left, aRect.Top, 4, 4, 180, 90);
-                path.AddArc(aRect.Right - 4 - 1, aRect.Top, 4, 4, 270, 90);
-                path.AddArc(aRect.Right - 4 - 1, aRect.Bottom - 4 - 1, 4, 4, 0, 90);
-                path.AddArc(aRect.Left, aRect.Bottom - 4 - 1, 4, 4, 90, 90);
-                path.CloseAllFigures();
+                GraphicsPath path = cc.PathFactory.CreateRoundedPath(new Rectangle(aRect.Left, aRect.Top, aRect.Width - 1, aRect.Height - 1), 2);
                 // A drop-down or drop-up button whose menu is hidden shows the selected brush;
                 // while its menu is open, or for other item types, the highlighted brush is used.
                 if ( e.Item.Selected )
@@ -266,12 +257,7 @@ namespace cj
                 //绘制按钮区
                 if ( e.Item.Selected || e.Item.Pressed )
                 {
-                    GraphicsPath path = new global::System.Drawing.Drawing2D.GraphicsPath();
-                    path.AddArc(aRect.Left, aRect.Top, 4, 4, 180, 90);
-                    path.AddArc(aRect.Right - 4 - 1, aRect.Top, 4, 4, 270, 90);
-                    path.AddArc(aRect.Right - 4 - 1, aRect.Bottom - 4 - 1, 4, 4, 0, 90);
-                    path.AddArc(aRect.Left, aRect.Bottom - 4 - 1, 4, 4, 90, 90);
-                    path.CloseAllFigures();
+                    GraphicsPath path = cc.PathFactory.CreateRoundedPath(new Rectangle(aRect.Left, aRect.Top, aRect.Width - 1, aRect.Height - 1), 2);
                     // Pressed is tested before Selected, so a pressed item always gets the
                     // highlighted brush.
                     if ( e.Item.Pressed )
