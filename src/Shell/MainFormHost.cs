@@ -11,6 +11,8 @@ using Elvora.Robur.Controls.Model;
 using Elvora.Robur.UserSettings;
 using Elvora.Robur.Properties;
 using Elvora.FoundationClasses;
+using Elvora.ApplicationEnvironment;
+using Elvora.Robur;
 using SettingsRegistry;
 using SettingsTree;
 
@@ -39,6 +41,11 @@ namespace Shell
             ViewMenu = AddMenu(Resources.cView);
             ToolsMenu = AddMenu("Tools");
             HelpMenu = AddMenu("Help");
+            FileMenu.DropDownItems.Add(TtkStrings.UI_NewProj + "...", null, delegate { CreateNewRoburProject.Execute(); });
+            FileMenu.DropDownItems.Add("Open Project...", null, delegate { AppCommon.OpenProject(); });
+            ToolStripItem saveAs = FileMenu.DropDownItems.Add(TtkStrings.UI_SaveAs + "...", null, delegate { AppCommon.SaveProjectAs(); });
+            ToolStripItem export = FileMenu.DropDownItems.Add("Export as Template...", null, delegate { AppCommon.ExportTemplate(); });
+            FileMenu.DropDownOpening += delegate { saveAs.Enabled = export.Enabled = AppCommon.CurrentProject != null; };
             FileMenu.DropDownItems.Add(Resources.sOpen + "...", null, delegate { OpenDrawing(); });
             FileMenu.DropDownItems.Add(Resources.sRename, null, delegate { string name = ""; NewModelItem.Execute(Resources.sRename, ref name, new ModelEditorInfo()); });
             FileMenu.DropDownItems.Add("Merge Request...", null, delegate { new MergeRequestDlg().ShowDialog(); });
@@ -54,6 +61,9 @@ namespace Shell
             MainMenuStrip = MainMenu;
             Controls.Add(MainMenu);
             Panels = new DrawingPanels(this);
+            StartPage = new StartPage { Dock = DockStyle.Fill };
+            DocumentArea.Controls.Add(StartPage);
+            Elvora.Robur.Environment.Environment.App.ActiveDocumentChanged += delegate { OnActiveDocumentChanged(); };
         }
 
         /// <summary>The file named at the start, or empty.</summary>
@@ -80,6 +90,9 @@ namespace Shell
         /// <summary>The tool windows of the active drawing.</summary>
         public DrawingPanels Panels { get; private set; }
 
+        /// <summary>The Start page, shown in the document area while no document is.</summary>
+        public StartPage StartPage { get; private set; }
+
         /// <summary>Opens a drawing file in a document window.</summary>
         public void OpenDrawing(string path)
         {
@@ -96,7 +109,7 @@ namespace Shell
         }
 
         /// <summary>Opens the settings dialog on the pages of every registered provider.</summary>
-        private void ShowSettings()
+        internal void ShowSettings()
         {
             SettingsProviderRegistry registry = new SettingsProviderRegistry();
             registry.BeginInit();
@@ -130,8 +143,20 @@ namespace Shell
         {
             base.OnLoad(e);
             RootDataSave.Current.GetPart<FramesLayoutSettings>("FramesLayout").Apply(Windows);
-            if (!string.IsNullOrEmpty(StartPath))
+            if (!string.IsNullOrEmpty(StartPath) && StartPath.EndsWith("." + RoburProject.MdbExtension))
+                AppCommon.OpenProject(URI.Parse(StartPath), false);
+            else if (!string.IsNullOrEmpty(StartPath))
                 OpenDrawing(StartPath);
+            OnActiveDocumentChanged();
+        }
+
+        /// <summary>The Start page shows while no document does; the title names the open project.</summary>
+        private void OnActiveDocumentChanged()
+        {
+            StartPage.Visible = Elvora.Robur.Environment.Environment.App.ActiveDocument == null;
+            if (StartPage.Visible)
+                StartPage.BringToFront();
+            Text = AppCommon.CurrentProject == null ? "Robur" : AppCommon.CurrentProject.Project.Name + " - Robur";
         }
 
         /// <summary>

@@ -45,6 +45,7 @@ namespace Program.Tests
             SettingsFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "robur-tests-" + Guid.NewGuid().ToString("N"));
             System.IO.Directory.CreateDirectory(SettingsFolder);
             Environment.SetEnvironmentVariable(Elvora.ApplicationPlatform.UserSettings.RootDataSave.FolderVariable, SettingsFolder);
+            Environment.SetEnvironmentVariable(Elvora.ApplicationPlatform.Core.KnownFolderAPI.ProjectsVariable, System.IO.Path.Combine(SettingsFolder, "Projects"));
             // Mono's file dialog opens in the folder it showed last, kept in the user's home; when that
             // folder is gone it blocks on a message box. The run starts it in the temporary folder.
             Type dialogConfig = Type.GetType("System.Windows.Forms.MWFConfig, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089");

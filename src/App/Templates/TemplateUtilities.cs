@@ -1,10 +1,17 @@
 using System.Collections.Generic;
 using System.IO;
 
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
 using ICSharpCode.SharpZipLib.Zip;
 using Elvora.ApplicationPlatform;
+using Elvora.ApplicationPlatform.Core;
 using Elvora.ApplicationPlatform.Core.FileManager;
 using Elvora.ApplicationPlatform.Templates;
+using Elvora.FoundationClasses;
+using Elvora.Robur;
 
 namespace App.Templates {
 	// Utility methods
@@ -16,12 +23,38 @@ namespace App.Templates {
 		/// </summary>
 		public const string TemplateExtension = ".rbtemplate";
 
-		// Packs the specified project as a template
-		public static void ExportTemplate(Elvora.ApplicationPlatform.Project a) {}
+		/// <summary>
+		/// Packs the specified project as a template: its folder, master signatures aside, zipped
+		/// into a folder of its own under the templates folder, the project's address as the
+		/// archive's comment (the master of the projects made from it), and config.xml beside it
+		/// with the project's comments as the template's description.
+		/// </summary>
+		public static void ExportTemplate(Elvora.ApplicationPlatform.Project a) {
+			string root = Path.GetDirectoryName(a.URI.LocalPath);
+			string folder = Path.Combine(KnownFolderAPI.FolderTemplates, a.Name);
+			Directory.CreateDirectory(folder);
+			using (ZipFile zip = ZipFile.Create(Path.Combine(folder, a.Name + TemplateExtension))) {
+				zip.BeginUpdate();
+				foreach (string file in Directory.GetFiles(root, "*", SearchOption.AllDirectories).Where(file => Path.GetFileName(file) != MasterSignatures.FileName))
+					zip.Add(new StreamDataSource(File.OpenRead(file)), file.Substring(root.Length + 1));
+				zip.SetComment(a.URI.ToString());
+				zip.CommitUpdate();
+			}
+			new XElement("Application", new XElement("Description", RoburProjectModel.Load(a.URI).Comments)).Save(Path.Combine(folder, "config.xml"));
+		}
 
 		// Gets template for the specified path, would be null if the specified path does not refer to a valid template
 		public static Template FindTemplate(string a)  {
-			return null;
+			try {
+				using (ZipFile zip = new ZipFile(a)) {
+					if (!zip.Cast<ZipEntry>().Any(entry => entry.IsFile && entry.Name.IndexOf('/') < 0 && entry.Name.EndsWith("." + RoburProject.MdbExtension)))
+						return null;
+					return new Template(Path.GetFileNameWithoutExtension(a), URI.Parse(a), zip.ZipFileComment.Length == 0 ? null : URI.Parse(zip.ZipFileComment).LocalPath);
+				}
+			}
+			catch (System.Exception e) when (e is ZipException || e is IOException) {
+				return null;
+			}
 		}
 
         /// <summary>
@@ -33,23 +66,37 @@ namespace App.Templates {
 			private System.IO.Stream stream;
 			
 
-			public StreamDataSource(System.IO.Stream a) {}
+			public StreamDataSource(System.IO.Stream a) {
+				stream = a;
+			}
 
 			public System.IO.Stream GetSource() { 
-				return null; 
+				return stream; 
 			}
 		}
 		  
-		// Analyses the specified template and updates template parameters according to file data
-		public static void ApplyParameters(System.Collections.Generic.IDictionary<string, string> parameters) {}
+		/// <summary>
+		/// Fills the parameters into every text file under the folder that the "folder" parameter
+		/// names: the unpacked template of a new project.
+		/// </summary>
+		public static void ApplyParameters(System.Collections.Generic.IDictionary<string, string> parameters) {
+			foreach (string file in Directory.GetFiles(parameters["folder"], "*", SearchOption.AllDirectories)) {
+				string text = ReadTemplateText(file);
+				if (text != null)
+					File.WriteAllText(file, RenderTemplate(text, parameters), new UTF8Encoding(false));
+			}
+		}
 
+		/// <summary>The text of a file, or null for a file that is not text (it holds a NUL byte).</summary>
 		public static string ReadTemplateText(string a)  {
-			return null;
+			byte[] bytes = File.ReadAllBytes(a);
+			return System.Array.IndexOf(bytes, (byte)0) >= 0 ? null : Encoding.UTF8.GetString(bytes);
 		}
 
 
+		/// <summary>The text with each {name} of a parameter replaced by its value; other braces stay.</summary>
 		public static string RenderTemplate(string a, System.Collections.Generic.IDictionary<string, string> parameters)  {
-			return null;
+			return Regex.Replace(a, @"\{(\w+)\}", match => parameters.TryGetValue(match.Groups[1].Value, out string value) ? value : match.Value);
 		}
 
         /// <summary>
@@ -59,7 +106,7 @@ namespace App.Templates {
 
 			public string dest;
 
-			public void OpenFile(AccessIntent intent) {}
+			public void OpenFile(FileManager.AccessIntent intent) {}
 		}
 	}
 }

@@ -11,5 +11,7 @@ namespace Elvora.ApplicationPlatform
         IDocumentWindow ActiveDocument { get; }
 
         void OpenDocument(URI uri, bool floating, bool keepOpen);
+
+        bool Close();
     }
 }

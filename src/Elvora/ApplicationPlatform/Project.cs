@@ -1,3 +1,5 @@
+using Elvora.FoundationClasses;
+
 namespace Elvora.ApplicationPlatform
 {
     /// <summary>A project: the documents opened together and their undo history.</summary>
@@ -8,6 +10,16 @@ namespace Elvora.ApplicationPlatform
             Name = name;
         }
 
+        /// <summary>The project kept in the project file at the address.</summary>
+        public Project(URI uri)
+            : this(uri.Name)
+        {
+            URI = uri;
+        }
+
         public string Name { get; private set; }
+
+        /// <summary>The project file; null for the drawings opened without a project.</summary>
+        public URI URI { get; private set; }
     }
 }

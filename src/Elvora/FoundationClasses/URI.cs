@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 
 namespace Elvora.FoundationClasses
 {
@@ -16,8 +17,17 @@ namespace Elvora.FoundationClasses
         {
             Uri uri;
             if (!Uri.TryCreate(text, UriKind.Absolute, out uri))
-                uri = new Uri(System.IO.Path.GetFullPath(text));
+            {
+                // Mono reads a rooted path as a file address, but not the root alone.
+                string path = System.IO.Path.GetFullPath(text);
+                uri = path == "/" ? new Uri("file:///") : new Uri(path);
+            }
             return new URI(uri);
+        }
+
+        public bool IsLocal
+        {
+            get { return uri.IsFile; }
         }
 
         public string LocalPath
@@ -25,9 +35,54 @@ namespace Elvora.FoundationClasses
             get { return uri.LocalPath; }
         }
 
+        public string User
+        {
+            get { return uri.UserInfo; }
+        }
+
+        public string Host
+        {
+            get { return uri.Host; }
+        }
+
+        public int Port
+        {
+            get { return uri.Port; }
+        }
+
         public string FileName
         {
-            get { return System.IO.Path.GetFileName(uri.LocalPath); }
+            get { return System.IO.Path.GetFileName(uri.LocalPath.TrimEnd('/', '\\')); }
+        }
+
+        /// <summary>The last part of the address without its extension: a project's or folder's name.</summary>
+        public string Name
+        {
+            get { return System.IO.Path.GetFileNameWithoutExtension(FileName); }
+        }
+
+        /// <summary>The path part, unescaped for a local address, so that Parse reads it back.</summary>
+        public string PathAndQueryAndFragment
+        {
+            get { return IsLocal ? uri.LocalPath : uri.PathAndQuery + uri.Fragment; }
+        }
+
+        /// <summary>The address of the named item inside this one; ".." names the parent.</summary>
+        public URI Combine(string name)
+        {
+            return IsLocal ? Parse(System.IO.Path.GetFullPath(System.IO.Path.Combine(uri.LocalPath, name)))
+                           : new URI(new Uri(new Uri(uri.AbsoluteUri.TrimEnd('/') + "/"), name));
+        }
+
+        public URI Append(string name)
+        {
+            return Combine(name);
+        }
+
+        /// <summary>Whether a file or folder is at a local address; a remote one is not looked up here.</summary>
+        public bool Exists(FileManager.AccessIntent intent)
+        {
+            return IsLocal && (File.Exists(uri.LocalPath) || Directory.Exists(uri.LocalPath));
         }
 
         public override string ToString()

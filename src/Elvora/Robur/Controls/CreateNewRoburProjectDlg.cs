@@ -17,14 +17,12 @@ using Elvora.ApplicationPlatform.Dialogs;
 using Elvora.ApplicationPlatform.Documents;
 using Elvora.ApplicationPlatform.Errors;
 using Elvora.ApplicationPlatform.Plugins;
-using Elvora.ApplicationPlatform.Splash;
 using Elvora.ApplicationPlatform.Templates;
 using Elvora.Controls.Common;
 using Elvora.Controls.Dialogs;
 using Elvora.Dwg;
 using Elvora.ComponentModel;
 using Elvora.FoundationClasses;
-using Elvora.Robur.Notes;
 using Elvora.Robur.UserSettings;
 using Elvora.Robur.Controls;
 
@@ -91,13 +89,13 @@ namespace Elvora.Robur.Controls
                         using (var document = new RoburProjectDocument(editor))
                         {
                             // TemplateName comes from the selected master, or else from the
-                            // template's master model URI. When both are null, nothing is stored
-                            // and no save happens.
+                            // template's master model URI. When both are null, no master is stored.
+                            document.Model.Comments = dlg.tbComments.Text;
                             if (templateInfo.TemplateName != null)
                             {
                                 document.Model.MasterPath = templateInfo.TemplateName;
-                                document.Save();
                             }
+                            document.Save();
                         }
 
                         // The project is only reopened after the editor and document above have
@@ -124,9 +122,9 @@ namespace Elvora.Robur.Controls
                 {
                     name = dlg.tbName.Text;
                     comments = dlg.tbComments.Text;
-                    // GetPathRoot gives, for example, "C:\" for "C:\dir\x". The empty fallback
-                    // stands in for null text.
-                    drive = Path.GetPathRoot(dlg.cbLocation.SelectedText ?? string.Empty);
+                    // The folder the project is written to: the chosen location's folder named
+                    // after the project.
+                    drive = Path.GetDirectoryName(dlg.URI);
                     return true;
                 }
 
@@ -169,13 +167,15 @@ namespace Elvora.Robur.Controls
         {
             base.OnShown(e);
             InitializeDrives();
-            // The work queued on the UI thread adds project types to a shared list. Each time the
-            // dialog is shown, it appends to that list again.
+            // The work queued on the UI thread adds project types to a shared list once, then
+            // fills the project types, masters and templates.
             Action action = new Action(() =>
             {
                 this.BeginInvoke((new Action(() =>
                     {
-                        CreateNewRoburProject.ExecuteTypes.AddRange(TemplateAPI.GetProjectTypesInfo());
+                        if (CreateNewRoburProject.ExecuteTypes.Count == 0)
+                            CreateNewRoburProject.ExecuteTypes.AddRange(TemplateAPI.GetProjectTypesInfo());
+                        FillTemplateLists();
                     }
                     )));
                 Thread.Sleep(100);
@@ -235,7 +235,7 @@ namespace Elvora.Robur.Controls
             if (cbLocation.Items.Count > 0)
                 cbLocation.SelectedIndex = 0;
 
-            groupBox1.Visible = false;
+            groupBox1.Visible = true;
             cbChangeLocation.Visible = false;
             lbLocation.Visible = false;
             cbLocation.Visible = false;
@@ -298,6 +298,40 @@ namespace Elvora.Robur.Controls
         private bool FinallizeSaveAs()
         {
             return true;
+        }
+
+        /// <summary>
+        /// The location tree's choice, with the project's name, becomes the location; then the
+        /// mode's own check runs.
+        /// </summary>
+        protected override bool DoCommit()
+        {
+            object place = tvDrives.SelectedNode == null ? null : tvDrives.SelectedNode.Tag;
+            URI location = place is LocationItem ? ((LocationItem)place).Location : place is DriveReference ? ((DriveReference)place).URI : null;
+            if (location == null)
+                return false;
+            cbLocation.Items.Clear();
+            cbLocation.SelectedIndex = cbLocation.Items.Add(new LocationItem(location.Combine(tbName.Text)));
+            return gbTemplate.Enabled ? FinallizeCreateProject() : FinallizeSaveAs();
+        }
+
+        /// <summary>
+        /// Fills the project types, then the masters of the templates after a blank entry that
+        /// stands for no master; choosing the master fills the templates.
+        /// </summary>
+        private void FillTemplateLists()
+        {
+            cbTemplateType.Items.Clear();
+            cbTemplateType.Items.AddRange(CreateNewRoburProject.ExecuteTypes.ToArray());
+            cbTemplateType.SelectedIndex = 0;
+            var proj = CreateNewRoburProject.ExecuteTypes.Find(t => t.DocumentClass == typeof(RoburProjectDocument));
+            cbMaster.Items.Clear();
+            cbMaster.Items.Add(DBNull.Value);
+            foreach (var master in TemplateAPI.GetTemplatesInfo(proj, null).SelectMany(info => TemplateAPI.GetTemplates(info, null)).Select(template => template.MasterModelURI).Where(m => m != null).Distinct())
+                cbMaster.Items.Add(master);
+            cbMaster.SelectedIndex = 0;
+            tvDrives.SelectedNode = tvDrives.Nodes[0];
+            UpdateActions();
         }
 
         private void tbName_TextChanged(object sender, EventArgs e)
@@ -572,7 +606,6 @@ namespace Elvora.Robur.Controls
             resources.ApplyResources(this.cbLocation, "cbLocation");
             this.cbLocation.MetricUnit = Elvora.ComponentModel.MetricUnit.None;
             this.cbLocation.Name = "cbLocation";
-            this.cbLocation.SelectedIndexChanged += new System.EventHandler(this.cbChangeLocation_CheckedChanged);
             // 
             // lbLocation
             // 
@@ -627,6 +660,9 @@ namespace Elvora.Robur.Controls
             // 
             resources.ApplyResources(this, "$this");
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Controls.Add(this.tvDrives);
+            this.Controls.Add(this.label1);
+            this.Controls.Add(this.label2);
             this.Controls.Add(this.groupBox2);
             this.Controls.Add(this.cbChangeLocation);
             this.Controls.Add(this.tbCurLocation);
@@ -657,12 +693,12 @@ namespace Elvora.Robur.Controls
         /// </summary>
         private static bool ExtractDocument(IResource a)
         {
-            return a.Name.ToUpper().EndsWith(".RDB");
+            return a.Url.FileName.ToUpper().EndsWith(".RDB");
         }
 
         private static bool FilterDocument(IResource a)
         {
-            return !a.IsFolder && ExtractDocument(a);
+            return !a.Folder && ExtractDocument(a);
         }
 
         /// <summary>
@@ -671,7 +707,7 @@ namespace Elvora.Robur.Controls
         /// </summary>
         private static int Compare(TemplateItem a, TemplateItem b)
         {
-            return a.ToString().CompareTo(b.ToString());
+            return string.CompareOrdinal(a.ToString(), b.ToString());
         }
     }
 }

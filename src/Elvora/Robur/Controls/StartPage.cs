@@ -19,6 +19,12 @@ namespace Elvora.Robur.Controls
     using Elvora.FoundationClasses.Diesel;
     using ThreadState = System.Threading.ThreadState;
     using System.Resources;
+    using System.Linq;
+    using Elvora.ApplicationEnvironment;
+    using Elvora.ApplicationPlatform.Errors;
+    using Elvora.ApplicationPlatform.UserSettings;
+    using Elvora.Robur.UltimateTools;
+    using Elvora.Robur.UserSettings;
 
     internal partial class StartPage : UserControl
     {
@@ -134,36 +140,96 @@ namespace Elvora.Robur.Controls
         private LinkLabel lnkEnter;
         private ContextMenuStrip contextMenuStrip1;
         private ToolStripMenuItem tbExit;
+        private Color m_FontColor;
+        private Color m_StartGradient;
+        private Color m_EndGradient;
+        /// <summary>The column the projects list is sorted by.</summary>
+        private int m_SortColumn;
+        private readonly List<ProjectEntry> m_Entries = new List<ProjectEntry>();
+        /// <summary>The login signed in with and the host of the store it was for; null before signing in.</summary>
+        private string m_Login;
+        private string m_Store;
+        /// <summary>The user settings strings that hold the news feed's and the web store's addresses.</summary>
+        internal const string NewsSetting = "NewsFeed";
+        internal const string StoreAddressSetting = "WebStoreAddress";
+        /// <summary>The folder of a project that holds its settings.</summary>
+        private const string SettingsFolder = "Settings";
+        private const int HeaderHeight = 64;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static Image GetFileSmallIcon(string path)
         {
-            return null;
+            return ResourceLoader.CreateImage(16, System.IO.Path.GetExtension(path));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public StartPage()
         {
+            InitializeComponent();
+            m_HeaderStartGradient = RoadStartGradient;
+            m_HeaderEndGradient = RoadEndGradient;
+            m_FontColor = RoadFontColor;
+            m_StartGradient = RoadGroundStartColor;
+            m_EndGradient = RoadGroundEndColor;
+            m_SelectedPath = new List<DriveReference>();
+            LoadIcons();
+            RecentProjects.Current.Modified += OnResentProjects_Modified;
+            CreateProjectsLinks();
+            RefreshUserInfo();
+            string address;
+            RootDataSave.Current.TryGetString(NewsSetting, out address);
+            rss.LoadFeed(address, Properties.Resources.eRssError);
+            RefreshList(true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void CopyResourceFolder(URI src, URI dst)
         {
+            if ((dst.LocalPath + System.IO.Path.DirectorySeparatorChar).StartsWith(src.LocalPath.TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar))
+                throw new ApplicationPlatformException(dst.LocalPath + ": a folder cannot be copied into itself.");
+            _CopyResourceFolder(src, dst);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void _CopyResourceFolder(URI src, URI dst)
         {
+            System.IO.Directory.CreateDirectory(dst.LocalPath);
+            foreach (IResource resource in DBURI.Open(src).List())
+            {
+                if (resource.Folder)
+                    _CopyResourceFolder(resource.Url, dst.Combine(resource.Url.FileName));
+                else
+                    System.IO.File.Copy(resource.Url.LocalPath, dst.Combine(resource.Url.FileName).LocalPath, true);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void FetchSignatures(URI root, URI uri, Dictionary<string, string> signatures)
         {
+            // The project file and the signatures themselves are each side's own and are not compared.
+            foreach (IResource resource in DBURI.Open(uri).List())
+            {
+                string name = resource.Url.FileName;
+                if (resource.Folder)
+                    FetchSignatures(root, resource.Url, signatures);
+                else if (name != MasterSignatures.FileName && !name.EndsWith("." + RoburProject.MdbExtension))
+                {
+                    using (SHA1 sha = SHA1.Create())
+                    using (System.IO.Stream stream = System.IO.File.OpenRead(resource.Url.LocalPath))
+                        signatures[resource.Url.LocalPath.Substring(root.LocalPath.Length + 1).Replace('\\', '/')] = BitConverter.ToString(sha.ComputeHash(stream)).Replace("-", "");
+                }
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void CopySemantic(URI oldProj, URI newProj)
+        internal static void CopySemantic(URI oldProj, URI newProj)
         {
+            RoburProjectModel model = RoburProjectModel.Load(oldProj);
+            model.Name = newProj.FileName;
+            model.Save(newProj);
+            string copied = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(newProj.LocalPath), oldProj.FileName);
+            if (copied != newProj.LocalPath && System.IO.File.Exists(copied))
+                System.IO.File.Delete(copied);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -174,86 +240,183 @@ namespace Elvora.Robur.Controls
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void BtnEnter_Click(object sender, EventArgs e)
         {
+            string address;
+            if (!RootDataSave.Current.TryGetString(StoreAddressSetting, out address))
+            {
+                UiExtension.ShowMsgBox("The web store's address is not set.", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+
+            string login, password;
+            Perform(delegate
+            {
+                if (LoginPasswordDlg.Execute(address, out login, out password))
+                {
+                    m_Login = login;
+                    m_Store = new Uri(address).Host;
+                    RefreshUserInfo();
+                }
+            });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RefreshUserInfo()
         {
+            lHello.Text = m_Login == null ? "Welcome" : "Welcome, " + m_Login;
+            tbName.Text = m_Login;
+            tbId.Text = m_Login == null ? null : m_Store;
+            lnkEnter.Visible = m_Login == null;
+            PerformLayout();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void LvDrives_DoubleClick(object sender, EventArgs e)
         {
+            if (lvDrives.SelectedItems.Count == 0)
+                return;
+            m_SelectedPath.Clear();
+            m_SelectedPath.Add((DriveReference)lvDrives.SelectedItems[0].Tag);
+            RefreshProjectsList(true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RefreshDefaultDrive()
         {
+            System.IO.Directory.CreateDirectory(KnownFolderAPI.FolderProjects);
+            m_SelectedPath.Clear();
+            m_SelectedPath.Add(ProjectsDrive);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void LvProjects_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
         {
+            if (e.KeyCode == Keys.Enter)
+                lvProjects_DoubleClick(sender, e);
+            else if (e.KeyCode == Keys.Back)
+                tbUp_Click(sender, e);
+            else if (e.KeyCode == Keys.F5)
+                RefreshList(true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnResentProjects_Modified(object sender, EventArgs e)
         {
+            RecreateProjectsLinks();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnPaint(PaintEventArgs e)
         {
+            e.Graphics.DrawImageUnscaled(GroundImage, 0, 0);
+            base.OnPaint(e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CreateProjectsLinks()
         {
+            m_ProjectsLinks = new List<ProjectLink>();
+            foreach (URI uri in RecentProjects.Current.Items)
+            {
+                ProjectLink link = new ProjectLink(uri);
+                link.Click += delegate { AppCommon.OpenProject(link.GetProjectUri(), false); };
+                m_ProjectsLinks.Add(link);
+                gpRecentProjects.Controls.Add(link);
+            }
+
+            PerformLayout();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void RecreateProjectsLinks()
         {
+            foreach (ProjectLink link in m_ProjectsLinks)
+                link.Dispose();
+            CreateProjectsLinks();
+            m_Recreated = true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void LoadIcons()
         {
+            foreach (string key in new[] { "drive", "folder", "project", "old" })
+            {
+                iml.Images.Add(key, ResourceLoader.CreateImage(32, key));
+                siml.Images.Add(key, ResourceLoader.CreateImage(16, key));
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnLayout(LayoutEventArgs e)
         {
+            base.OnLayout(e);
+            if (m_GroundBitmap != null && m_GroundBitmap.Size != ClientSize)
+            {
+                m_GroundBitmap.Dispose();
+                m_GroundBitmap = null;
+            }
+
+            const int margin = 12, side = 260;
+            lHello.Location = new Point(margin, (HeaderHeight - lHello.Height) / 2);
+            lnkEnter.Location = new Point(Width - margin - lnkEnter.Width, (HeaderHeight - lnkEnter.Height) / 2);
+            avatar.Location = new Point(Width - margin - 200, (HeaderHeight - avatar.Height) / 2);
+            tbName.Location = new Point(avatar.Right + 6, avatar.Top);
+            tbId.Location = new Point(avatar.Right + 6, avatar.Top + 16);
+            int top = HeaderHeight + margin, height = Math.Max(0, Height - top - margin);
+            gpRecentProjects.SetBounds(margin, top, side, height / 2 - margin / 2);
+            gpNews.SetBounds(margin, gpRecentProjects.Bottom + margin, side, Math.Max(0, Height - gpRecentProjects.Bottom - 2 * margin));
+            gpMain.SetBounds(side + 2 * margin, top, Math.Max(0, Width - side - 3 * margin), height);
+            int y = gpRecentProjects.Padding.Top;
+            foreach (Control link in new Control[] { lnkOpenProject, lnkCreateProject }.Concat(m_ProjectsLinks ?? new List<ProjectLink>()))
+            {
+                link.SetBounds(gpRecentProjects.Padding.Left, y, side - 12, 20);
+                y += 22;
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void lnkOpenProject_Click(object sender, EventArgs e)
         {
+            AppCommon.OpenProject();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void lnkCreateProject_Click(object sender, EventArgs e)
         {
+            CreateNewRoburProject.Execute();
+            RefreshList(true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnCreateFolder_Click(object sender, EventArgs e)
         {
+            string name = Properties.Resources.sNewFolder;
+            if (InputNameDialog.Execute(Properties.Resources.sNewFolder, Properties.Resources.sEnterNewName, ref name))
+                Perform(() => System.IO.Directory.CreateDirectory(CurrentFolder.Combine(name).LocalPath));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void scroll_Scroll(object sender, ScrollEventArgs e)
         {
+            rss.Offset = e.NewValue;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnMouseWheel(MouseEventArgs e)
         {
+            base.OnMouseWheel(e);
+            if (gpNews.Bounds.Contains(e.Location))
+            {
+                scroll.Value = Math.Max(scroll.Minimum, Math.Min(scroll.Maximum, scroll.Value - e.Delta / 4));
+                rss.Offset = scroll.Value;
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnVisibleChanged(EventArgs e)
         {
+            base.OnVisibleChanged(e);
+            if (Visible)
+                RefreshList(true);
         }
 
         /// <summary>
@@ -265,11 +428,13 @@ namespace Elvora.Robur.Controls
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return FieldCache.fieldimpl9;
+                return m_HeaderStartGradient;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                m_HeaderStartGradient = value;
+                OnColorsChanged();
             }
         }
 
@@ -278,11 +443,13 @@ namespace Elvora.Robur.Controls
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return FieldCache.fieldimpl9;
+                return m_HeaderEndGradient;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                m_HeaderEndGradient = value;
+                OnColorsChanged();
             }
         }
 
@@ -291,11 +458,13 @@ namespace Elvora.Robur.Controls
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return FieldCache.fieldimpl9;
+                return m_FontColor;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                m_FontColor = value;
+                OnColorsChanged();
             }
         }
 
@@ -304,11 +473,13 @@ namespace Elvora.Robur.Controls
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return FieldCache.fieldimpl9;
+                return m_StartGradient;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                m_StartGradient = value;
+                OnColorsChanged();
             }
         }
 
@@ -317,11 +488,13 @@ namespace Elvora.Robur.Controls
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return FieldCache.fieldimpl9;
+                return m_EndGradient;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                m_EndGradient = value;
+                OnColorsChanged();
             }
         }
 
@@ -330,7 +503,22 @@ namespace Elvora.Robur.Controls
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                // The header is a gradient from left to right, the ground below it one from top to bottom.
+                if (m_GroundBitmap == null)
+                {
+                    m_GroundBitmap = new Bitmap(Math.Max(1, ClientSize.Width), Math.Max(1, ClientSize.Height));
+                    using (Graphics g = Graphics.FromImage(m_GroundBitmap))
+                    {
+                        Rectangle header = new Rectangle(0, 0, m_GroundBitmap.Width, HeaderHeight);
+                        Rectangle ground = new Rectangle(0, HeaderHeight, m_GroundBitmap.Width, Math.Max(1, m_GroundBitmap.Height - HeaderHeight));
+                        using (LinearGradientBrush brush = new LinearGradientBrush(header, HeaderStartGradient, HeaderEndGradient, LinearGradientMode.Horizontal))
+                            g.FillRectangle(brush, header);
+                        using (LinearGradientBrush brush = new LinearGradientBrush(ground, StartGradient, EndGradient, LinearGradientMode.Vertical))
+                            g.FillRectangle(brush, ground);
+                    }
+                }
+
+                return m_GroundBitmap;
             }
         }
 
@@ -339,7 +527,7 @@ namespace Elvora.Robur.Controls
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return gpMain;
             }
         }
 
@@ -368,7 +556,7 @@ namespace Elvora.Robur.Controls
         [MethodImpl(MethodImplOptions.NoInlining)]
         private int CompareStrings(string a, string b)
         {
-            return 0;
+            return string.Compare(a, b, StringComparison.CurrentCultureIgnoreCase);
         }
 
         /// <summary>
@@ -378,7 +566,136 @@ namespace Elvora.Robur.Controls
         [MethodImpl(MethodImplOptions.NoInlining)]
         private int CompareProjects(ProjectEntry a, ProjectEntry b)
         {
-            return 0;
+            int result = m_SortColumn == 1 ? CompareStrings(a.Description, b.Description)
+                       : m_SortColumn == 2 ? a.Modified.CompareTo(b.Modified)
+                       : m_SortColumn == 3 ? CompareStrings(a.Type, b.Type)
+                       : CompareStrings(a.Name, b.Name);
+            return SortOrder == SortDirection.Descending ? -result : result;
+        }
+
+        private URI CurrentFolder
+        {
+            get { return m_SelectedPath[m_SelectedPath.Count - 1].URI; }
+        }
+
+        private static DriveReference ProjectsDrive
+        {
+            get { return new DriveReference("Projects", URI.Parse(KnownFolderAPI.FolderProjects)); }
+        }
+
+        private ProjectEntry SelectedEntry
+        {
+            get { return lvProjects.SelectedItems.Count == 0 ? null : (ProjectEntry)lvProjects.SelectedItems[0].Tag; }
+        }
+
+        /// <summary>The default settings folder of the common project settings; null when none is set.</summary>
+        private static URI DefaultSettings
+        {
+            get
+            {
+                string path = KnownFolderAPI.Settings.DefaultSettingsPath;
+                return string.IsNullOrEmpty(path) ? null : URI.Parse(path);
+            }
+        }
+
+        private static bool IsProject(ProjectEntry entry)
+        {
+            return entry.Uri.FileName.EndsWith("." + RoburProject.MdbExtension);
+        }
+
+        private void OnColorsChanged()
+        {
+            if (m_GroundBitmap != null)
+                m_GroundBitmap.Dispose();
+            m_GroundBitmap = null;
+            Invalidate();
+        }
+
+        /// <summary>
+        /// A folder of the list: a project when it holds a project file (its title, comments and
+        /// whether it is a working copy read from it), an old project when it holds models only.
+        /// </summary>
+        private static ProjectEntry ReadEntry(IResource folder)
+        {
+            ProjectEntry entry = new ProjectEntry { Resource = folder, Uri = folder.Url, Name = folder.Url.FileName, Modified = folder.Modifed, Type = TtkStrings.UI_Folder };
+            List<IResource> files = folder.List().Where(resource => !resource.Folder).ToList();
+            IResource file = files.FirstOrDefault(resource => resource.Url.FileName.EndsWith("." + RoburProject.MdbExtension));
+            if (file != null)
+            {
+                entry.Uri = file.Url;
+                entry.Modified = file.Modifed;
+                entry.Type = Properties.Resources.sRoburProject;
+                try
+                {
+                    RoburProjectModel model = RoburProjectModel.Load(file.Url);
+                    entry.Description = model.Comments;
+                    if (model.MasterPath != null)
+                        entry.Type = Properties.Resources.sWorkingProject;
+                }
+                catch (System.Xml.XmlException e)
+                {
+                    entry.Description = e.Message;
+                }
+            }
+            else if (files.Any(resource => resource.Url.FileName.EndsWith(RoburProject.ModelExtension)))
+                entry.Type = Properties.Resources.sProjectOld;
+            return entry;
+        }
+
+        /// <summary>Runs the action; a failure of the files is told. The list is read again after.</summary>
+        private void Perform(Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception e) when (e is System.IO.IOException || e is UnauthorizedAccessException || e is ApplicationPlatformException)
+            {
+                UiExtension.ShowMsgBox(e.Message, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+
+            RefreshProjectsList(true);
+        }
+
+        /// <summary>
+        /// Copies the files that changed on one side of the chosen working project since the two
+        /// last matched, by their signatures: to its master, or from its master; then tells how
+        /// many went.
+        /// </summary>
+        private void SendChanges(bool toMaster)
+        {
+            ProjectEntry entry = SelectedEntry;
+            URI working = entry.Resource.Url, master = URI.Parse(System.IO.Path.GetDirectoryName(RoburProjectModel.Load(entry.Uri).MasterPath));
+            URI source = toMaster ? working : master, target = toMaster ? master : working;
+            int count = 0;
+            Perform(delegate
+            {
+                entry.Signatures = MasterSignatures.Load(working);
+                Dictionary<string, string> current = new Dictionary<string, string>();
+                FetchSignatures(source, source, current);
+                foreach (KeyValuePair<string, string> file in current)
+                {
+                    string known;
+                    if (entry.Signatures.Files.TryGetValue(file.Key, out known) && known == file.Value)
+                        continue;
+                    string path = System.IO.Path.Combine(target.LocalPath, file.Key);
+                    System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+                    System.IO.File.Copy(System.IO.Path.Combine(source.LocalPath, file.Key), path, true);
+                    entry.Signatures.Files[file.Key] = file.Value;
+                    count++;
+                }
+
+                entry.Signatures.Save(working);
+                UiExtension.ShowMsgBox(string.Format("{0} files sent to {1}.", count, target.LocalPath), MessageBoxButtons.OK, MessageBoxIcon.Information);
+            });
+        }
+
+        /// <summary>Deletes the chosen folder with all it holds after the question is answered yes.</summary>
+        private void Delete(string question)
+        {
+            ProjectEntry entry = SelectedEntry;
+            if (UiExtension.ShowMsgBox(string.Format(question, entry.Name), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                Perform(() => System.IO.Directory.Delete(entry.Resource.Url.LocalPath, true));
         }
 
         /// <summary>
@@ -387,46 +704,130 @@ namespace Elvora.Robur.Controls
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RefreshList(bool refresh)
         {
+            if (refresh)
+                RefreshDrivesList();
+            if (m_SelectedPath.Count == 0)
+                RefreshDefaultDrive();
+            RefreshProjectsList(refresh);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RefreshDrivesList()
         {
+            lvDrives.Items.Clear();
+            foreach (DriveReference drive in new[] { ProjectsDrive }.Concat(DBURI.Drives))
+                lvDrives.Items.Add(new ListViewItem(drive.Title, "drive") { Tag = drive });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RefreshProjectsList(bool refresh)
         {
+            if (refresh)
+            {
+                m_Entries.Clear();
+                tbAddress.Text = CurrentFolder.LocalPath;
+                tbUp.Enabled = m_SelectedPath.Count > 1;
+                tspb.Visible = true;
+                try
+                {
+                    foreach (IResource folder in DBURI.Open(CurrentFolder).List().Where(resource => resource.Folder))
+                        m_Entries.Add(ReadEntry(folder));
+                }
+                catch (Exception e) when (e is System.IO.IOException || e is UnauthorizedAccessException || e is ApplicationPlatformException)
+                {
+                    tbAddress.Text = e.Message;
+                }
+
+                tspb.Visible = false;
+            }
+
+            m_Entries.Sort(CompareProjects);
+            lvProjects.BeginUpdate();
+            lvProjects.Items.Clear();
+            foreach (ProjectEntry entry in m_Entries)
+            {
+                entry.ListItem = new ListViewItem(new[] { entry.Name, entry.Description, entry.Modified.ToString("g"), entry.Type }, IsProject(entry) ? "project" : entry.Type == Properties.Resources.sProjectOld ? "old" : "folder") { Tag = entry };
+                lvProjects.Items.Add(entry.ListItem);
+            }
+
+            lvProjects.EndUpdate();
+            lvProjects_SelectedIndexChanged(lvProjects, EventArgs.Empty);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void lvProjects_DoubleClick(object sender, EventArgs e)
         {
+            ProjectEntry entry = SelectedEntry;
+            if (entry == null)
+                return;
+            if (IsProject(entry))
+                AppCommon.OpenProject(entry.Uri, false);
+            else
+            {
+                m_SelectedPath.Add(new DriveReference(entry.Name, entry.Uri));
+                RefreshProjectsList(true);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ConvertProject(URI puri)
         {
+            Perform(delegate
+            {
+                URI file = puri.Combine(puri.FileName + "." + RoburProject.MdbExtension);
+                new RoburProjectModel { Name = file.FileName }.Save(file);
+                CopySettingsWithFallback(puri, puri, DefaultSettings);
+            });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void lvProjects_ColumnClick(object sender, ColumnClickEventArgs e)
         {
+            SortOrder = e.Column == m_SortColumn && SortOrder == SortDirection.Ascending ? SortDirection.Descending : SortDirection.Ascending;
+            m_SortColumn = e.Column;
+            RefreshProjectsList(false);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnOpenProject_Click(object sender, EventArgs e)
         {
+            lvProjects_DoubleClick(sender, e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void lvProjects_MouseClick(object sender, MouseEventArgs e)
         {
+            // The menu offers what fits the row: a project's actions, or a folder's.
+            ProjectEntry entry = SelectedEntry;
+            if (e.Button != MouseButtons.Right || entry == null)
+                return;
+            contextMenuStrip1.Items.Clear();
+            if (IsProject(entry))
+            {
+                bool working = entry.Type == Properties.Resources.sWorkingProject;
+                contextMenuStrip1.Items.Add(Properties.Resources.sOpenReadOnly, null, MiOpenReadOnly_Click);
+                contextMenuStrip1.Items.Add("Properties", null, ShowProperties);
+                contextMenuStrip1.Items.Add("Clone...", null, CloneProject);
+                contextMenuStrip1.Items.Add(Properties.Resources.sMasterProjectSend, null, SendMaster).Enabled = working;
+                contextMenuStrip1.Items.Add("Working Project Send", null, SendWorking).Enabled = working;
+                contextMenuStrip1.Items.Add(Properties.Resources.sSendProject + "...", null, SendProject);
+                contextMenuStrip1.Items.Add("Delete Project", null, DeleteProject);
+            }
+            else
+            {
+                if (entry.Type == Properties.Resources.sProjectOld)
+                    contextMenuStrip1.Items.Add("Convert Old Project", null, delegate { ConvertProject(entry.Uri); });
+                contextMenuStrip1.Items.Add("Delete Folder", null, DeleteFolder);
+            }
+
+            contextMenuStrip1.Items.Add(Properties.Resources.sExplore, null, ExploreProject);
+            contextMenuStrip1.Show(lvProjects, e.Location);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void MiOpenReadOnly_Click(object sender, EventArgs e)
         {
+            AppCommon.OpenProject(SelectedEntry.Uri, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -437,16 +838,31 @@ namespace Elvora.Robur.Controls
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CloneProject(object sender, EventArgs e)
         {
+            ProjectEntry entry = SelectedEntry;
+            string name = Properties.Resources.sCopyNameTemplate.Replace("%d", "1").Replace("%s", entry.Name);
+            if (!InputNameDialog.Execute("Clone", Properties.Resources.sEnterNewName, ref name))
+                return;
+            URI source = entry.Resource.Url, target = source.Combine(FileManager.ProjectDir).Combine(name);
+            Perform(delegate
+            {
+                if (target.Exists(FileManager.ReadOnly))
+                    throw new ApplicationPlatformException(string.Format(Properties.Resources.sErrorProjectExists, name));
+                CopyResourceFolder(source, target);
+                CopySemantic(entry.Uri, target.Combine(name + "." + RoburProject.MdbExtension));
+                CopySettingsWithFallback(source, target, DefaultSettings);
+            });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SendMaster(object sender, EventArgs e)
         {
+            SendChanges(true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SendWorking(object sender, EventArgs e)
         {
+            SendChanges(false);
         }
 
         /// <summary>
@@ -455,66 +871,187 @@ namespace Elvora.Robur.Controls
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void CopySettingsWithFallback(URI ouri, URI nuri, URI touri)
         {
+            // The settings go with the project unless the new one has its own already; a project
+            // without settings takes them from the fallback folder.
+            URI settings = nuri.Combine(SettingsFolder), source = ouri.Combine(SettingsFolder);
+            if (settings.Exists(FileManager.ReadOnly))
+                return;
+            if (!source.Exists(FileManager.ReadOnly))
+                source = touri;
+            if (source != null && source.Exists(FileManager.ReadOnly))
+                CopyResourceFolder(source, settings);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SendProject(object sender, EventArgs e)
         {
+            ProjectEntry entry = SelectedEntry;
+            using (FolderBrowserDialog dialog = new FolderBrowserDialog { Description = Properties.Resources.sSendProject })
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK)
+                    return;
+                URI target = URI.Parse(dialog.SelectedPath).Combine(entry.Resource.Url.FileName);
+                Perform(delegate
+                {
+                    if (target.Exists(FileManager.ReadOnly))
+                        throw new ApplicationPlatformException(string.Format(Properties.Resources.sErrorProjectExists, target.FileName));
+                    CopyResourceFolder(entry.Resource.Url, target);
+                    CopySettingsWithFallback(entry.Resource.Url, target, DefaultSettings);
+                });
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void DeleteProject(object sender, EventArgs e)
         {
+            Delete(Properties.Resources.sQuestionRemoveProject);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void DeleteFolder(object sender, EventArgs e)
         {
+            Delete(Properties.Resources.sQuestionRemoveFolder);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ExploreProject(object sender, EventArgs e)
         {
+            // The system's file browser shows the folder; where there is none, its path is told.
+            string path = SelectedEntry.Resource.Url.LocalPath;
+            string browser = System.Environment.OSVersion.Platform == PlatformID.Win32NT ? "explorer.exe" : System.IO.File.Exists("/usr/bin/xdg-open") ? "xdg-open" : null;
+            if (browser == null)
+                UiExtension.ShowMsgBox(path, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            else
+                Process.Start(browser, "\"" + path + "\"");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnSettings_Click(object sender, EventArgs e)
         {
+            ((Shell.MainFormHost)FindForm()).ShowSettings();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnExit_Click(object sender, EventArgs e)
         {
+            FindForm().Close();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void tbUp_Click(object sender, EventArgs e)
         {
+            if (m_SelectedPath.Count > 1)
+            {
+                m_SelectedPath.RemoveAt(m_SelectedPath.Count - 1);
+                RefreshProjectsList(true);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void lvProjects_SelectedIndexChanged(object sender, EventArgs e)
         {
+            btnOpenProject.Enabled = SelectedEntry != null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void lnkEnter_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
+            BtnEnter_Click(sender, e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void tbExit_Click(object sender, EventArgs e)
         {
+            m_Login = null;
+            RefreshUserInfo();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                RecentProjects.Current.Modified -= OnResentProjects_Modified;
+                if (components != null)
+                    components.Dispose();
+                if (m_GroundBitmap != null)
+                    m_GroundBitmap.Dispose();
+            }
+
+            base.Dispose(disposing);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
+            components = new Container();
+            iml = new ImageList(components) { ColorDepth = ColorDepth.Depth32Bit, ImageSize = new Size(32, 32) };
+            siml = new ImageList(components) { ColorDepth = ColorDepth.Depth32Bit };
+            lHello = new Label { AutoSize = true, BackColor = Color.Transparent, ForeColor = Color.White, Font = new Font(Font.FontFamily, 16f) };
+            avatar = new PictureBox { Size = new Size(32, 32), Image = ResourceLoader.CreateImage(32, "avatar"), BackColor = Color.White };
+            tbName = new Label { AutoSize = true, BackColor = Color.Transparent, ForeColor = Color.White };
+            tbId = new Label { AutoSize = true, BackColor = Color.Transparent, ForeColor = Color.White };
+            lnkEnter = new LinkLabel { Text = "Enter", AutoSize = true, BackColor = Color.Transparent, LinkColor = Color.White };
+            lnkEnter.LinkClicked += lnkEnter_LinkClicked;
+            tbExit = new ToolStripMenuItem("Exit", null, tbExit_Click);
+            tbName.ContextMenuStrip = new ContextMenuStrip(components);
+            tbName.ContextMenuStrip.Items.Add(tbExit);
+            contextMenuStrip1 = new ContextMenuStrip(components);
+
+            gpRecentProjects = new GroupPanel { Text = "Recent projects" };
+            lnkOpenProject = new Label { Text = "Open project...", Cursor = Cursors.Hand, ForeColor = SystemColors.HotTrack, BackColor = Color.Transparent };
+            lnkOpenProject.Click += lnkOpenProject_Click;
+            lnkCreateProject = new Label { Text = "Create project...", Cursor = Cursors.Hand, ForeColor = SystemColors.HotTrack, BackColor = Color.Transparent };
+            lnkCreateProject.Click += lnkCreateProject_Click;
+            gpRecentProjects.Controls.Add(lnkOpenProject);
+            gpRecentProjects.Controls.Add(lnkCreateProject);
+
+            gpNews = new GroupPanel { Text = "News" };
+            rss = new Rss { Dock = DockStyle.Fill };
+            scroll = new VScrollBar { Dock = DockStyle.Right };
+            scroll.Scroll += scroll_Scroll;
+            rss.Loaded += delegate { scroll.Maximum = Math.Max(0, rss.ContentHeight); scroll.LargeChange = Math.Max(1, rss.Height); };
+            gpNews.Controls.Add(rss);
+            gpNews.Controls.Add(scroll);
+
+            gpMain = new GroupPanel { Text = "Projects" };
+            lvProjects = new FileListView { Dock = DockStyle.Fill, SmallImageList = siml, LargeImageList = iml };
+            chTitle = new ColumnHeader { Text = "Title", Width = 150 };
+            chDescription = new ColumnHeader { Text = "Description", Width = 170 };
+            chModifed = new ColumnHeader { Text = "Modified", Width = 120 };
+            chType = new ColumnHeader { Text = "Type", Width = 100 };
+            lvProjects.Columns.AddRange(new[] { chTitle, chDescription, chModifed, chType });
+            lvProjects.DoubleClick += lvProjects_DoubleClick;
+            lvProjects.ColumnClick += lvProjects_ColumnClick;
+            lvProjects.MouseClick += lvProjects_MouseClick;
+            lvProjects.SelectedIndexChanged += lvProjects_SelectedIndexChanged;
+            lvProjects.PreviewKeyDown += LvProjects_PreviewKeyDown;
+            lvDrives = new FileListView { Dock = DockStyle.Left, Width = 160, HeaderStyle = ColumnHeaderStyle.None, SmallImageList = siml };
+            lvDrives.Columns.Add(string.Empty, 150);
+            lvDrives.DoubleClick += LvDrives_DoubleClick;
+            toolStrip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top };
+            tbUp = new ToolStripButton("Up", null, tbUp_Click);
+            tbAddress = new ToolStripLabel();
+            tspb = new ToolStripProgressBar { Visible = false, Style = ProgressBarStyle.Marquee, Alignment = ToolStripItemAlignment.Right };
+            toolStrip.Items.AddRange(new ToolStripItem[] { tbUp, tbAddress, tspb });
+            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, Padding = new Padding(0, 4, 0, 0), BackColor = Color.Transparent };
+            btnOpenProject = new Button { Text = Properties.Resources.sOpen, AutoSize = true };
+            btnOpenProject.Click += btnOpenProject_Click;
+            btnCreateProject = new Button { Text = "Create project...", AutoSize = true };
+            btnCreateProject.Click += lnkCreateProject_Click;
+            btnCreateFolder = new Button { Text = Properties.Resources.sNewFolder + "...", AutoSize = true };
+            btnCreateFolder.Click += btnCreateFolder_Click;
+            btnSettings = new Button { Text = Properties.Resources.sSettings + "...", AutoSize = true };
+            btnSettings.Click += btnSettings_Click;
+            btnExit = new Button { Text = "Exit", AutoSize = true };
+            btnExit.Click += btnExit_Click;
+            buttons.Controls.AddRange(new Control[] { btnOpenProject, btnCreateProject, btnCreateFolder, btnSettings, btnExit });
+            gpMain.Controls.AddRange(new Control[] { lvProjects, lvDrives, toolStrip, buttons });
+
+            Controls.AddRange(new Control[] { gpRecentProjects, gpNews, gpMain, lHello, avatar, tbName, tbId, lnkEnter });
+            Name = "StartPage";
+            DoubleBuffered = true;
+            SetStyle(ControlStyles.ResizeRedraw, true);
         }
 
         /// <summary>
@@ -545,89 +1082,126 @@ namespace Elvora.Robur.Controls
             /// Selection state kept on the link itself, separate from keyboard focus.
             /// </summary>
             private bool m_IsSelected;
+            /// <summary>Whether the mouse is over the link.</summary>
+            private bool m_IsHot;
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public ProjectLink(URI uri)
             {
+                m_Uri = uri;
+                m_Icon = GetFileSmallIcon(uri.LocalPath);
+                Text = GetCaption();
+                Cursor = Cursors.Hand;
+                SetStyle(ControlStyles.SupportsTransparentBackColor | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
+                BackColor = Color.Transparent;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public URI GetProjectUri()
             {
-                return null;
+                return m_Uri;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public bool GetIsSelected()
             {
-                return true;
+                return m_IsSelected;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void SetIsSelected(bool value)
             {
+                m_IsSelected = value;
+                Invalidate();
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public string GetCaption()
             {
-                return null;
+                return m_Uri.Name;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public Image GetIcon()
             {
-                return null;
+                return m_Icon;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void SetIcon(Image value)
             {
+                m_Icon = value;
+                Invalidate();
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnLayout(LayoutEventArgs e)
             {
+                base.OnLayout(e);
+                Height = Math.Max(Height, Font.Height + 4);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnClick(EventArgs e)
             {
+                Focus();
+                base.OnClick(e);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnGotFocus(EventArgs e)
             {
+                base.OnGotFocus(e);
+                SetIsSelected(true);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnLostFocus(EventArgs e)
             {
+                base.OnLostFocus(e);
+                SetIsSelected(false);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnMouseDown(MouseEventArgs e)
             {
+                base.OnMouseDown(e);
+                SetIsSelected(true);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnPaint(PaintEventArgs e)
             {
+                // The link's own icon, or the shared one of its state, then its caption, underlined under the mouse.
+                if (m_IsSelected)
+                    e.Graphics.FillRectangle(SystemBrushes.Highlight, ClientRectangle);
+                Image icon = m_Icon ?? (m_IsSelected ? s_SecondaryImage : s_PrimaryImage);
+                e.Graphics.DrawImage(icon, 0, (Height - 16) / 2, 16, 16);
+                using (Font font = new Font(Font, m_IsHot ? FontStyle.Underline : FontStyle.Regular))
+                    TextRenderer.DrawText(e.Graphics, Text, font, new Rectangle(20, 0, Width - 20, Height), m_IsSelected ? SystemColors.HighlightText : SystemColors.HotTrack, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnMouseEnter(EventArgs e)
             {
+                base.OnMouseEnter(e);
+                m_IsHot = true;
+                Invalidate();
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnMouseLeave(EventArgs e)
             {
+                base.OnMouseLeave(e);
+                m_IsHot = false;
+                Invalidate();
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnMouseMove(MouseEventArgs e)
             {
+                base.OnMouseMove(e);
+                m_IsHot = ClientRectangle.Contains(e.Location);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -660,6 +1234,8 @@ namespace Elvora.Robur.Controls
             /// </summary>
             public ListViewItem ListItem;
             public IResource Resource;
+            /// <summary>What the row is: a project, a working project, an old project or a folder.</summary>
+            public string Type;
         }
     }
 }

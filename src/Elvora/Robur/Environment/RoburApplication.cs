@@ -16,7 +16,7 @@ namespace Elvora.Robur.Environment
             Project = project;
         }
 
-        public IProjectImp Project { get; private set; }
+        public IProjectImp Project { get; set; }
 
         /// <summary>The CadView of the active document window, or null.</summary>
         public object ActiveDocument

@@ -1,0 +1,8 @@
+namespace Elvora.ComponentModel
+{
+    /// <summary>The unit a control shows its values in.</summary>
+    public enum MetricUnit
+    {
+        None
+    }
+}

@@ -1,0 +1,9 @@
+namespace aj
+{
+    /// <summary>The order a list is sorted in by its chosen column.</summary>
+    internal enum SortDirection
+    {
+        Ascending,
+        Descending
+    }
+}
