@@ -301,15 +301,13 @@ namespace Elvora.Robur.Controls
         }
 
         /// <summary>
-        /// The location tree's choice, with the project's name, becomes the location; then the
-        /// mode's own check runs.
+        /// The location tree's choice (the projects folder when there is none), with the project's
+        /// name, becomes the location; then the mode's own check runs.
         /// </summary>
         protected override bool DoCommit()
         {
             object place = tvDrives.SelectedNode == null ? null : tvDrives.SelectedNode.Tag;
-            URI location = place is LocationItem ? ((LocationItem)place).Location : place is DriveReference ? ((DriveReference)place).URI : null;
-            if (location == null)
-                return false;
+            URI location = place is LocationItem ? ((LocationItem)place).Location : place is DriveReference ? ((DriveReference)place).URI : Elvora.FoundationClasses.URI.Parse(KnownFolderAPI.FolderProjects);
             cbLocation.Items.Clear();
             cbLocation.SelectedIndex = cbLocation.Items.Add(new LocationItem(location.Combine(tbName.Text)));
             return gbTemplate.Enabled ? FinallizeCreateProject() : FinallizeSaveAs();
