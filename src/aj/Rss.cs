@@ -63,7 +63,7 @@ namespace aj
                     if (string.IsNullOrEmpty(address))
                         throw new ArgumentException(address);
                     foreach (XElement item in XDocument.Load(address).Descendants("item"))
-                        read.Add(new[] { (string)item.Element("title"), (string)item.Element("pubDate"), Regex.Replace((string)item.Element("description") ?? "", "<[^>]*>", " ").Trim() });
+                        read.Add(new[] { (string)item.Element("title"), (string)item.Element("pubDate"), Regex.Replace(Regex.Replace((string)item.Element("description") ?? "", "<[^>]*>", " "), @"\s+", " ").Trim() });
                 }
                 catch (Exception e) when (!(e is ThreadAbortException))
                 {

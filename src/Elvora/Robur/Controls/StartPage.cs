@@ -171,6 +171,7 @@ namespace Elvora.Robur.Controls
             m_FontColor = RoadFontColor;
             m_StartGradient = RoadGroundStartColor;
             m_EndGradient = RoadGroundEndColor;
+            OnColorsChanged();
             m_SelectedPath = new List<DriveReference>();
             LoadIcons();
             RecentProjects.Current.Modified += OnResentProjects_Modified;
@@ -603,8 +604,10 @@ namespace Elvora.Robur.Controls
             return entry.Uri.FileName.EndsWith("." + RoburProject.MdbExtension);
         }
 
+        /// <summary>The ground is painted again in the new colours, the group captions in the font colour.</summary>
         private void OnColorsChanged()
         {
+            gpRecentProjects.CaptionColor = gpNews.CaptionColor = gpMain.CaptionColor = m_FontColor;
             if (m_GroundBitmap != null)
                 m_GroundBitmap.Dispose();
             m_GroundBitmap = null;
