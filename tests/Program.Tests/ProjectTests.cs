@@ -273,20 +273,19 @@ namespace Program.Tests
 
         /// <summary>
         /// Once the message boxes of the last action are closed, right-clicks the row and clicks
-        /// the item of the menu that shows.
+        /// the item of the menu that shows, all in one turn of the user interface.
         /// </summary>
         private static void ProjectMenu(StartPage page, string title, string text)
         {
             Assert.NotNull(TestApp.WaitFor(() => TestApp.Run(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm")) ? null : page));
-            ToolStripItem item = TestApp.Run(() =>
+            TestApp.Form.BeginInvoke(new Action(() =>
             {
                 Field<ListView>(page, "lvProjects").Items.Cast<ListViewItem>().First(i => i.Text == title).Selected = true;
                 page.GetType().GetMethod("lvProjects_MouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { null, new MouseEventArgs(MouseButtons.Right, 1, 10, 10, 0) });
                 ContextMenuStrip menu = Field<ContextMenuStrip>(page, "contextMenuStrip1");
                 menu.Close();
-                return menu.Items.Cast<ToolStripItem>().First(i => i.Text == text);
-            });
-            TestApp.Form.BeginInvoke(new Action(item.PerformClick));
+                menu.Items.Cast<ToolStripItem>().First(i => i.Text == text).PerformClick();
+            }));
         }
 
         /// <summary>Waits for a message box and presses its button of the text.</summary>
