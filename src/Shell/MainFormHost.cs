@@ -12,9 +12,12 @@ using Elvora.Robur.Controls.Model;
 using Elvora.Robur.UserSettings;
 using Elvora.Robur.Properties;
 using Elvora.FoundationClasses;
+using Elvora.ApplicationEnvironment;
+using Elvora.Robur;
 using SettingsRegistry;
 using SettingsTree;
 using cg;
+using Application = System.Windows.Forms.Application;
 
 namespace Shell
 {
@@ -42,6 +45,11 @@ namespace Shell
             ViewMenu = AddMenu(Resources.cView);
             ToolsMenu = AddMenu("Tools");
             HelpMenu = AddMenu("Help");
+            FileMenu.DropDownItems.Add(TtkStrings.UI_NewProj + "...", null, delegate { CreateNewRoburProject.Execute(); });
+            FileMenu.DropDownItems.Add("Open Project...", null, delegate { AppCommon.OpenProject(); });
+            ToolStripItem saveAs = FileMenu.DropDownItems.Add(TtkStrings.UI_SaveAs + "...", null, delegate { AppCommon.SaveProjectAs(); });
+            ToolStripItem export = FileMenu.DropDownItems.Add("Export as Template...", null, delegate { AppCommon.ExportTemplate(); });
+            FileMenu.DropDownOpening += delegate { saveAs.Enabled = export.Enabled = AppCommon.CurrentProject != null; };
             FileMenu.DropDownItems.Add(Resources.sOpen + "...", null, delegate { OpenDrawing(); });
             FileMenu.DropDownItems.Add(Resources.sOpenReadOnly + "...", null, delegate { OpenDrawing(true); });
             FileMenu.DropDownItems.Add(Resources.sRename, null, delegate { string name = ""; NewModelItem.Execute(Resources.sRename, ref name, new ModelEditorInfo()); });
@@ -62,6 +70,9 @@ namespace Shell
             Controls.Add(StatusBar);
             CommandBars = new CommandBars(this);
             Panels = new DrawingPanels(this);
+            StartPage = new StartPage { Dock = DockStyle.Fill };
+            DocumentArea.Controls.Add(StartPage);
+            Elvora.Robur.Environment.Environment.App.ActiveDocumentChanged += delegate { OnActiveDocumentChanged(); };
         }
 
         /// <summary>The file named at the start, or empty.</summary>
@@ -93,6 +104,9 @@ namespace Shell
         /// <summary>The tool windows of the active drawing.</summary>
         public DrawingPanels Panels { get; private set; }
 
+        /// <summary>The Start page, shown in the document area while no document is.</summary>
+        public StartPage StartPage { get; private set; }
+
         /// <summary>Opens a drawing file in a document window.</summary>
         public void OpenDrawing(string path)
         {
@@ -113,7 +127,7 @@ namespace Shell
         }
 
         /// <summary>Opens the settings dialog on the pages of every registered provider.</summary>
-        private void ShowSettings()
+        internal void ShowSettings()
         {
             SettingsProviderRegistry registry = new SettingsProviderRegistry();
             registry.BeginInit();
@@ -150,8 +164,20 @@ namespace Shell
             base.OnLoad(e);
             ApplyColorTheme();
             RootDataSave.Current.GetPart<FramesLayoutSettings>("FramesLayout").Apply(Windows);
-            if (!string.IsNullOrEmpty(StartPath))
+            if (!string.IsNullOrEmpty(StartPath) && StartPath.EndsWith("." + RoburProject.MdbExtension))
+                AppCommon.OpenProject(URI.Parse(StartPath), false);
+            else if (!string.IsNullOrEmpty(StartPath))
                 OpenDrawing(StartPath);
+            OnActiveDocumentChanged();
+        }
+
+        /// <summary>The Start page shows while no document does; the title names the open project.</summary>
+        private void OnActiveDocumentChanged()
+        {
+            StartPage.Visible = Elvora.Robur.Environment.Environment.App.ActiveDocument == null;
+            if (StartPage.Visible)
+                StartPage.BringToFront();
+            Text = AppCommon.CurrentProject == null ? "Robur" : AppCommon.CurrentProject.Project.Name + " - Robur";
         }
 
         /// <summary>

@@ -4,7 +4,7 @@ using Elvora.ApplicationPlatform.UserSettings;
 namespace Elvora.Robur
 {
     /// <summary>The user's toolbar sets: the folder of their files and the set chosen, kept in the user settings.</summary>
-    internal static partial class AppCommon
+    public static partial class AppCommon
     {
         private const string ToolbarPathKey = "ToolbarPath";
 
