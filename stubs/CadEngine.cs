@@ -1165,11 +1165,6 @@ namespace Elvora.Cad.Foundation
         public double Y;
         public double Width;
         public double Height;
-
-        public bool Contains(double x, double y)
-        {
-            return x >= X && x <= X + Width && y >= Y && y <= Y + Height;
-        }
     }
 }
 
