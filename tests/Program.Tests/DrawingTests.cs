@@ -59,7 +59,7 @@ namespace Program.Tests
             File.WriteAllText(bad, "LINE Walls 0 0 ten 0\n");
             TestApp.Run(() => TestApp.Form.OpenDrawing(bad));
 
-            TaskRecord[] records = ErrorsListener.TaskLogListener.Primary.GetItems().Skip(before).Select(i => i.GetTaskRecord()).ToArray();
+            TaskRecord[] records = ErrorsListener.TaskLogListener.Primary.GetItems().Skip(before).Select(i => i.GetTaskRecord()).Where(r => r.State != TaskState.Message).ToArray();
             Assert.Equal(new[] { TaskState.Error, TaskState.Error }, records.Select(r => r.State).ToArray());
             Assert.Equal(Path.GetFileName(bad), records[1].Task.ToString());
             Assert.Contains("line 1", records[1].Message);
