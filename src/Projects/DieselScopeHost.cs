@@ -25,12 +25,11 @@ namespace Projects
             }
 
             /// <summary>
-            /// The array has nine slots but fills only seven; the last two stay null and are passed
-            /// on to GetFunc.
+            /// The project functions by their names; any other name is the parent scope's.
             /// </summary>
             public override DieselFunction GetFunction(string name)
             {
-                String[] names = new String[9];
+                String[] names = new String[7];
                 names[0] = "Date";
                 names[1] = "Number";
                 names[2] = "Year";

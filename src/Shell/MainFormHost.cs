@@ -69,6 +69,7 @@ namespace Shell
             StatusBar = new StatusStrip { AutoSize = false };
             Controls.Add(StatusBar);
             CommandBars = new CommandBars(this);
+            ProjectPanels = new ProjectPanels(this);
             Panels = new DrawingPanels(this);
             StartPage = new StartPage { Dock = DockStyle.Fill };
             DocumentArea.Controls.Add(StartPage);
@@ -100,6 +101,9 @@ namespace Shell
 
         /// <summary>The command line, the toolbars and the plug-in list.</summary>
         public CommandBars CommandBars { get; private set; }
+
+        /// <summary>The Project explorer and the project dialogs.</summary>
+        public ProjectPanels ProjectPanels { get; private set; }
 
         /// <summary>The tool windows of the active drawing.</summary>
         public DrawingPanels Panels { get; private set; }

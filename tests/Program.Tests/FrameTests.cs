@@ -204,7 +204,7 @@ namespace Program.Tests
                 string unsaved = layout(last);
                 exit(last);
 
-                Assert.Equal("CommandLineView:- History:Right Layers:Left ObjectInspector:- EventLog:- Notes:- open fold open", left);
+                Assert.Equal("CommandLineView:- ProjectExplorer:- History:Right Layers:Left ObjectInspector:- EventLog:- Notes:- open fold open", left);
                 Assert.Equal(left, restored);
                 Assert.Equal(left, unsaved);
             }

@@ -216,7 +216,7 @@ namespace Program.Tests
         }
 
         /// <summary>A project of one drawing whose text is the {name} parameter.</summary>
-        private static string Project(string name, string master = null)
+        internal static string Project(string name, string master = null)
         {
             string folder = Folder(name, "TEXT 0 1 1 {name}");
             new RoburProjectModel { Name = name + ".rbprojx", MasterPath = master }.Save(URI.Parse(Path.Combine(folder, name + ".rbprojx")));
@@ -275,7 +275,7 @@ namespace Program.Tests
         /// Once the message boxes of the last action are closed, right-clicks the row and clicks
         /// the item of the menu that shows, all in one turn of the user interface.
         /// </summary>
-        private static void ProjectMenu(StartPage page, string title, string text)
+        internal static void ProjectMenu(StartPage page, string title, string text)
         {
             Assert.NotNull(TestApp.WaitFor(() => TestApp.Run(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm")) ? null : page));
             TestApp.Form.BeginInvoke(new Action(() =>
@@ -289,7 +289,7 @@ namespace Program.Tests
         }
 
         /// <summary>Waits for a message box and presses its button of the text.</summary>
-        private static void Answer(string button)
+        internal static void Answer(string button)
         {
             Form box = TestApp.WaitFor(() => TestApp.Run(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm")));
             Assert.NotNull(box);

@@ -70,7 +70,7 @@ namespace Program.Tests
             ui.IsBackground = true;
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
-            form = WaitFor(() => Application.OpenForms.OfType<MainFormHost>().FirstOrDefault(f => f.Visible));
+            form = WaitFor(() => Application.OpenForms.OfType<MainFormHost>().FirstOrDefault(f => f.Visible && f.IsHandleCreated));
             Assert.True(form != null, "the main window did not open: " + Failure);
         }
 

@@ -22,6 +22,18 @@ namespace Elvora.ApplicationPlatform
         {
             return menuBar ?? (menuBar = new MenuBar(ApplicationHost.Current.MainForm.MainMenuStrip));
         }
+
+        /// <summary>The 16-pixel icon of the platform's images by its file name.</summary>
+        public Image SmallIcon(string name)
+        {
+            return Imaging.ResourceLoader.CreateImage(16, name);
+        }
+
+        /// <summary>Tells the user of a mistake, the caption naming where it was made.</summary>
+        public void ShowWarning(string caption, string message)
+        {
+            MessageBox.Show(ApplicationHost.Current.MainForm, message, caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
     }
 
     /// <summary>The commands of a menu strip: a group for each menu, the commands of its items in menu order.</summary>

@@ -2,14 +2,23 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Elvora.ApplicationPlatform;
+using Elvora.ApplicationPlatform.Core;
+using Elvora.ApplicationPlatform.UserSettings.ProjectConfigurationSettings;
 using Elvora.FoundationClasses;
 using Elvora.Stg;
+using ModelDescriptors;
 
 namespace Elvora.Robur
 {
     /// <summary>An open Robur project: a folder with its project file and its models, the drawings in it.</summary>
-    public class RoburProject
+    public class RoburProject : ModelProject, IProjectModel
     {
+        /// <summary>The file in the project folder that keeps the project's configurations.</summary>
+        public const string ConfigurationsFile = "configurations.stg";
+
+        private readonly Dictionary<IProjectModel, int> hiddenModels = new Dictionary<IProjectModel, int>();
+        private List<ProjectConfigurationInfo> configurations;
+
         /// <summary>The extension of the project file, without its dot.</summary>
         public const string MdbExtension = "rbprojx";
 
@@ -20,6 +29,64 @@ namespace Elvora.Robur
         {
             Project = project;
             URI = URI.Parse(Path.GetDirectoryName(project.URI.LocalPath));
+            Table = new ModelDescriptor(this, project.URI);
+        }
+
+        public string Name
+        {
+            get { return Project.Name; }
+        }
+
+        /// <summary>The project its models belong to: this one.</summary>
+        public Project Host
+        {
+            get { return Project; }
+        }
+
+        /// <summary>The project's own table: its project file.</summary>
+        public IProjectModel Table { get; private set; }
+
+        /// <summary>The models (the project itself and its table among them) that the models view hides.</summary>
+        public Dictionary<IProjectModel, int> HiddenModels
+        {
+            get { return hiddenModels; }
+        }
+
+        public bool _isHidden
+        {
+            get { return IsHidden(this); }
+        }
+
+        /// <summary>The drawings of the project folder, by name.</summary>
+        public override IEnumerable<IProjectModel> Models
+        {
+            get { return Directory.GetFiles(URI.LocalPath, "*" + ModelExtension).OrderBy(file => file, System.StringComparer.OrdinalIgnoreCase).Select(file => new ModelDescriptor(this, URI.Parse(file))).ToList(); }
+        }
+
+        /// <summary>The project's configurations; with none kept, one of all its models.</summary>
+        public List<ProjectConfigurationInfo> Configurations
+        {
+            get
+            {
+                if (configurations == null)
+                {
+                    configurations = ProjectConfigurationInfo.Load(URI.Combine(ConfigurationsFile).LocalPath);
+                    if (configurations.Count == 0)
+                        configurations.Add(new ProjectConfigurationInfo(null) { Name = Properties.Resources.sAllModels, Active = true });
+                }
+
+                return configurations;
+            }
+        }
+
+        public bool IsHidden(IProjectModel model)
+        {
+            return hiddenModels.ContainsKey(model);
+        }
+
+        public void SaveConfigurations()
+        {
+            ProjectConfigurationInfo.Save(URI.Combine(ConfigurationsFile).LocalPath, Configurations);
         }
 
         public Project Project { get; private set; }

@@ -142,7 +142,7 @@ namespace Elvora.Robur.Controls
             // ExportProjectDlg
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 16F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(450, 204);
             this.Controls.Add(this.btnBrowse);
             this.Controls.Add(this.cbFormat);

@@ -6,8 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Elvora.ApplicationPlatform.Core.ModelAttributes;
 using Elvora.Controls.Common;
-using Elvora.Controls.ObjectInspection.ResourceStrings;
-using Elvora.Plt;
 
 namespace Elvora.Robur.Controls
 {
@@ -51,7 +49,7 @@ namespace Elvora.Robur.Controls
                 }
 
                 // Update custom variables.
-                foreach (var key in dlg.GetExistingVariables())
+                foreach (var key in attributes.Keys)
                 {
                     ModelAttribute attribute;
                     if (attributes.TryGetValue(key, out attribute))
@@ -99,7 +97,7 @@ namespace Elvora.Robur.Controls
             }
 
             // Update custom variables.
-            var existing = dlg.GetExistingVariables().ToList();
+            var existing = attributes.Keys.ToList();
             foreach (ListViewItem item in dlg.lvVariables.Items)
             {
                 var key = item.Text;
@@ -126,9 +124,10 @@ namespace Elvora.Robur.Controls
                 }
             }
 
-            // Make remaining variables stamp variables.
+            // The custom variables taken off the list are deleted.
             foreach (var key in existing)
-                attributes[key] = new StampModelAttribute(key, new Point(), new PointF(), 0, attributes[key].ValueAsString);
+                if (!(attributes[key] is StampModelAttribute))
+                    attributes.Remove(key);
 
             return true;
         }

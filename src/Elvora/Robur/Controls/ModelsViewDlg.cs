@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using Elvora.Controls;
 using Elvora.Controls.Dialogs;
-using Elvora.Controls.Core;
 using Elvora.ApplicationEnvironment;
 using Elvora.ApplicationPlatform.Core;
 using Elvora.ApplicationPlatform;
@@ -20,11 +19,21 @@ namespace Elvora.Robur.Controls
         }
 
         /// <summary>
-        /// When at least one item is checked, every unchecked model is marked 1 in _hidden, and
-        /// every checked model is set to null. With nothing checked, _hidden is left unchanged.
+        /// The single-pick form refuses more than one checked row with a warning and stays open.
+        /// Else, when at least one item is checked, every unchecked model is marked 1 in _hidden,
+        /// and every checked model is taken out of it. With nothing checked, _hidden is left
+        /// unchanged.
         /// </summary>
         protected override bool DoCommit()
         {
+            if (_single)
+            {
+                if (_view.CheckedItems.Count <= 1)
+                    return true;
+                PlatformApp.Instance.ShowWarning("Models.View", TtkStrings.DisableLayersCountErrorMessage);
+                return false;
+            }
+
             if (_view.CheckedItems.Count > 0)
             {
                 var checkItems = (from item in _view.CheckedItems.OfType<ModelsViewItem>() select item.Model);
@@ -34,7 +43,7 @@ namespace Elvora.Robur.Controls
                     _hidden[(IProjectModel) item.Model] = 1;
 
                 foreach (var item in checkItems)
-                    _hidden[(IProjectModel) item] = null;
+                    _hidden.Remove(item);
             }
 
             return true;
@@ -47,7 +56,8 @@ namespace Elvora.Robur.Controls
 
             // Each RoburProject gets two entries: the project itself, and its "Robur.mdb" table.
             // The project's checked state comes from _isHidden, and the table's state comes from
-            // _hidden.
+            // _hidden. The models passed to Execute follow, unchecked where its predicate hides
+            // them.
             foreach (var itemProject in Elvora.Robur.AppCommon.Instances)
             {
                 object item = itemProject as Elvora.Robur.RoburProject;
@@ -63,8 +73,8 @@ namespace Elvora.Robur.Controls
                     item2.Group = _view.Groups.GroupFor(item2.Model);
                     _view.Items.Add(item2);
 
-                    var hidden2 = _hidden.ContainsKey((IProjectModel) item) ? ModelsViewItem.State.Unchecked : ModelsViewItem.State.Checked;
-                    var item3 = ModelsViewItem.CreateItem(item as IProjectModel, hidden2, "Robur.mdb", (Bitmap) PlatformApp.Instance.SmallIcon("roburtablesolid.png"));
+                    var hidden2 = _hidden.ContainsKey(itemProject.Table) ? ModelsViewItem.State.Unchecked : ModelsViewItem.State.Checked;
+                    var item3 = ModelsViewItem.CreateItem(itemProject.Table, hidden2, "Robur.mdb", (Bitmap) PlatformApp.Instance.SmallIcon("roburtablesolid.png"));
 
                     item3.Checked = hidden2 == ModelsViewItem.State.Checked;
                     if (itemProject.Host == selectedProject.Host)
@@ -75,15 +85,22 @@ namespace Elvora.Robur.Controls
                 }
                    
             }
+
+            foreach (var model in _models)
+            {
+                var item4 = ModelsViewItem.CreateItem(model, _hiddenModel(model) ? ModelsViewItem.State.Unchecked : ModelsViewItem.State.Checked, model.Name, (Bitmap) PlatformApp.Instance.SmallIcon("roburmodel.png"));
+                item4.Group = _view.Groups.GroupFor(model);
+                _view.Items.Add(item4);
+            }
         }
 
         /// <summary>
         /// This is the single-selection form. Zero checked items gives a null selection, and one
-        /// item gives that model. If more are checked, a warning is shown and false is returned.
+        /// item gives that model. If more are checked, DoCommit warns and the dialog stays open.
         /// </summary>
         public static bool Execute(Predicate<IProjectModel> hidden, IProjectModel[] models, ref IProjectModel selected)
         {
-            using (var dlg = new ModelsViewDlg())
+            using (var dlg = new ModelsViewDlg { _single = true })
                 if (dlg.InitializeDialog(hidden, models))
                 {
                     if (DialogResult.OK == dlg.ShowDialog())
@@ -99,8 +116,6 @@ namespace Elvora.Robur.Controls
                             selected = ((ModelsViewItem) dlg._view.CheckedItems[0]).Model;
                             return true;
                         }
-                        else
-                            PlatformApp.Instance.ShowWarning("Models.View", TtkStrings.DisableLayersCountErrorMessage);
                     }
                 }
 

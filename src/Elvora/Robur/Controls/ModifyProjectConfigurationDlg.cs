@@ -3,17 +3,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using PropertyEvents;
-using Elvora.ApplicationPlatform.Core.Attributes;
 using Elvora.ApplicationPlatform.UserSettings.ProjectConfigurationSettings;
-using Elvora.Controls.ObjectInspection.Drawables;
-using Elvora.Controls.ObjectInspection.InspectionObjects;
 using Elvora.Controls.ObjectInspection.PropertyGrid;
-using Elvora.Controls.ObjectInspection.ValueBehaviour;
-using Elvora.Dwg;
-using Elvora.Dwg.CommonLayers;
-using Elvora.Dwg.UI;
-using Elvora.Plt;
-using Elvora.Smt;
 
 namespace Elvora.Robur.Controls
 {
@@ -32,12 +23,11 @@ namespace Elvora.Robur.Controls
         Splitter splitter;
         ProjectConfigurationTreeView projectConfigurationTreeView;
         Elvora.Controls.ObjectInspection.PropertyGrid.PropertyGrid propertyGrid;
-        Label labelEmpty;
 
         public ModifyProjectConfigurationDlg() : base()
         {
             InitializeComponent();
-            projectConfigurationTreeView.SelectedNodeInvalidated += new ProjectConfigurationTreeView.SelectedNodeInvalidatedEventHandler(ProjectConfigurationTreeView_SelectedNodeInvalidated);
+            projectConfigurationTreeView.SelectedNodeInvalidated += ProjectConfigurationTreeView_SelectedNodeInvalidated;
             // Replaced by Execute before the dialog is shown.
             m_ProjectConfigurationInfo = new ProjectConfigurationInfo(null);
         }
@@ -52,19 +42,22 @@ namespace Elvora.Robur.Controls
         /// </summary>
         public static bool Execute(ProjectConfigurationInfo projectConfigurationInfo)
         {
-            var dlg = new ModifyProjectConfigurationDlg();
-            // Set before the tree gets the info, so any refresh it triggers shows the right
-            // object.
-            dlg.m_ProjectConfigurationInfo = projectConfigurationInfo;
-            dlg.tbDescription.Text = projectConfigurationInfo.Description;
-            dlg.projectConfigurationTreeView.ProjectConfigurationInfo = projectConfigurationInfo;
+            using (var dlg = new ModifyProjectConfigurationDlg())
+            {
+                // Set before the tree gets the info, so any refresh it triggers shows the right
+                // object.
+                dlg.m_ProjectConfigurationInfo = projectConfigurationInfo;
+                dlg.tbDescription.Text = projectConfigurationInfo.Description;
+                dlg.projectConfigurationTreeView.ProjectConfigurationInfo = projectConfigurationInfo;
+                dlg.RefreshPropertyGrid();
 
-            if (DialogResult.OK != dlg.ShowDialog())
-                return false;
+                if (DialogResult.OK != dlg.ShowDialog())
+                    return false;
 
-            projectConfigurationInfo.Description = dlg.tbDescription.Text;
-            dlg.projectConfigurationTreeView.UpdateProjectConfigurationInfo();
-            return true;
+                projectConfigurationInfo.Description = dlg.tbDescription.Text;
+                dlg.projectConfigurationTreeView.UpdateProjectConfigurationInfo();
+                return true;
+            }
         }
 
         /// <summary>
@@ -109,7 +102,6 @@ namespace Elvora.Robur.Controls
         /// </summary>
         private void InitializeComponent()
         {
-            this.labelEmpty = new System.Windows.Forms.Label();
             this.splitter = new System.Windows.Forms.Splitter();
             this.panel = new System.Windows.Forms.Panel();
             this.tbDescription = new System.Windows.Forms.TextBox();
@@ -118,16 +110,6 @@ namespace Elvora.Robur.Controls
             this.propertyGrid = new Elvora.Controls.ObjectInspection.PropertyGrid.PropertyGrid();
             this.panel.SuspendLayout();
             this.SuspendLayout();
-            // 
-            // labelEmpty
-            // 
-            this.labelEmpty.BackColor = System.Drawing.Color.White;
-            this.labelEmpty.Dock = System.Windows.Forms.DockStyle.Left;
-            this.labelEmpty.Location = new System.Drawing.Point(428, 0);
-            this.labelEmpty.Name = "labelEmpty";
-            this.labelEmpty.Size = new System.Drawing.Size(272, 388);
-            this.labelEmpty.TabIndex = 3;
-            this.labelEmpty.Text = "labelEmpty";
             // 
             // splitter
             // 
@@ -168,10 +150,8 @@ namespace Elvora.Robur.Controls
             // projectConfigurationTreeView
             // 
             this.projectConfigurationTreeView.Dock = System.Windows.Forms.DockStyle.Left;
-            this.projectConfigurationTreeView.HideSelection = false;
             this.projectConfigurationTreeView.Location = new System.Drawing.Point(0, 50);
             this.projectConfigurationTreeView.Name = "projectConfigurationTreeView";
-            this.projectConfigurationTreeView.PathSeparator = "/";
             this.projectConfigurationTreeView.ProjectConfigurationInfo = null;
             this.projectConfigurationTreeView.Size = new System.Drawing.Size(326, 388);
             this.projectConfigurationTreeView.TabIndex = 2;
@@ -215,11 +195,10 @@ namespace Elvora.Robur.Controls
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CheckPixelFormat = global::Elvora.Controls.Dialogs.PixelFormatOptions.UIElementStyle24bpp;
             this.ClientSize = new System.Drawing.Size(700, 438);
-            this.Controls.Add(this.labelEmpty);
-            this.Controls.Add(this.projectConfigurationTreeView);
-            this.Controls.Add(this.panel);
             this.Controls.Add(this.propertyGrid);
             this.Controls.Add(this.splitter);
+            this.Controls.Add(this.projectConfigurationTreeView);
+            this.Controls.Add(this.panel);
             this.Name = "ModifyProjectConfigurationDlg";
             this.Text = "Project Configuration";
             this.panel.ResumeLayout(false);

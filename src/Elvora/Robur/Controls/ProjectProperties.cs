@@ -2,17 +2,19 @@ namespace Elvora.Robur.Controls
 {
     using System;
     using System.ComponentModel;
+    using System.Drawing;
+    using System.IO;
     using System.Windows.Forms;
-    using System.CodeDom.Compiler;
 
     using Elvora.ApplicationPlatform.Core;
-using Elvora.Cad.Foundation;
     using Elvora.Controls.Dialogs;
-    using Elvora.Controls.Helpers;
     using Elvora.FoundationClasses;
+    using Elvora.Robur.UltimateTools;
 
     /// <summary>
-    /// Project properties dialog built on StoredDlg.
+    /// Project properties dialog built on StoredDlg: the project's name and comments, kept on OK;
+    /// its address, and whether it is a master project or a working one linked to the master it
+    /// names. Detach cuts a working project from its master.
     /// </summary>
     internal class ProjectProperties : Elvora.Controls.Dialogs.StoredDlg
     {
@@ -31,14 +33,19 @@ using Elvora.Cad.Foundation;
             /// </summary>
             public void ExecuteWithAccess(FileManager.AccessIntent pintent)
             {
+                new FileAccessContext { context = this }.OnAccess(pintent);
             }
 
             internal sealed class FileAccessContext
             {
                 public ProjectProperties.DetachContext context;
 
+                /// <summary>With write access the project's signatures are read, to be dropped.</summary>
                 public void OnAccess(FileManager.AccessIntent intent)
                 {
+                    if (intent != FileManager.AccessIntent.ReadWrite)
+                        throw new UnauthorizedAccessException(context.rbprojx.LocalPath);
+                    new DetachWorkItem { accessContext = this, detachContext = context, signatures4 = MasterSignatures.Load(URI.Parse(Path.GetDirectoryName(context.signaturesUri.LocalPath))) }.Run();
                 }
 
                 internal sealed class DetachWorkItem
@@ -47,8 +54,14 @@ using Elvora.Cad.Foundation;
                     public ProjectProperties.DetachContext detachContext;
                     public MasterSignatures signatures4;
 
+                    /// <summary>The signatures go, and the project file names no master.</summary>
                     public void Run()
                     {
+                        signatures4.Files.Clear();
+                        File.Delete(detachContext.signaturesUri.LocalPath);
+                        RoburProjectModel model = RoburProjectModel.Load(detachContext.rbprojx);
+                        model.MasterPath = null;
+                        model.Save(detachContext.rbprojx);
                     }
                 }
             }
@@ -61,13 +74,18 @@ using Elvora.Cad.Foundation;
         private sealed class SignatureAccessContext
         {
             public MasterSignatures signatures;
+            public URI rbprojx;
+            public RoburProjectModel model;
 
             public void OnReadAccess(FileManager.AccessIntent intent)
             {
+                model = RoburProjectModel.Load(rbprojx);
+                signatures = MasterSignatures.Load(URI.Parse(Path.GetDirectoryName(rbprojx.LocalPath)));
             }
 
             public void OnWriteAccess(FileManager.AccessIntent intent)
             {
+                model.Save(rbprojx);
             }
         }
 
@@ -80,6 +98,7 @@ using Elvora.Cad.Foundation;
         private Label label2;
         private TextBox tbUri;
         private Button btnDetach;
+        private URI m_Uri;
 
         /// <summary>
         /// The constructor is private, so instances come only from inside this class, through
@@ -87,6 +106,7 @@ using Elvora.Cad.Foundation;
         /// </summary>
         private ProjectProperties()
         {
+            InitializeComponent();
         }
 
         /// <summary>
@@ -95,22 +115,73 @@ using Elvora.Cad.Foundation;
         /// </summary>
         public static void Execute(URI rbprojx)
         {
+            SignatureAccessContext access = new SignatureAccessContext { rbprojx = rbprojx };
+            access.OnReadAccess(FileManager.ReadOnly);
+            DisplayDialog(rbprojx, access.model, access.signatures);
         }
 
+        /// <summary>The name and comments typed are written to the project file on OK.</summary>
         private static void DisplayDialog(URI rbprojx, RoburProjectModel model, MasterSignatures signatures)
         {
+            using (ProjectProperties dlg = new ProjectProperties())
+            {
+                dlg.m_Uri = rbprojx;
+                dlg.tbName.Text = model.Name;
+                dlg.tbComments.Text = model.Comments;
+                dlg.tbUri.Text = rbprojx.LocalPath;
+                dlg.ShowLink(model.MasterPath, signatures.Files.Count > 0);
+                if (dlg.ShowDialog() != DialogResult.OK)
+                    return;
+                // A detach in the dialog has changed the file: it is read again.
+                SignatureAccessContext access = new SignatureAccessContext { rbprojx = rbprojx };
+                access.OnReadAccess(FileManager.AccessIntent.ReadWrite);
+                access.model.Name = dlg.tbName.Text;
+                access.model.Comments = dlg.tbComments.Text;
+                access.OnWriteAccess(FileManager.AccessIntent.ReadWrite);
+            }
         }
 
+        /// <summary>A working project names its master; only a project linked to a master, or keeping its signatures, can be detached.</summary>
+        private void ShowLink(string master, bool signed)
+        {
+            cbIsMasterProject.Checked = master == null;
+            cbIsMasterProject.Text = master == null ? "Master project" : "Master project: " + master;
+            btnDetach.Enabled = master != null || signed;
+        }
+
+        /// <summary>After the question is answered yes, the project is cut from its master: its signatures are dropped.</summary>
         private void btnDetach_Click(object sender, EventArgs e)
         {
+            if (UiExtension.ShowMsgBox("Detach the project from its master project?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                return;
+            URI folder = URI.Parse(Path.GetDirectoryName(m_Uri.LocalPath));
+            new DetachContext { signaturesUri = folder.Combine(MasterSignatures.FileName), rbprojx = m_Uri }.ExecuteWithAccess(FileManager.AccessIntent.ReadWrite);
+            ShowLink(null, false);
         }
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing && components != null)
+                components.Dispose();
+            base.Dispose(disposing);
         }
 
         private void InitializeComponent()
         {
+            components = new Container();
+            label1 = new Label { Text = "Name", Location = new Point(12, 15), AutoSize = true };
+            tbName = new TextBox { Name = "tbName", Location = new Point(110, 12), Width = 330 };
+            label3 = new Label { Text = "Comments", Location = new Point(12, 45), AutoSize = true };
+            tbComments = new TextBox { Name = "tbComments", Location = new Point(110, 42), Size = new Size(330, 60), Multiline = true };
+            tbUri = new TextBox { Name = "tbUri", Location = new Point(110, 112), Width = 330, ReadOnly = true };
+            cbIsMasterProject = new CheckBox { Name = "cbIsMasterProject", Location = new Point(12, 142), Size = new Size(345, 24), AutoEllipsis = true, Enabled = false };
+            label2 = new Label { Text = "Address", Location = new Point(12, 115), AutoSize = true };
+            btnDetach = new Button { Name = "btnDetach", Text = "Detach", Location = new Point(365, 142) };
+            btnDetach.Click += btnDetach_Click;
+            Controls.AddRange(new Control[] { label1, tbName, label3, tbComments, label2, tbUri, cbIsMasterProject, btnDetach });
+            ClientSize = new Size(455, 175);
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            Text = "Project Properties";
         }
 
     }

@@ -836,6 +836,8 @@ namespace Elvora.Robur.Controls
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ShowProperties(object sender, EventArgs e)
         {
+            ProjectProperties.Execute(SelectedEntry.Uri);
+            RefreshProjectsList(true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

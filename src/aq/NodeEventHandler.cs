@@ -1,0 +1,7 @@
+using PropertyEvents;
+
+namespace aq
+{
+    /// <summary>Handles an event of one node of a tree.</summary>
+    internal delegate void NodeEventHandler(object sender, PropertyNodeEventArgs e);
+}
