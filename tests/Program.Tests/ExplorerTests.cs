@@ -22,13 +22,19 @@ using Env = Elvora.Robur.Environment.Environment;
 namespace Program.Tests
 {
     /// <summary>The Project explorer and the project dialogs, reached from the main window's menus and the explorer's.</summary>
-    public class ExplorerTests
+    public class ExplorerTests : IDisposable
     {
         private readonly string id = Guid.NewGuid().ToString("N").Substring(0, 6);
 
         public ExplorerTests()
         {
             Assert.NotNull(TestApp.Form);
+        }
+
+        /// <summary>The project's windows and the explorer close, so the tabs of other tests have room.</summary>
+        public void Dispose()
+        {
+            TestApp.Run(() => Env.App.Project.Close() && !(TestApp.Form.Windows["ProjectExplorer"].IsVisible = false));
         }
 
         [Fact]

@@ -34,6 +34,7 @@ namespace Elvora.Robur.Controls
 		private PropertyNode m_ActiveNode;
 		private System.ComponentModel.IContainer components;
 		private ContextMenuEx contextMenu;
+		private Font m_Bold;
 		private static readonly Image s_ModelImage = Imaging.ResourceLoader.CreateImage(16, "");
 
         public event NodeEventHandler SelectedNodeInvalidated;
@@ -87,7 +88,7 @@ namespace Elvora.Robur.Controls
 		{
 			ProjectConfigurationInfo entry = Entry(node);
 			node.Image = ProjectExplorer.CombinedImage(s_ModelImage, (entry.Active ? ProjectExplorer.StateActive : 0) | (entry.Visible ? ProjectExplorer.StateOn : ProjectExplorer.StateOff));
-			node.Font = entry.Active ? new Font(Font, FontStyle.Bold) : null;
+			node.Font = entry.Active ? m_Bold ?? (m_Bold = new Font(Font, FontStyle.Bold)) : null;
 			Invalidate();
 		}
 
