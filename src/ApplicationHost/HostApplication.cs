@@ -30,8 +30,10 @@ namespace ApplicationHost
             userSettings.Register("Shared", SharedStgSettings.GetInstance());
             userSettings.Register("View", CadViewSettings.ViewSettings.Instance);
             Environment.App = new RoburApplication(new ProjectHost(new Elvora.ApplicationPlatform.Project("Robur")));
+            // The host is there before the main window, whose Start page already uses it.
+            Elvora.ApplicationPlatform.ApplicationHost.Current = new Elvora.ApplicationPlatform.ApplicationHost(null);
             MainFormHost form = new MainFormHost();
-            Elvora.ApplicationPlatform.ApplicationHost.Current = new Elvora.ApplicationPlatform.ApplicationHost(form);
+            Elvora.ApplicationPlatform.ApplicationHost.Current.MainForm = form;
             Elvora.ApplicationEnvironment.Application.Environment.ActiveShell.PluginFactory.Start(System.AppDomain.CurrentDomain.BaseDirectory);
             form.StartPath = path;
             return form;

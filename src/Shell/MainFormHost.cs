@@ -187,7 +187,7 @@ namespace Shell
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             base.OnFormClosing(e);
-            e.Cancel = e.Cancel || !Elvora.Robur.Environment.Environment.App.Project.Close();
+            e.Cancel = e.Cancel || !AppCommon.CloseProject();
             if (!e.Cancel && RootDataSave.Current.GetPart<UserLayoutSettings>("Layout").IsAutoSave)
                 RootDataSave.Current.GetPart<FramesLayoutSettings>("FramesLayout").Scrape(Windows);
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.WebSockets;
 using System.Runtime.CompilerServices;
@@ -9,13 +10,26 @@ using System.Threading.Tasks;
 using Authentication;
 using Elvora.ApplicationPlatform;
 using Elvora.ApplicationPlatform.Core.FileManager;
+using Elvora.ApplicationPlatform.Errors;
 using Elvora.FoundationClasses;
-using Elvora.FoundationClasses.Json;
+using Newtonsoft.Json;
 
 namespace WebFileSystem
 {
+	/// <summary>
+	/// The file manager's scheme of a web store of project files, at the address connectionString
+	/// names. Each file and folder of the store has its copy in a local cache folder, and each
+	/// content downloaded or sent is kept there by its hash, so the cache serves it while the store
+	/// cannot be reached. Transfers send only the blocks that changed when the other side has an
+	/// older version.
+	/// </summary>
 	internal class WebFileScheme : IScheme, IDisposable
 	{
+		/// <summary>The size of the blocks patches and signatures are made of.</summary>
+		private const int BlockSize = 2048;
+
+		private static readonly HashCalculator hasher = new HashCalculator();
+
 		private static Dictionary<string, IAuthCredentials> credentials;
 
 		private string connectionString;
@@ -48,7 +62,7 @@ namespace WebFileSystem
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return "Web store " + new Uri(connectionString).Authority;
 			}
 		}
 
@@ -57,14 +71,26 @@ namespace WebFileSystem
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return hasher;
 			}
 		}
 
+		/// <summary>
+		/// Asks for the login unless one is given already and has the store check it; offline the
+		/// login is kept unchecked.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string Connect()
 		{
-			return null;
+			StoreCredentials auth = (StoreCredentials)GetCredentials(connectionString);
+			try
+			{
+				ResourceNode.Load("/", null, auth);
+			}
+			catch (StoreOfflineException)
+			{
+			}
+			return auth.Login;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -75,41 +101,145 @@ namespace WebFileSystem
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string CombinePaths(string first, string second)
 		{
-			return null;
+			return NormalizePath(first + "/" + second);
 		}
 
+		/// <summary>
+		/// The store's root, or the file or folder of the store's path with what it holds two levels
+		/// down, so a list of projects reads their files at once.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public IResource Open(string path, IResourceObserver observer)
 		{
-			return null;
+			IAuthCredentials auth = GetCredentials(connectionString);
+			path = NormalizePath(path);
+			if (path == "/")
+			{
+				return new ResourceHandle(auth);
+			}
+			ResourceNode[] nodes;
+			ResourceNode node = ResourceNode.ScanTree(path, 2, out nodes, auth, true)[0];
+			ResourceBase resource = Create(auth, null, node);
+			if (resource is FolderResource)
+			{
+				((FolderResource)resource).ApplyNodes(nodes, node, 2);
+			}
+			return resource;
 		}
 
+		/// <summary>The store's path with one slash before each part: "/" for the root.</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string NormalizePath(string path)
 		{
-			return null;
+			return "/" + string.Join("/", (path ?? "").Replace('\\', '/').Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries));
 		}
 
+		/// <summary>The place in the cache of the store's file or folder at the address.</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string GetLocalPath(string path)
 		{
-			return null;
+			Uri uri = new Uri(path);
+			string relative = NormalizePath(Uri.UnescapeDataString(uri.AbsolutePath)).Substring(1);
+			return Path.Combine(cacheFolder, uri.Host + "_" + uri.Port, relative.Replace('/', Path.DirectorySeparatorChar));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void EnsureFolder(string path)
 		{
+			Directory.CreateDirectory(path);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void RemoveFolder(string path)
 		{
+			if (Directory.Exists(path))
+			{
+				Directory.Delete(path, true);
+			}
 		}
 
+		/// <summary>WebStore in the folder of the user settings.</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static string GetCacheFolder()
 		{
-			return null;
+			return Path.Combine(Path.GetDirectoryName(Elvora.ApplicationPlatform.UserSettings.RootDataSave.DefaultFileName), "WebStore");
+		}
+
+		/// <summary>Where the cache keeps the content of the hash.</summary>
+		private static string GetObjectPath(string hash)
+		{
+			return Path.Combine(cacheFolder, "objects", hash);
+		}
+
+		/// <summary>The address of the store's path.</summary>
+		private static URI GetUrl(string host, string path)
+		{
+			return URI.Parse(host.TrimEnd('/') + string.Join("/", path.Split('/').Select(Uri.EscapeDataString)));
+		}
+
+		/// <summary>The sign-in to the store of the address, one for each store while the program runs.</summary>
+		private static IAuthCredentials GetCredentials(string address)
+		{
+			IAuthCredentials auth;
+			if (!credentials.TryGetValue(address, out auth))
+			{
+				credentials.Add(address, auth = new StoreCredentials(address));
+			}
+			return auth;
+		}
+
+		/// <summary>A folder's or a file's resource for the store's node.</summary>
+		private static ResourceBase Create(IAuthCredentials auth, FolderResource parent, ResourceNode node)
+		{
+			URI location = GetUrl(auth.Host, node.Path);
+			return node.IsDirectory ? new FolderResource(auth, parent, location, node) : (ResourceBase)new StaticResource(auth, parent, location, node);
+		}
+
+		/// <summary>Moves the reader to the start of the next object; false at the end of an array or a value that is none.</summary>
+		private static bool StartObject(JsonReader reader)
+		{
+			while (reader.TokenType != JsonToken.StartObject)
+			{
+				if (!reader.Read() || reader.TokenType != JsonToken.StartObject && reader.TokenType != JsonToken.StartArray)
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		private static string ToHex(byte[] bytes)
+		{
+			return BitConverter.ToString(bytes).Replace("-", "").ToLowerInvariant();
+		}
+
+		/// <summary>The store's hash of a content: its MD5 as lower-case hex.</summary>
+		private class HashCalculator : IHashCalculator
+		{
+			public string ComputeHash(Stream stream)
+			{
+				using (MD5 md5 = MD5.Create())
+				{
+					return ToHex(md5.ComputeHash(stream));
+				}
+			}
+
+			public string ComputeHash(string path)
+			{
+				using (FileStream stream = File.OpenRead(path))
+				{
+					return ComputeHash(stream);
+				}
+			}
+		}
+
+		/// <summary>The store did not answer: the cache serves what it holds.</summary>
+		private class StoreOfflineException : ApplicationPlatformException
+		{
+			public StoreOfflineException(string host, Exception error)
+				: base("The web store " + host + " cannot be reached: " + error.Message)
+			{
+			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -173,9 +303,35 @@ namespace WebFileSystem
 
 			public string Comment;
 
+			/// <summary>Reads the next object of the reader; false when there is none.</summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public bool ReadJson(JsonReader reader)
 			{
+				if (!StartObject(reader))
+				{
+					return false;
+				}
+				while (reader.Read() && reader.TokenType == JsonToken.PropertyName)
+				{
+					switch ((string)reader.Value)
+					{
+						case "revision":
+							Revision = reader.ReadAsInt32() ?? 0;
+							break;
+						case "timestamp":
+							Timestamp = reader.ReadAsDateTime() ?? default(DateTime);
+							break;
+						case "author":
+							Author = reader.ReadAsString();
+							break;
+						case "comment":
+							Comment = reader.ReadAsString();
+							break;
+						default:
+							reader.Skip();
+							break;
+					}
+				}
 				return true;
 			}
 
@@ -204,9 +360,41 @@ namespace WebFileSystem
 
 			public string Checksum;
 
+			/// <summary>Reads the next object of the reader; false when there is none.</summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public bool ReadJson(JsonReader reader)
 			{
+				if (!StartObject(reader))
+				{
+					return false;
+				}
+				while (reader.Read() && reader.TokenType == JsonToken.PropertyName)
+				{
+					switch ((string)reader.Value)
+					{
+						case "name":
+							Name = reader.ReadAsString();
+							break;
+						case "path":
+							Path = reader.ReadAsString();
+							break;
+						case "created":
+							Created = reader.ReadAsDateTime() ?? default(DateTime);
+							break;
+						case "length":
+							Length = (long)(reader.ReadAsDecimal() ?? 0);
+							break;
+						case "offset":
+							Offset = (long)(reader.ReadAsDecimal() ?? 0);
+							break;
+						case "checksum":
+							Checksum = reader.ReadAsString();
+							break;
+						default:
+							reader.Skip();
+							break;
+					}
+				}
 				return true;
 			}
 
@@ -349,35 +537,46 @@ namespace WebFileSystem
 					Size2 = size;
 				}
 
+				/// <summary>Two keys are equal when their blocks are: the same size and digest.</summary>
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public override int GetHashCode()
 				{
-					return 0;
+					return BitConverter.ToInt32(GetDigest(), 0);
 				}
 
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public override bool Equals(object obj)
 				{
-					return true;
+					ChunkKey key = obj as ChunkKey;
+					return key != null && key.Size2 == Size2 && key.GetDigest().SequenceEqual(GetDigest());
 				}
 
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public override string ToString()
 				{
-					return null;
+					return Index + ":" + ToHex(GetDigest());
 				}
 
+				/// <summary>The MD5 of the block, made once.</summary>
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public byte[] GetDigest()
 				{
-					return null;
+					if (digest == null)
+					{
+						using (MD5 md5 = MD5.Create())
+						{
+							digest = md5.ComputeHash(Data, Offset, Size2);
+						}
+					}
+					return digest;
 				}
 			}
 
 			/// <summary>
 			/// Rolling checksum of a sliding window: HashA and HashB are running sums, and
 			/// UpdatePair drops one byte and adds the next so the window can move one byte at a
-			/// time without rehashing the whole block.
+			/// time without rehashing the whole block. HashA adds the bytes' weights; HashB is the
+			/// polynomial of the weights in Factor1 (Factor2 is its inverse, Factor3 is Factor1 - 1).
 			/// </summary>
 			public class RollingHasher
 			{
@@ -413,21 +612,49 @@ namespace WebFileSystem
 					HashB = 223u;
 				}
 
+				/// <summary>Adds the bytes to the end of the window.</summary>
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public void Update(byte[] data, int start, int length)
 				{
+					for (int i = start; i < start + length; i++)
+					{
+						uint weight = Lookup(data[i]);
+						HashA += weight;
+						HashB = HashB * Factor1 + weight;
+					}
+					Length += length;
 				}
 
+				/// <summary>
+				/// Moves the window one byte on: the first byte's term, Factor1 to the Length - 1,
+				/// comes off, and so does the seed's growth, so the sums equal those of the new window
+				/// hashed afresh.
+				/// </summary>
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public void UpdatePair(byte removed, byte added)
 				{
+					uint power = Power(Length);
+					HashA += Lookup(added) - Lookup(removed);
+					HashB = (HashB - Lookup(removed) * power * Factor2) * Factor1 + Lookup(added) - 223u * power * Factor3;
+				}
+
+				/// <summary>Factor1 to the n, the product of the table's entries for the bits of n.</summary>
+				private static uint Power(long n)
+				{
+					uint result = 1u;
+					for (int bit = 0; bit < table.Length; bit++)
+					{
+						if ((n >> bit & 1) != 0)
+						{
+							result *= table[bit];
+						}
+					}
+					return result;
 				}
 
 				/// <summary>
 				/// Maps a byte value to its weight: a set of values have fixed entries, and every
-				/// other value is read from table[b]. table has 32 entries, so b must be a value
-				/// that either matches a case above or is below 32, otherwise the lookup throws
-				/// IndexOutOfRangeException.
+				/// other value weighs itself.
 				/// </summary>
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				private static uint Lookup(int b)
@@ -461,15 +688,14 @@ namespace WebFileSystem
 						29u => 627u, 
 						30u => 687u, 
 						31u => 697u, 
-						_ => table[b], 
+						_ => (uint)b, 
 					};
 				}
 
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				static RollingHasher()
 				{
-					// Lookup falls back to this table, so its length limits which byte values can
-					// reach the default branch.
+					// Factor1 squared again and again: entry i is Factor1 to the 2 to the i.
 					table = new uint[32]
 					{
 						135283237u, 2780240217u, 4190142705u, 2087838433u, 196348353u, 1304896385u, 3514468097u, 2519076353u, 1427119105u, 758134785u,
@@ -513,33 +739,235 @@ namespace WebFileSystem
 
 			public bool IsDirectory;
 
+			/// <summary>Whether the node names a place, and a file its content.</summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public bool IsComplete()
 			{
-				return true;
+				return Name != null && Path != null && (IsDirectory || Hash2 != null);
 			}
 
+			/// <summary>Reads the next object of the reader, one node of the store's index; false when there is none.</summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public bool ReadJson(JsonReader reader)
 			{
+				if (!StartObject(reader))
+				{
+					return false;
+				}
+				while (reader.Read() && reader.TokenType == JsonToken.PropertyName)
+				{
+					switch ((string)reader.Value)
+					{
+						case "name":
+							Name = reader.ReadAsString();
+							break;
+						case "path":
+							Path = reader.ReadAsString();
+							break;
+						case "hash2":
+							Hash2 = reader.ReadAsString();
+							break;
+						case "signature":
+							Signature = reader.ReadAsString();
+							break;
+						case "source":
+							Source = reader.ReadAsString();
+							break;
+						case "target":
+							Target = reader.ReadAsString();
+							break;
+						case "caption":
+							Caption = reader.ReadAsString();
+							break;
+						case "comment":
+							Comment = reader.ReadAsString();
+							break;
+						case "record":
+							Record = new FileRecord();
+							if (!Record.ReadJson(reader))
+							{
+								Record = null;
+							}
+							break;
+						case "created":
+							Created = reader.ReadAsDateTime() ?? default(DateTime);
+							break;
+						case "modified":
+							Modified = reader.ReadAsDateTime() ?? default(DateTime);
+							break;
+						case "depth":
+							Depth = reader.ReadAsInt32() ?? 0;
+							break;
+						case "records":
+							List<FileRecord> records = new List<FileRecord>();
+							for (FileRecord record = new FileRecord(); record.ReadJson(reader); record = new FileRecord())
+							{
+								records.Add(record);
+							}
+							Records = records.ToArray();
+							break;
+						case "info":
+							Info = new ManifestEntry();
+							if (!Info.ReadJson(reader))
+							{
+								Info = null;
+							}
+							break;
+						case "isDirectory":
+							IsDirectory = reader.ReadAsBoolean() ?? false;
+							break;
+						default:
+							reader.Skip();
+							break;
+					}
+				}
 				return true;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static string ReadString(Stream stream)
 			{
-				return null;
+				using (StreamReader reader = new StreamReader(stream))
+				{
+					return reader.ReadToEnd();
+				}
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public static HttpWebRequest CreateRequest(Uri uri, IAuthCredentials credentials)
 			{
-				return null;
+				return credentials.CreateRequest("GET", uri);
 			}
 
+			/// <summary>
+			/// The store's answer to the method at the query after its address, the body written by
+			/// write. A refused login is asked for again; an answer with an error throws its text, a
+			/// store that does not answer StoreOfflineException.
+			/// </summary>
+			internal static HttpWebResponse Send(string method, string query, IAuthCredentials credentials, Action<Stream> write)
+			{
+				while (true)
+				{
+					HttpWebRequest request = CreateRequest(new Uri(new Uri(credentials.Host), query), credentials);
+					request.Method = method;
+					try
+					{
+						if (write != null)
+						{
+							using (Stream body = request.GetRequestStream())
+							{
+								write(body);
+							}
+						}
+						else if (method != "GET")
+						{
+							request.ContentLength = 0;
+						}
+						return (HttpWebResponse)request.GetResponse();
+					}
+					catch (WebException e)
+					{
+						if (e.Response == null)
+						{
+							throw new StoreOfflineException(credentials.Host, e);
+						}
+						if (!credentials.IsAuthorizationError(e))
+						{
+							throw new ApplicationPlatformException(ReadString(e.Response.GetResponseStream()));
+						}
+					}
+				}
+			}
+
+			/// <summary>The node of the store's answer to a change of the path (folder, lock, unlock, delete).</summary>
+			internal static ResourceNode Post(string action, string path, IAuthCredentials credentials)
+			{
+				ResourceNode[] nodes;
+				using (HttpWebResponse response = Send("POST", action + "?path=" + Uri.EscapeDataString(path), credentials, null))
+				{
+					return ReadIndex(response.GetResponseStream(), out nodes);
+				}
+			}
+
+			/// <summary>
+			/// Sends the stream's content, whose hash is hash, as the store's file at path. While the
+			/// cache keeps the content of the store's version (the record's), only a patch against it
+			/// goes; a patch the store refuses is sent again whole.
+			/// </summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public static void WriteFileContent(string path, FileRecord record, Stream stream, string hash, IAuthCredentials credentials, bool online)
 			{
+				string query = "upload?path=" + Uri.EscapeDataString(path) + "&hash=" + hash;
+				PatchBuffer basis = record == null ? null : LoadBuffer(path, record.Checksum, credentials, online);
+				if (basis != null)
+				{
+					byte[] data = new BinaryReader(stream).ReadBytes((int)stream.Length);
+					MemoryStream patch = new MemoryStream();
+					WritePatch(data, basis, patch, BlockSize);
+					try
+					{
+						Send("PUT", query + "&base=" + record.Checksum + "&block=" + BlockSize, credentials, patch.WriteTo).Close();
+						return;
+					}
+					catch (ApplicationPlatformException e) when (!(e is StoreOfflineException))
+					{
+						stream.Position = 0;
+					}
+				}
+				Send("PUT", query, credentials, stream.CopyTo).Close();
+			}
+
+			/// <summary>
+			/// Writes the patch that makes data of the blocks of basis: each block of basis found at
+			/// a place of data, first by the rolling hash of the window there, then by its digest,
+			/// is copied; the bytes between are inserted.
+			/// </summary>
+			private static void WritePatch(byte[] data, PatchBuffer basis, Stream patch, int blockSize)
+			{
+				Dictionary<ulong, PatchBuffer.ChunkKey> blocks = new Dictionary<ulong, PatchBuffer.ChunkKey>();
+				PatchBuffer.RollingHasher hasher = new PatchBuffer.RollingHasher();
+				byte[] block = new byte[blockSize];
+				for (int index = 0; basis.ReadInto(0, block, blockSize) == blockSize; index++)
+				{
+					hasher.Reset();
+					hasher.Update(block, 0, blockSize);
+					if (!blocks.ContainsKey(Weak(hasher)))
+					{
+						blocks.Add(Weak(hasher), new PatchBuffer.ChunkKey(index, (byte[])block.Clone(), 0, blockSize));
+					}
+				}
+				int position = 0, literal = 0;
+				hasher.Reset();
+				hasher.Update(data, 0, Math.Min(blockSize, data.Length));
+				while (position + blockSize <= data.Length)
+				{
+					PatchBuffer.ChunkKey found;
+					if (blocks.TryGetValue(Weak(hasher), out found) && found.Equals(new PatchBuffer.ChunkKey(-1, data, position, blockSize)))
+					{
+						WriteInsertCommand(patch, literal / blockSize, literal % blockSize, position - literal);
+						WriteLiteral(patch, data, position - literal, ref literal);
+						WriteCopyCommand(patch, found.Index, 0, blockSize);
+						literal = position += blockSize;
+						hasher.Reset();
+						hasher.Update(data, position, Math.Min(blockSize, data.Length - position));
+					}
+					else
+					{
+						if (position + blockSize < data.Length)
+						{
+							hasher.UpdatePair(data[position], data[position + blockSize]);
+						}
+						position++;
+					}
+				}
+				WriteInsertCommand(patch, literal / blockSize, literal % blockSize, data.Length - literal);
+				WriteLiteral(patch, data, data.Length - literal, ref literal);
+				patch.WriteByte(0);
+			}
+
+			private static ulong Weak(PatchBuffer.RollingHasher hasher)
+			{
+				return (ulong)hasher.HashA << 32 | hasher.HashB;
 			}
 
 			/// <summary>
@@ -549,66 +977,197 @@ namespace WebFileSystem
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static void CopyBlock(Stream source, Stream target, int count, byte[] buffer, MD5CryptoServiceProvider md5)
 			{
+				while (count > 0)
+				{
+					int read = source.Read(buffer, 0, Math.Min(count, buffer.Length));
+					if (read == 0)
+					{
+						throw new InvalidDataException("The data ends early.");
+					}
+					target.Write(buffer, 0, read);
+					md5.TransformBlock(buffer, 0, read, null, 0);
+					count -= read;
+				}
 			}
 
 			/// <summary>
 			/// Builds target from source blocks and literal data in patch; offsets and blockSize
-			/// give where each source block starts, and length is the expected output size.
+			/// give where each source block starts, and length is the expected output size. An
+			/// insert must land where its command says. Returns the hash of what was written.
 			/// </summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static string ApplyPatch(Stream source, Stream patch, Stream target, long[] offsets, long length, int blockSize)
 			{
-				return null;
+				byte[] buffer = new byte[blockSize];
+				BinaryReader reader = new BinaryReader(patch);
+				long written = 0;
+				using (MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider())
+				{
+					for (int kind = patch.ReadByte(); kind != 0; kind = patch.ReadByte())
+					{
+						int index = reader.ReadInt32(), offset = reader.ReadInt32(), count = reader.ReadInt32();
+						if (kind == 1 && index < offsets.Length)
+						{
+							source.Position = offsets[index] + offset;
+							CopyBlock(source, target, count, buffer, md5);
+						}
+						else if (kind == 2 && written == (long)index * blockSize + offset)
+						{
+							CopyBlock(patch, target, count, buffer, md5);
+						}
+						else
+						{
+							throw new InvalidDataException("The patch is damaged.");
+						}
+						written += count;
+					}
+					if (written != length)
+					{
+						throw new InvalidDataException("The patch gives " + written + " bytes, not " + length + ".");
+					}
+					md5.TransformFinalBlock(buffer, 0, 0);
+					return ToHex(md5.Hash);
+				}
 			}
 
+			/// <summary>
+			/// Writes the store's version of the record to target by a patch against source, an
+			/// older copy here: the signature of each block of source goes, the patch comes back.
+			/// False when the patch does not give the record's content.
+			/// </summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static bool TryDownload(string path, FileRecord record, Stream source, Stream target, IAuthCredentials credentials)
 			{
-				return true;
+				long[] offsets = new long[(source.Length + BlockSize - 1) / BlockSize];
+				for (int i = 0; i < offsets.Length; i++)
+				{
+					offsets[i] = (long)i * BlockSize;
+				}
+				Action<Stream> signatures = delegate (Stream body)
+				{
+					byte[] block = new byte[BlockSize];
+					for (int index = 0, count; (count = source.Read(block, 0, BlockSize)) > 0; index++)
+					{
+						WriteBlock(body, block, 0, count, index);
+					}
+				};
+				using (HttpWebResponse response = Send("POST", "patch?path=" + Uri.EscapeDataString(path) + "&hash=" + record.Checksum + "&block=" + BlockSize, credentials, signatures))
+				{
+					try
+					{
+						return ApplyPatch(source, response.GetResponseStream(), target, offsets, record.Length, BlockSize) == record.Checksum;
+					}
+					catch (Exception e) when (e is InvalidDataException || e is EndOfStreamException)
+					{
+						return false;
+					}
+				}
 			}
 
+			/// <summary>The store's node of the path; the store must answer.</summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public static ResourceNode Load(string path, string hash, IAuthCredentials credentials)
 			{
-				return null;
+				ResourceNode[] nodes;
+				using (HttpWebResponse response = Send("GET", "index?depth=0&path=" + Uri.EscapeDataString(path), credentials, null))
+				{
+					return ReadIndex(response.GetResponseStream(), out nodes);
+				}
 			}
 
+			/// <summary>The signature of a block: its index, size and MD5.</summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static void WriteBlock(Stream stream, byte[] buffer, int offset, int count, int index)
 			{
+				stream.Write(BitConverter.GetBytes(index), 0, 4);
+				stream.Write(BitConverter.GetBytes(count), 0, 4);
+				using (MD5 md5 = MD5.Create())
+				{
+					stream.Write(md5.ComputeHash(buffer, offset, count), 0, 16);
+				}
 			}
 
+			/// <summary>Copy count bytes of the source from offset in its block index.</summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static void WriteCopyCommand(Stream stream, int index, int offset, int count)
 			{
+				WriteCommand(stream, 1, index, offset, count);
 			}
 
+			/// <summary>Insert the count bytes that follow, which land at offset in the target's block index.</summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static void WriteInsertCommand(Stream stream, int index, int offset, int count)
 			{
+				WriteCommand(stream, 2, index, offset, count);
 			}
 
+			private static void WriteCommand(Stream stream, byte kind, int index, int offset, int count)
+			{
+				stream.WriteByte(kind);
+				stream.Write(BitConverter.GetBytes(index), 0, 4);
+				stream.Write(BitConverter.GetBytes(offset), 0, 4);
+				stream.Write(BitConverter.GetBytes(count), 0, 4);
+			}
+
+			/// <summary>Writes count bytes of the buffer from position, which moves past them.</summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static void WriteLiteral(Stream stream, byte[] buffer, int count, ref int position)
 			{
+				stream.Write(buffer, position, count);
+				position += count;
 			}
 
+			/// <summary>Writes the store's version of the record to stream whole; its hash must be the record's.</summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public static ResourceNode LoadFromStream(string path, FileRecord record, Stream stream, IAuthCredentials credentials)
 			{
-				return null;
+				using (HttpWebResponse response = Send("GET", "download?path=" + Uri.EscapeDataString(path) + "&hash=" + record.Checksum, credentials, null))
+				using (MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider())
+				{
+					byte[] buffer = new byte[BlockSize];
+					CopyBlock(response.GetResponseStream(), stream, (int)record.Length, buffer, md5);
+					md5.TransformFinalBlock(buffer, 0, 0);
+					if (ToHex(md5.Hash) != record.Checksum)
+					{
+						throw new ApplicationPlatformException(path + " came damaged from the web store.");
+					}
+				}
+				return new ResourceNode { Path = path, Hash2 = record.Checksum, Record = record };
 			}
 
+			/// <summary>
+			/// Writes the store's version of the record to stream: by a patch against the cache's
+			/// copy of the path when it has one, else whole.
+			/// </summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public static ResourceNode LoadWithVerification(string path, FileRecord record, Stream stream, IAuthCredentials credentials, bool online)
 			{
-				return null;
+				string local = GetUrl(credentials.Host, path).LocalPath;
+				if (File.Exists(local))
+				{
+					using (FileStream source = File.OpenRead(local))
+					{
+						if (TryDownload(path, record, source, stream, credentials))
+						{
+							return new ResourceNode { Path = path, Hash2 = record.Checksum, Record = record };
+						}
+					}
+					stream.SetLength(0);
+				}
+				return LoadFromStream(path, record, stream, credentials);
 			}
 
+			/// <summary>The content of the hash that the cache keeps, to make a patch against; null when it keeps none.</summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static PatchBuffer LoadBuffer(string path, string hash, IAuthCredentials credentials, bool online)
 			{
-				return null;
+				string file = GetObjectPath(hash ?? "none");
+				if (!File.Exists(file))
+				{
+					return null;
+				}
+				byte[] data = File.ReadAllBytes(file);
+				return new PatchBuffer(data, 0, data.Length) { Length = data.Length };
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -623,23 +1182,70 @@ namespace WebFileSystem
 				return null;
 			}
 
+			/// <summary>
+			/// The nodes of the cache's copy at the local path and all below it, as the store's index
+			/// gives them: path's own first, with the paths from it.
+			/// </summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public static ResourceNode[] EnumerateDirectory(string path)
 			{
-				return null;
+				IEnumerable<string> entries = Directory.Exists(path) ? Directory.GetFileSystemEntries(path, "*", SearchOption.AllDirectories) : new string[0];
+				return new[] { path }.Concat(entries.OrderBy(entry => entry, StringComparer.Ordinal)).Select(delegate (string entry)
+				{
+					string relative = NormalizePath(entry.Substring(path.Length));
+					ResourceNode node = new ResourceNode { Name = System.IO.Path.GetFileName(entry), Path = relative, Depth = relative.Count(c => c == '/') - (relative == "/" ? 1 : 0), IsDirectory = Directory.Exists(entry) };
+					node.Created = node.IsDirectory ? Directory.GetCreationTime(entry) : File.GetCreationTime(entry);
+					node.Modified = node.IsDirectory ? Directory.GetLastWriteTime(entry) : File.GetLastWriteTime(entry);
+					if (!node.IsDirectory)
+					{
+						node.Hash2 = hasher.ComputeHash(entry);
+						node.Record = new FileRecord { Name = node.Name, Path = relative, Created = node.Created, Length = new FileInfo(entry).Length, Checksum = node.Hash2 };
+					}
+					return node;
+				}).ToArray();
 			}
 
+			/// <summary>The store's root and what it holds two levels down.</summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			private static ResourceNode[] ListRoots(IAuthCredentials credentials, bool online)
+			internal static ResourceNode[] ListRoots(IAuthCredentials credentials, bool online)
 			{
-				return null;
+				ResourceNode[] nodes;
+				return ScanTree("/", 2, out nodes, credentials, online);
 			}
 
+			/// <summary>
+			/// The nodes of the store's tree from path down depth levels (all for null), path's own
+			/// first; nodes gets the same. Offline, or when online is false, they come from the
+			/// cache's copy, and a path it has no copy of fails.
+			/// </summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public static ResourceNode[] ScanTree(string path, int? depth, out ResourceNode[] nodes, IAuthCredentials credentials, bool online)
 			{
-				nodes = null;
-				return null;
+				if (online)
+				{
+					try
+					{
+						using (HttpWebResponse response = Send("GET", "index?path=" + Uri.EscapeDataString(path) + (depth == null ? "" : "&depth=" + depth), credentials, null))
+						{
+							ReadIndex(response.GetResponseStream(), out nodes);
+						}
+						return nodes;
+					}
+					catch (StoreOfflineException)
+					{
+					}
+				}
+				string local = GetUrl(credentials.Host, path).LocalPath;
+				if (!Directory.Exists(local) && !File.Exists(local))
+				{
+					throw new ApplicationPlatformException(path + " is not in the cache, and the web store " + credentials.Host + " cannot be reached.");
+				}
+				nodes = EnumerateDirectory(local).Where(node => depth == null || node.Depth <= depth).ToArray();
+				foreach (ResourceNode node in nodes)
+				{
+					node.Path = CombinePaths(path, node.Path);
+				}
+				return nodes;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -671,17 +1277,29 @@ namespace WebFileSystem
 				return null;
 			}
 
+			/// <summary>Reads the store's index, an array of nodes; the first, the one asked for, is returned.</summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static ResourceNode ReadIndex(Stream stream, out ResourceNode[] nodes)
 			{
-				nodes = null;
-				return null;
+				List<ResourceNode> list = new List<ResourceNode>();
+				using (JsonTextReader reader = new JsonTextReader(new StreamReader(stream)))
+				{
+					for (ResourceNode node = new ResourceNode(); node.ReadJson(reader); node = new ResourceNode())
+					{
+						if (node.IsComplete())
+						{
+							list.Add(node);
+						}
+					}
+				}
+				nodes = list.ToArray();
+				return list.FirstOrDefault();
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public override string ToString()
 			{
-				return null;
+				return Path;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -718,6 +1336,19 @@ namespace WebFileSystem
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private void Refresh()
 			{
+				long now = DateTime.UtcNow.Ticks / TimeSpan.TicksPerMillisecond;
+				if (roots != null && now - lastRefresh < 20000L)
+				{
+					return;
+				}
+				ResourceNode[] nodes = ResourceNode.ListRoots(credentials, true);
+				roots = nodes.Where(node => node.IsDirectory && node.Depth == 1).Select(delegate (ResourceNode node)
+				{
+					FolderResource root = (FolderResource)Create(credentials, null, node);
+					root.ApplyNodes(nodes, node, 1);
+					return root;
+				}).ToArray();
+				lastRefresh = now;
 			}
 
 			public URI Url
@@ -725,7 +1356,7 @@ namespace WebFileSystem
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return GetUrl(credentials.Host, "/");
 				}
 			}
 
@@ -772,62 +1403,102 @@ namespace WebFileSystem
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return hasher;
 				}
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public bool CheckOnline()
 			{
-				return true;
+				try
+				{
+					ResourceNode.Load("/", null, credentials);
+					return true;
+				}
+				catch (StoreOfflineException)
+				{
+					return false;
+				}
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void ClearCache()
 			{
+				RemoveFolder(Url.LocalPath);
+				roots = null;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public IResource CreateFolder(string name)
 			{
-				return null;
+				roots = null;
+				return Create(credentials, null, ResourceNode.Post("folder", CombinePaths("/", name), credentials));
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void Delete()
 			{
+				ResourceNode.Post("delete", "/", credentials);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void Download(string hash, string dst)
 			{
+				foreach (FolderResource root in List())
+				{
+					root.Download(hash, Path.Combine(dst, root.GetNode().Name));
+				}
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public IEnumerable<IResource> List()
 			{
-				return null;
+				Refresh();
+				return roots;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void LockWrite()
 			{
+				ResourceNode.Post("lock", "/", credentials);
 			}
 
+			/// <summary>The top folder of the path's first part, or what it holds further down.</summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public IResource Open(string alias)
 			{
-				return null;
+				alias = NormalizePath(alias);
+				if (alias == "/")
+				{
+					return this;
+				}
+				string name = alias.Split('/')[1];
+				Refresh();
+				FolderResource root = roots.FirstOrDefault(folder => string.Equals(folder.GetNode().Name, name, StringComparison.OrdinalIgnoreCase));
+				if (root == null)
+				{
+					return new StaticResource(credentials, null, GetUrl(credentials.Host, alias), new ResourceNode { Name = Path.GetFileName(alias), Path = alias });
+				}
+				return root.Open(alias.Substring(name.Length + 1));
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void UnlockWrite()
 			{
+				ResourceNode.Post("unlock", "/", credentials);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void Upload(string path)
 			{
+				foreach (string file in Directory.GetFiles(path))
+				{
+					((IResource2)Open(Path.GetFileName(file))).Upload(file);
+				}
+				foreach (string folder in Directory.GetDirectories(path))
+				{
+					((IResource2)(Open(Path.GetFileName(folder)) as FolderResource ?? CreateFolder(Path.GetFileName(folder)))).Upload(folder);
+				}
 			}
 		}
 
@@ -879,12 +1550,13 @@ namespace WebFileSystem
 				}
 			}
 
+			/// <summary>Whether the store gave the node: one of a new name, or deleted, has no modification time.</summary>
 			public virtual bool Exists
 			{
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return true;
+					return Node.Modified != default(DateTime);
 				}
 			}
 
@@ -893,18 +1565,18 @@ namespace WebFileSystem
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return Node.Hash2;
 				}
 			}
 
-			public DateTime Modifed => default(DateTime);
+			public DateTime Modifed => Node.Modified;
 
 			public long Size
 			{
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return 0L;
+					return Node.Record == null ? 0L : Node.Record.Length;
 				}
 			}
 
@@ -913,7 +1585,7 @@ namespace WebFileSystem
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return hasher;
 				}
 			}
 
@@ -922,7 +1594,7 @@ namespace WebFileSystem
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return Node.Caption ?? Node.Name;
 				}
 			}
 
@@ -949,24 +1621,41 @@ namespace WebFileSystem
 			{
 			}
 
+			/// <summary>Deletes it in the store and its copy in the cache.</summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public virtual void Delete()
 			{
+				ResourceNode.Post("delete", Node.Path, Context);
+				ClearCache();
+				SetNode(new ResourceNode { Name = Node.Name, Path = Node.Path, IsDirectory = Node.IsDirectory });
+				NotifyChanged();
 			}
 
+			/// <summary>The store refuses it while another user holds a lock on it, on a folder above or on one below.</summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public virtual void LockWrite()
 			{
+				ResourceNode.Post("lock", Node.Path, Context);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public virtual void UnlockWrite()
 			{
+				ResourceNode.Post("unlock", Node.Path, Context);
 			}
 
+			/// <summary>The parent's list takes the resource as the store has it now.</summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			protected void NotifyChanged()
 			{
+				if (Parent != null)
+				{
+					Parent.RemoveChild(this);
+					if (Exists)
+					{
+						Parent.AddChild(this);
+					}
+				}
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -978,13 +1667,23 @@ namespace WebFileSystem
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public IResource CreateFolder(string name)
 			{
-				return null;
+				ResourceBase folder = Create(Context, this as FolderResource, ResourceNode.Post("folder", CombinePaths(Node.Path, name), Context));
+				folder.NotifyChanged();
+				return folder;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public bool CheckOnline()
 			{
-				return true;
+				try
+				{
+					ResourceNode.Load("/", null, Context);
+					return true;
+				}
+				catch (StoreOfflineException)
+				{
+					return false;
+				}
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -994,16 +1693,24 @@ namespace WebFileSystem
 			}
 		}
 
+		/// <summary>A file of the store.</summary>
 		public partial class StaticResource : ResourceBase
 		{
+			/// <summary>Whether its content was written to the cache since it was made or its cache cleared.</summary>
 			private bool loaded;
 
+			public StaticResource(IAuthCredentials context, FolderResource parent, URI location, ResourceNode node)
+				: base(context, parent, location, node)
+			{
+			}
+
+			/// <summary>Whether the store has a content of it.</summary>
 			public override bool Exists
 			{
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return true;
+					return Node.Hash2 != null;
 				}
 			}
 
@@ -1012,26 +1719,75 @@ namespace WebFileSystem
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return true;
+					return false;
 				}
 			}
 
+			/// <summary>
+			/// The content the cache keeps for the hash is written to dst, downloaded first when it
+			/// keeps none: by a patch against the cache's older copy when there is one.
+			/// </summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public override void Download(string hash, string dst)
 			{
+				hash = hash ?? Hash;
+				string cached = GetObjectPath(hash);
+				if (!File.Exists(cached))
+				{
+					EnsureFolder(Path.GetDirectoryName(cached));
+					if (File.Exists(dst) && hasher.ComputeHash(dst) == hash)
+					{
+						File.Copy(dst, cached, true);
+					}
+					else
+					{
+						FileRecord record = (Node.Records ?? new FileRecord[0]).FirstOrDefault(item => item.Checksum == hash) ?? Node.Record;
+						using (FileStream stream = File.Create(cached + ".part"))
+						{
+							ResourceNode.LoadWithVerification(Node.Path, record, stream, Context, true);
+						}
+						File.Move(cached + ".part", cached);
+					}
+				}
+				if (!File.Exists(dst) || hasher.ComputeHash(dst) != hash)
+				{
+					EnsureFolder(Path.GetDirectoryName(dst));
+					File.Copy(cached, dst, true);
+				}
+				loaded = true;
 			}
 
+			/// <summary>The local file becomes the store's content unless it is that already; the cache keeps it as the base of the next patch.</summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public override void Upload(string path)
 			{
+				string hash = hasher.ComputeHash(path);
+				if (Exists && hash == Hash)
+				{
+					return;
+				}
+				using (FileStream stream = File.OpenRead(path))
+				{
+					ResourceNode.WriteFileContent(Node.Path, Exists ? Node.Record : null, stream, hash, Context, true);
+				}
+				EnsureFolder(Path.GetDirectoryName(GetObjectPath(hash)));
+				File.Copy(path, GetObjectPath(hash), true);
+				SetNode(ResourceNode.Load(Node.Path, hash, Context));
+				NotifyChanged();
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public override void ClearCache()
 			{
+				if (File.Exists(Location.LocalPath))
+				{
+					File.Delete(Location.LocalPath);
+				}
+				loaded = false;
 			}
 		}
 
+		/// <summary>A folder of the store; it reads what it holds again after RefreshInterval.</summary>
 		public partial class FolderResource : ResourceBase
 		{
 			/// <summary>
@@ -1046,6 +1802,14 @@ namespace WebFileSystem
 			/// </summary>
 			private int version;
 
+			/// <summary>When the children were read, in milliseconds.</summary>
+			private long loaded;
+
+			public FolderResource(IAuthCredentials context, FolderResource parent, URI location, ResourceNode node)
+				: base(context, parent, location, node)
+			{
+			}
+
 			public override bool Folder
 			{
 				[MethodImpl(MethodImplOptions.NoInlining)]
@@ -1058,7 +1822,7 @@ namespace WebFileSystem
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public ResourceBase FindChild(string alias)
 			{
-				return null;
+				return List().Cast<ResourceBase>().FirstOrDefault(child => string.Equals(child.GetNode().Name, alias, StringComparison.OrdinalIgnoreCase));
 			}
 
 			/// <summary>
@@ -1068,49 +1832,137 @@ namespace WebFileSystem
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static void BuildTree(FolderResource folder, Dictionary<string, List<ResourceNode>> map, int? depth)
 			{
+				List<ResourceNode> nodes;
+				folder.children = (map.TryGetValue(folder.Node.Path, out nodes) ? nodes : new List<ResourceNode>()).Select(node => Create(folder.Context, folder, node)).ToArray();
+				folder.loaded = DateTime.UtcNow.Ticks / TimeSpan.TicksPerMillisecond;
+				folder.version++;
+				folder.Sort();
+				if (depth == null || depth > 1)
+				{
+					foreach (FolderResource child in folder.children.OfType<FolderResource>())
+					{
+						BuildTree(child, map, depth - 1);
+					}
+				}
 			}
 
+			/// <summary>The folder takes dst, its node as the store gives it now, and its children from src, the nodes below it.</summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			private void ApplyNodes(ResourceNode[] src, ResourceNode dst, int? depth)
+			internal void ApplyNodes(ResourceNode[] src, ResourceNode dst, int? depth)
 			{
+				SetNode(dst);
+				BuildTree(this, src.Where(node => node != dst).GroupBy(node => node.Path.Substring(0, Math.Max(1, node.Path.LastIndexOf('/')))).ToDictionary(group => group.Key, group => group.ToList()), depth);
 			}
 
+			/// <summary>Folders first, then by name.</summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void Sort()
 			{
+				Array.Sort(children, (a, b) => a.Folder != b.Folder ? (a.Folder ? -1 : 1) : string.Compare(a.GetNode().Name, b.GetNode().Name, StringComparison.OrdinalIgnoreCase));
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			private void AddChild(ResourceBase child)
+			internal void AddChild(ResourceBase child)
 			{
+				if (children != null)
+				{
+					children = children.Concat(new[] { child }).ToArray();
+					version++;
+					Sort();
+				}
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			private void RemoveChild(ResourceBase child)
+			internal void RemoveChild(ResourceBase child)
 			{
+				if (children != null)
+				{
+					children = children.Where(item => item.GetNode().Path != child.GetNode().Path).ToArray();
+					version++;
+				}
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public override IEnumerable<IResource> List()
 			{
-				return null;
+				if (children == null || DateTime.UtcNow.Ticks / TimeSpan.TicksPerMillisecond - loaded > RefreshInterval)
+				{
+					ResourceNode[] nodes;
+					ResourceNode node = ResourceNode.ScanTree(Node.Path, 1, out nodes, Context, true)[0];
+					ApplyNodes(nodes, node, 1);
+				}
+				return children;
 			}
 
+			/// <summary>The child of the alias's first part, or what it holds further down; a file of a name the store has not yet does not exist.</summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static IResource OpenChild(FolderResource folder, string alias)
 			{
-				return null;
+				int slash = alias.IndexOf('/');
+				ResourceBase child = folder.FindChild(slash < 0 ? alias : alias.Substring(0, slash));
+				if (child == null)
+				{
+					string path = CombinePaths(folder.Node.Path, alias);
+					return new StaticResource(folder.Context, folder, GetUrl(folder.Context.Host, path), new ResourceNode { Name = Path.GetFileName(path), Path = path });
+				}
+				if (slash < 0)
+				{
+					return child;
+				}
+				return child is FolderResource ? OpenChild((FolderResource)child, alias.Substring(slash + 1)) : null;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public override IResource Open(string alias)
 			{
-				return null;
+				alias = NormalizePath(alias).Substring(1);
+				return alias.Length == 0 ? this : OpenChild(this, alias);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public override void ClearCache()
 			{
+				RemoveFolder(Location.LocalPath);
+				children = null;
+			}
+
+			/// <summary>The folder's tree is read whole, then each file below it is written below dst.</summary>
+			public override void Download(string hash, string dst)
+			{
+				ResourceNode[] nodes;
+				ResourceNode node = ResourceNode.ScanTree(Node.Path, null, out nodes, Context, true)[0];
+				ApplyNodes(nodes, node, null);
+				DownloadTree(dst);
+			}
+
+			private void DownloadTree(string dst)
+			{
+				EnsureFolder(dst);
+				foreach (ResourceBase child in List())
+				{
+					string path = Path.Combine(dst, child.GetNode().Name);
+					if (child is FolderResource)
+					{
+						((FolderResource)child).DownloadTree(path);
+					}
+					else
+					{
+						child.Download(null, path);
+					}
+				}
+			}
+
+			/// <summary>Each file below the local folder that differs from the store's is sent; a folder the store has not is made.</summary>
+			public override void Upload(string path)
+			{
+				foreach (string file in Directory.GetFiles(path))
+				{
+					((ResourceBase)Open(Path.GetFileName(file))).Upload(file);
+				}
+				foreach (string folder in Directory.GetDirectories(path))
+				{
+					((ResourceBase)(FindChild(Path.GetFileName(folder)) as FolderResource ?? CreateFolder(Path.GetFileName(folder)))).Upload(folder);
+				}
 			}
 		}
 	}

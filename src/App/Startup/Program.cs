@@ -28,6 +28,11 @@ namespace App.Startup
 		{
 			if (!RuntimeBootstrap.hkq(2448))
 			{
+				if (args != null && args.Length > 3 && args[0] == WebFileSystem.WebStoreServer.Switch)
+				{
+					WebFileSystem.WebStoreServer.Run(args);
+					return;
+				}
 				try
 				{
 					ServicePointManager.Expect100Continue = true;

@@ -49,7 +49,7 @@ namespace App.Templates {
 				using (ZipFile zip = new ZipFile(a)) {
 					if (!zip.Cast<ZipEntry>().Any(entry => entry.IsFile && entry.Name.IndexOf('/') < 0 && entry.Name.EndsWith("." + RoburProject.MdbExtension)))
 						return null;
-					return new Template(Path.GetFileNameWithoutExtension(a), URI.Parse(a), zip.ZipFileComment.Length == 0 ? null : URI.Parse(zip.ZipFileComment).LocalPath);
+					return new Template(Path.GetFileNameWithoutExtension(a), URI.Parse(a), zip.ZipFileComment.Length == 0 ? null : URI.Parse(zip.ZipFileComment).PathAndQueryAndFragment);
 				}
 			}
 			catch (System.Exception e) when (e is ZipException || e is IOException) {

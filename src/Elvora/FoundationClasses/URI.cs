@@ -30,9 +30,10 @@ namespace Elvora.FoundationClasses
             get { return uri.IsFile; }
         }
 
+        /// <summary>The file at a local address; for a store's address, its copy in the store's local cache.</summary>
         public string LocalPath
         {
-            get { return uri.LocalPath; }
+            get { return IsLocal ? uri.LocalPath : WebFileSystem.WebFileScheme.GetLocalPath(uri.AbsoluteUri); }
         }
 
         public string User
@@ -61,10 +62,10 @@ namespace Elvora.FoundationClasses
             get { return System.IO.Path.GetFileNameWithoutExtension(FileName); }
         }
 
-        /// <summary>The path part, unescaped for a local address, so that Parse reads it back.</summary>
+        /// <summary>The address as Parse reads it back: the unescaped path of a local one, the whole of a remote one.</summary>
         public string PathAndQueryAndFragment
         {
-            get { return IsLocal ? uri.LocalPath : uri.PathAndQuery + uri.Fragment; }
+            get { return IsLocal ? uri.LocalPath : uri.AbsoluteUri; }
         }
 
         /// <summary>The address of the named item inside this one; ".." names the parent.</summary>

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using App.Project;
 using App.Templates;
 using Elvora.ApplicationPlatform.Core;
+using Elvora.ApplicationPlatform.Core.FileManager;
 using Elvora.ApplicationPlatform;
 using Elvora.ApplicationPlatform.Errors;
 using Elvora.FoundationClasses;
@@ -33,17 +34,22 @@ namespace Elvora.Robur
 
         /// <summary>
         /// Closes the open project and opens the one of the project file: each of its models in a
-        /// document tab, read-only if asked. It heads the recent projects then.
+        /// document tab, read-only if asked. It heads the recent projects then. A project of the
+        /// web store is downloaded into its copy in the cache first, and locked there unless read
+        /// only, after the open project let go of its own lock.
         /// </summary>
         public static bool OpenProject(URI rbprojx, bool readOnly)
         {
             try
             {
+                if (!rbprojx.IsLocal && !CloseProject())
+                    return false;
+                IResource2 store = rbprojx.IsLocal ? null : DBURI.Fetch(rbprojx, readOnly);
                 using (ElvoraProjectEditor editor = (ElvoraProjectEditor)ElvoraProjectEditor.Open(rbprojx, FileManager.ReadOnly))
                 {
-                    if (!Env.App.Project.Close())
+                    if (!CloseProject())
                         return false;
-                    RoburProject project = new RoburProject(new Project(rbprojx));
+                    RoburProject project = new RoburProject(new Project(rbprojx)) { Store = store };
                     ProjectHost host = new ProjectHost(project.Project);
                     Env.App.Project = host;
                     CurrentProject = project;
@@ -65,6 +71,33 @@ namespace Elvora.Robur
             }
 
             Env.App.OnActiveDocumentChanged();
+            return true;
+        }
+
+        /// <summary>
+        /// Closes the open project's windows; false when one refuses. A project of the web store
+        /// opened for writing sends its changed files there and lets go of its lock; a failure of
+        /// that is told, and the changes stay in the cache.
+        /// </summary>
+        public static bool CloseProject()
+        {
+            if (!Env.App.Project.Close())
+                return false;
+            IResource2 store = CurrentProject == null ? null : CurrentProject.Store;
+            if (store != null)
+            {
+                CurrentProject.Store = null;
+                try
+                {
+                    store.Upload(CurrentProject.URI.LocalPath);
+                    store.UnlockWrite();
+                }
+                catch (ApplicationPlatformException e)
+                {
+                    UiExtension.ShowMsgBox(e.Message, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            }
+
             return true;
         }
 
@@ -102,6 +135,8 @@ namespace Elvora.Robur
             model = RoburProjectModel.Load(target);
             model.Comments = comments;
             model.Save(target);
+            if (!target.IsLocal)
+                DBURI.Upload(URI.Parse(folder));
             OpenProject(target, false);
         }
     }

@@ -28,6 +28,8 @@ namespace Elvora.Robur
                 MasterSignatures signatures = new MasterSignatures();
                 StartPage.FetchSignatures(folder, folder, signatures.Files);
                 signatures.Save(folder);
+                if (!project.URI.IsLocal)
+                    DBURI.Upload(project.URI.Combine(FileManager.ProjectDir));
                 AppCommon.OpenProject(project.URI, false);
             }
 

@@ -29,8 +29,11 @@ namespace Elvora.Robur
 
         public bool IsRemote
         {
-            get { return !URI.IsLocal; }
+            get { return !Project.URI.IsLocal; }
         }
+
+        /// <summary>The web store's folder of a project opened for writing from there; its changes go there on closing.</summary>
+        public Elvora.ApplicationPlatform.Core.FileManager.IResource2 Store { get; set; }
 
         /// <summary>Other stores that keep parts of the project; none here.</summary>
         public IEnumerable<URI> CornerStorages

@@ -17,5 +17,11 @@ namespace Elvora.ApplicationPlatform.Core
         {
             get { return userInterfaceManager; }
         }
+
+        /// <summary>The running application's host.</summary>
+        public ApplicationHost ApplicationHost
+        {
+            get { return ApplicationHost.Current; }
+        }
     }
 }

@@ -28,8 +28,8 @@ namespace Elvora.ApplicationPlatform.UserSettings
         /// <summary>Puts the project first; the oldest beyond the capacity drop out.</summary>
         public void Add(URI uri)
         {
-            paths.Remove(uri.LocalPath);
-            paths.Insert(0, uri.LocalPath);
+            paths.Remove(uri.PathAndQueryAndFragment);
+            paths.Insert(0, uri.PathAndQueryAndFragment);
             if (paths.Count > Capacity)
                 paths.RemoveAt(Capacity);
             if (Modified != null)

@@ -124,7 +124,8 @@ namespace Elvora.Robur.Controls
                     comments = dlg.tbComments.Text;
                     // The folder the project is written to: the chosen location's folder named
                     // after the project.
-                    drive = Path.GetDirectoryName(dlg.URI);
+                    var target = Elvora.FoundationClasses.URI.Parse(dlg.URI);
+                    drive = target.IsLocal ? Path.GetDirectoryName(dlg.URI) : target.Combine(FileManager.ProjectDir).ToString();
                     return true;
                 }
 
@@ -200,7 +201,7 @@ namespace Elvora.Robur.Controls
 
         /// <summary>
         /// Two fixed entries, "Projects" and "Desktop\Robur\Projects", come first. The drives known
-        /// to DBURI follow them.
+        /// to DBURI follow them, then its data stores.
         /// </summary>
         private void InitializeDrives()
         {
@@ -220,6 +221,9 @@ namespace Elvora.Robur.Controls
                 node.Tag = info;
                 tvDrives.Nodes.Add(node);
             }
+
+            foreach (var source in DBURI.DataSources)
+                tvDrives.Nodes.Add(new TreeNode(DBURI.GetScheme(source).Title) { Tag = new LocationItem(source) });
         }
 
         private void InitializeCreateProject()

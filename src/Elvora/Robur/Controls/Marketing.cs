@@ -2,14 +2,20 @@ using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using Elvora.ApplicationPlatform.UserSettings;
 
 namespace Elvora.Robur.Controls
 {
     /// <summary>
-    /// Hosts a web page whose script calls back through Scripting to raise Signup and Skeep.
+    /// Hosts a web page whose script calls back through Scripting to raise Signup and Skeep. The
+    /// page's address is the user settings string CloudPage; without it no page is loaded.
     /// </summary>
     public class Marketing : UserControl
     {
+        /// <summary>The user settings strings of the page's address and of the choice to skip the panel.</summary>
+        public const string PageSetting = "CloudPage";
+        public const string SkippedSetting = "CloudSkipped";
+
         IContainer components = null;
         private WebBrowser webBrowser;
 
@@ -49,7 +55,7 @@ namespace Elvora.Robur.Controls
         {
             // Layout is suspended twice and resumed twice below; keep the calls paired.
             this.SuspendLayout();
-            
+            this.components = new Container();
             this.webBrowser = new System.Windows.Forms.WebBrowser();
             this.SuspendLayout();
             // 
@@ -61,10 +67,13 @@ namespace Elvora.Robur.Controls
             // the [ComVisible(true)] attribute on Scripting.
             this.webBrowser.ObjectForScripting = new Elvora.Robur.Controls.Scripting(this);
             this.webBrowser.Size = new System.Drawing.Size(375, 320);
+            this.Controls.Add(this.webBrowser);
             this.ResumeLayout(false);
 
             // Populates a url
-            this.webBrowser.Url = new Uri("https://vendor.example/live/dk/cloud-notification.html");
+            string address;
+            if (RootDataSave.Current.TryGetString(PageSetting, out address))
+                this.webBrowser.Url = new Uri(address);
 
             this.ResumeLayout();
         } 

@@ -180,6 +180,7 @@ namespace Elvora.Robur.Controls
             string address;
             RootDataSave.Current.TryGetString(NewsSetting, out address);
             rss.LoadFeed(address, Properties.Resources.eRssError);
+            InitializeStore();
             RefreshList(true);
         }
 
@@ -248,15 +249,11 @@ namespace Elvora.Robur.Controls
                 return;
             }
 
-            string login, password;
             Perform(delegate
             {
-                if (LoginPasswordDlg.Execute(address, out login, out password))
-                {
-                    m_Login = login;
-                    m_Store = new Uri(address).Host;
-                    RefreshUserInfo();
-                }
+                m_Login = DBURI.Connect(URI.Parse(address));
+                m_Store = new Uri(address).Host;
+                RefreshUserInfo();
             });
         }
 
@@ -392,7 +389,13 @@ namespace Elvora.Robur.Controls
         {
             string name = Properties.Resources.sNewFolder;
             if (InputNameDialog.Execute(Properties.Resources.sNewFolder, Properties.Resources.sEnterNewName, ref name))
-                Perform(() => System.IO.Directory.CreateDirectory(CurrentFolder.Combine(name).LocalPath));
+                Perform(delegate
+                {
+                    if (CurrentFolder.IsLocal)
+                        System.IO.Directory.CreateDirectory(CurrentFolder.Combine(name).LocalPath);
+                    else
+                        ((IResource2)DBURI.Open(CurrentFolder)).CreateFolder(name);
+                });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -630,12 +633,14 @@ namespace Elvora.Robur.Controls
                 entry.Type = Properties.Resources.sRoburProject;
                 try
                 {
+                    if (file is IResource2)
+                        ((IResource2)file).Download(null, file.Url.LocalPath);
                     RoburProjectModel model = RoburProjectModel.Load(file.Url);
                     entry.Description = model.Comments;
                     if (model.MasterPath != null)
                         entry.Type = Properties.Resources.sWorkingProject;
                 }
-                catch (System.Xml.XmlException e)
+                catch (Exception e) when (e is System.Xml.XmlException || e is ApplicationPlatformException)
                 {
                     entry.Description = e.Message;
                 }
@@ -668,12 +673,14 @@ namespace Elvora.Robur.Controls
         private void SendChanges(bool toMaster)
         {
             ProjectEntry entry = SelectedEntry;
-            URI working = entry.Resource.Url, master = URI.Parse(System.IO.Path.GetDirectoryName(RoburProjectModel.Load(entry.Uri).MasterPath));
+            URI working = entry.Resource.Url, master = URI.Parse(RoburProjectModel.Load(entry.Uri).MasterPath).Combine(FileManager.ProjectDir);
             URI source = toMaster ? working : master, target = toMaster ? master : working;
             int count = 0;
             Perform(delegate
             {
                 entry.Signatures = MasterSignatures.Load(working);
+                if (!source.IsLocal)
+                    ((IResource2)DBURI.Open(source)).Download(null, source.LocalPath);
                 Dictionary<string, string> current = new Dictionary<string, string>();
                 FetchSignatures(source, source, current);
                 foreach (KeyValuePair<string, string> file in current)
@@ -689,6 +696,8 @@ namespace Elvora.Robur.Controls
                 }
 
                 entry.Signatures.Save(working);
+                if (!target.IsLocal)
+                    DBURI.Upload(target);
                 UiExtension.ShowMsgBox(string.Format("{0} files sent to {1}.", count, target.LocalPath), MessageBoxButtons.OK, MessageBoxIcon.Information);
             });
         }
@@ -698,7 +707,13 @@ namespace Elvora.Robur.Controls
         {
             ProjectEntry entry = SelectedEntry;
             if (UiExtension.ShowMsgBox(string.Format(question, entry.Name), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
-                Perform(() => System.IO.Directory.Delete(entry.Resource.Url.LocalPath, true));
+                Perform(delegate
+                {
+                    if (entry.Resource is IResource2)
+                        ((IResource2)entry.Resource).Delete();
+                    else
+                        System.IO.Directory.Delete(entry.Resource.Url.LocalPath, true);
+                });
         }
 
         /// <summary>
@@ -718,7 +733,7 @@ namespace Elvora.Robur.Controls
         private void RefreshDrivesList()
         {
             lvDrives.Items.Clear();
-            foreach (DriveReference drive in new[] { ProjectsDrive }.Concat(DBURI.Drives))
+            foreach (DriveReference drive in new[] { ProjectsDrive }.Concat(DBURI.Drives).Concat(StoreDrives))
                 lvDrives.Items.Add(new ListViewItem(drive.Title, "drive") { Tag = drive });
         }
 
@@ -728,7 +743,7 @@ namespace Elvora.Robur.Controls
             if (refresh)
             {
                 m_Entries.Clear();
-                tbAddress.Text = CurrentFolder.LocalPath;
+                tbAddress.Text = CurrentFolder.IsLocal ? CurrentFolder.LocalPath : CurrentFolder.ToString();
                 tbUp.Enabled = m_SelectedPath.Count > 1;
                 tspb.Visible = true;
                 try
