@@ -944,8 +944,7 @@ namespace WebFileSystem
 					PatchBuffer.ChunkKey found;
 					if (blocks.TryGetValue(Weak(hasher), out found) && found.Equals(new PatchBuffer.ChunkKey(-1, data, position, blockSize)))
 					{
-						WriteInsertCommand(patch, literal / blockSize, literal % blockSize, position - literal);
-						WriteLiteral(patch, data, position - literal, ref literal);
+						WriteInsert(patch, data, position, ref literal, blockSize);
 						WriteCopyCommand(patch, found.Index, 0, blockSize);
 						literal = position += blockSize;
 						hasher.Reset();
@@ -960,9 +959,18 @@ namespace WebFileSystem
 						position++;
 					}
 				}
-				WriteInsertCommand(patch, literal / blockSize, literal % blockSize, data.Length - literal);
-				WriteLiteral(patch, data, data.Length - literal, ref literal);
+				WriteInsert(patch, data, data.Length, ref literal, blockSize);
 				patch.WriteByte(0);
+			}
+
+			/// <summary>Inserts the bytes of data from literal up to end, if any.</summary>
+			private static void WriteInsert(Stream patch, byte[] data, int end, ref int literal, int blockSize)
+			{
+				if (end > literal)
+				{
+					WriteInsertCommand(patch, literal / blockSize, literal % blockSize, end - literal);
+					WriteLiteral(patch, data, end - literal, ref literal);
+				}
 			}
 
 			private static ulong Weak(PatchBuffer.RollingHasher hasher)

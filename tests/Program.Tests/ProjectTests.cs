@@ -216,7 +216,7 @@ namespace Program.Tests
         }
 
         /// <summary>A project of one drawing whose text is the {name} parameter.</summary>
-        private static string Project(string name, string master = null)
+        internal static string Project(string name, string master = null)
         {
             string folder = Folder(name, "TEXT 0 1 1 {name}");
             new RoburProjectModel { Name = name + ".rbprojx", MasterPath = master }.Save(URI.Parse(Path.Combine(folder, name + ".rbprojx")));
@@ -236,7 +236,7 @@ namespace Program.Tests
         }
 
         /// <summary>Opens New project from the File menu, waits for the template and names the project.</summary>
-        private static CreateNewRoburProjectDlg NewProjectDialog(string name, string template)
+        internal static CreateNewRoburProjectDlg NewProjectDialog(string name, string template)
         {
             TestApp.Click(TestApp.Menu("File", "New Project..."));
             CreateNewRoburProjectDlg dlg = TestApp.WaitForForm<CreateNewRoburProjectDlg>();
@@ -249,12 +249,12 @@ namespace Program.Tests
         }
 
         /// <summary>Runs the page's handler of a user's action as the action would.</summary>
-        private static void Handler(StartPage page, string name, EventArgs e)
+        internal static void Handler(StartPage page, string name, EventArgs e)
         {
             TestApp.Run(() => page.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { null, e }));
         }
 
-        private static T Field<T>(object owner, string name)
+        internal static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
