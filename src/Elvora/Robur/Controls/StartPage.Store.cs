@@ -1,9 +1,11 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Elvora.ApplicationPlatform.Core;
 using Elvora.ApplicationPlatform.Core.FileManager;
 using Elvora.ApplicationPlatform.UserSettings;
+using Elvora.FoundationClasses;
 using Elvora.Robur.UltimateTools;
 
 namespace Elvora.Robur.Controls
@@ -40,6 +42,42 @@ namespace Elvora.Robur.Controls
             }
 
             ApplicationPlatform.ApplicationHost.Current.Commands["HotCommand"] = OnHotCommand;
+        }
+
+        /// <summary>A local folder's path, or a store's address.</summary>
+        private static string Address(URI uri)
+        {
+            return uri.IsLocal ? uri.LocalPath : uri.ToString();
+        }
+
+        /// <summary>A store's file or folder is downloaded into its copy in the cache; a local one is there.</summary>
+        private static void Download(URI uri)
+        {
+            if (!uri.IsLocal)
+                ((IResource2)DBURI.Open(uri)).Download(null, uri.LocalPath);
+        }
+
+        /// <summary>A store's folder takes the changed files of its copy in the cache.</summary>
+        private static void Upload(URI folder)
+        {
+            if (!folder.IsLocal)
+                DBURI.Upload(folder);
+        }
+
+        private static void CreateFolder(URI folder, string name)
+        {
+            if (folder.IsLocal)
+                Directory.CreateDirectory(folder.Combine(name).LocalPath);
+            else
+                ((IResource2)DBURI.Open(folder)).CreateFolder(name);
+        }
+
+        private static void DeleteResource(IResource resource)
+        {
+            if (resource is IResource2)
+                ((IResource2)resource).Delete();
+            else
+                Directory.Delete(resource.Url.LocalPath, true);
         }
 
         /// <summary>A hot command names itself in quotes before its arguments: 'Cloud' shows the web store's root.</summary>

@@ -389,13 +389,7 @@ namespace Elvora.Robur.Controls
         {
             string name = Properties.Resources.sNewFolder;
             if (InputNameDialog.Execute(Properties.Resources.sNewFolder, Properties.Resources.sEnterNewName, ref name))
-                Perform(delegate
-                {
-                    if (CurrentFolder.IsLocal)
-                        System.IO.Directory.CreateDirectory(CurrentFolder.Combine(name).LocalPath);
-                    else
-                        ((IResource2)DBURI.Open(CurrentFolder)).CreateFolder(name);
-                });
+                Perform(() => CreateFolder(CurrentFolder, name));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -679,8 +673,7 @@ namespace Elvora.Robur.Controls
             Perform(delegate
             {
                 entry.Signatures = MasterSignatures.Load(working);
-                if (!source.IsLocal)
-                    ((IResource2)DBURI.Open(source)).Download(null, source.LocalPath);
+                Download(source);
                 Dictionary<string, string> current = new Dictionary<string, string>();
                 FetchSignatures(source, source, current);
                 foreach (KeyValuePair<string, string> file in current)
@@ -696,9 +689,8 @@ namespace Elvora.Robur.Controls
                 }
 
                 entry.Signatures.Save(working);
-                if (!target.IsLocal)
-                    DBURI.Upload(target);
-                UiExtension.ShowMsgBox(string.Format("{0} files sent to {1}.", count, target.LocalPath), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                Upload(target);
+                UiExtension.ShowMsgBox(string.Format("{0} files sent to {1}.", count, Address(target)), MessageBoxButtons.OK, MessageBoxIcon.Information);
             });
         }
 
@@ -707,13 +699,7 @@ namespace Elvora.Robur.Controls
         {
             ProjectEntry entry = SelectedEntry;
             if (UiExtension.ShowMsgBox(string.Format(question, entry.Name), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
-                Perform(delegate
-                {
-                    if (entry.Resource is IResource2)
-                        ((IResource2)entry.Resource).Delete();
-                    else
-                        System.IO.Directory.Delete(entry.Resource.Url.LocalPath, true);
-                });
+                Perform(() => DeleteResource(entry.Resource));
         }
 
         /// <summary>
@@ -743,7 +729,7 @@ namespace Elvora.Robur.Controls
             if (refresh)
             {
                 m_Entries.Clear();
-                tbAddress.Text = CurrentFolder.IsLocal ? CurrentFolder.LocalPath : CurrentFolder.ToString();
+                tbAddress.Text = Address(CurrentFolder);
                 tbUp.Enabled = m_SelectedPath.Count > 1;
                 tspb.Visible = true;
                 try
