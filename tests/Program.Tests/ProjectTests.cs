@@ -68,9 +68,11 @@ namespace Program.Tests
             DialogTests.Type(dlg, "tbLogin", "ann");
             DialogTests.Type(dlg, "tbPassword", "pw");
             DialogTests.Press(dlg, "OkAction");
-            Label name = TestApp.Run(() => Field<Label>(page, "tbName"));
-            Assert.NotNull(TestApp.WaitFor(() => TestApp.Run(() => name.Text) == "ann" ? name : null));
-            Assert.Equal("store-" + id + ".example", TestApp.Run(() => Field<Label>(page, "tbId").Text));
+            Label name = TestApp.Run(() => Field<Label>(page, "tbName")), store = TestApp.Run(() => Field<Label>(page, "tbId"));
+            // An earlier sign-in may have shown the same login: the store's name tells this one.
+            TestApp.WaitFor(() => TestApp.Run(() => store.Text) == "store-" + id + ".example" ? store : null);
+            Assert.Equal("ann", TestApp.Run(() => name.Text));
+            Assert.Equal("store-" + id + ".example", TestApp.Run(() => store.Text));
             Assert.False(TestApp.Run(() => Field<LinkLabel>(page, "lnkEnter").Visible));
             TestApp.Run(() => RootDataSave.Current.RemoveString(StartPage.StoreAddressSetting));
         }
