@@ -20,11 +20,6 @@ namespace Program.Tests
     /// <summary>The toolbars of the main window and of a drawing's window, and the user's toolbar sets.</summary>
     public class ToolbarTests
     {
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
-
         [Fact]
         public void ToolbarItemsRunTheirCommandsAndTheLayersDropDownShowsAndHidesLayers()
         {
@@ -43,7 +38,7 @@ namespace Program.Tests
 
             DropDownButton2 layers = TestApp.Run(() => ((DocumentWindowControl)Env.App.Project.ActiveDocument).GetToolbarItems().Single().Items.OfType<DropDownButton2>().Single());
             TestApp.Run(() => typeof(ToolStripItem).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(layers, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 4, 4, 0) }));
-            ToolStripDropDown dropDown = Field<ToolStripDropDown>(layers, "_dropDown");
+            ToolStripDropDown dropDown = ProjectTests.Field<ToolStripDropDown>(layers, "_dropDown");
             string shown = TestApp.Run(() => string.Join(" ", dropDown.Items.Cast<ToolStripButton>().Select(i => i.Text + ":" + i.Checked)));
             TestApp.Run(() => { dropDown.Items[0].PerformClick(); layers.HideDropDown(); });
 
@@ -54,8 +49,8 @@ namespace Program.Tests
         /// <summary>Drops a command of the list on the node, or below the nodes for none.</summary>
         private static void Drop(UserToolbarsDlg dialog, string command, TreeNode node)
         {
-            TreeView tree = Field<TreeView>(dialog, "tvToolbar");
-            ListViewItem item = Field<ListView>(dialog, "lvAll").Items.Cast<ListViewItem>().Single(i => i.Text == command);
+            TreeView tree = ProjectTests.Field<TreeView>(dialog, "tvToolbar");
+            ListViewItem item = ProjectTests.Field<ListView>(dialog, "lvAll").Items.Cast<ListViewItem>().Single(i => i.Text == command);
             Point at = tree.PointToScreen(node == null ? new Point(4, tree.Height - 4) : new Point(node.Bounds.X + 2, node.Bounds.Y + 2));
             typeof(UserToolbarsDlg).GetMethod("tvToolbar_DragDrop", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(dialog, new object[] { tree, new DragEventArgs(new DataObject(item), 0, at.X, at.Y, DragDropEffects.Move, DragDropEffects.Move) });
@@ -76,16 +71,16 @@ namespace Program.Tests
         public void AToolbarSetMadeInTheDialogIsSavedReadBackTheSameAndShownAsAToolbar()
         {
             UserToolbarsDlg dialog = OpenDialog();
-            TestApp.Form.BeginInvoke(new Action(() => Field<Button>(dialog, "btnAddToolbar").PerformClick()));
+            TestApp.Form.BeginInvoke(new Action(() => ProjectTests.Field<Button>(dialog, "btnAddToolbar").PerformClick()));
             CreateNewToolbarDlg create = TestApp.WaitForForm<CreateNewToolbarDlg>();
             TestApp.Run(() => { create.Controls.OfType<TextBox>().Single().Text = "Mine"; create.OkAction.PerformClick(); });
-            TestApp.WaitFor(() => TestApp.Run(() => Field<ComboBox>(dialog, "cbTolbars").Text == "Mine.json" ? dialog : null));
-            TreeView tree = Field<TreeView>(dialog, "tvToolbar");
+            TestApp.WaitFor(() => TestApp.Run(() => ProjectTests.Field<ComboBox>(dialog, "cbTolbars").Text == "Mine.json" ? dialog : null));
+            TreeView tree = ProjectTests.Field<TreeView>(dialog, "tvToolbar");
             TestApp.Run(() =>
             {
                 Drop(dialog, "History", null);
                 tree.SelectedNode = null;
-                Field<ToolStripMenuItem>(dialog, "tsmAddFolder").PerformClick();
+                ProjectTests.Field<ToolStripMenuItem>(dialog, "tsmAddFolder").PerformClick();
                 TreeNode folder = tree.Nodes[1];
                 folder.EndEdit(true);
                 folder.Text = "Say \"hi\"";
@@ -104,8 +99,8 @@ namespace Program.Tests
             Assert.Equal("Say \"hi\"", Newtonsoft.Json.Linq.JArray.Parse(File.ReadAllText(saved))[1]["Name"]);
 
             dialog = OpenDialog();
-            string readBack = TestApp.Run(() => Tree(Field<TreeView>(dialog, "tvToolbar").Nodes));
-            TestApp.Form.BeginInvoke(new Action(() => Field<Button>(dialog, "btnRemoveToolbar").PerformClick()));
+            string readBack = TestApp.Run(() => Tree(ProjectTests.Field<TreeView>(dialog, "tvToolbar").Nodes));
+            TestApp.Form.BeginInvoke(new Action(() => ProjectTests.Field<Button>(dialog, "btnRemoveToolbar").PerformClick()));
             DeleteToolbarDlg delete = TestApp.WaitForForm<DeleteToolbarDlg>();
             TestApp.Run(() => delete.OkAction.PerformClick());
             TestApp.WaitFor(() => TestApp.Run(() => delete.Visible ? null : delete));
