@@ -83,13 +83,7 @@ namespace WebFileSystem
 		public string Connect()
 		{
 			StoreCredentials auth = (StoreCredentials)GetCredentials(connectionString);
-			try
-			{
-				ResourceNode.Load("/", null, auth);
-			}
-			catch (StoreOfflineException)
-			{
-			}
+			IsOnline(auth);
 			return auth.Login;
 		}
 
@@ -186,6 +180,20 @@ namespace WebFileSystem
 				credentials.Add(address, auth = new StoreCredentials(address));
 			}
 			return auth;
+		}
+
+		/// <summary>Whether the store answers the sign-in, which is asked for first when none is given.</summary>
+		private static bool IsOnline(IAuthCredentials auth)
+		{
+			try
+			{
+				ResourceNode.Load("/", null, auth);
+				return true;
+			}
+			catch (StoreOfflineException)
+			{
+				return false;
+			}
 		}
 
 		/// <summary>A folder's or a file's resource for the store's node.</summary>
@@ -1418,15 +1426,7 @@ namespace WebFileSystem
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public bool CheckOnline()
 			{
-				try
-				{
-					ResourceNode.Load("/", null, credentials);
-					return true;
-				}
-				catch (StoreOfflineException)
-				{
-					return false;
-				}
+				return IsOnline(credentials);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -1683,15 +1683,7 @@ namespace WebFileSystem
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public bool CheckOnline()
 			{
-				try
-				{
-					ResourceNode.Load("/", null, Context);
-					return true;
-				}
-				catch (StoreOfflineException)
-				{
-					return false;
-				}
+				return IsOnline(Context);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
