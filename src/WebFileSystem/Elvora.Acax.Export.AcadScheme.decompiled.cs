@@ -1732,10 +1732,11 @@ namespace WebFileSystem
 			{
 				hash = hash ?? Hash;
 				string cached = GetObjectPath(hash);
+				bool current = File.Exists(dst) && hasher.ComputeHash(dst) == hash;
 				if (!File.Exists(cached))
 				{
 					EnsureFolder(Path.GetDirectoryName(cached));
-					if (File.Exists(dst) && hasher.ComputeHash(dst) == hash)
+					if (current)
 					{
 						File.Copy(dst, cached, true);
 					}
@@ -1749,7 +1750,7 @@ namespace WebFileSystem
 						File.Move(cached + ".part", cached);
 					}
 				}
-				if (!File.Exists(dst) || hasher.ComputeHash(dst) != hash)
+				if (!current)
 				{
 					EnsureFolder(Path.GetDirectoryName(dst));
 					File.Copy(cached, dst, true);
