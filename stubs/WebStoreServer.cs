@@ -225,7 +225,8 @@ namespace WebFileSystem
                 body = ApplyPatch(present, body, int.Parse(context.Request.QueryString["block"]));
             }
 
-            if (Hash(body) != context.Request.QueryString["hash"])
+            string hash = Hash(body);
+            if (hash != context.Request.QueryString["hash"])
             {
                 Answer(context, 400, path + " does not match its hash.");
                 return;
@@ -235,7 +236,7 @@ namespace WebFileSystem
             List<Revision> revisions;
             if (!manifest.TryGetValue(path, out revisions))
                 manifest[path] = revisions = new List<Revision>();
-            revisions.Add(new Revision { Number = revisions.Count + 1, Timestamp = DateTime.Now, Author = login, Comment = context.Request.QueryString["comment"], Checksum = Hash(body), Length = body.Length });
+            revisions.Add(new Revision { Number = revisions.Count + 1, Timestamp = DateTime.Now, Author = login, Comment = context.Request.QueryString["comment"], Checksum = hash, Length = body.Length });
             SaveManifest();
             AnswerNodes(context, path, 0);
         }
@@ -315,9 +316,10 @@ namespace WebFileSystem
             if (!folder)
             {
                 byte[] content = File.ReadAllBytes(local);
-                Property(writer, "hash2", Hash(content));
+                string hash = Hash(content);
+                Property(writer, "hash2", hash);
                 writer.WritePropertyName("record");
-                WriteRecord(writer, path, new Revision { Timestamp = File.GetLastWriteTime(local), Checksum = Hash(content), Length = content.Length });
+                WriteRecord(writer, path, new Revision { Timestamp = File.GetLastWriteTime(local), Checksum = hash, Length = content.Length });
                 List<Revision> revisions;
                 if (manifest.TryGetValue(path, out revisions))
                 {
