@@ -242,8 +242,8 @@ namespace Elvora.Robur.Controls
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void BtnEnter_Click(object sender, EventArgs e)
         {
-            string address;
-            if (!RootDataSave.Current.TryGetString(StoreAddressSetting, out address))
+            URI address = DBURI.DataSources.FirstOrDefault();
+            if (address == null)
             {
                 UiExtension.ShowMsgBox("The web store's address is not set.", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
@@ -251,8 +251,8 @@ namespace Elvora.Robur.Controls
 
             Perform(delegate
             {
-                m_Login = DBURI.Connect(URI.Parse(address));
-                m_Store = new Uri(address).Host;
+                m_Login = DBURI.Connect(address);
+                m_Store = address.Host;
                 RefreshUserInfo();
             });
         }
