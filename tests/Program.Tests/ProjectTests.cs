@@ -63,7 +63,7 @@ namespace Program.Tests
         {
             StartPage page = TestApp.Form.StartPage;
             TestApp.Run(() => RootDataSave.Current.SetString(StartPage.StoreAddressSetting, "http://store-" + id + ".example/"));
-            TestApp.Form.BeginInvoke(new Action(() => page.GetType().GetMethod("BtnEnter_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { null, EventArgs.Empty })));
+            TestApp.Form.BeginInvoke(new Action(() => Handler(page, "BtnEnter_Click", EventArgs.Empty)));
             LoginPasswordDlg dlg = TestApp.WaitForForm<LoginPasswordDlg>();
             DialogTests.Type(dlg, "tbLogin", "ann");
             DialogTests.Type(dlg, "tbPassword", "pw");
