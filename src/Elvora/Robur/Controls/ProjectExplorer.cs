@@ -85,6 +85,8 @@ namespace Elvora.Robur.Controls
         private Dictionary<string, Image> m_Images;
         /// <summary>The states of the project's files against the master, by their paths in the project folder.</summary>
         private readonly Dictionary<string, int> m_MasterStates = new Dictionary<string, int>();
+        /// <summary>The project m_MasterStates were read for.</summary>
+        private RoburProject m_MasterStatesProject;
         private static float m_GuiScale;
 
         /// <summary>
@@ -268,12 +270,19 @@ namespace Elvora.Robur.Controls
 
         private void treeview_AfterExpand(object sender, PropertyNodeEventArgs e)
         {
-            RefreshTree();
+            RepaintTree();
         }
 
+        /// <summary>
+        /// The tree follows the active document; the files' states against the master are read
+        /// again for another project, and else at the timer's tick.
+        /// </summary>
         private void OnActiveDocumentChanged(object sender, EventArgs e)
         {
-            RefreshTree();
+            if (AppCommon.CurrentProject != m_MasterStatesProject)
+                RefreshTree();
+            else
+                RepaintTree();
             IDocumentWindow active = Env.App.Project.ActiveDocument;
             if (active != null)
                 ExpandPath(((global::Cad.Windows.DocumentWindowControl)active).UID);
@@ -323,6 +332,12 @@ namespace Elvora.Robur.Controls
         public void RefreshTree()
         {
             ReadMasterStates();
+            RepaintTree();
+        }
+
+        /// <summary>Repaints what changed of the open project, with its files' states against the master as last read.</summary>
+        private void RepaintTree()
+        {
             bool modifed = false;
             RefreshNodes(DieselScopeHost.CreateEngine(), treeview.Nodes, null, 0, ref modifed);
             if (modifed)
@@ -336,7 +351,7 @@ namespace Elvora.Robur.Controls
         private void ReadMasterStates()
         {
             m_MasterStates.Clear();
-            RoburProject project = AppCommon.CurrentProject;
+            RoburProject project = m_MasterStatesProject = AppCommon.CurrentProject;
             string master = project == null ? null : RoburProjectModel.Load(project.Project.URI).MasterPath;
             if (master == null)
                 return;
