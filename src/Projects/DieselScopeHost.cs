@@ -25,11 +25,12 @@ namespace Projects
             }
 
             /// <summary>
-            /// The project functions by their names; any other name is the parent scope's.
+            /// The array has nine slots but fills only seven; the last two stay null and are passed
+            /// on to GetFunc.
             /// </summary>
             public override DieselFunction GetFunction(string name)
             {
-                String[] names = new String[7];
+                String[] names = new String[9];
                 names[0] = "Date";
                 names[1] = "Number";
                 names[2] = "Year";

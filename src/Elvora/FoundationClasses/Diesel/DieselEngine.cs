@@ -91,7 +91,7 @@ namespace Elvora.FoundationClasses.Diesel
             return Parent == null ? null : Parent.GetFunction(name);
         }
 
-        /// <summary>The function for a name among the names (in any case); else the parent's.</summary>
+        /// <summary>The function for a name among the names (in any case; a null slot matches none); else the parent's.</summary>
         protected DieselFunction GetFunc(string name, string[] names, DieselFunction function)
         {
             return names.Contains(name, System.StringComparer.OrdinalIgnoreCase) ? function : Parent == null ? null : Parent.GetFunction(name);
