@@ -67,15 +67,22 @@ namespace Program.Tests
                 }
                 else
                 {
-                    MethodInfo tab = typeof(Docking.DockingArea).GetMethod("GetTab", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(System.Drawing.Point) }, null);
-                    for (int y = 0; y < area.Height && at.IsEmpty; y += 4)
-                        for (int x = 0; x < area.Width && at.IsEmpty; x += 4)
-                            if (tab.Invoke(area, new object[] { new System.Drawing.Point(x, y) }) is DockWindows.WindowEntry w && w.Title == windowOrButton)
-                                at = new System.Drawing.Point(x + 2, y + 2);
+                    at = TabOf(area, windowOrButton);
                 }
                 typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
                     .Invoke(area, new object[] { new MouseEventArgs(button, 1, at.X, at.Y, 0) });
             });
+        }
+
+        /// <summary>A point of the tab of the window of the title in the docking area; empty when it has none. On the UI thread.</summary>
+        internal static System.Drawing.Point TabOf(Docking.DockingArea area, string title)
+        {
+            MethodInfo tab = typeof(Docking.DockingArea).GetMethod("GetTab", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(System.Drawing.Point) }, null);
+            for (int y = 0; y < area.Height; y += 4)
+                for (int x = 0; x < area.Width; x += 4)
+                    if (tab.Invoke(area, new object[] { new System.Drawing.Point(x, y) }) is DockWindows.WindowEntry w && w.Title == title)
+                        return new System.Drawing.Point(x + 2, y + 2);
+            return System.Drawing.Point.Empty;
         }
 
         internal static DocumentWindowControl WindowOf(CadView view)

@@ -125,15 +125,7 @@ namespace Program.Tests
             Docking.DockingArea area = TestApp.Form.Windows.GetArea(ToolWindowDocking.Right);
             ToolTip tip = (ToolTip)typeof(DockWindows.WindowEntry).GetField("toolTip", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             Func<Control> shown = () => (Control)typeof(ToolTip).GetField("tooltip_window", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tip);
-            Point at = TestApp.Run(() =>
-            {
-                MethodInfo tab = typeof(Docking.DockingArea).GetMethod("GetTab", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(Point) }, null);
-                for (int y = 0; y < area.Height; y += 4)
-                    for (int x = 0; x < area.Width; x += 4)
-                        if (tab.Invoke(area, new object[] { new Point(x, y) }) is DockWindows.WindowEntry w && w.Title == "Layers")
-                            return new Point(x + 2, y + 2);
-                return Point.Empty;
-            });
+            Point at = TestApp.Run(() => FrameTests.TabOf(area, "Layers"));
 
             string hovered = TestApp.Run(() => { PanelTests.Mouse(area, "OnMouseMove", at.X, at.Y); return shown().Visible ? shown().Text : null; });
             bool left = TestApp.Run(() =>
