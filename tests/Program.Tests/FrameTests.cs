@@ -90,6 +90,22 @@ namespace Program.Tests
             return (DocumentWindowControl)view.Parent;
         }
 
+        /// <summary>Runs the test, which starts main windows of its own, and gives the running program its environment back after.</summary>
+        internal static void Restarting(System.Action test)
+        {
+            object environment = Elvora.ApplicationPlatform.Core.Environment.CurrentEnvironment, app = Env.App, host = Elvora.ApplicationPlatform.ApplicationHost.Current;
+            try
+            {
+                test();
+            }
+            finally
+            {
+                Elvora.ApplicationPlatform.Core.Environment.CurrentEnvironment = (Elvora.ApplicationPlatform.Core.Environment)environment;
+                Env.App = (Elvora.Robur.Environment.RoburApplication)app;
+                Elvora.ApplicationPlatform.ApplicationHost.Current = (Elvora.ApplicationPlatform.ApplicationHost)host;
+            }
+        }
+
         [Fact]
         public void TabsActivateDetachOrganizeAndCloseTheirWindows()
         {
@@ -181,7 +197,6 @@ namespace Program.Tests
         [Fact]
         public void ClosingKeepsTheToolWindowsLayoutAndTheNextStartBringsItBack()
         {
-            object environment = Elvora.ApplicationPlatform.Core.Environment.CurrentEnvironment, app = Env.App, host = Elvora.ApplicationPlatform.ApplicationHost.Current;
             System.Func<bool, Shell.MainFormHost> start = autoSave => TestApp.Run(() =>
             {
                 Shell.MainFormHost started = ApplicationHost.HostApplication.CreateMainForm(null);
@@ -192,7 +207,7 @@ namespace Program.Tests
             System.Action<Shell.MainFormHost> exit = f => TestApp.Run(() => { f.Close(); Elvora.ApplicationPlatform.UserSettings.RootDataSave.Current.Save(); });
             System.Func<Shell.MainFormHost, string> layout = f => TestApp.Run(() => string.Join(" ", f.Windows.Windows.Select(w => w.Key + ":" + (w.Value.IsVisible ? w.Value.DockingFrame.ToString() : "-")))
                 + " " + string.Join(" ", new[] { ToolWindowDocking.Left, ToolWindowDocking.Right, ToolWindowDocking.Bottom }.Select(d => f.Windows.GetArea(d).IsAutoHide ? "fold" : "open")));
-            try
+            Restarting(() =>
             {
                 Shell.MainFormHost first = start(true);
                 TestApp.Run(() => { first.ViewMenu.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Layers").PerformClick(); first.ViewMenu.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "History").PerformClick(); });
@@ -214,13 +229,7 @@ namespace Program.Tests
                 Assert.Equal("CommandLineView:- ProjectExplorer:- History:Right Layers:Left ObjectInspector:- EventLog:- Notes:- open fold open", left);
                 Assert.Equal(left, restored);
                 Assert.Equal(left, unsaved);
-            }
-            finally
-            {
-                Elvora.ApplicationPlatform.Core.Environment.CurrentEnvironment = (Elvora.ApplicationPlatform.Core.Environment)environment;
-                Env.App = (Elvora.Robur.Environment.RoburApplication)app;
-                Elvora.ApplicationPlatform.ApplicationHost.Current = (Elvora.ApplicationPlatform.ApplicationHost)host;
-            }
+            });
         }
     }
 }

@@ -36,14 +36,13 @@ namespace Program.Tests
         public void ExitClosesTheProjectUnlessAWindowRefusesAndTheNextStartHidesTheLayerHiddenBefore()
         {
             string path = WriteRoom();
-            object environment = Elvora.ApplicationPlatform.Core.Environment.CurrentEnvironment, app = Env.App, host = Elvora.ApplicationPlatform.ApplicationHost.Current;
             Func<Shell.MainFormHost> start = () => TestApp.Run(() =>
             {
                 Shell.MainFormHost started = ApplicationHost.HostApplication.CreateMainForm(path);
                 started.Show();
                 return started;
             });
-            try
+            FrameTests.Restarting(() =>
             {
                 Shell.MainFormHost first = start();
                 DocumentWindowControl window = FrameTests.WindowOf(Active);
@@ -65,13 +64,7 @@ namespace Program.Tests
                 Assert.True(kept);
                 Assert.True(window.IsDisposed);
                 Assert.Equal(VisibilityMode.Hidden, notes);
-            }
-            finally
-            {
-                Elvora.ApplicationPlatform.Core.Environment.CurrentEnvironment = (Elvora.ApplicationPlatform.Core.Environment)environment;
-                Env.App = (Elvora.Robur.Environment.RoburApplication)app;
-                Elvora.ApplicationPlatform.ApplicationHost.Current = (Elvora.ApplicationPlatform.ApplicationHost)host;
-            }
+            });
         }
 
         [Fact]
