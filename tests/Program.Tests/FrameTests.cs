@@ -67,20 +67,43 @@ namespace Program.Tests
                 }
                 else
                 {
-                    MethodInfo tab = typeof(Docking.DockingArea).GetMethod("GetTab", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(System.Drawing.Point) }, null);
-                    for (int y = 0; y < area.Height && at.IsEmpty; y += 4)
-                        for (int x = 0; x < area.Width && at.IsEmpty; x += 4)
-                            if (tab.Invoke(area, new object[] { new System.Drawing.Point(x, y) }) is DockWindows.WindowEntry w && w.Title == windowOrButton)
-                                at = new System.Drawing.Point(x + 2, y + 2);
+                    at = TabOf(area, windowOrButton);
                 }
                 typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
                     .Invoke(area, new object[] { new MouseEventArgs(button, 1, at.X, at.Y, 0) });
             });
         }
 
+        /// <summary>A point of the tab of the window of the title in the docking area; empty when it has none. On the UI thread.</summary>
+        internal static System.Drawing.Point TabOf(Docking.DockingArea area, string title)
+        {
+            MethodInfo tab = typeof(Docking.DockingArea).GetMethod("GetTab", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(System.Drawing.Point) }, null);
+            for (int y = 0; y < area.Height; y += 4)
+                for (int x = 0; x < area.Width; x += 4)
+                    if (tab.Invoke(area, new object[] { new System.Drawing.Point(x, y) }) is DockWindows.WindowEntry w && w.Title == title)
+                        return new System.Drawing.Point(x + 2, y + 2);
+            return System.Drawing.Point.Empty;
+        }
+
         internal static DocumentWindowControl WindowOf(CadView view)
         {
             return (DocumentWindowControl)view.Parent;
+        }
+
+        /// <summary>Runs the test, which starts main windows of its own, and gives the running program its environment back after.</summary>
+        internal static void Restarting(System.Action test)
+        {
+            object environment = Elvora.ApplicationPlatform.Core.Environment.CurrentEnvironment, app = Env.App, host = Elvora.ApplicationPlatform.ApplicationHost.Current;
+            try
+            {
+                test();
+            }
+            finally
+            {
+                Elvora.ApplicationPlatform.Core.Environment.CurrentEnvironment = (Elvora.ApplicationPlatform.Core.Environment)environment;
+                Env.App = (Elvora.Robur.Environment.RoburApplication)app;
+                Elvora.ApplicationPlatform.ApplicationHost.Current = (Elvora.ApplicationPlatform.ApplicationHost)host;
+            }
         }
 
         [Fact]
@@ -174,7 +197,6 @@ namespace Program.Tests
         [Fact]
         public void ClosingKeepsTheToolWindowsLayoutAndTheNextStartBringsItBack()
         {
-            object environment = Elvora.ApplicationPlatform.Core.Environment.CurrentEnvironment, app = Env.App, host = Elvora.ApplicationPlatform.ApplicationHost.Current;
             System.Func<bool, Shell.MainFormHost> start = autoSave => TestApp.Run(() =>
             {
                 Shell.MainFormHost started = ApplicationHost.HostApplication.CreateMainForm(null);
@@ -185,7 +207,7 @@ namespace Program.Tests
             System.Action<Shell.MainFormHost> exit = f => TestApp.Run(() => { f.Close(); Elvora.ApplicationPlatform.UserSettings.RootDataSave.Current.Save(); });
             System.Func<Shell.MainFormHost, string> layout = f => TestApp.Run(() => string.Join(" ", f.Windows.Windows.Select(w => w.Key + ":" + (w.Value.IsVisible ? w.Value.DockingFrame.ToString() : "-")))
                 + " " + string.Join(" ", new[] { ToolWindowDocking.Left, ToolWindowDocking.Right, ToolWindowDocking.Bottom }.Select(d => f.Windows.GetArea(d).IsAutoHide ? "fold" : "open")));
-            try
+            Restarting(() =>
             {
                 Shell.MainFormHost first = start(true);
                 TestApp.Run(() => { first.ViewMenu.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Layers").PerformClick(); first.ViewMenu.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "History").PerformClick(); });
@@ -207,13 +229,7 @@ namespace Program.Tests
                 Assert.Equal("CommandLineView:- ProjectExplorer:- History:Right Layers:Left ObjectInspector:- EventLog:- Notes:- open fold open", left);
                 Assert.Equal(left, restored);
                 Assert.Equal(left, unsaved);
-            }
-            finally
-            {
-                Elvora.ApplicationPlatform.Core.Environment.CurrentEnvironment = (Elvora.ApplicationPlatform.Core.Environment)environment;
-                Env.App = (Elvora.Robur.Environment.RoburApplication)app;
-                Elvora.ApplicationPlatform.ApplicationHost.Current = (Elvora.ApplicationPlatform.ApplicationHost)host;
-            }
+            });
         }
     }
 }

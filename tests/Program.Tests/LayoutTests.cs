@@ -36,14 +36,13 @@ namespace Program.Tests
         public void ExitClosesTheProjectUnlessAWindowRefusesAndTheNextStartHidesTheLayerHiddenBefore()
         {
             string path = WriteRoom();
-            object environment = Elvora.ApplicationPlatform.Core.Environment.CurrentEnvironment, app = Env.App, host = Elvora.ApplicationPlatform.ApplicationHost.Current;
             Func<Shell.MainFormHost> start = () => TestApp.Run(() =>
             {
                 Shell.MainFormHost started = ApplicationHost.HostApplication.CreateMainForm(path);
                 started.Show();
                 return started;
             });
-            try
+            FrameTests.Restarting(() =>
             {
                 Shell.MainFormHost first = start();
                 DocumentWindowControl window = FrameTests.WindowOf(Active);
@@ -65,13 +64,7 @@ namespace Program.Tests
                 Assert.True(kept);
                 Assert.True(window.IsDisposed);
                 Assert.Equal(VisibilityMode.Hidden, notes);
-            }
-            finally
-            {
-                Elvora.ApplicationPlatform.Core.Environment.CurrentEnvironment = (Elvora.ApplicationPlatform.Core.Environment)environment;
-                Env.App = (Elvora.Robur.Environment.RoburApplication)app;
-                Elvora.ApplicationPlatform.ApplicationHost.Current = (Elvora.ApplicationPlatform.ApplicationHost)host;
-            }
+            });
         }
 
         [Fact]
@@ -125,15 +118,7 @@ namespace Program.Tests
             Docking.DockingArea area = TestApp.Form.Windows.GetArea(ToolWindowDocking.Right);
             ToolTip tip = (ToolTip)typeof(DockWindows.WindowEntry).GetField("toolTip", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             Func<Control> shown = () => (Control)typeof(ToolTip).GetField("tooltip_window", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tip);
-            Point at = TestApp.Run(() =>
-            {
-                MethodInfo tab = typeof(Docking.DockingArea).GetMethod("GetTab", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(Point) }, null);
-                for (int y = 0; y < area.Height; y += 4)
-                    for (int x = 0; x < area.Width; x += 4)
-                        if (tab.Invoke(area, new object[] { new Point(x, y) }) is DockWindows.WindowEntry w && w.Title == "Layers")
-                            return new Point(x + 2, y + 2);
-                return Point.Empty;
-            });
+            Point at = TestApp.Run(() => FrameTests.TabOf(area, "Layers"));
 
             string hovered = TestApp.Run(() => { PanelTests.Mouse(area, "OnMouseMove", at.X, at.Y); return shown().Visible ? shown().Text : null; });
             bool left = TestApp.Run(() =>
