@@ -254,15 +254,13 @@ namespace CadCommands
 
 			ActiveDocument doc = Application.Environment.ActiveShell.ActiveDocument;
 
-			// Everything the arx command changes is grouped under one SCALE transaction, which a
-			// failed command cancels.
+			// Everything the arx command changes is grouped under one SCALE transaction; unlike
+			// move and copy, this transaction is never cancelled here.
 			using (Transaction ts = Application.Environment.ActiveShell.ActiveDocument.CreateTransaction("SCALE"))
 			{
 				// Assumes the active view is a CadView; any other view type throws on this cast.
 				CadView cadview = (CadView)Application.Environment.ActiveWindow.ActiveView;
-				ts.Cancel = true;
 				doc.ExecuteCommand("arx.scale", new SelectionSet(doc.MainWorkingGroup.Selection), cadview.Pointer.ToArray());
-				ts.Cancel = false;
 			}
 		}
 
@@ -277,9 +275,7 @@ namespace CadCommands
 			using (Transaction ts = Application.Environment.ActiveShell.ActiveDocument.CreateTransaction("ROTATE"))
 			{
 				CadView cadview = (CadView)Application.Environment.ActiveWindow.ActiveView;
-				ts.Cancel = true;
 				doc.ExecuteCommand("arx.spin", new SelectionSet(doc.MainWorkingGroup.Selection), cadview.Pointer.ToArray());
-				ts.Cancel = false;
 			}
 		}
 
@@ -294,9 +290,7 @@ namespace CadCommands
 			using (Transaction ts = Application.Environment.ActiveShell.ActiveDocument.CreateTransaction("MIRROR"))
 			{
 				CadView cadview = (CadView)Application.Environment.ActiveWindow.ActiveView;
-				ts.Cancel = true;
 				doc.ExecuteCommand("arx.mirror", new SelectionSet(doc.MainWorkingGroup.Selection), cadview.Pointer.ToArray());
-				ts.Cancel = false;
 			}
 		}
 
@@ -311,9 +305,7 @@ namespace CadCommands
 			using (Transaction ts = Application.Environment.ActiveShell.ActiveDocument.CreateTransaction("ALIGN"))
 			{
 				CadView cadview = (CadView)Application.Environment.ActiveWindow.ActiveView;
-				ts.Cancel = true;
 				doc.ExecuteCommand("arx.align", new SelectionSet(doc.MainWorkingGroup.Selection), cadview.Pointer.ToArray());
-				ts.Cancel = false;
 			}
 		}
 
