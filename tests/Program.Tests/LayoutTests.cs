@@ -105,10 +105,15 @@ namespace Program.Tests
 
             TestApp.Run(() => TypeDescriptor.GetProperties(line)["StartY"].SetValue(line, -3.0));
             string said = DialogTests.CloseMessage();
+            // A typed command edits the selection as one group, which names the drawing.
+            TestApp.Run(() => view.Select(new[] { line }));
+            CommandTests.Type("write \"0,0 2,1\"", "move");
+            string saidOfGroup = DialogTests.CloseMessage();
             FrameTests.TabMenu(FrameTests.WindowOf(view), "Close");
 
-            Assert.Equal(0.0, line.StartY);
+            Assert.Equal(new[] { 0.0, 0, 10, 0 }, CommandTests.Ends(line));
             Assert.Equal(view.Document.Name + " is read-only: the change is refused.", said);
+            Assert.Equal(said, saidOfGroup);
         }
 
         [Fact]

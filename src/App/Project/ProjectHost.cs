@@ -58,12 +58,13 @@ namespace App.Project
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnCreateTransaction(object sender, CreateTransactionEventArgs e)
 		{
-			Entity changed = e.Transaction.IdObject as Entity;
-			if (changed != null && changed.Drawing.ReadOnly)
+			// A grouped edit (move, copy, erase, paste, ...) names the drawing, a single one the entity.
+			Drawing changed = e.Transaction.IdObject as Drawing ?? (e.Transaction.IdObject is Entity ? ((Entity)e.Transaction.IdObject).Drawing : null);
+			if (changed != null && changed.ReadOnly)
 			{
 				e.Cancel = true;
 				Form main = Elvora.ApplicationPlatform.ApplicationHost.Current.MainForm;
-				main.BeginInvoke((MethodInvoker)delegate { MessageBox.Show(main, changed.Drawing.Name + " is read-only: the change is refused.", Elvora.Robur.Properties.Resources.nReadOnly, MessageBoxButtons.OK, MessageBoxIcon.Warning); });
+				main.BeginInvoke((MethodInvoker)delegate { MessageBox.Show(main, changed.Name + " is read-only: the change is refused.", Elvora.Robur.Properties.Resources.nReadOnly, MessageBoxButtons.OK, MessageBoxIcon.Warning); });
 			}
 		}
 
