@@ -81,6 +81,13 @@ namespace aj
             });
         }
 
+        /// <summary>A feed read before the control was shown is measured once it is.</summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            OnLoaded();
+        }
+
         private void OnLoaded()
         {
             using (Graphics g = CreateGraphics())

@@ -78,6 +78,22 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void NewsReadBeforeThePanelIsShownAreMeasuredOnceItIs()
+        {
+            string feed = Path.Combine(Path.GetTempPath(), "feed-" + id + ".xml");
+            File.WriteAllText(feed, "<rss><channel><item><title>One</title><description>First news</description></item><item><title>Two</title></item></channel></rss>");
+            aj.Rss rss = new aj.Rss { Dock = DockStyle.Fill };
+            bool loaded = false;
+            rss.Loaded += delegate { loaded = true; };
+            rss.LoadFeed(feed, "none");
+            Assert.NotNull(TestApp.WaitFor(() => rss.Items.Count == 2 ? rss : null));
+
+            Form form = TestApp.Run(() => { Form shown = new Form(); shown.Controls.Add(rss); shown.Show(); return shown; });
+            Assert.True(loaded && rss.ContentHeight > 0);
+            TestApp.Run(() => form.Close());
+        }
+
+        [Fact]
         public void StartPageClonesSendsChangedFilesToTheMasterAndDeletes()
         {
             string master = Project("Master" + id);
