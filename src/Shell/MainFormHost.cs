@@ -37,7 +37,9 @@ namespace Shell
             DocumentArea = new bw.SystemColorPanel { Dock = DockStyle.Fill };
             Controls.Add(DocumentArea);
             Documents = new DocumentTabController(DocumentArea);
-            Elvora.Robur.Environment.Environment.App.ActiveDocumentChanged += delegate { ApplyColorTheme(); };
+            // The strips made since the theme was applied, such as the toolbars of a drawing window,
+            // take its painter when a document becomes active; those that have it stay as they are.
+            Elvora.Robur.Environment.Environment.App.ActiveDocumentChanged += delegate { ApplyToStrips(painter, Controls); };
             Windows = new CommonWindowManager(this);
 
             MainMenu = new ShortcutMenuStrip();
@@ -196,6 +198,9 @@ namespace Shell
                 RootDataSave.Current.GetPart<FramesLayoutSettings>("FramesLayout").Scrape(Windows);
         }
 
+        /// <summary>The strip painter of the colour theme, made at the start and when the settings change.</summary>
+        private StripPainterBase painter;
+
         /// <summary>
         /// Paints the menu, every tool strip, the status strip and the document tabs in the colour
         /// theme of the layout settings: the system look, or the Black or Blue scheme.
@@ -204,7 +209,7 @@ namespace Shell
         {
             WindowsColorTheme theme = RootDataSave.Current.GetPart<UserLayoutSettings>("Layout").ColorTheme;
             Theming2.ColorScheme scheme = theme == WindowsColorTheme.Black ? new ce.ThemeColorTable() : theme == WindowsColorTheme.Blue ? (Theming2.ColorScheme)new cf.ThemeColorTableAlt() : null;
-            StripPainterBase painter = scheme == null ? (StripPainterBase)new ci.PlainStripRenderer() : new ch.ThemedStripRenderer(scheme);
+            painter = scheme == null ? (StripPainterBase)new ci.PlainStripRenderer() : new ch.ThemedStripRenderer(scheme);
             painter.ApplyTheme(this);
             ApplyToStrips(painter, Controls);
             Documents.GetTabs().Theme = scheme;
