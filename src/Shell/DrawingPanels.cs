@@ -116,11 +116,12 @@ namespace Shell
         {
             windows.OnDieselStarting();
             CadView view = Env.App.ActiveDocument as CadView;
-            if (view != null && views.Add(view))
-                view.SelectionChanged += delegate { Inspector.SetSource(view.Selection); };
             // Each drawing's view draws its notes through a note layer; the notes service and page hold the active one's.
-            if (view != null && !view.Layers.OfType<NoteLayer>().Any())
+            if (view != null && views.Add(view))
+            {
+                view.SelectionChanged += delegate { Inspector.SetSource(view.Selection); };
                 view.Layers.Add(new NoteLayer());
+            }
             NotesService.Instance.SwapNotes(view == null ? null : view.Layers.OfType<NoteLayer>().First().Notes);
             if (notes != null)
                 notes.RefreshNotes();
