@@ -53,8 +53,8 @@ namespace Program.Tests
             TestApp.Run(() =>
             {
                 Raise(surface, "OnMouseEnter", EventArgs.Empty);
-                Raise(surface, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
-                Raise(surface, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+                PanelTests.Mouse(surface, "OnMouseDown", 5, 5);
+                PanelTests.Mouse(surface, "OnMouseUp", 5, 5);
             });
             Assert.Equal(Elvora.UTI.DialogResult.OK, DialogTests.Finish(shown));
         }
