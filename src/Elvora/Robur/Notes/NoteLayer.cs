@@ -13,7 +13,7 @@ namespace Elvora.Robur.Notes
 	/// The layer of a drawing's view that draws the drawing's notes, hit-tests and selects them
 	/// and shows the selected note's point and align-direction grips.
 	/// </summary>
-	public partial class NoteLayer : CadViewLayer
+	public class NoteLayer : CadViewLayer
 	{
 		private NoteCollection notes;
 
