@@ -25,7 +25,7 @@ namespace bw
 
         private StripPainterBase Renderer
         {
-            get { return new ci.PlainStripRenderer(); }
+            get { return null; }
         }  
 
 
