@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using Elvora.Cad.View;
@@ -49,16 +48,7 @@ namespace Notes.Aggregate
         protected override void OnLoadFromStg(StgNode node)
         {
             Views.Clear();
-            foreach (StgNode viewNode in node.ValueNodes.Where(n => n.Name == "View"))
-            {
-                Type type;
-                if (TryGetViewType(viewNode.GetAttributeString("alias"), out type))
-                {
-                    NoteView view = (NoteView)Activator.CreateInstance(type);
-                    view.LoadFromStg(viewNode);
-                    Views.Add(view);
-                }
-            }
+            Views.AddRange(node.ValueNodes.Where(n => n.Name == "View").Select(FromStg).Where(view => view != null));
         }
     }
 }

@@ -119,10 +119,7 @@ namespace Elvora.Robur.Notes
             Anchor = ParseVector(node.GetAttributeString("anchor"));
             AlignDirection = ParseVector(node.GetAttributeString("direction"));
             StgNode viewNode = node.GetNode("View");
-            Type type;
-            View = viewNode != null && NoteView.TryGetViewType(viewNode.GetAttributeString("alias"), out type) ? (NoteView)Activator.CreateInstance(type) : null;
-            if (View != null)
-                View.LoadFromStg(viewNode);
+            View = viewNode == null ? null : NoteView.FromStg(viewNode);
             Comments.Clear();
             foreach (StgNode commentNode in node.ValueNodes.Where(n => n.Name == "Comment"))
             {

@@ -704,6 +704,19 @@ namespace Elvora.Robur.Notes
 			return alias != null && NoteAliases.TryGetValue(alias, out value);
 		}
 
+		/// <summary>The view written in the node, of the kind its alias names; null when that kind is not known.</summary>
+		internal static NoteView FromStg(StgNode node)
+		{
+			Type type;
+			if (!TryGetViewType(node.GetAttributeString("alias"), out type))
+			{
+				return null;
+			}
+			NoteView view = (NoteView)Activator.CreateInstance(type);
+			view.LoadFromStg(node);
+			return view;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		static NoteView()
 		{
