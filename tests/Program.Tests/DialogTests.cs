@@ -171,7 +171,10 @@ namespace Program.Tests
             Opens<MergeRequestDlg>("File", "Merge Request...");
             Opens<PasswordDlg>("File", "Password...");
             Opens<InputNameDialog>("File", Elvora.Robur.Properties.Resources.sInputFileName);
-            Opens<UpdateDlg>("Help", Elvora.Robur.Properties.Resources.mDwlUpdate);
+            TestApp.Click(TestApp.Menu("Help", Elvora.Robur.Properties.Resources.mDwlUpdate));
+            Label current = (Label)Find(TestApp.WaitForForm<UpdateDlg>(), "label3");
+            Assert.Equal("Current version: " + typeof(UpdateDlg).Assembly.GetName().Version.ToString(3), TestApp.Run(() => current.Text));
+            Cancel<UpdateDlg>("Help", Elvora.Robur.Properties.Resources.mDwlUpdate);
 
             TestApp.Click(TestApp.Menu("File", "Server Login..."));
             InputNameDialog server = TestApp.WaitForForm<InputNameDialog>();

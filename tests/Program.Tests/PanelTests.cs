@@ -59,6 +59,30 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ALaterHistoryRowShowsItsWholeTextAsTheFirstDoes()
+        {
+            TestApp.Run(() => Elvora.Robur.AppCommon.CloseProject());
+            DwgLine line = (DwgLine)DrawingTests.OpenRoom().Document.Entities[0];
+            ITransactionManager manager = Env.App.TransactionManager;
+            ITransaction[] steps = TestApp.Run(() =>
+                Enumerable.Range(0, 8).Select(i => { line.EndX = 20 + i % 2; return manager.LastTransaction; }).ToArray());
+            TestApp.Run(() => TestApp.Menu("View", "History").PerformClick());
+            HistoryForm panel = TestApp.Form.Panels.History;
+
+            Bitmap image = TestApp.Run(() =>
+            {
+                Bitmap bitmap = new Bitmap(panel.Width, panel.Height);
+                panel.DrawToBitmap(bitmap, new Rectangle(Point.Empty, bitmap.Size));
+                return bitmap;
+            });
+            int first = RowMiddle(panel, steps[0]), later = RowMiddle(panel, steps[6]), half = panel.Font.Height / 2 + 3;
+            Assert.True(later + half < image.Height);
+            for (int y = -half; y < half; y++)
+                for (int x = 0; x < image.Width; x++)
+                    Assert.Equal(image.GetPixel(x, first + y), image.GetPixel(x, later + y));
+        }
+
+        [Fact]
         public void UndoAndRedoGoBackAndForthInOrderAndANewChangeDropsWhatWasUndone()
         {
             DwgText text = DrawingTests.OpenRoom().Document.Entities.OfType<DwgText>().Single();

@@ -91,12 +91,20 @@ namespace Program.Tests
             Assert.Equal("Widened", RoburProjectModel.Load(URI.Parse(Path.Combine(stored, "Bridge" + id + ".rbprojx"))).Comments);
             Assert.Equal(423, Post("lock", "/Bridge" + id, "bob:pw2"));
 
+            // The project's own file changed in the cache goes to the store when the project closes.
+            TestApp.Click(TestApp.Menu("File", "Project Properties..."));
+            ProjectProperties properties = TestApp.WaitForForm<ProjectProperties>();
+            DialogTests.Type(properties, "tbComments", "Narrowed");
+            DialogTests.Press(properties, "OkAction");
+            Assert.NotNull(TestApp.WaitFor(() => TestApp.Run(() => properties.Visible) ? null : properties));
             Assert.True(TestApp.Run(() => AppCommon.CloseProject()));
+            Assert.Equal("Narrowed", RoburProjectModel.Load(URI.Parse(Path.Combine(stored, "Bridge" + id + ".rbprojx"))).Comments);
             Assert.Equal(200, Post("lock", "/Bridge" + id, "bob:pw2"));
             Assert.Equal(200, Post("unlock", "/Bridge" + id, "bob:pw2"));
             server.Dispose();
             Assert.True(TestApp.Run(() => AppCommon.OpenProject(URI.Parse(address + "Bridge" + id + "/Bridge" + id + ".rbprojx"), true)));
             Assert.Equal("Bridge" + id, TestApp.Run(() => AppCommon.CurrentProject.Project.Name));
+            Assert.Equal("Narrowed", RoburProjectModel.Load(TestApp.Run(() => AppCommon.CurrentProject.Project.URI)).Comments);
         }
 
         [Fact]

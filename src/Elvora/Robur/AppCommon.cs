@@ -76,20 +76,31 @@ namespace Elvora.Robur
 
         /// <summary>
         /// Closes the open project's windows; false when one refuses. A project of the web store
-        /// opened for writing sends its changed files there and lets go of its lock; a failure of
-        /// that is told, and the changes stay in the cache.
+        /// opened for writing sends its changed files there first, before the Start page that the
+        /// closing brings back reads the store's copies into the cache, and lets go of its lock
+        /// once the windows are closed; a failure of that is told, and the changes stay in the cache.
         /// </summary>
         public static bool CloseProject()
         {
+            IResource2 store = CurrentProject == null ? null : CurrentProject.Store;
+            try
+            {
+                if (store != null)
+                    store.Upload(CurrentProject.URI.LocalPath);
+            }
+            catch (ApplicationPlatformException e)
+            {
+                UiExtension.ShowMsgBox(e.Message, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                CurrentProject.Store = store = null;
+            }
+
             if (!Env.App.Project.Close())
                 return false;
-            IResource2 store = CurrentProject == null ? null : CurrentProject.Store;
             if (store != null)
             {
                 CurrentProject.Store = null;
                 try
                 {
-                    store.Upload(CurrentProject.URI.LocalPath);
                     store.UnlockWrite();
                 }
                 catch (ApplicationPlatformException e)

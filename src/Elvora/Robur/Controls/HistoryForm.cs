@@ -126,7 +126,7 @@ namespace Elvora.Robur.Controls
                   if (t.NextTransaction == TransactionManager.LastTransaction)
                   {
                       e.Graphics.DrawString("<BR> ---- Конец откаченного участка ---- ", Font, Env.GraphManager.GetSolidBrush(palette, 29),
-                                  new Rectangle(client.Left + textOffset, client.Top + client.Height, client.Width - client.Height, fontHeight));
+                                  new Rectangle(client.Left + textOffset, client.Top + client.Height, client.Width - textOffset, fontHeight));
 
                       client.Height += fontHeight;
 
@@ -146,7 +146,7 @@ namespace Elvora.Robur.Controls
                   }
 
                   e.Graphics.DrawString(text, Font, Env.GraphManager.GetSolidBrush(palette, 29),
-                              new Rectangle(client.Left + textOffset, client.Top + client.Height, client.Width - client.Height, fontHeight));
+                              new Rectangle(client.Left + textOffset, client.Top + client.Height, client.Width - textOffset, fontHeight));
                   client.Height += fontHeight;
                   if (client.Top + client.Height - 3 > Bottom)
                   {
