@@ -76,10 +76,13 @@ namespace Program.Tests
                 return bitmap;
             });
             int first = RowMiddle(panel, steps[0]), later = RowMiddle(panel, steps[6]), half = panel.Font.Height / 2 + 3;
-            Assert.True(later + half < image.Height);
-            for (int y = -half; y < half; y++)
-                for (int x = 0; x < image.Width; x++)
-                    Assert.Equal(image.GetPixel(x, first + y), image.GetPixel(x, later + y));
+            using (image)
+            {
+                Assert.True(later + half < image.Height);
+                for (int y = -half; y < half; y++)
+                    for (int x = 0; x < image.Width; x++)
+                        Assert.Equal(image.GetPixel(x, first + y), image.GetPixel(x, later + y));
+            }
         }
 
         [Fact]
