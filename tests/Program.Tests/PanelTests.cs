@@ -211,6 +211,27 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void OrientationBoxesTurnTheViewByTheAngleTheyKeep()
+        {
+            CadView view = DrawingTests.OpenRoom();
+            TestApp.Run(() => view.Rotation = 0);
+            TestApp.Click(TestApp.Menu("View", "Orientation..."));
+            CadViewOrientationDlg dlg = TestApp.WaitForForm<CadViewOrientationDlg>();
+            System.Func<string, string, double> type = (box, text) =>
+            {
+                DialogTests.Type(dlg, box, text);
+                return TestApp.Run(() => System.Math.Round(view.Rotation * 180 * 3600 / System.Math.PI, 3));
+            };
+
+            type("tbDegrees", "30");
+            double[] seconds = { type("tbMinutes", "10.5") };
+            DialogTests.Press(dlg, "CancelAction");
+            TestApp.WaitFor(() => TestApp.Run(() => dlg.Visible) ? null : dlg);
+
+            Assert.Equal(new[] { 30 * 3600 + 630.0 }, seconds);
+        }
+
+        [Fact]
         public void TheLayerTreeShowsAndHidesLayersAndRefreshReadsThemAgain()
         {
             CadView view = DrawingTests.OpenRoom();

@@ -219,6 +219,7 @@ namespace Elvora.Robur.Controls
                     {
                         minbackup = tbMinutes.Text;
                         sec += 60 * residue;
+                        min -= residue;
                         tbMinutes.Text = ((int)min).ToString();
                     }
                 }
@@ -304,6 +305,7 @@ namespace Elvora.Robur.Controls
                     {
                         minbackup = tbMinutes.Text;
                         sec += 60 * residue;
+                        min -= residue;
                         tbMinutes.Text = ((int)min).ToString();
                     }
                 }
@@ -388,6 +390,7 @@ namespace Elvora.Robur.Controls
                     {
                         minbackup = tbMinutes.Text;
                         sec += 60 * residue;
+                        min -= residue;
                         tbMinutes.Text = ((int)min).ToString();
                     }
                 }
