@@ -224,11 +224,11 @@ namespace Program.Tests
             };
 
             type("tbDegrees", "30");
-            double[] seconds = { type("tbMinutes", "10.5") };
+            double[] seconds = { type("tbMinutes", "10.5"), type("tbMinutes", "75") };
             DialogTests.Press(dlg, "CancelAction");
             TestApp.WaitFor(() => TestApp.Run(() => dlg.Visible) ? null : dlg);
 
-            Assert.Equal(new[] { 30 * 3600 + 630.0 }, seconds);
+            Assert.Equal(new[] { 30 * 3600 + 630.0, 30 * 3600 + 630.0 }, seconds);
         }
 
         [Fact]

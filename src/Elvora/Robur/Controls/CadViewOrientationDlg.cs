@@ -209,9 +209,9 @@ namespace Elvora.Robur.Controls
                 if (tbMinutes.Text != "") min = Convert.ToDouble(tbMinutes.Text.Replace(".", DecimalSeparator));
                 if (tbSeconds.Text != "") sec = Convert.ToDouble(tbSeconds.Text.Replace(".", DecimalSeparator));
 
-                // Minutes above 59 put back the last accepted text; that write fires this box's
-                // TextChanged again.
-                if (min > 59) tbMinutes.Text = minbackup;
+                // Minutes above 59 put back the last accepted text; that write fires the minutes
+                // box's TextChanged, which turns the view by it, so the rejected value stops here.
+                if (min > 59) { tbMinutes.Text = minbackup; return; }
                 else
                 {
                     residue = min - ((int)min);
@@ -297,7 +297,7 @@ namespace Elvora.Robur.Controls
                 if (tbDegrees.Text != "") deg = Convert.ToDouble(tbDegrees.Text.Replace(".", DecimalSeparator));
                 if (tbSeconds.Text != "") sec = Convert.ToDouble(tbSeconds.Text.Replace(".", DecimalSeparator));
 
-                if (min > 59) tbMinutes.Text = minbackup;
+                if (min > 59) { tbMinutes.Text = minbackup; return; }
                 else
                 {
                     residue = min - ((int)min);
@@ -382,7 +382,7 @@ namespace Elvora.Robur.Controls
                 if (tbDegrees.Text != "") deg = Convert.ToDouble(tbDegrees.Text.Replace(".", DecimalSeparator));
                 if (tbMinutes.Text != "") min = Convert.ToDouble(tbMinutes.Text.Replace(".", DecimalSeparator));
 
-                if (min > 59) tbMinutes.Text = minbackup;
+                if (min > 59) { tbMinutes.Text = minbackup; return; }
                 else
                 {
                     residue = min - ((int)min);
