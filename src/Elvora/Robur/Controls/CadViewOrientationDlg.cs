@@ -189,9 +189,9 @@ namespace Elvora.Robur.Controls
         /// <summary>
         /// The three TextChanged handlers share the same logic. A fractional minute is carried into
         /// seconds and the box is truncated, so 10.5 minutes becomes 10 minutes plus 30 seconds. A
-        /// fractional second adds residue*60/3600 degrees. Example: 20.5 seconds adds 30/3600
-        /// degrees. Parse errors are swallowed, so a half-typed value leaves the rotation
-        /// unchanged.
+        /// fractional second is carried into degrees as residue/3600. Example: 20.5 seconds adds
+        /// 0.5/3600 degrees to the 20 left in the box. Parse errors are swallowed, so a half-typed
+        /// value leaves the rotation unchanged.
         /// </summary>
         private void tbDegrees_TextChanged(object sender, EventArgs e)
         {
@@ -231,7 +231,8 @@ namespace Elvora.Robur.Controls
                     residue = sec - ((int)sec);
                     if (residue != 0)
                     {
-                        deg += (residue * 60) / 3600;
+                        deg += residue / 3600;
+                        sec -= residue;
                         secbackup = tbSeconds.Text;
                         tbSeconds.Text = ((int)sec).ToString();
                     }
@@ -317,7 +318,8 @@ namespace Elvora.Robur.Controls
                     residue = sec - ((int)sec);
                     if (residue != 0)
                     {
-                        deg += (residue * 60) / 3600;
+                        deg += residue / 3600;
+                        sec -= residue;
                         secbackup = tbSeconds.Text;
                         tbSeconds.Text = ((int)sec).ToString();
                     }
@@ -402,7 +404,8 @@ namespace Elvora.Robur.Controls
                     residue = sec - ((int)sec);
                     if (residue != 0)
                     {
-                        deg += (residue * 60) / 3600;
+                        deg += residue / 3600;
+                        sec -= residue;
                         secbackup = tbSeconds.Text;
                         tbSeconds.Text = ((int)sec).ToString();
                     }
