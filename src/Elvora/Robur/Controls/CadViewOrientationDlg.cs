@@ -189,9 +189,9 @@ namespace Elvora.Robur.Controls
         /// <summary>
         /// The three TextChanged handlers share the same logic. A fractional minute is carried into
         /// seconds and the box is truncated, so 10.5 minutes becomes 10 minutes plus 30 seconds. A
-        /// fractional second adds residue*60/3600 degrees. Example: 20.5 seconds adds 30/3600
-        /// degrees. Parse errors are swallowed, so a half-typed value leaves the rotation
-        /// unchanged.
+        /// fractional second is carried into degrees as residue/3600. Example: 20.5 seconds adds
+        /// 0.5/3600 degrees to the 20 left in the box. Parse errors are swallowed, so a half-typed
+        /// value leaves the rotation unchanged.
         /// </summary>
         private void tbDegrees_TextChanged(object sender, EventArgs e)
         {
@@ -209,9 +209,9 @@ namespace Elvora.Robur.Controls
                 if (tbMinutes.Text != "") min = Convert.ToDouble(tbMinutes.Text.Replace(".", DecimalSeparator));
                 if (tbSeconds.Text != "") sec = Convert.ToDouble(tbSeconds.Text.Replace(".", DecimalSeparator));
 
-                // Minutes above 59 put back the last accepted text; that write fires this box's
-                // TextChanged again.
-                if (min > 59) tbMinutes.Text = minbackup;
+                // Minutes above 59 put back the last accepted text; that write fires the minutes
+                // box's TextChanged, which turns the view by it, so the rejected value stops here.
+                if (min > 59) { tbMinutes.Text = minbackup; return; }
                 else
                 {
                     residue = min - ((int)min);
@@ -219,6 +219,7 @@ namespace Elvora.Robur.Controls
                     {
                         minbackup = tbMinutes.Text;
                         sec += 60 * residue;
+                        min -= residue;
                         tbMinutes.Text = ((int)min).ToString();
                     }
                 }
@@ -230,7 +231,8 @@ namespace Elvora.Robur.Controls
                     residue = sec - ((int)sec);
                     if (residue != 0)
                     {
-                        deg += (residue * 60) / 3600;
+                        deg += residue / 3600;
+                        sec -= residue;
                         secbackup = tbSeconds.Text;
                         tbSeconds.Text = ((int)sec).ToString();
                     }
@@ -296,7 +298,7 @@ namespace Elvora.Robur.Controls
                 if (tbDegrees.Text != "") deg = Convert.ToDouble(tbDegrees.Text.Replace(".", DecimalSeparator));
                 if (tbSeconds.Text != "") sec = Convert.ToDouble(tbSeconds.Text.Replace(".", DecimalSeparator));
 
-                if (min > 59) tbMinutes.Text = minbackup;
+                if (min > 59) { tbMinutes.Text = minbackup; return; }
                 else
                 {
                     residue = min - ((int)min);
@@ -304,6 +306,7 @@ namespace Elvora.Robur.Controls
                     {
                         minbackup = tbMinutes.Text;
                         sec += 60 * residue;
+                        min -= residue;
                         tbMinutes.Text = ((int)min).ToString();
                     }
                 }
@@ -315,7 +318,8 @@ namespace Elvora.Robur.Controls
                     residue = sec - ((int)sec);
                     if (residue != 0)
                     {
-                        deg += (residue * 60) / 3600;
+                        deg += residue / 3600;
+                        sec -= residue;
                         secbackup = tbSeconds.Text;
                         tbSeconds.Text = ((int)sec).ToString();
                     }
@@ -380,7 +384,7 @@ namespace Elvora.Robur.Controls
                 if (tbDegrees.Text != "") deg = Convert.ToDouble(tbDegrees.Text.Replace(".", DecimalSeparator));
                 if (tbMinutes.Text != "") min = Convert.ToDouble(tbMinutes.Text.Replace(".", DecimalSeparator));
 
-                if (min > 59) tbMinutes.Text = minbackup;
+                if (min > 59) { tbMinutes.Text = minbackup; return; }
                 else
                 {
                     residue = min - ((int)min);
@@ -388,6 +392,7 @@ namespace Elvora.Robur.Controls
                     {
                         minbackup = tbMinutes.Text;
                         sec += 60 * residue;
+                        min -= residue;
                         tbMinutes.Text = ((int)min).ToString();
                     }
                 }
@@ -399,7 +404,8 @@ namespace Elvora.Robur.Controls
                     residue = sec - ((int)sec);
                     if (residue != 0)
                     {
-                        deg += (residue * 60) / 3600;
+                        deg += residue / 3600;
+                        sec -= residue;
                         secbackup = tbSeconds.Text;
                         tbSeconds.Text = ((int)sec).ToString();
                     }
