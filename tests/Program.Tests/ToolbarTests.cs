@@ -100,6 +100,12 @@ namespace Program.Tests
 
             dialog = OpenDialog();
             string readBack = TestApp.Run(() => Tree(ProjectTests.Field<TreeView>(dialog, "tvToolbar").Nodes));
+            using (File.Open(saved, FileMode.Open, FileAccess.Read, FileShare.None))
+            {
+                TestApp.Form.BeginInvoke(new Action(() => dialog.OkAction.PerformClick()));
+                Assert.Contains("Mine.json", DialogTests.CloseMessage());
+            }
+            Assert.True(TestApp.Run(() => dialog.Visible));
             TestApp.Form.BeginInvoke(new Action(() => ProjectTests.Field<Button>(dialog, "btnRemoveToolbar").PerformClick()));
             DeleteToolbarDlg delete = TestApp.WaitForForm<DeleteToolbarDlg>();
             TestApp.Run(() => delete.OkAction.PerformClick());

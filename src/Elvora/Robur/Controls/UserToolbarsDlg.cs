@@ -13,6 +13,7 @@ using Elvora.ApplicationPlatform;
 using Elvora.Controls;
 using Elvora.Controls.Dialogs;
 using Elvora.ApplicationEnvironment;
+using Elvora.Robur.UltimateTools;
 
 namespace Elvora.Robur.Controls
 {
@@ -168,10 +169,10 @@ namespace Elvora.Robur.Controls
                 }
             }
             /// <summary>
-            /// Any write error is silently swallowed, so a failed save looks the same as a
-            /// successful one. The hotKeys argument is not written.
+            /// A write error is told to the user and gives false. The hotKeys argument is not
+            /// written.
             /// </summary>
-            public void SaveToolbarSet(string path, List<ToolbarItem> toolbars, Dictionary<string, string> hotKeys)
+            public bool SaveToolbarSet(string path, List<ToolbarItem> toolbars, Dictionary<string, string> hotKeys)
             {
                 try
                 {
@@ -179,9 +180,12 @@ namespace Elvora.Robur.Controls
                     {
                         WriteItems(sw, 0, toolbars);
                     }
+                    return true;
                 }
-                catch
+                catch (Exception e)
                 {
+                    UiExtension.ShowMsgBox(e.Message, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
                 }
             }
             /// <summary>
@@ -452,7 +456,8 @@ namespace Elvora.Robur.Controls
             toolbarName = Path.Combine(toolbarName, fileName);
             if (!toolbarName.Contains(AppCommon.ToolbarExtension))
                 toolbarName += string.Format(".{0}", AppCommon.ToolbarExtension);
-            new ToolbarPersistence().SaveToolbarSet(toolbarName, Toolbars, HotKeys);
+            if (!new ToolbarPersistence().SaveToolbarSet(toolbarName, Toolbars, HotKeys))
+                return false;
             AppCommon.ToolbarPath = toolbarName;
             return true;
         }
