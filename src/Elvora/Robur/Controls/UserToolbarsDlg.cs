@@ -231,10 +231,9 @@ namespace Elvora.Robur.Controls
                     if (command.NormalImage != null)
                     {
 
-                        // ImageIndex is the group index, which assumes group images sit at
-                        // matching positions in imageListTrg. That list already holds three stock
-                        // images at 0 to 2.
-                        itm.ImageIndex = groupIndex;
+                        // The image is found by its key, the group index: imageListTrg already
+                        // holds three stock images at 0 to 2.
+                        itm.ImageKey = groupIndex.ToString();
                         if (!imageListTrg.Images.ContainsKey(groupIndex.ToString()))
                             imageListTrg.Images.Add(groupIndex.ToString(), nmc.NormalImage);
                     }
@@ -323,7 +322,7 @@ namespace Elvora.Robur.Controls
                         itm.ToolTipText = TtkStrings.EmptyToProcceed;
                         if (command.NormalImage != null)
                         {
-                            itm.ImageIndex = groupIndex;
+                            itm.ImageKey = groupIndex.ToString();
                             if (!imageListTrg.Images.ContainsKey(groupIndex.ToString()))
                                 imageListTrg.Images.Add(groupIndex.ToString(), nmc.NormalImage);
                         }
