@@ -328,6 +328,8 @@ namespace Elvora.Robur.Controls
                         }
                         lvAll.Items.Add(itm);
                     }
+                    else if (nmc.NormalImage != null)
+                        nmc.NormalImage.Dispose();
                 }
             lvAll.Sorting = SortOrder.Ascending;
             lvAll.Sort();
