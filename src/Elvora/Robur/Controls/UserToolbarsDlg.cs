@@ -624,13 +624,13 @@ namespace Elvora.Robur.Controls
 
         private void btnAddToolbar_Click(object sender, EventArgs e)
         {
-            var form = new CreateNewToolbarDlg();           
+            using (var form = new CreateNewToolbarDlg())
                 if (DialogResult.OK == form.ShowDialog())
                     InitToolbars();
         }
         private void btnRemoveToolbar_Click(object sender, EventArgs e)
         {
-            var form = new DeleteToolbarDlg();
+            using (var form = new DeleteToolbarDlg())
                 if (DialogResult.OK == form.ShowDialog())
                     InitToolbars();            
         }
