@@ -13,6 +13,7 @@ using Elvora.ApplicationPlatform;
 using Elvora.Controls;
 using Elvora.Controls.Dialogs;
 using Elvora.ApplicationEnvironment;
+using Elvora.Robur.UltimateTools;
 
 namespace Elvora.Robur.Controls
 {
@@ -168,10 +169,10 @@ namespace Elvora.Robur.Controls
                 }
             }
             /// <summary>
-            /// Any write error is silently swallowed, so a failed save looks the same as a
-            /// successful one. The hotKeys argument is not written.
+            /// A write error is told to the user and gives false. The hotKeys argument is not
+            /// written.
             /// </summary>
-            public void SaveToolbarSet(string path, List<ToolbarItem> toolbars, Dictionary<string, string> hotKeys)
+            public bool SaveToolbarSet(string path, List<ToolbarItem> toolbars, Dictionary<string, string> hotKeys)
             {
                 try
                 {
@@ -179,9 +180,12 @@ namespace Elvora.Robur.Controls
                     {
                         WriteItems(sw, 0, toolbars);
                     }
+                    return true;
                 }
-                catch
+                catch (Exception e)
                 {
+                    UiExtension.ShowMsgBox(e.Message, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
                 }
             }
             /// <summary>
@@ -227,10 +231,9 @@ namespace Elvora.Robur.Controls
                     if (command.NormalImage != null)
                     {
 
-                        // ImageIndex is the group index, which assumes group images sit at
-                        // matching positions in imageListTrg. That list already holds three stock
-                        // images at 0 to 2.
-                        itm.ImageIndex = groupIndex;
+                        // The image is found by its key, the group index: imageListTrg already
+                        // holds three stock images at 0 to 2.
+                        itm.ImageKey = groupIndex.ToString();
                         if (!imageListTrg.Images.ContainsKey(groupIndex.ToString()))
                             imageListTrg.Images.Add(groupIndex.ToString(), nmc.NormalImage);
                     }
@@ -319,12 +322,14 @@ namespace Elvora.Robur.Controls
                         itm.ToolTipText = TtkStrings.EmptyToProcceed;
                         if (command.NormalImage != null)
                         {
-                            itm.ImageIndex = groupIndex;
+                            itm.ImageKey = groupIndex.ToString();
                             if (!imageListTrg.Images.ContainsKey(groupIndex.ToString()))
                                 imageListTrg.Images.Add(groupIndex.ToString(), nmc.NormalImage);
                         }
                         lvAll.Items.Add(itm);
                     }
+                    else if (nmc.NormalImage != null)
+                        nmc.NormalImage.Dispose();
                 }
             lvAll.Sorting = SortOrder.Ascending;
             lvAll.Sort();
@@ -452,7 +457,8 @@ namespace Elvora.Robur.Controls
             toolbarName = Path.Combine(toolbarName, fileName);
             if (!toolbarName.Contains(AppCommon.ToolbarExtension))
                 toolbarName += string.Format(".{0}", AppCommon.ToolbarExtension);
-            new ToolbarPersistence().SaveToolbarSet(toolbarName, Toolbars, HotKeys);
+            if (!new ToolbarPersistence().SaveToolbarSet(toolbarName, Toolbars, HotKeys))
+                return false;
             AppCommon.ToolbarPath = toolbarName;
             return true;
         }
@@ -618,13 +624,13 @@ namespace Elvora.Robur.Controls
 
         private void btnAddToolbar_Click(object sender, EventArgs e)
         {
-            var form = new CreateNewToolbarDlg();           
+            using (var form = new CreateNewToolbarDlg())
                 if (DialogResult.OK == form.ShowDialog())
                     InitToolbars();
         }
         private void btnRemoveToolbar_Click(object sender, EventArgs e)
         {
-            var form = new DeleteToolbarDlg();
+            using (var form = new DeleteToolbarDlg())
                 if (DialogResult.OK == form.ShowDialog())
                     InitToolbars();            
         }
