@@ -78,102 +78,104 @@ namespace Elvora.Robur.Controls
             const string DEFAULT_IDENTIFIER = "Elvora.Rober.Login.Default";
             string uniqueIdentifier = GetUrlId(url);
 
-            LoginPasswordDlg dlg = new LoginPasswordDlg();
-            // Try to get previously stored password
-            if (null != rds)
+            using (LoginPasswordDlg dlg = new LoginPasswordDlg())
             {
-                string storedString = null;
-                bool foundStore = rds.TryGetString(uniqueIdentifier, out storedString);
-                // The default entry holds whatever was last saved for any server.
-                if (!foundStore)
+                // Try to get previously stored password
+                if (null != rds)
                 {
-                    // Try to get previously stored "default" password
-                    foundStore = rds.TryGetString(DEFAULT_IDENTIFIER, out storedString);
-                }
-
-                if (foundStore)
-                {
-                    try
+                    string storedString = null;
+                    bool foundStore = rds.TryGetString(uniqueIdentifier, out storedString);
+                    // The default entry holds whatever was last saved for any server.
+                    if (!foundStore)
                     {
-                        byte[] savedPasswordBytes = System.Convert.FromBase64String(storedString);
+                        // Try to get previously stored "default" password
+                        foundStore = rds.TryGetString(DEFAULT_IDENTIFIER, out storedString);
+                    }
+
+                    if (foundStore)
+                    {
                         try
                         {
-                            // CurrentUser scope: only the same Windows user can decrypt this.
-                            byte[] passwordBytes = ProtectedData.Unprotect(savedPasswordBytes, AditionalEntropy,
-                                DataProtectionScope.CurrentUser);
-                            dlg.tbPassword.Text = System.Text.UTF8Encoding.UTF8.GetString(passwordBytes);
-                            // Ticked so that pressing OK saves the entry again.
-                            dlg.cbSavePassword.Checked = true;
+                            byte[] savedPasswordBytes = System.Convert.FromBase64String(storedString);
+                            try
+                            {
+                                // CurrentUser scope: only the same Windows user can decrypt this.
+                                byte[] passwordBytes = ProtectedData.Unprotect(savedPasswordBytes, AditionalEntropy,
+                                    DataProtectionScope.CurrentUser);
+                                dlg.tbPassword.Text = System.Text.UTF8Encoding.UTF8.GetString(passwordBytes);
+                                // Ticked so that pressing OK saves the entry again.
+                                dlg.cbSavePassword.Checked = true;
 
-                            // Saved text is "login§password", split at the first '§'. The password
-                            // box set above is replaced only when the split gives two parts.
-                            System.Collections.Generic.List<string> vals = new System.Collections.Generic.List<string>
-                                (System.Text.UTF8Encoding.UTF8.GetString(passwordBytes).Split(new[] { '§' }, 2));
+                                // Saved text is "login§password", split at the first '§'. The password
+                                // box set above is replaced only when the split gives two parts.
+                                System.Collections.Generic.List<string> vals = new System.Collections.Generic.List<string>
+                                    (System.Text.UTF8Encoding.UTF8.GetString(passwordBytes).Split(new[] { '§' }, 2));
 
-                            if (vals.Count >= 1)
-                                dlg.tbLogin.Text = vals[0];
-                            if (vals.Count == 2)
-                                dlg.tbPassword.Text = vals[1];
+                                if (vals.Count >= 1)
+                                    dlg.tbLogin.Text = vals[0];
+                                if (vals.Count == 2)
+                                    dlg.tbPassword.Text = vals[1];
+                            }
+                            catch (CryptographicException ex)
+                            {
+                                // Could not decrypt
+                                ExceptionHandler.Report(ex, false);
+                            }
                         }
-                        catch (CryptographicException ex)
+                        catch (FormatException fe)
                         {
-                            // Could not decrypt
-                            ExceptionHandler.Report(ex, false);
+                            // Could not convert from Base64 string
+                            ExceptionHandler.Report(fe, false);
                         }
                     }
-                    catch (FormatException fe)
-                    {
-                        // Could not convert from Base64 string
-                        ExceptionHandler.Report(fe, false);
-                    }
                 }
-            }
 
-            // Show dialog
-            if (!(dlg.ShowDialog() == DialogResult.OK))
-            {
-                // Dialog was cancelled
-                login = null;
-                password = null;
-                return false;
-            }
-            else
-            {
-                // Update login and password and
-                // save password in rds if requested
-                login = dlg.tbLogin.Text.Trim();
-                // Both values are trimmed before they are returned and before they are saved.
-                password = dlg.tbPassword.Text.Trim();
-
-                // Leaving the box unticked does not delete an existing entry; only
-                // RemovePasswordStore does that.
-                if (null != rds && dlg.cbSavePassword.Checked)
+                // Show dialog
+                if (!(dlg.ShowDialog() == DialogResult.OK))
                 {
-                    List<string> vals = new List<string>();
-                    vals.Add(login);
-                    vals.Add(password);
-
-                    // Joins the values with '§', e.g. "user" and "pw1" give "user§pw1".
-                    string val = "";
-                    for (int i = 0; i < vals.Count; i++)
-                    {
-                        if (i > 0)
-                            val += "§";
-                        val += vals[i];
-                    }
-
-                    byte[] clearTextPasswordBytes = System.Text.UTF8Encoding.UTF8.GetBytes(val);
-                    byte[] protectedPasswordBytes = ProtectedData.Protect(clearTextPasswordBytes, AditionalEntropy,
-                        DataProtectionScope.CurrentUser);
-                    // Encrypt, save to safe and set as "Default" as well
-                    rds.SetString(uniqueIdentifier, System.Convert.ToBase64String(protectedPasswordBytes));
-                    // The same ciphertext is also stored as the default, so servers without their
-                    // own entry get these credentials prefilled.
-                    rds.SetString(DEFAULT_IDENTIFIER, System.Convert.ToBase64String(protectedPasswordBytes));
+                    // Dialog was cancelled
+                    login = null;
+                    password = null;
+                    return false;
                 }
-            }
+                else
+                {
+                    // Update login and password and
+                    // save password in rds if requested
+                    login = dlg.tbLogin.Text.Trim();
+                    // Both values are trimmed before they are returned and before they are saved.
+                    password = dlg.tbPassword.Text.Trim();
 
-            return true;
+                    // Leaving the box unticked does not delete an existing entry; only
+                    // RemovePasswordStore does that.
+                    if (null != rds && dlg.cbSavePassword.Checked)
+                    {
+                        List<string> vals = new List<string>();
+                        vals.Add(login);
+                        vals.Add(password);
+
+                        // Joins the values with '§', e.g. "user" and "pw1" give "user§pw1".
+                        string val = "";
+                        for (int i = 0; i < vals.Count; i++)
+                        {
+                            if (i > 0)
+                                val += "§";
+                            val += vals[i];
+                        }
+
+                        byte[] clearTextPasswordBytes = System.Text.UTF8Encoding.UTF8.GetBytes(val);
+                        byte[] protectedPasswordBytes = ProtectedData.Protect(clearTextPasswordBytes, AditionalEntropy,
+                            DataProtectionScope.CurrentUser);
+                        // Encrypt, save to safe and set as "Default" as well
+                        rds.SetString(uniqueIdentifier, System.Convert.ToBase64String(protectedPasswordBytes));
+                        // The same ciphertext is also stored as the default, so servers without their
+                        // own entry get these credentials prefilled.
+                        rds.SetString(DEFAULT_IDENTIFIER, System.Convert.ToBase64String(protectedPasswordBytes));
+                    }
+                }
+
+                return true;
+            }
         }
 
         /// <summary>

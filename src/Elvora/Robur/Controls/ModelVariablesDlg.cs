@@ -34,102 +34,103 @@ namespace Elvora.Robur.Controls
         /// </summary>
         public static bool Execute(IDictionary<string, ModelAttribute> attributes, bool readOnly)
         {
-            var dlg = new ModelVariablesDlg();
-
-            dlg.UpdateControls(readOnly);
-
-            if (attributes != null)
+            using (var dlg = new ModelVariablesDlg())
             {
-                // Update Stamp variables.
+                dlg.UpdateControls(readOnly);
+
+                if (attributes != null)
+                {
+                    // Update Stamp variables.
+                    foreach (var control in dlg.GetStampTextBoxes())
+                    {
+                        ModelAttribute attribute;
+                        if (attributes.TryGetValue(control.PlaceHolderText, out attribute))
+                            control.Text = attribute.ValueAsString;
+                    }
+
+                    // Update custom variables.
+                    foreach (var key in attributes.Keys)
+                    {
+                        ModelAttribute attribute;
+                        if (attributes.TryGetValue(key, out attribute))
+                            if (!(attribute is StampModelAttribute))
+                            {
+                                if (attribute is ConstantModelAttribute)
+                                {
+                                    dlg.AddCustom(key, attribute.ValueAsString, (attribute as ConstantModelAttribute).Description);
+                                }
+                                else
+                                {
+                                    dlg.AddCustom(key, attribute.ValueAsString, "");
+                                }
+                            }
+                    }
+                }
+
+                if (DialogResult.OK != dlg.ShowDialog())
+                    return false;
+
+                if (attributes == null || readOnly)
+                    return true;
+
+                // Update stamp variables.
                 foreach (var control in dlg.GetStampTextBoxes())
                 {
                     ModelAttribute attribute;
                     if (attributes.TryGetValue(control.PlaceHolderText, out attribute))
-                        control.Text = attribute.ValueAsString;
+                    {
+                        attribute.SetObject(control.Text);
+                    }
+                    else
+                    {
+                        var text = control.Text;
+                        // A stamp attribute that does not exist is created. Empty text is replaced by
+                        // the default from GetStampOptions when one exists for that name.
+                        if (ModelVariableNotes.GetStampOptions().ContainsKey(control.PlaceHolderText))
+                            if (string.IsNullOrEmpty(text))
+                                text = ModelVariableNotes.GetStampOptions()[control.PlaceHolderText];
+                        attributes.Add(
+                            control.PlaceHolderText,
+                            new StampModelAttribute(control.PlaceHolderText, new Point(0, 0), new PointF(0, 0), 0,
+                                text));
+                    }
                 }
 
                 // Update custom variables.
-                foreach (var key in attributes.Keys)
+                var existing = attributes.Keys.ToList();
+                foreach (ListViewItem item in dlg.lvVariables.Items)
                 {
+                    var key = item.Text;
+                    var value = item.SubItems[1].Text;
+                    var title = item.SubItems[2].Text;
                     ModelAttribute attribute;
                     if (attributes.TryGetValue(key, out attribute))
-                        if (!(attribute is StampModelAttribute))
-                        {
-                            if (attribute is ConstantModelAttribute)
-                            {
-                                dlg.AddCustom(key, attribute.ValueAsString, (attribute as ConstantModelAttribute).Description);
-                            }
-                            else
-                            {
-                                dlg.AddCustom(key, attribute.ValueAsString, "");
-                            }
-                        }
-                }
-            }
-
-            if (DialogResult.OK != dlg.ShowDialog())
-                return false;
-
-            if (attributes == null || readOnly)
-                return true;
-
-            // Update stamp variables.
-            foreach (var control in dlg.GetStampTextBoxes())
-            {
-                ModelAttribute attribute;
-                if (attributes.TryGetValue(control.PlaceHolderText, out attribute))
-                {
-                    attribute.SetObject(control.Text);
-                }
-                else
-                {
-                    var text = control.Text;
-                    // A stamp attribute that does not exist is created. Empty text is replaced by
-                    // the default from GetStampOptions when one exists for that name.
-                    if (ModelVariableNotes.GetStampOptions().ContainsKey(control.PlaceHolderText))
-                        if (string.IsNullOrEmpty(text))
-                            text = ModelVariableNotes.GetStampOptions()[control.PlaceHolderText];
-                    attributes.Add(
-                        control.PlaceHolderText,
-                        new StampModelAttribute(control.PlaceHolderText, new Point(0, 0), new PointF(0, 0), 0,
-                            text));
-                }
-            }
-
-            // Update custom variables.
-            var existing = attributes.Keys.ToList();
-            foreach (ListViewItem item in dlg.lvVariables.Items)
-            {
-                var key = item.Text;
-                var value = item.SubItems[1].Text;
-                var title = item.SubItems[2].Text;
-                ModelAttribute attribute;
-                if (attributes.TryGetValue(key, out attribute))
-                {
-                    attribute.SetObject(value);
-                    // The description is replaced on every constant attribute, so an empty title
-                    // clears it.
-                    if ((attribute is ConstantModelAttribute) && (title.Length >= 0))
                     {
-                        (attribute as ConstantModelAttribute).Description = title;
+                        attribute.SetObject(value);
+                        // The description is replaced on every constant attribute, so an empty title
+                        // clears it.
+                        if ((attribute is ConstantModelAttribute) && (title.Length >= 0))
+                        {
+                            (attribute as ConstantModelAttribute).Description = title;
+                        }
+                        existing.Remove(key);
                     }
-                    existing.Remove(key);
-                }
-                else
-                {
-                    if (title.Length == 0)
-                        attributes.Add(key, new ConstantModelAttribute(key, value));
                     else
-                        attributes.Add(key, new ConstantModelAttribute(key, value, title));
+                    {
+                        if (title.Length == 0)
+                            attributes.Add(key, new ConstantModelAttribute(key, value));
+                        else
+                            attributes.Add(key, new ConstantModelAttribute(key, value, title));
+                    }
                 }
+
+                // The custom variables taken off the list are deleted.
+                foreach (var key in existing)
+                    if (!(attributes[key] is StampModelAttribute))
+                        attributes.Remove(key);
+
+                return true;
             }
-
-            // The custom variables taken off the list are deleted.
-            foreach (var key in existing)
-                if (!(attributes[key] is StampModelAttribute))
-                    attributes.Remove(key);
-
-            return true;
         }
 
         private ModelVariablesDlg() : base()

@@ -57,18 +57,20 @@ namespace Elvora.Robur.Controls
                     if (Path.GetFileNameWithoutExtension(persistenceVault.RootFileName) == Util.GetMetaData(info.PickInfo.Model).Compartment)
                         return false;
 
-            var dlg = new NewModelItem();
-            dlg.Text = caption;
-            dlg.tbName.Text = name;
-            // Focuses the box and selects the whole text, so typing replaces the suggested name.
-            dlg.ActiveControl = dlg.tbName;
-            dlg.tbName.SelectionStart = 0;
-            dlg.tbName.SelectionLength = name.Length;
-            if (DialogResult.OK != dlg.ShowDialog())
-                return false;
+            using (var dlg = new NewModelItem())
+            {
+                dlg.Text = caption;
+                dlg.tbName.Text = name;
+                // Focuses the box and selects the whole text, so typing replaces the suggested name.
+                dlg.ActiveControl = dlg.tbName;
+                dlg.tbName.SelectionStart = 0;
+                dlg.tbName.SelectionLength = name.Length;
+                if (DialogResult.OK != dlg.ShowDialog())
+                    return false;
 
-            name = dlg.tbName.Text;
-            return true;
+                name = dlg.tbName.Text;
+                return true;
+            }
         }
 
         private void tbName_TextChanged(object sender, EventArgs e)

@@ -25,16 +25,18 @@ namespace Elvora.Robur.Controls
         /// </summary>
         public static bool Execute(out string password)
         {
-            PasswordDlg dlg = new PasswordDlg();
-            if (DialogResult.OK != dlg.ShowDialog())
+            using (PasswordDlg dlg = new PasswordDlg())
             {
-                password = null;
-                return false;
-            }
+                if (DialogResult.OK != dlg.ShowDialog())
+                {
+                    password = null;
+                    return false;
+                }
 
-            // Leading and trailing spaces are dropped, so "pw " and "pw" give the same result.
-            password = dlg.tbPassword.Text.Trim();
-            return true;
+                // Leading and trailing spaces are dropped, so "pw " and "pw" give the same result.
+                password = dlg.tbPassword.Text.Trim();
+                return true;
+            }
         }
 
         private void tbPassword_TextChanged(object sender, EventArgs e)
