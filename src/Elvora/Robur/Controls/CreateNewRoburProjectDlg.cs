@@ -364,7 +364,10 @@ namespace Elvora.Robur.Controls
             // template file.
             var projectPath = Path.GetDirectoryName(templateInfo.Template.URI.LocalPath);
             var imagePath = Path.ChangeExtension(Path.Combine(projectPath, "preview.png"), ".png");
+            var previous = pImage.Image;
             pImage.Image = File.Exists(imagePath) ? System.Drawing.Image.FromFile(imagePath) : null;
+            if (previous != null)
+                previous.Dispose();
             groupBox2.Text = templateInfo.Template.Name;
 
             // If config.xml is present, it is loaded so its commands can be registered with the
@@ -379,6 +382,8 @@ namespace Elvora.Robur.Controls
 
                 richTextBox1.Text = TemplateDepiction.Execute(document);
             }
+            else
+                richTextBox1.Text = string.Empty;
         }
 
         /// <summary>
@@ -415,24 +420,28 @@ namespace Elvora.Robur.Controls
         }
 
         /// <summary>
-        /// This also handles cbLocation.SelectedIndexChanged. When checked, it lists every data
-        /// source and corner storage. Otherwise it lists only the project's own folder.
+        /// This also handles cbLocation.SelectedIndexChanged, which only shows the chosen location.
+        /// When checked, it lists every data source and corner storage. Otherwise it lists only the
+        /// project's own folder.
         /// </summary>
         private void cbChangeLocation_CheckedChanged(object sender, EventArgs e)
         {
-            cbLocation.Items.Clear();
-            var project = AppCommon.CurrentProject;
-            if (project != null)
+            if (sender == cbChangeLocation)
             {
-                if (cbChangeLocation.Checked)
+                cbLocation.Items.Clear();
+                var project = AppCommon.CurrentProject;
+                if (project != null)
                 {
-                    var infos = DBURI.DataSources.Concat(project.CornerStorages);
-                    foreach (URI info in infos)
-                        cbLocation.Items.Add(new LocationItem(info));
-                }
-                else
-                {
-                    cbLocation.Items.Add(new LocationItem(project.URI.Combine(FileManager.ProjectDir).Combine(project.URI.Name)));
+                    if (cbChangeLocation.Checked)
+                    {
+                        var infos = DBURI.DataSources.Concat(project.CornerStorages);
+                        foreach (URI info in infos)
+                            cbLocation.Items.Add(new LocationItem(info));
+                    }
+                    else
+                    {
+                        cbLocation.Items.Add(new LocationItem(project.URI.Combine(FileManager.ProjectDir).Combine(project.URI.Name)));
+                    }
                 }
             }
 
@@ -608,6 +617,7 @@ namespace Elvora.Robur.Controls
             resources.ApplyResources(this.cbLocation, "cbLocation");
             this.cbLocation.MetricUnit = Elvora.ComponentModel.MetricUnit.None;
             this.cbLocation.Name = "cbLocation";
+            this.cbLocation.SelectedIndexChanged += new System.EventHandler(this.cbChangeLocation_CheckedChanged);
             // 
             // lbLocation
             // 
