@@ -89,9 +89,9 @@ namespace Program.Tests
             Assert.Equal(new object[] { "cmd", 5, 2.5, "a b", "0,0" }, Elvora.ApplicationEnvironment.CommandShell.Parse("cmd 5 2.5 \"a b\" 0,0"));
             CadView view = DrawingTests.OpenRoom();
 
-            string[] history = Type("cpaste 1", "cpaste 1 x", "cmd", "write", "ccursor 1", "repeate_flags 3", "repeate_flags \"no such\"", "ssnap 1 2 3", "cmd \"1,2\" 59 32", "write 3,4");
+            string[] history = Type("cpaste 1", "cpaste 1 x", "cmd", "write", "ccursor 1", "ccursor 0 1", "repeate_flags 3", "repeate_flags \"no such\"", "ssnap 1 2 3", "cmd \"1,2\" 59 32", "write 3,4");
 
-            Assert.Equal(new[] { "Command: cpaste 1", "0", "Command: cpaste 1 x", "0", "Command: cmd", "Command: write", "Command: ccursor 1", "Command: repeate_flags 3", "0",
+            Assert.Equal(new[] { "Command: cpaste 1", "0", "Command: cpaste 1 x", "0", "Command: cmd", "Command: write", "Command: ccursor 1", "Command: ccursor 0 1", "[Cursor:Default]", "Command: repeate_flags 3", "0",
                 "Command: repeate_flags \"no such\"", "4", "Command: ssnap 1 2 3", "False", "Command: cmd \"1,2\" 59 32", "Command: write 3,4" }, history);
             Assert.Equal(new[] { new Vector3D(1, 2, 0), new Vector3D(3, 4, 0) }, TestApp.Run(() => view.Pointer.ToArray()));
             Assert.Equal("Error: The drawing takes points as x,y or x,y,z, not 5.", Type("write 5").Last());

@@ -127,7 +127,7 @@ namespace Program.Tests
                 TestApp.Run(() => ((ProjectConfigurationInfo.LayerStates)grid.InspectionObjects)[0].Visible = false);
                 DialogTests.Type(dlg, "tbDescription", "Marks only");
                 DialogTests.Press(dlg, ok ? "OkAction" : "CancelAction");
-                Assert.NotNull(TestApp.WaitFor(() => TestApp.Run(() => dlg.Visible) ? null : dlg));
+                Assert.NotNull(TestApp.WaitFor(() => TestApp.Run(() => dlg.Visible || !models.IsDisposed) ? null : dlg));
                 Assert.Equal(ok, File.Exists(file));
             }
 
