@@ -204,7 +204,8 @@ class DialogView : ViewLayout, IDisposable
             // The title stands in the caption strip, since the window has no native caption.
             TextRenderer.DrawText(e.Graphics, Text, Font, new Rectangle(0, 0, Width, captionHeight), ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
             // A 2-pixel frame in the fore colour stands in for the missing native border.
-            e.Graphics.DrawRectangle(new Pen(ForeColor, 2), 0, 0, Width - 1, Height - 1);
+            using (Pen frame = new Pen(ForeColor, 2))
+                e.Graphics.DrawRectangle(frame, 0, 0, Width - 1, Height - 1);
         }
 
         /// <summary>

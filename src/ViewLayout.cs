@@ -96,6 +96,7 @@ class ViewLayout : ViewBase, IUTILayout, IUTIView, IUTILayoutEngine
         // changes.
         children[index].DetachLayout();
         children.RemoveAt(index);
+        target = null;
     }
 
     public void Add(IUTIView view)
@@ -130,6 +131,8 @@ class ViewLayout : ViewBase, IUTILayout, IUTIView, IUTILayoutEngine
         if (child != null && children.Remove(child))
         {
             child.DetachLayout();
+            // The remembered target may be the removed child or inside it, so it is dropped.
+            target = null;
             return true;
         }
 
