@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -56,6 +57,30 @@ namespace Program.Tests
             TestApp.Run(() => { panel.Refresh(); Mouse(panel, "OnMouseUp", 40, RowMiddle(panel, steps[1])); });
             Assert.Equal(30.0, line.EndX);
             Assert.True(TestApp.Run(() => panel.Visible));
+        }
+
+        [Fact]
+        public void AHistoryRowClickAfterTheProjectWasClosedEndsAtTheRowShown()
+        {
+            TestApp.Run(() => TestApp.Menu("View", "History").PerformClick());
+            HistoryForm panel = TestApp.Form.Panels.History;
+            TestApp.Run(() => Elvora.Robur.AppCommon.CloseProject());
+            DwgLine line = (DwgLine)DrawingTests.OpenRoom().Document.Entities[0];
+            ITransactionManager manager = Env.App.TransactionManager;
+            ITransaction step = TestApp.Run(() => { panel.Refresh(); line.EndX = 20; panel.Refresh(); manager.Undo(); line.EndX = 30; return manager.LastTransaction; });
+
+            IAsyncResult click = TestApp.Form.BeginInvoke(new Action(() => Mouse(panel, "OnMouseUp", 40, RowMiddle(panel, step))));
+            bool ended = click.AsyncWaitHandle.WaitOne(5000);
+            if (!ended)
+            {
+                // A click that does not end is ended by taking the project away, so that the other tests still run.
+                Elvora.ApplicationPlatform.IProjectImp project = Env.App.Project;
+                Env.App.Project = null;
+                click.AsyncWaitHandle.WaitOne();
+                Env.App.Project = project;
+            }
+            Assert.True(ended, "the click did not end");
+            Assert.Equal(30.0, line.EndX);
         }
 
         [Fact]

@@ -64,6 +64,7 @@ namespace Elvora.Robur.Controls
                 TransactionManager.TransactionOrderModified += ScrollToView;
                 TransactionManager.TransactionOrderModified += Invalidate;
             }
+            m_LastTransactionManager = TransactionManager;
         }
 
         static HistoryForm()
@@ -93,12 +94,22 @@ namespace Elvora.Robur.Controls
 
               // The starting transaction is recomputed only when the manager, its first
               // transaction or its count changes, which keeps the scroll position during ordinary
-              // repaints.
+              // repaints. A new manager (a project closed or opened) is listened to from then on.
               if (TransactionManager != null &&
                   (TransactionManager.FirstTransaction != m_LastFirstTransaction ||
                    TransactionManager.Count != m_LastCount ||
                    TransactionManager != m_LastTransactionManager))
               {
+                  if (TransactionManager != m_LastTransactionManager)
+                  {
+                      if (m_LastTransactionManager != null)
+                      {
+                          m_LastTransactionManager.TransactionOrderModified -= ScrollToView;
+                          m_LastTransactionManager.TransactionOrderModified -= Invalidate;
+                      }
+                      TransactionManager.TransactionOrderModified += ScrollToView;
+                      TransactionManager.TransactionOrderModified += Invalidate;
+                  }
                   m_LastTransactionManager = TransactionManager;
                   m_LastFirstTransaction = TransactionManager.FirstTransaction;
                   m_LastCount = TransactionManager.Count;
