@@ -104,9 +104,14 @@ namespace Program.Tests
             using (image)
             {
                 Assert.True(later + half < image.Height);
+                bool text = false;
                 for (int y = -half; y < half; y++)
                     for (int x = 0; x < image.Width; x++)
+                    {
                         Assert.Equal(image.GetPixel(x, first + y), image.GetPixel(x, later + y));
+                        text |= x > 25 && x < 100 && image.GetPixel(x, first + y) != image.GetPixel(12, first + y);
+                    }
+                Assert.True(text);
             }
         }
 
