@@ -115,6 +115,8 @@ namespace Elvora.Robur.Controls
                   m_LastCount = TransactionManager.Count;
                   ScrollToView();
               }
+              else if (TransactionManager == null)
+                  m_LastFirstTransaction = null;
 
               int textOffset = 25;
               int fontHeight = Font.Height +10;
