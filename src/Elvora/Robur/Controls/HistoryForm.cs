@@ -138,7 +138,7 @@ namespace Elvora.Robur.Controls
                   // Places a marker before the last transaction of the manager.
                   if (t.NextTransaction == TransactionManager.LastTransaction)
                   {
-                      e.Graphics.DrawString("<BR> ---- Конец откаченного участка ---- ", Font, Env.GraphManager.GetSolidBrush(palette, 29),
+                      e.Graphics.DrawString("---- Конец откаченного участка ---- ", Font, Env.GraphManager.GetSolidBrush(palette, 29),
                                   new Rectangle(client.Left + textOffset, client.Top + client.Height, client.Width - textOffset, fontHeight));
 
                       client.Height += fontHeight;
