@@ -546,9 +546,11 @@ namespace Elvora.Robur.Controls
                 // Turns a record index into its display position by counting entries up to the
                 // first match. If there is no match, it ends past the last entry and nothing is
                 // measured.
+                int record = index;
+                index = 0;
                 foreach (int j in m_DisplayOrder)
                 {
-                    if (j == index)
+                    if (j == record)
                     {
                         break;
                     }
