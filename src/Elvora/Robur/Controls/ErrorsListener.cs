@@ -776,6 +776,18 @@ namespace Elvora.Robur.Controls
                 m_Scroll.Value = startY - DisplayRectangle.Height + m_Header.Height + ColumnOffsetY * 4 + fontHeight * 2;
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                im_error.Dispose();
+                im_warning.Dispose();
+                im_information.Dispose();
+                m_Format.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         private static string TrimString(string s, int length)
         {
             return s.Length > length ? s.Substring(0, length) + "..." : s;
