@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -59,6 +60,30 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void AHistoryRowClickAfterTheProjectWasClosedEndsAtTheRowShown()
+        {
+            TestApp.Run(() => TestApp.Menu("View", "History").PerformClick());
+            HistoryForm panel = TestApp.Form.Panels.History;
+            TestApp.Run(() => Elvora.Robur.AppCommon.CloseProject());
+            DwgLine line = (DwgLine)DrawingTests.OpenRoom().Document.Entities[0];
+            ITransactionManager manager = Env.App.TransactionManager;
+            ITransaction step = TestApp.Run(() => { panel.Refresh(); line.EndX = 20; panel.Refresh(); manager.Undo(); line.EndX = 30; return manager.LastTransaction; });
+
+            IAsyncResult click = TestApp.Form.BeginInvoke(new Action(() => Mouse(panel, "OnMouseUp", 40, RowMiddle(panel, step))));
+            bool ended = click.AsyncWaitHandle.WaitOne(5000);
+            if (!ended)
+            {
+                // A click that does not end is ended by taking the project away, so that the other tests still run.
+                Elvora.ApplicationPlatform.IProjectImp project = Env.App.Project;
+                Env.App.Project = null;
+                click.AsyncWaitHandle.WaitOne();
+                Env.App.Project = project;
+            }
+            Assert.True(ended, "the click did not end");
+            Assert.Equal(30.0, line.EndX);
+        }
+
+        [Fact]
         public void ALaterHistoryRowShowsItsWholeTextAsTheFirstDoes()
         {
             TestApp.Run(() => Elvora.Robur.AppCommon.CloseProject());
@@ -79,9 +104,14 @@ namespace Program.Tests
             using (image)
             {
                 Assert.True(later + half < image.Height);
+                bool text = false;
                 for (int y = -half; y < half; y++)
                     for (int x = 0; x < image.Width; x++)
+                    {
                         Assert.Equal(image.GetPixel(x, first + y), image.GetPixel(x, later + y));
+                        text |= x > 25 && x < 100 && image.GetPixel(x, first + y) != image.GetPixel(12, first + y);
+                    }
+                Assert.True(text);
             }
         }
 

@@ -546,9 +546,11 @@ namespace Elvora.Robur.Controls
                 // Turns a record index into its display position by counting entries up to the
                 // first match. If there is no match, it ends past the last entry and nothing is
                 // measured.
+                int record = index;
+                index = 0;
                 foreach (int j in m_DisplayOrder)
                 {
-                    if (j == index)
+                    if (j == record)
                     {
                         break;
                     }
@@ -772,6 +774,18 @@ namespace Elvora.Robur.Controls
                 m_Scroll.Value = startY;
             else if (startY >= m_Scroll.Value + DisplayRectangle.Height - m_Header.Height - ColumnOffsetY * 4 - fontHeight * 2)
                 m_Scroll.Value = startY - DisplayRectangle.Height + m_Header.Height + ColumnOffsetY * 4 + fontHeight * 2;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                im_error.Dispose();
+                im_warning.Dispose();
+                im_information.Dispose();
+                m_Format.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
         private static string TrimString(string s, int length)
