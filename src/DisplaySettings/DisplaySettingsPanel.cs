@@ -174,14 +174,11 @@ namespace DisplaySettings
             }
 
             this.cbScaleFactors.Enabled = enabled;
-            // Disabling this checkbox also blocks the user from re-checking it, since this handler
-            // is its only route back to enabled.
-            this.chkAutoAdjustScale.Enabled = enabled;
+            this.lblSelect.Enabled = enabled;
 
             this.lblScale.Enabled = enabled;
             this.lblScaleFactor.Enabled = enabled;
             this.tbCustomScale.Enabled = enabled;
-            this.chkAutoAdjustScale.Enabled = enabled;
         }
 
         private void cbFillColor_ColorChanged(object sender, System.EventArgs e)

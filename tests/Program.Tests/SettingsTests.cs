@@ -144,6 +144,22 @@ namespace Program.Tests
             Close(dlg, "m_CancelButton");
         }
 
+        [Fact]
+        public void DisplayPageAutoAdjustUncheckedWithAFactorNotListedCanBeCheckedAgain()
+        {
+            SettingsTreeDialog dlg = Open("Display");
+            CheckBox auto = (CheckBox)DialogTests.Find(dlg, "chkAutoAdjustScale");
+            DialogTests.Type(dlg, "tbScaleFactor", "3");
+            TestApp.Run(() =>
+            {
+                auto.Focus();
+                auto.Checked = false;
+                DialogTests.Find(dlg, "tbCustomScale").Focus();
+            });
+            Assert.Equal("False True", TestApp.Run(() => DialogTests.Find(dlg, "cbScaleFactors").Enabled + " " + auto.Enabled));
+            Close(dlg, "m_CancelButton");
+        }
+
         /// <summary>Controls that stick out of their parent or overlap a sibling, by name.</summary>
         private static System.Collections.Generic.IEnumerable<string> Overlaps(Control parent)
         {
