@@ -92,7 +92,9 @@ namespace Program.Tests
             SettingsTests.Close(dlg, "m_OkButton");
             dlg = SettingsTests.Open("CAD View/Grips");
             Assert.Equal("3 255, 255, 0 255, 255, 255", Grips(dlg));
+            TestApp.Run(() => ((CadColorComboBox)DialogTests.Find(dlg, "cNormal")).SelectedCadColor = new CadColor(255, 0, 255));
             SettingsTests.Close(dlg, "m_CancelButton");
+            Assert.Equal("255, 255, 0", ViewSettings.Instance.GripColor.ToString());
 
             CadView view = DrawingTests.OpenRoom();
             TestApp.Run(() =>

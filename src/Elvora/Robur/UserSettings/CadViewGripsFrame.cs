@@ -49,15 +49,15 @@ namespace Elvora.Robur.UserSettings
             // value above does not fire Scroll.
             this.pGripsSize.Paint += this.pGripsSize_Paint;
             this.trackGripSize.Scroll += this.trackGripSize_Scroll;
-            this.cNormal.SelectedIndexChanged += this.SelectColor;
-            this.cSelected.SelectedIndexChanged += this.SelectColor;
-            this.cHighlighted.SelectedIndexChanged += this.SelectColor;
-            this.cBorder.SelectedIndexChanged += this.SelectColor;
         }
 
         protected internal override bool OnCommit(CommitEventArgs e)
         {
             this.m_Settings.GripSize = this.trackGripSize.Value;
+            this.SelectColor(this.cNormal, e);
+            this.SelectColor(this.cSelected, e);
+            this.SelectColor(this.cHighlighted, e);
+            this.SelectColor(this.cBorder, e);
             this.m_Settings.Save();
             return true;
         }
@@ -90,8 +90,8 @@ namespace Elvora.Robur.UserSettings
                 // A null result here, from an identifier with no matching property, throws on the
                 // next line.
                 PropertyInfo property = this.m_Settings.GetType().GetProperty(cadColorComboBox.Identifier);
-                // Colours are written into the settings object as soon as they are picked;
-                // cancelling the dialog does not undo them.
+                // Colours are written into the settings object only on commit, so a cancelled
+                // dialog keeps none of them.
                 property.SetValue(this.m_Settings, cadColorComboBox.SelectedCadColor, null);
             }
         }
