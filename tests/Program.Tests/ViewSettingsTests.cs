@@ -47,18 +47,13 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void DriverPageSwitchesTheViewsDriverAndReportsMultisamplingItLacks()
+        public void DriverPageSwitchesTheViewsDriverOnOkOnly()
         {
             SettingsTreeDialog dlg = SettingsTests.Open("CAD View/Driver");
             Assert.Equal("GDI+ True True", Driver(dlg));
             TestApp.Run(() => ((ComboBox)DialogTests.Find(dlg, "cbDriver")).SelectedIndex = 1);
             SettingsTests.Close(dlg, "m_CancelButton");
-
-            dlg = SettingsTests.Open("CAD View/Driver");
-            Assert.Equal("GDI True False", Driver(dlg));
-            DialogTests.Press(dlg, "m_OkButton");
-            Assert.Equal("The render driver GDI has no multisampling.", DialogTests.CloseMessage());
-            Assert.NotNull(TestApp.WaitFor(() => TestApp.Run(() => dlg.Visible) ? null : dlg));
+            Assert.Equal("GDI+", CadView.DriverName);
 
             dlg = SettingsTests.Open("CAD View/Driver");
             TestApp.Run(() => ((ComboBox)DialogTests.Find(dlg, "cbDriver")).SelectedIndex = 0);

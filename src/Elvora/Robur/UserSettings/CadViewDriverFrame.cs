@@ -42,15 +42,14 @@ namespace Elvora.Robur.UserSettings
         {
             try
             {
-                // Cancel still returns true, so the dialog may close; the driver already switched
-                // by the selection handler is not switched back.
+                // Cancel still returns true, so the dialog may close; the selection handler has
+                // already switched the driver back, so nothing is kept.
                 if (e.UserCanceled)
                 {
                     return true;
                 }
                 ProgramDriver programDriver = this.cbDriver.SelectedItem as ProgramDriver;
-                // With no selection nothing is written, so the driver name stays as the selection
-                // handler last set it.
+                // With no selection nothing is written, so the driver name stays as it was.
                 if (programDriver != null)
                 {
                     CadView.DriverName = programDriver.Name;
@@ -68,11 +67,13 @@ namespace Elvora.Robur.UserSettings
 
         private void cbDriver_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Switches the driver at once, before commit, so the smoothing availability read next
-            // reflects the newly picked driver.
+            // Switches the driver for a moment, before commit, so the smoothing availability read
+            // next reflects the newly picked driver; only OnCommit keeps the pick.
+            string driverName = CadView.DriverName;
             CadView.DriverName = this.cbDriver.SelectedItem.ToString();
             this.cbMultisampling.Checked = CadView.IsMultisamplingAvailable;
             this.cbMultisampling.Enabled = CadView.IsMultisamplingAvailable;
+            CadView.DriverName = driverName;
         }
 
         private void InitializeComponent()
