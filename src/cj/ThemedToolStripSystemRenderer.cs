@@ -237,7 +237,7 @@ namespace cj
             {
                 // The arrow area is twice the drop-down arrow width, one pixel narrower, ending at
                 // the right edge of the doubled rectangle.
-                Rectangle aLeftRect = new Rectangle(aRect.X + aWholeRect.Width - 2*((Elvora.DBEF.Windows.Ribbon.Components.ToolStripControls.ToolStripDropDownButton)e.Item).DropDownArrowWidth,
+                Rectangle aLeftRect = new Rectangle(aWholeRect.X + aWholeRect.Width - 2*((Elvora.DBEF.Windows.Ribbon.Components.ToolStripControls.ToolStripDropDownButton)e.Item).DropDownArrowWidth,
                                                                           aRect.Y, 
                                                                           2*((Elvora.DBEF.Windows.Ribbon.Components.ToolStripControls.ToolStripDropDownButton)e.Item).DropDownArrowWidth-1, 
                                                                           aRect.Height);

@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Elvora.ApplicationPlatform.UserSettings;
 using Elvora.Robur.UserSettings;
@@ -29,9 +30,10 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void ThemedRendererPaintsAnIdleDropDownButton()
+        public void ThemedRendererPaintsAnIdleDropDownButtonAndAHighlightedOnesArrowOnIt()
         {
-            TestApp.Run(() =>
+            int width = 0;
+            int[] arrow = TestApp.Run(() =>
             {
                 using (ToolStrip strip = new ToolStrip { Renderer = new cj.ThemedToolStripSystemRenderer(new cf.ThemeColorTableAlt()) })
                 using (Bitmap image = new Bitmap(200, 30))
@@ -40,8 +42,15 @@ namespace Program.Tests
                     ToolStripItem button = new Elvora.DBEF.Windows.Ribbon.Components.ToolStripControls.ToolStripDropDownButton { Text = "Layers" };
                     strip.Items.Add(button);
                     strip.Renderer.DrawDropDownButtonBackground(new ToolStripItemRenderEventArgs(graphics, button));
+                    button.Select();
+                    strip.Renderer.DrawDropDownButtonBackground(new ToolStripItemRenderEventArgs(graphics, button));
+                    width = button.Width;
+                    return Enumerable.Range(0, image.Width).Where(x => Enumerable.Range(0, image.Height)
+                        .Any(y => image.GetPixel(x, y).ToArgb() == SystemColors.ControlText.ToArgb())).ToArray();
                 }
             });
+            Assert.NotEmpty(arrow);
+            Assert.InRange(arrow.Max(), 0, width - 1);
         }
 
         private static void Choose(WindowsColorTheme theme)
