@@ -76,6 +76,7 @@ namespace cj
                 // fill.
                 e.Graphics.FillPath(colorScheme.DocumentOutlineColorBrush, path);
                 e.Graphics.DrawPath(colorScheme.DocumentOutlineColorPen, path);
+                path.Dispose();
             }
             else
                 base.OnRenderToolStripStatusLabelBackground(e);
@@ -139,6 +140,7 @@ namespace cj
                     else if ( e.Item.Selected )
                         e.Graphics.FillPath(colorScheme.StatusBarButtonSelectedBrush, path);
                     e.Graphics.DrawPath(colorScheme.DocumentOutlineColorPen, path);
+                    path.Dispose();
                 }
                 else
                     e.Graphics.DrawLine(colorScheme.DocumentOutlineColorPen,
@@ -203,6 +205,7 @@ namespace cj
                 }
                 else
                     e.Graphics.FillPath(colorScheme.StatusBarButtonHighlightedBrush, path);
+                path.Dispose();
             }
 
             //绘制分界效果
@@ -270,6 +273,7 @@ namespace cj
                         e.Graphics.FillPath(colorScheme.StatusBarButtonSelectedBrush, path);
                         e.Graphics.DrawPath(colorScheme.DocumentOutlineColorPen, path);
                     }
+                    path.Dispose();
                 }
             }
             else
