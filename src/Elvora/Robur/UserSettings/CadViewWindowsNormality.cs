@@ -164,13 +164,14 @@ namespace Elvora.Robur.UserSettings
         }
 
         /// <summary>
-        /// Accepts only a non-empty run of digits, so signs, spaces and decimal points are
-        /// rejected. Setting Cancel keeps the focus in the text box until the value is fixed.
+        /// Accepts only a non-empty run of the digits 0 to 9, so signs, spaces, decimal points and
+        /// other scripts' digits are rejected. Setting Cancel keeps the focus in the text box until
+        /// the value is fixed.
         /// </summary>
         private void tbMenuClickDuration_Validating(object sender, CancelEventArgs e)
         {
             if (String.IsNullOrEmpty(this.tbMenuClickDuration.Text) || !this.tbMenuClickDuration.Text.ToCharArray().All(
-                c => Char.IsDigit(c)))
+                c => c >= '0' && c <= '9'))
             {
                 MessageBox.Show(Resources.StringResources.MessageErrorTextBoxESCOperationLimit);
                 e.Cancel = true;
