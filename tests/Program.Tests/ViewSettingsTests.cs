@@ -47,18 +47,13 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void DriverPageSwitchesTheViewsDriverAndReportsMultisamplingItLacks()
+        public void DriverPageSwitchesTheViewsDriverOnOkOnly()
         {
             SettingsTreeDialog dlg = SettingsTests.Open("CAD View/Driver");
             Assert.Equal("GDI+ True True", Driver(dlg));
             TestApp.Run(() => ((ComboBox)DialogTests.Find(dlg, "cbDriver")).SelectedIndex = 1);
             SettingsTests.Close(dlg, "m_CancelButton");
-
-            dlg = SettingsTests.Open("CAD View/Driver");
-            Assert.Equal("GDI True False", Driver(dlg));
-            DialogTests.Press(dlg, "m_OkButton");
-            Assert.Equal("The render driver GDI has no multisampling.", DialogTests.CloseMessage());
-            Assert.NotNull(TestApp.WaitFor(() => TestApp.Run(() => dlg.Visible) ? null : dlg));
+            Assert.Equal("GDI+", CadView.DriverName);
 
             dlg = SettingsTests.Open("CAD View/Driver");
             TestApp.Run(() => ((ComboBox)DialogTests.Find(dlg, "cbDriver")).SelectedIndex = 0);
@@ -92,7 +87,9 @@ namespace Program.Tests
             SettingsTests.Close(dlg, "m_OkButton");
             dlg = SettingsTests.Open("CAD View/Grips");
             Assert.Equal("3 255, 255, 0 255, 255, 255", Grips(dlg));
+            TestApp.Run(() => ((CadColorComboBox)DialogTests.Find(dlg, "cNormal")).SelectedCadColor = new CadColor(255, 0, 255));
             SettingsTests.Close(dlg, "m_CancelButton");
+            Assert.Equal("255, 255, 0", ViewSettings.Instance.GripColor.ToString());
 
             CadView view = DrawingTests.OpenRoom();
             TestApp.Run(() =>
