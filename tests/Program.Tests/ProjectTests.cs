@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using App.Templates;
 using Elvora.ApplicationPlatform.Core;
 using Elvora.ApplicationPlatform.UserSettings;
+using Elvora.Controls.Common;
 using Elvora.FoundationClasses;
 using Elvora.Robur;
 using Elvora.Robur.Controls;
@@ -41,7 +42,7 @@ namespace Program.Tests
             Assert.Equal("Projects", TestApp.Run(() => Field<ListView>(page, "lvDrives").Items[0].Text));
             Assert.Equal("Old Project", Row(page, "Old" + id)[3]);
             Assert.Equal("Folder", Row(page, "Plain" + id)[3]);
-            Assert.Equal(Elvora.Robur.Properties.Resources.eRssError.Replace("<br>", System.Environment.NewLine), TestApp.WaitFor(() => TestApp.Run(() => Field<aj.Rss>(page, "rss").Error)));
+            Assert.Equal(Elvora.Robur.Properties.Resources.eRssError.Replace("<br>", System.Environment.NewLine), TestApp.WaitFor(() => TestApp.Run(() => Field<Rss>(page, "rss").Error)));
 
             ProjectMenu(page, "Old" + id, "Convert Old Project");
             Assert.Equal("Robur Project", Row(page, "Old" + id)[3]);
@@ -82,7 +83,7 @@ namespace Program.Tests
         {
             string feed = Path.Combine(Path.GetTempPath(), "feed-" + id + ".xml");
             File.WriteAllText(feed, "<rss><channel><item><title>One</title><description>First news</description></item><item><title>Two</title></item></channel></rss>");
-            aj.Rss rss = new aj.Rss { Dock = DockStyle.Fill };
+            Rss rss = new Rss { Dock = DockStyle.Fill };
             bool loaded = false;
             rss.Loaded += delegate { loaded = true; };
             rss.LoadFeed(feed, "none");

@@ -1,6 +1,5 @@
 namespace Elvora.Robur.Controls
 {
-    using aj;
     using Imaging;
     using System;
     using System.Collections.Generic;

@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace aj
+namespace Elvora.Controls.Common
 {
     /// <summary>A panel with its text as a caption line, in the caption colour, above its content.</summary>
     internal class GroupPanel : Panel

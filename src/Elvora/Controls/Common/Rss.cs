@@ -7,7 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 
-namespace aj
+namespace Elvora.Controls.Common
 {
     /// <summary>
     /// The news of an RSS feed: each item's title, date and text, one under another, scrolled by

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace aj
+namespace Elvora.Controls.Common
 {
     /// <summary>A list of files and folders: one row each, the whole row selected, one at a time.</summary>
     internal class FileListView : ListView
