@@ -5,7 +5,6 @@ namespace ProjectTreeControls
     using System.Drawing;
     using System.Windows.Forms;
 
-    using aq;
     using PropertyEvents;
     using PropertyCollections;
     using PropertyModel;

@@ -6,7 +6,6 @@ namespace Elvora.Robur.Controls
 	using System.Linq;
 	using System.Windows.Forms;
 
-	using aq;
 	using PluginManagement;
 	using Projects;
 	using ProjectTreeControls;

@@ -1,6 +1,4 @@
-using PropertyEvents;
-
-namespace aq
+namespace PropertyEvents
 {
     /// <summary>Handles an event of one node of a tree.</summary>
     internal delegate void NodeEventHandler(object sender, PropertyNodeEventArgs e);
