@@ -1,5 +1,5 @@
 using Cad.Windows;
-using Projects2;
+using Projects;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -2,7 +2,7 @@ using App.Project;
 using System.Collections.Generic;
 using Elvora.ApplicationPlatform;
 
-namespace Projects2
+namespace Projects
 {
 	/// <summary>
 	/// Collection of projects that stores projects
@@ -36,11 +36,11 @@ namespace Projects2
 			}
 		}
 
-		public int IndexOf(Project a)
+		public int IndexOf(Project project)
 		{
 			for (int i = 0; i < this.projects.Count; i++)
 			{
-				if (this[i] == a)
+				if (this[i] == project)
 				{
 					return i;
 				}
