@@ -11,7 +11,7 @@ namespace LicenseModel
         /// <summary>
         /// Stores a reference only. The record is not copied or owned here.
         /// </summary>
-        private q.IoRecord source;
+        private IoRecord source;
 
         private string number;
 
@@ -25,13 +25,13 @@ namespace LicenseModel
         private int flags;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public q.IoRecord GetSource()
+        public IoRecord GetSource()
         {
             return this.source;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void SetSource(q.IoRecord value)
+        public void SetSource(IoRecord value)
         {
             this.source = value;
         }

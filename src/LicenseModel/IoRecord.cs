@@ -1,4 +1,4 @@
-namespace q
+namespace LicenseModel
 {
     /// <summary>The record a licence's details were read from.</summary>
     internal class IoRecord
