@@ -16,7 +16,7 @@ using Elvora.ApplicationEnvironment;
 using Elvora.Robur;
 using SettingsRegistry;
 using SettingsTree;
-using cg;
+using Theming;
 using Application = System.Windows.Forms.Application;
 
 namespace Shell
@@ -34,7 +34,7 @@ namespace Shell
             Height = 720;
             StartPosition = FormStartPosition.CenterScreen;
 
-            DocumentArea = new bw.SystemColorPanel { Dock = DockStyle.Fill };
+            DocumentArea = new SystemColorPanel { Dock = DockStyle.Fill };
             Controls.Add(DocumentArea);
             Documents = new DocumentTabController(DocumentArea);
             // The strips made since the theme was applied, such as the toolbars of a drawing window,
@@ -208,8 +208,8 @@ namespace Shell
         private void ApplyColorTheme()
         {
             WindowsColorTheme theme = RootDataSave.Current.GetPart<UserLayoutSettings>("Layout").ColorTheme;
-            Theming2.ColorScheme scheme = theme == WindowsColorTheme.Black ? new ce.ThemeColorTable() : theme == WindowsColorTheme.Blue ? (Theming2.ColorScheme)new cf.ThemeColorTableAlt() : null;
-            painter = scheme == null ? (StripPainterBase)new ci.PlainStripRenderer() : new ch.ThemedStripRenderer(scheme);
+            ColorScheme scheme = theme == WindowsColorTheme.Black ? new BlackColorScheme() : theme == WindowsColorTheme.Blue ? (ColorScheme)new BlueColorScheme() : null;
+            painter = scheme == null ? (StripPainterBase)new PlainStripPainter() : new ThemedStripPainter(scheme);
             painter.ApplyTheme(this);
             ApplyToStrips(painter, Controls);
             Documents.GetTabs().Theme = scheme;

@@ -1,4 +1,4 @@
-using cc;
+using Theming;
 using Data.Schemas;
 using Elvora.UI.Dock;
 using System;

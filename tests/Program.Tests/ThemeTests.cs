@@ -17,7 +17,7 @@ namespace Program.Tests
         public void ChosenThemePaintsTheMainWindowAndIsKeptAndSystemBringsTheSystemLookBack()
         {
             Choose(WindowsColorTheme.Black);
-            Theming2.ColorScheme black = new ce.ThemeColorTable();
+            Theming.ColorScheme black = new Theming.BlackColorScheme();
             Assert.Equal(black.ToolbarGroundColor.ToArgb(), Ground(TestApp.Form.MainMenu));
             Assert.Equal(black.StatusBarColors.StartColor.ToArgb(), Ground(TestApp.Form.StatusBar));
             Assert.Equal(black.DocumentGroundColors.ToArgb(), TestApp.Run(() => TestApp.Form.Documents.GetTabs().BackColor.ToArgb()));
@@ -35,7 +35,7 @@ namespace Program.Tests
             int width = 0;
             int[] arrow = TestApp.Run(() =>
             {
-                using (ToolStrip strip = new ToolStrip { Renderer = new cj.ThemedToolStripSystemRenderer(new cf.ThemeColorTableAlt()) })
+                using (ToolStrip strip = new ToolStrip { Renderer = new Theming.ThemedToolStripSystemRenderer(new Theming.BlueColorScheme()) })
                 using (Bitmap image = new Bitmap(200, 30))
                 using (Graphics graphics = Graphics.FromImage(image))
                 {

@@ -8,7 +8,7 @@ namespace Elvora.Robur
         /// <summary>Fills a rectangle with rounded corners and draws its outline.</summary>
         public static void DrawRounded(this Graphics g, int x, int y, int width, int height, int radius, Pen pen, Color fill)
         {
-            using (GraphicsPath path = cc.PathFactory.CreateRoundedPath(new Rectangle(x, y, width, height), radius))
+            using (GraphicsPath path = Theming.PathFactory.CreateRoundedPath(new Rectangle(x, y, width, height), radius))
             using (Brush brush = new SolidBrush(fill))
             {
                 g.FillPath(brush, path);

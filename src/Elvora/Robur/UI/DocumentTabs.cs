@@ -27,7 +27,7 @@ namespace Elvora.Robur.UI
 
 		DocumentTabController m_Host;
 
-		Theming2.ColorScheme m_Theme;
+		Theming.ColorScheme m_Theme;
 
 		ContextMenuEx m_ContextMenu;
 
@@ -149,7 +149,7 @@ namespace Elvora.Robur.UI
 		}
 
 
-		public Theming2.ColorScheme Theme
+		public Theming.ColorScheme Theme
 		{
 			get {
 				return m_Theme;
@@ -180,7 +180,7 @@ namespace Elvora.Robur.UI
 		/// rounded at its top corners by it.
 		/// </summary>
 		static GraphicsPath CreateBorderPath(Rectangle rect, float cut)  {
-			return cc.PathFactory.CreateTopRoundedPath(rect, (int)Math.Round(cut));
+			return Theming.PathFactory.CreateTopRoundedPath(rect, (int)Math.Round(cut));
 		}
 
 		protected override void OnPaint(PaintEventArgs e) {

@@ -1,17 +1,16 @@
 using System.Windows.Forms;
 using Shell;
-using cg;
 
-namespace ci
+namespace Theming
 {
     /// <summary>
     /// One plain system renderer is shared by every strip this painter is applied to.
     /// </summary>
-    internal class PlainStripRenderer : StripPainterBase
+    internal class PlainStripPainter : StripPainterBase
     {
         private ToolStripRenderer renderer;
 
-        public PlainStripRenderer()
+        public PlainStripPainter()
         {
             renderer = new ToolStripSystemRenderer();
         }

@@ -1,14 +1,13 @@
 using System.Drawing;
 using Elvora.Controls.Common;
-using Theming2;
 
-namespace ce
+namespace Theming
 {
     /// <summary>
     /// The dark scheme (Black): dark captions, tabs and status bar with light text; grey toolbars
     /// and menus, under the system's dark text.
     /// </summary>
-    internal class ThemeColorTable : ColorScheme
+    internal class BlackColorScheme : ColorScheme
     {
         private GradientItemColors highlightDocumentColors;
         private GradientItemColors highlightActiveDocumentColors;
@@ -21,7 +20,7 @@ namespace ce
         private GradientItemColors statusBarButtonSelected;
         private GradientItemColors statusBarButtonHighlighted;
 
-        public ThemeColorTable()
+        public BlackColorScheme()
         {
             highlightDocumentColors = new GradientItemColors(Color.FromArgb(90, 90, 90), Color.FromArgb(70, 70, 70));
             highlightActiveDocumentColors = new GradientItemColors(Color.FromArgb(110, 110, 110), Color.FromArgb(80, 80, 80));

@@ -1,14 +1,13 @@
 using System.Drawing;
 using Elvora.Controls.Common;
-using Theming2;
 
-namespace cf
+namespace Theming
 {
     /// <summary>
     /// The blue scheme (Blue): pale blue toolbars and menus under the system's dark text, blue tabs
     /// with dark blue text, a deep blue status bar with white text.
     /// </summary>
-    internal class ThemeColorTableAlt : ColorScheme
+    internal class BlueColorScheme : ColorScheme
     {
         private GradientItemColors highlightDocumentColors;
         private GradientItemColors highlightActiveDocumentColors;
@@ -21,7 +20,7 @@ namespace cf
         private GradientItemColors statusBarButtonSelected;
         private GradientItemColors statusBarButtonHighlighted;
 
-        public ThemeColorTableAlt()
+        public BlueColorScheme()
         {
             highlightDocumentColors = new GradientItemColors(Color.FromArgb(227, 239, 255), Color.FromArgb(199, 224, 252));
             highlightActiveDocumentColors = new GradientItemColors(Color.FromArgb(255, 241, 200), Color.FromArgb(255, 215, 120));

@@ -1,10 +1,7 @@
 using System.Drawing;
-using System.Drawing.Design;
 using System.Windows.Forms;
-using System.Drawing.Drawing2D;
-using cg;
 
-namespace bw
+namespace Theming
 {
     /// <summary>
     /// Panel whose colours are pinned to the current Windows system palette; the colour and font
@@ -23,7 +20,7 @@ namespace bw
 
         #region Overrides
 
-        private StripPainterBase Renderer
+        private StripPainterBase Painter
         {
             get { return null; }
         }  

@@ -1,26 +1,23 @@
 using System.Windows.Forms;
 using Shell;
-using Theming2;
-using cg;
-using cj;
 
-namespace ch
+namespace Theming
 {
     /// <summary>
     /// One themed renderer is created per painter and shared by every strip it is applied to.
     /// </summary>
-    internal class ThemedStripRenderer : StripPainterBase
+    internal class ThemedStripPainter : StripPainterBase
     {
         private ColorScheme colorScheme;
         private ToolStripRenderer renderer;
 
-        public ThemedStripRenderer(ColorScheme colorScheme)
+        public ThemedStripPainter(ColorScheme colorScheme)
         {
             this.colorScheme = colorScheme;
             this.renderer = new ThemedToolStripSystemRenderer(colorScheme);
         }
 
-        public ColorScheme GetColorTable()
+        public ColorScheme GetColorScheme()
         {
             return colorScheme;
         }

@@ -1,12 +1,10 @@
-using System.Runtime.ConstrainedExecution;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Elvora.DBEF.Windows;
 using Elvora.Cad.Foundation;
-using Theming2;
 
-namespace cj
+namespace Theming
 {
     /// <summary>
     /// 功能：定义一个工具栏的渲染器
@@ -70,7 +68,7 @@ namespace cj
                 // A rounded rectangle one pixel in at the right and bottom, so the outline stays
                 // inside the content rectangle.
                 Rectangle r = e.Item.ContentRectangle;
-                GraphicsPath path = cc.PathFactory.CreateRoundedPath(new Rectangle(r.Left, r.Top, r.Width - 1, r.Height - 1), 2);
+                GraphicsPath path = PathFactory.CreateRoundedPath(new Rectangle(r.Left, r.Top, r.Width - 1, r.Height - 1), 2);
 
                 // The fill goes first and the outline second, so the border is not covered by the
                 // fill.
@@ -126,7 +124,7 @@ namespace cj
                 //绘制按钮区
                 if ( e.Item.Selected || e.Item.Pressed )
                 {
-                    GraphicsPath path = new global::System.Drawing.Drawing2D.GraphicsPath();
+                    GraphicsPath path = new GraphicsPath();
                     path.AddArc(aRect.Left, aRect.Top, 4, 4, 180, 90);
                     // The button area stops 12 pixels short of the right edge, leaving the drop
                     // area out of the highlight path.
@@ -189,7 +187,7 @@ namespace cj
             if ( e.Item.Selected || e.Item.Pressed )
             {
                 aRect = e.Item.ContentRectangle;
-                GraphicsPath path = cc.PathFactory.CreateRoundedPath(new Rectangle(aRect.Left, aRect.Top, aRect.Width - 1, aRect.Height - 1), 2);
+                GraphicsPath path = PathFactory.CreateRoundedPath(new Rectangle(aRect.Left, aRect.Top, aRect.Width - 1, aRect.Height - 1), 2);
                 // A drop-down or drop-up button whose menu is hidden shows the selected brush;
                 // while its menu is open, or for other item types, the highlighted brush is used.
                 if ( e.Item.Selected )
@@ -260,7 +258,7 @@ namespace cj
                 //绘制按钮区
                 if ( e.Item.Selected || e.Item.Pressed )
                 {
-                    GraphicsPath path = cc.PathFactory.CreateRoundedPath(new Rectangle(aRect.Left, aRect.Top, aRect.Width - 1, aRect.Height - 1), 2);
+                    GraphicsPath path = PathFactory.CreateRoundedPath(new Rectangle(aRect.Left, aRect.Top, aRect.Width - 1, aRect.Height - 1), 2);
                     // Pressed is tested before Selected, so a pressed item always gets the
                     // highlighted brush.
                     if ( e.Item.Pressed )

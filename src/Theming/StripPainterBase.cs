@@ -2,7 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Shell;
 
-namespace cg
+namespace Theming
 {
     internal abstract class StripPainterBase
     {

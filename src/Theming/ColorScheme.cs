@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using Elvora.Controls.Common;
 
-namespace Theming2
+namespace Theming
 {
     #region ColorScheme
 
