@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using App.Plugins;
-using bx;
+using ToolStrips;
 using Data.Documents;
 using Data.Modules;
 using Data.Schemas;

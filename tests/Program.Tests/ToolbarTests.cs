@@ -5,8 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Cad.Windows;
-using ca;
-using cb;
+using ToolStrips;
 using Elvora.Cad.Layer;
 using Elvora.Cad.View;
 using Elvora.Dwg;
@@ -36,7 +35,7 @@ namespace Program.Tests
             Assert.Equal("MOVE", CommandTests.Steps().Last());
             Assert.Empty(TestApp.Run(() => view.Selection.ToArray()));
 
-            DropDownButton2 layers = TestApp.Run(() => ((DocumentWindowControl)Env.App.Project.ActiveDocument).GetToolbarItems().Single().Items.OfType<DropDownButton2>().Single());
+            LayerDropDownButton layers = TestApp.Run(() => ((DocumentWindowControl)Env.App.Project.ActiveDocument).GetToolbarItems().Single().Items.OfType<LayerDropDownButton>().Single());
             TestApp.Run(() => typeof(ToolStripItem).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(layers, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 4, 4, 0) }));
             ToolStripDropDown dropDown = ProjectTests.Field<ToolStripDropDown>(layers, "_dropDown");
             string shown = TestApp.Run(() => string.Join(" ", dropDown.Items.Cast<ToolStripButton>().Select(i => i.Text + ":" + i.Checked)));

@@ -2,7 +2,7 @@ namespace Cad.Windows
 {
     using App.Geometry;
     using App.Tabs;
-    using bx;
+    using ToolStrips;
     using Data.Documents;
     using Data.Lists;
     using Data.Modules;

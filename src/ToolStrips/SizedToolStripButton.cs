@@ -3,7 +3,7 @@ using System.Drawing.Design;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using System.Windows.Forms;
-namespace bz
+namespace ToolStrips
 {
 	/// <summary>
 	/// Button with a fixed 33 by 33 size.

@@ -7,7 +7,7 @@ using System.Drawing.Design;
 using System.Drawing.Drawing2D; 
 using System.Windows.Forms; 
 
-namespace ca
+namespace ToolStrips
 {
     /// <summary>
     /// Tool strip item for one schema command, drawn with the shared commands-toolbar icon.
@@ -15,7 +15,7 @@ namespace ca
     internal class CommandToolStripItem : ToolStripItem
     {
 	// variables
-	SchemaRecord _plugin;
+	SchemaRecord _command;
 
 	object test;
 	private bool _hovering;
@@ -29,13 +29,13 @@ namespace ca
 	/// <summary>
 	/// Initializes a new instance
 	/// </summary>
-	public CommandToolStripItem(SchemaRecord plugin)
+	public CommandToolStripItem(SchemaRecord command)
         {			
-		_plugin = plugin;
-		ToolTipText = plugin.SchemaName();
+		_command = command;
+		ToolTipText = command.SchemaName();
         }
 
-		public void ApplyEngine( Elvora.FoundationClasses.Diesel.DieselEngine de)
+		public void ApplyEngine( Elvora.FoundationClasses.Diesel.DieselEngine engine)
 		{
         }
 
@@ -59,7 +59,7 @@ namespace ca
 		protected override void OnClick(EventArgs e)
         {
 			base.OnClick(e);
-			CommandLineView.Instance.Execute(_plugin.SchemaName());
+			CommandLineView.Instance.Execute(_command.SchemaName());
 		}
 
 		protected override void OnMouseEnter(EventArgs e)
@@ -78,7 +78,7 @@ namespace ca
 
 		public int IconIndex {get {return 0;} set {}}
 
-        public SchemaRecord Command { get { return _plugin; } }
+        public SchemaRecord Command { get { return _command; } }
 
         void CalculateSize()
         {

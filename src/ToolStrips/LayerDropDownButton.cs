@@ -9,21 +9,21 @@ using Data.Lists;
 using Elvora.Cad.Layer;
 using Elvora.Dwg;
 
-namespace cb
+namespace ToolStrips
 {
     /// <summary>
     /// Tool strip button that holds a list of layers and a drop-down with its own timer and open
     /// state. The drop-down lists the layers of the drawing of the document window the button is
     /// in, checked while shown; a click on one shows or hides it.
     /// </summary>
-    internal class DropDownButton2 : ToolStripButton
+    internal class LayerDropDownButton : ToolStripButton
     {
         private bool _isDropDownOpen;
         private ToolStripDropDown _dropDown;
         private Timer _timer;
         private List<LayerRecord> _layers;
 
-        public DropDownButton2(ListRecord list)
+        public LayerDropDownButton(ListRecord list)
         {
             _layers = list.ListValues().Select(name => new LayerRecord(name, null)).ToList();
             Text = "Layers";

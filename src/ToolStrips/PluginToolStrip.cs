@@ -1,9 +1,6 @@
 using System;
 using System.Linq;
 using System.Windows.Forms; 
-using bz;
-using ca;
-using cb;
 using Data.Documents;
 using Data.Lists;
 using Data.Modules;
@@ -11,7 +8,7 @@ using Data.Schemas;
 using Elvora.UI.Dock;
 using ToolDescriptors;
 
-namespace bx
+namespace ToolStrips
 {
     /// <summary>
     /// Tool strip built from document records for plugin commands; Plugins returns the records
@@ -19,36 +16,36 @@ namespace bx
     /// </summary>
     internal class PluginToolStrip : Elvora.Controls.Common.ToolStripEx
     {	
-        DocumentRecord[] _attributes2Display;
+        DocumentRecord[] _plugins;
         string attributesString;
         bool _drawPockets;
         long _cutFillType;
         bool _showDialog;
 
-	    public PluginToolStrip(string theme, DocumentRecord[] attributes2Display)
+	    public PluginToolStrip(string title, DocumentRecord[] plugins)
 	    {		
-		Reload(theme, attributes2Display);
+		Reload(title, plugins);
 	    }
 
 	/// <summary>
 	/// Shows the records: a button for each record with a command line, and for its sections a
-	/// command item for each schema and a layer drop-down for each list. The theme names the strip.
+	/// command item for each schema and a layer drop-down for each list. The title names the strip.
 	/// </summary>
-	public void Reload(string theme, DocumentRecord[] plugins)
+	public void Reload(string title, DocumentRecord[] plugins)
 	{
-		Text = theme;
-		_attributes2Display = plugins;
+		Text = title;
+		_plugins = plugins;
 		Items.Clear();
 		foreach (DocumentRecord record in plugins)
 		{
 			if (record.DocumentPath() != null)
-				AddPluginItem(new ToolDescriptor(record.DocumentTitle(), record.DocumentPath()), new string[0], theme, Items, record);
+				AddPluginItem(new ToolDescriptor(record.DocumentTitle(), record.DocumentPath()), new string[0], title, Items, record);
 			foreach (ModuleBase section in record.Sections())
 			{
 				if (section is SchemaRecord)
 					Items.Add(new CommandToolStripItem((SchemaRecord)section));
 				else if (section is ListRecord)
-					Items.Add(new DropDownButton2((ListRecord)section));
+					Items.Add(new LayerDropDownButton((ListRecord)section));
 			}
 		}
 	}
@@ -87,7 +84,7 @@ namespace bx
 	{ 
 		// Returns the stored array itself, so a caller that changes its elements changes the
 		// strip's view too.
-		get { return _attributes2Display; }
+		get { return _plugins; }
 	}
 
 	public override string ToString()
