@@ -77,7 +77,7 @@ namespace App.Startup
 				Application.EnableVisualStyles();
 				Application.SetCompatibleTextRenderingDefault(false);
 				Bootstrap.Startup2.EnsureInitialized();
-				UTIViewFactory.System = gv.aig.han();
+				UTIViewFactory.System = DefaultViewFactory.Create();
 				HostApplication.TraceMessage(empty);
 			}
 		}
