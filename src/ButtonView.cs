@@ -25,11 +25,11 @@ class ButtonView : ControlView
     /// <summary>
     /// Change notices are swallowed here rather than passed up to the parent layout.
     /// </summary>
-    public override void NotifyChanged(String n, EventArgs e)
+    public override void NotifyChanged(String name, EventArgs e)
     {
     }
 
-    protected override Color GetBackColor(IUTITheme t)
+    protected override Color GetBackColor(IUTITheme theme)
     {
         return Color.Transparent;
     }
@@ -39,14 +39,14 @@ class ButtonView : ControlView
     /// </summary>
     private class ButtonSurface : Control
     {
-        UTIAbstractButtonController c;
-        IUTITheme t;
+        UTIAbstractButtonController controller;
+        IUTITheme theme;
         Boolean pressed = false;
 
-        public ButtonSurface(UTIAbstractButtonController c, IUTITheme t)
+        public ButtonSurface(UTIAbstractButtonController controller, IUTITheme theme)
         {
-            this.c = c;
-            this.t = t;
+            this.controller = controller;
+            this.theme = theme;
             SetStyle(ControlStyles.SupportsTransparentBackColor, true);
         }
 
@@ -55,27 +55,27 @@ class ButtonView : ControlView
             base.OnMouseDown(e);
 
             // The controller's return value decides whether the change needs a repaint.
-            if (c.FireMouseDown(new UTIPointerEvent(ViewBase.ToPointerType(e.Button))))
+            if (controller.FireMouseDown(new UTIPointerEvent(ViewBase.ToPointerType(e.Button))))
             {
                 this.Invalidate();
-            };
+            }
         }
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
 
-            if (c.FireMouseUp(new UTIPointerEvent(ViewBase.ToPointerType(e.Button))))
+            if (controller.FireMouseUp(new UTIPointerEvent(ViewBase.ToPointerType(e.Button))))
             {
                 this.Invalidate();
-            };
+            }
         }
 
         protected override void OnMouseEnter(EventArgs e)
         {
             base.OnMouseEnter(e);
 
-            if (c.FireMouseEnter())
+            if (controller.FireMouseEnter())
             {
                 this.Invalidate();
             }
@@ -85,10 +85,10 @@ class ButtonView : ControlView
         {
             base.OnMouseLeave(e);
 
-            if (c.FireMouseLeave())
+            if (controller.FireMouseLeave())
             {
                 this.Invalidate();
-            };
+            }
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
@@ -96,7 +96,7 @@ class ButtonView : ControlView
             base.OnMouseMove(e);
 
             // Move events never trigger a repaint, whatever the controller returns.
-            c.FireMouseMove(new UTIPointerEvent(ViewBase.ToPointerType(e.Button)));
+            controller.FireMouseMove(new UTIPointerEvent(ViewBase.ToPointerType(e.Button)));
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -104,16 +104,16 @@ class ButtonView : ControlView
             // The background painted before, with the transparent back colour, is the parent's,
             // so the themed background shows through around the button.
             {
-                RenderContext g = new RenderContext(e.Graphics);
+                RenderContext context = new RenderContext(e.Graphics);
 
                 // The render context is disposed even if the controller's drawing throws.
                 try
                 {
-                    c.FireRender2d(g);
+                    controller.FireRender2d(context);
                 }
                 finally
                 {
-                    g.Dispose();
+                    context.Dispose();
                 }
             }
         }
@@ -121,13 +121,13 @@ class ButtonView : ControlView
         protected override void OnGotFocus(EventArgs e)
         {
             // The controller is told before the base handler raises GotFocus to subscribers.
-            c.GetFocus();
+            controller.GetFocus();
             base.OnGotFocus(e);
         }
 
         protected override void OnLostFocus(EventArgs e)
         {
-            c.LostFocus();
+            controller.LostFocus();
             base.OnLostFocus(e);
         }
     }

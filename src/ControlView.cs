@@ -20,9 +20,9 @@ class ControlView : ViewBase, IDisposable
     /// Takes the rectangle and puts the hosted control there, on the control that owns the view,
     /// in the theme's colours.
     /// </summary>
-    public override void Applay(float х, float у, float ю, float я, Boolean р, Boolean е)
+    public override void Applay(float x, float y, float width, float height, Boolean fillWidth, Boolean fillHeight)
     {
-        base.Applay(х, у, ю, я, р, е);
+        base.Applay(x, y, width, height, fillWidth, fillHeight);
 
         float ox, oy;
         Control owner = FindOwnerControl(out ox, out oy);
@@ -33,17 +33,17 @@ class ControlView : ViewBase, IDisposable
         }
 
         UpdateHosting();
-        SetBoundsCore((int)(ox + х), (int)(oy + у), (int)ю, (int)я);
+        SetBoundsCore((int)(ox + x), (int)(oy + y), (int)width, (int)height);
     }
 
-    protected virtual System.Drawing.Color GetForeColor(IUTITheme ы)
+    protected virtual System.Drawing.Color GetForeColor(IUTITheme theme)
     {
-        return ы.ForegroundColor;
+        return theme.ForegroundColor;
     }
 
-    protected virtual System.Drawing.Color GetBackColor(IUTITheme ы)
+    protected virtual System.Drawing.Color GetBackColor(IUTITheme theme)
     {
-        return ы.BackgroundColor;
+        return theme.BackgroundColor;
     }
 
     /// <summary>

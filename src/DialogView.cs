@@ -60,15 +60,15 @@ class DialogView : ViewLayout, IDisposable
         return form != null;
     }
 
-    public override Control FindOwnerControl(out float ь, out float Ь)
+    public override Control FindOwnerControl(out float offsetX, out float offsetY)
     {
-        ь = 0;
-        Ь = 0;
+        offsetX = 0;
+        offsetY = 0;
 
         return form;
     }
 
-    public override void NotifyChanged(String s, EventArgs е)
+    public override void NotifyChanged(String name, EventArgs e)
     {
         if (form != null)
         {
@@ -150,7 +150,7 @@ class DialogView : ViewLayout, IDisposable
         private const int HTCLIENT = 1;
         private const int HTCAPTION = 2;
         private const int HTSYSMENU = 3;
-        DialogView h;
+        DialogView dialog;
         ViewPainter painter;
         /// <summary>
         /// The most recent window position, updated on every move.
@@ -158,15 +158,15 @@ class DialogView : ViewLayout, IDisposable
         Point? lastLocation;
         int captionHeight;
 
-        public DialogForm(DialogView h)
+        public DialogForm(DialogView dialog)
         {
-            this.h = h;
-            this.painter = new ViewPainter(this, h);
+            this.dialog = dialog;
+            this.painter = new ViewPainter(this, dialog);
             this.FormBorderStyle = FormBorderStyle.None;
-            this.Text = h.title;
-            this.BackColor = h.Theme.BackgroundColor;
-            this.ForeColor = h.Theme.ForegroundColor;
-            this.Font = h.Theme.Font.ToFont();
+            this.Text = dialog.title;
+            this.BackColor = dialog.Theme.BackgroundColor;
+            this.ForeColor = dialog.Theme.ForegroundColor;
+            this.Font = dialog.Theme.Font.ToFont();
             this.UpdateCaptionHeight();
         }
 
@@ -194,7 +194,7 @@ class DialogView : ViewLayout, IDisposable
 
             // The dialog is sized to the client area only once the window is shown, since sizes
             // are final by then.
-            h.Applay(0, 0, ClientSize.Width, ClientSize.Height, false, false);
+            dialog.Applay(0, 0, ClientSize.Width, ClientSize.Height, false, false);
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -216,8 +216,8 @@ class DialogView : ViewLayout, IDisposable
         {
             if (keyData == Keys.Enter || keyData == Keys.Escape)
             {
-                h.SetResult(keyData == Keys.Enter ? Elvora.UTI.DialogResult.OK : Elvora.UTI.DialogResult.Cancel);
-                h.CloseDialog();
+                dialog.SetResult(keyData == Keys.Enter ? Elvora.UTI.DialogResult.OK : Elvora.UTI.DialogResult.Cancel);
+                dialog.CloseDialog();
                 return true;
             }
 
@@ -228,7 +228,7 @@ class DialogView : ViewLayout, IDisposable
         {
             get
             {
-                return h.Controller as UTIDialogController;
+                return dialog.Controller as UTIDialogController;
             }
         }
 
@@ -262,7 +262,7 @@ class DialogView : ViewLayout, IDisposable
                 if (DialogController.FireMouseMove(new UTIPointerEvent(UTIPointerType.Primary)))
                 {
                     Invalidate();
-                };
+                }
             }
 
             painter.HandleMouseMove(e);
@@ -275,7 +275,7 @@ class DialogView : ViewLayout, IDisposable
                 if (DialogController.FireMouseDown(new UTIPointerEvent(UTIPointerType.Primary)))
                 {
                     Invalidate();
-                };
+                }
             }
 
             painter.HandleMouseDown(e);
@@ -288,7 +288,7 @@ class DialogView : ViewLayout, IDisposable
                 if (DialogController.FireMouseUp(new UTIPointerEvent(UTIPointerType.Primary)))
                 {
                     Invalidate();
-                };
+                }
             }
 
             painter.HandleMouseUp(e);
@@ -334,7 +334,7 @@ class DialogView : ViewLayout, IDisposable
         private void UpdateCaptionHeight()
         {
             // Without a theme the caption height is 0, so the window cannot be dragged.
-            captionHeight = h.Theme != null ? (int)h.Theme.GridSize : 0;
+            captionHeight = dialog.Theme != null ? (int)dialog.Theme.GridSize : 0;
         }
     }
 }

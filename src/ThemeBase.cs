@@ -68,7 +68,7 @@ abstract class ThemeBase : IUTITheme
             if (font == null)
             {
                 font = this.CreateFont();
-            };
+            }
 
             return font;
         }
@@ -79,24 +79,24 @@ abstract class ThemeBase : IUTITheme
     /// </summary>
     protected virtual ThemeFont CreateFont()
     {
-        ThemeFont e = new ThemeFont();
+        ThemeFont themeFont = new ThemeFont();
 
-        e.Family = UTIFontFamily.Sylfaen;
-        e.Size = new UTIDimension(18, UTIDimensionUnit.Pixel);
+        themeFont.Family = UTIFontFamily.Sylfaen;
+        themeFont.Size = new UTIDimension(18, UTIDimensionUnit.Pixel);
 
-        return e;
+        return themeFont;
     }
 
-    public static SizeF GetMinimumSize(Control с)
+    public static SizeF GetMinimumSize(Control control)
     {
         // The minimum height is the control's height less 35 pixels, e.g. 400 high gives 365.
-        return new SizeF(с.Width, с.Height - 35);
+        return new SizeF(control.Width, control.Height - 35);
     }
 
-    public static SizeF GetPreferredSize(Control е)
+    public static SizeF GetPreferredSize(Control control)
     {
         // The preferred height is the control's height less 70 pixels, e.g. 400 high gives 330.
-        return new SizeF(е.Width, е.Height - 70);
+        return new SizeF(control.Width, control.Height - 70);
     }
 
 }

@@ -99,11 +99,11 @@ class ViewBase : IUTIView
     /// <summary>
     /// Change notices bubble up to the owning layout; a view with no layout drops them.
     /// </summary>
-    public virtual void NotifyChanged(String s, EventArgs е)
+    public virtual void NotifyChanged(String name, EventArgs e)
     {
         if (layout != null)
         {
-            layout.NotifyChanged(s, е);
+            layout.NotifyChanged(name, e);
         }
     }
 
@@ -166,15 +166,15 @@ class ViewBase : IUTIView
     /// The control that hosts this view, asked of the layout chain up to the root, with the
     /// view's offset in it.
     /// </summary>
-    public virtual Control FindOwnerControl(out float ь, out float Ь)
+    public virtual Control FindOwnerControl(out float offsetX, out float offsetY)
     {
         if (layout != null)
         {
-            return layout.FindOwnerControl(out ь, out Ь);
+            return layout.FindOwnerControl(out offsetX, out offsetY);
         }
 
-        ь = 0;
-        Ь = 0;
+        offsetX = 0;
+        offsetY = 0;
 
         return null;
     }
@@ -182,9 +182,9 @@ class ViewBase : IUTIView
     /// <summary>
     /// Only the layout link is set; adding to the child list is up to ViewLayout.Add.
     /// </summary>
-    public void AttachLayout(ViewLayout Е)
+    public void AttachLayout(ViewLayout layout)
     {
-        layout = Е;
+        this.layout = layout;
     }
 
     public void DetachLayout()
@@ -192,43 +192,43 @@ class ViewBase : IUTIView
         layout = null;
     }
 
-    public virtual void Render2d(RenderContext Й)
+    public virtual void Render2d(RenderContext context)
     {
     }
 
-    public virtual void OnPointerMove(UTIPointerEvent Й)
+    public virtual void OnPointerMove(UTIPointerEvent e)
     {
     }
 
-    public virtual void OnPointerDown(UTIPointerEvent Й)
+    public virtual void OnPointerDown(UTIPointerEvent e)
     {
     }
 
-    public virtual void OnPointerUp(UTIPointerEvent Й)
+    public virtual void OnPointerUp(UTIPointerEvent e)
     {
     }
 
-    public virtual void OnPointerClick(UTIPointerEvent Й)
+    public virtual void OnPointerClick(UTIPointerEvent e)
     {
     }
 
-    public virtual void OnPointerLongClick(UTIPointerEvent Й)
+    public virtual void OnPointerLongClick(UTIPointerEvent e)
     {
     }
 
-    public virtual void OnPointerDoubleClick(UTIPointerEvent Й)
+    public virtual void OnPointerDoubleClick(UTIPointerEvent e)
     {
     }
 
-    public virtual void OnPointerEnter(UTIPointerEvent Й)
+    public virtual void OnPointerEnter(UTIPointerEvent e)
     {
     }
 
-    public virtual void OnPointerLeave(UTIPointerEvent Й)
+    public virtual void OnPointerLeave(UTIPointerEvent e)
     {
     }
 
-    public virtual void OnPointerHover(UTIPointerEvent Й)
+    public virtual void OnPointerHover(UTIPointerEvent e)
     {
     }
 
@@ -244,9 +244,9 @@ class ViewBase : IUTIView
     /// Left maps to Primary, Middle to Secondary, Right to Tertiary; any other button or
     /// combination gives Arbitrary.
     /// </summary>
-    public static UTIPointerType ToPointerType(MouseButtons д)
+    public static UTIPointerType ToPointerType(MouseButtons buttons)
     {
-        switch (д)
+        switch (buttons)
         {
             case MouseButtons.Left:
                 return UTIPointerType.Primary;

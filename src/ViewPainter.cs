@@ -11,77 +11,70 @@ using Control = System.Windows.Forms.Control;
 /// </summary>
 class ViewPainter
 {
-    Control c;
-    ViewBase v;
-    Int64 blocked = 0;
+    Control host;
+    ViewBase root;
+    long paintMilliseconds = 0;
     /// <summary>
     /// The view under the pointer from the last move, or null.
     /// </summary>
-    ViewBase o;
+    ViewBase hovered;
 
-    public ViewPainter(Control c, ViewBase v)
+    public ViewPainter(Control host, ViewBase root)
     {
-        this.c = c;
-        this.v = v;
+        this.host = host;
+        this.root = root;
     }
 
     public void PaintView(PaintEventArgs e)
     {
-        RenderContext g = new RenderContext(e.Graphics);
+        RenderContext context = new RenderContext(e.Graphics);
 
         try
         {
-            ViewBase s;
-
-            s = v;
-
             // Only a layout root is drawn; any other root view leaves the control unpainted.
-            if (s is ViewLayout)
+            if (root is ViewLayout)
             {
-                ViewLayout l = (ViewLayout)s;
-                List<ViewBase> children = l.GetChildren();
-                Stopwatch stw;
+                List<ViewBase> children = ((ViewLayout)root).GetChildren();
+                Stopwatch stopwatch = new Stopwatch();
 
-                stw = new Stopwatch();
-
-                stw.Start();
+                stopwatch.Start();
 
                 // The views may move the origin; the painter's own, such as the offset of a
                 // transparent child painting its parent, comes back afterwards.
                 System.Drawing.Drawing2D.GraphicsState state = e.Graphics.Save();
 
-                e.Graphics.Clear(c.BackColor);
+                e.Graphics.Clear(host.BackColor);
 
                 // Visible children are drawn in list order, like ViewLayout.Render2d.
                 foreach (ViewBase view in children)
                 {
                     // The hovered view is skipped here so it can be drawn last, on top of its
                     // siblings.
-                    if (view != null && view.Visible && !Object.ReferenceEquals(view, o))
+                    if (view != null && view.Visible && !Object.ReferenceEquals(view, hovered))
                     {
-                        view.Render2d(g);
+                        view.Render2d(context);
                     }
                 }
 
-                if (o != null)
+                if (hovered != null)
                 {
-                    o.Render2d(g);
+                    hovered.Render2d(context);
                 }
 
                 e.Graphics.Restore(state);
                 // Holds the elapsed paint time in milliseconds.
-                blocked = stw.ElapsedMilliseconds;
+                paintMilliseconds = stopwatch.ElapsedMilliseconds;
             }
         }
         finally
         {
-            g.Dispose();
+            context.Dispose();
         }
     }
 
     private void Redraw()
     {
-        c.Invalidate();
+        host.Invalidate();
     }
 
     public void OnHostResized(EventArgs e)
@@ -91,71 +84,69 @@ class ViewPainter
 
     public void HandleMouseMove(MouseEventArgs e)
     {
-        ViewBase s;
-
-        s = v.HitTest(e.X, e.Y);
+        ViewBase hit = root.HitTest(e.X, e.Y);
 
         UTIPointerEvent evt = new UTIPointerEvent(ViewBase.ToPointerType(e.Button));
 
         // The same view under the pointer gets a move; a different one causes leave on the old
         // view and then enter on the new.
-        if (Object.ReferenceEquals(o, s))
+        if (Object.ReferenceEquals(hovered, hit))
         {
-            if (o != null)
+            if (hovered != null)
             {
-                o.OnPointerMove(evt);
-            };
+                hovered.OnPointerMove(evt);
+            }
         }
         else
         {
-            if (o != null)
+            if (hovered != null)
             {
-                o.OnPointerLeave(evt);
-            };
+                hovered.OnPointerLeave(evt);
+            }
 
-            if (s != null)
+            if (hit != null)
             {
-                s.OnPointerEnter(evt);
-            };
+                hit.OnPointerEnter(evt);
+            }
 
             // Updated after the callbacks, so leave always goes to the previous view.
-            o = s;
+            hovered = hit;
         }
     }
 
     public void HandleMouseDown(MouseEventArgs e)
     {
-        ViewBase s = v.HitTest(e.X, e.Y);
+        ViewBase hit = root.HitTest(e.X, e.Y);
 
         UTIPointerEvent evt = new UTIPointerEvent(ViewBase.ToPointerType(e.Button));
 
-        if (s != null)
+        if (hit != null)
         {
-            s.OnPointerDown(evt);
-        };
+            hit.OnPointerDown(evt);
+        }
     }
 
     public void HandleMouseUp(MouseEventArgs e)
     {
-        ViewBase s = v.HitTest(e.X, e.Y);
+        ViewBase hit = root.HitTest(e.X, e.Y);
 
         UTIPointerEvent evt = new UTIPointerEvent(ViewBase.ToPointerType(e.Button));
 
-        if (s != null)
+        if (hit != null)
         {
-            s.OnPointerUp(evt);
-        };
+            hit.OnPointerUp(evt);
+        }
     }
 
     public void HandleMouseClick(MouseEventArgs e)
     {
-        ViewBase s = v.HitTest(e.X, e.Y);
+        ViewBase hit = root.HitTest(e.X, e.Y);
 
         UTIPointerEvent evt = new UTIPointerEvent(ViewBase.ToPointerType(e.Button));
 
-        if (s != null)
+        if (hit != null)
         {
-            s.OnPointerClick(evt);
+            hit.OnPointerClick(evt);
         }
     }
 }
