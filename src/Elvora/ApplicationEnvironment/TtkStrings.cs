@@ -16,7 +16,7 @@ namespace Elvora.ApplicationEnvironment
         public static readonly string UpdateLbMsg = "A new version of the program is available.";
         public static readonly string UpdateLbAvaible = "Available version: {0}";
         public static readonly string UpdateLbCurrent = "Current version: {0}";
-        public static readonly string wz = "A toolbar cannot be written as an item.";
+        public static readonly string ToolbarNotWritableAsItem = "A toolbar cannot be written as an item.";
         public static readonly string EmptyToProcceed = "Drag the command onto a toolbar to add it.";
         public static readonly string EditorName = "Editor";
     }

@@ -138,7 +138,7 @@ namespace Elvora.Robur.Controls
                         case ToolbarData.Toolbar:
                             {
                                 // A Toolbar item cannot be saved. Writing a root toolbar throws.
-                                throw new InvalidOperationException(TtkStrings.wz);
+                                throw new InvalidOperationException(TtkStrings.ToolbarNotWritableAsItem);
                             }
                         case ToolbarData.Command:
                             {
