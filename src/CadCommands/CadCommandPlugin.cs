@@ -535,12 +535,12 @@ namespace CadCommands
 				}
 
 				if (jd is int)
-					Application.Environment.ActiveShell.PluginFactory.CreateRibbon.Execute(((int)jd).ToString());
+					Application.Environment.ActiveShell.PluginFactory.RibbonCommands.Execute(((int)jd).ToString());
 
 				return;
 			}
 			if (a is int)
-				Application.Environment.ActiveShell.PluginFactory.CreateRibbon.Execute(((int)a).ToString());
+				Application.Environment.ActiveShell.PluginFactory.RibbonCommands.Execute(((int)a).ToString());
 		}
 
 		static bool IsHidden(Type a)

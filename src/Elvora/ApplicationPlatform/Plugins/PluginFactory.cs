@@ -30,7 +30,7 @@ namespace Elvora.ApplicationPlatform.Plugins
             get { return companies; }
         }
 
-        public RibbonCommands CreateRibbon
+        public RibbonCommands RibbonCommands
         {
             get { return ribbon; }
         }
