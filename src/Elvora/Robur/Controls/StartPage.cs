@@ -8,7 +8,6 @@ namespace Elvora.Robur.Controls
     using System.Diagnostics;
     using System.Drawing;
     using System.Drawing.Drawing2D;
-    using System.Runtime.CompilerServices;
     using System.Security.Cryptography;
     using System.Threading;
     using System.Windows.Forms;
@@ -156,13 +155,11 @@ namespace Elvora.Robur.Controls
         private const string SettingsFolder = "Settings";
         private const int HeaderHeight = 64;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Image GetFileSmallIcon(string path)
         {
             return ResourceLoader.CreateImage(16, System.IO.Path.GetExtension(path));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public StartPage()
         {
             InitializeComponent();
@@ -184,7 +181,6 @@ namespace Elvora.Robur.Controls
             RefreshList(true);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void CopyResourceFolder(URI src, URI dst)
         {
             if ((dst.LocalPath + System.IO.Path.DirectorySeparatorChar).StartsWith(src.LocalPath.TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar))
@@ -192,7 +188,6 @@ namespace Elvora.Robur.Controls
             _CopyResourceFolder(src, dst);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void _CopyResourceFolder(URI src, URI dst)
         {
             System.IO.Directory.CreateDirectory(dst.LocalPath);
@@ -205,7 +200,6 @@ namespace Elvora.Robur.Controls
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void FetchSignatures(URI root, URI uri, Dictionary<string, string> signatures)
         {
             // The project file and the signatures themselves are each side's own and are not compared.
@@ -223,7 +217,6 @@ namespace Elvora.Robur.Controls
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void CopySemantic(URI oldProj, URI newProj)
         {
             RoburProjectModel model = RoburProjectModel.Load(oldProj);
@@ -234,12 +227,10 @@ namespace Elvora.Robur.Controls
                 System.IO.File.Delete(copied);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void BtnContinue_Click(object sender, EventArgs e)
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void BtnEnter_Click(object sender, EventArgs e)
         {
             URI address = DBURI.DataSources.FirstOrDefault();
@@ -257,7 +248,6 @@ namespace Elvora.Robur.Controls
             });
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void RefreshUserInfo()
         {
             lHello.Text = m_Login == null ? "Welcome" : "Welcome, " + m_Login;
@@ -267,7 +257,6 @@ namespace Elvora.Robur.Controls
             PerformLayout();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LvDrives_DoubleClick(object sender, EventArgs e)
         {
             if (lvDrives.SelectedItems.Count == 0)
@@ -277,7 +266,6 @@ namespace Elvora.Robur.Controls
             RefreshProjectsList(true);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void RefreshDefaultDrive()
         {
             System.IO.Directory.CreateDirectory(KnownFolderAPI.FolderProjects);
@@ -285,7 +273,6 @@ namespace Elvora.Robur.Controls
             m_SelectedPath.Add(ProjectsDrive);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LvProjects_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
         {
             if (e.KeyCode == Keys.Enter)
@@ -296,20 +283,17 @@ namespace Elvora.Robur.Controls
                 RefreshList(true);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnResentProjects_Modified(object sender, EventArgs e)
         {
             RecreateProjectsLinks();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnPaint(PaintEventArgs e)
         {
             e.Graphics.DrawImageUnscaled(GroundImage, 0, 0);
             base.OnPaint(e);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void CreateProjectsLinks()
         {
             m_ProjectsLinks = new List<ProjectLink>();
@@ -324,7 +308,6 @@ namespace Elvora.Robur.Controls
             PerformLayout();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void RecreateProjectsLinks()
         {
             foreach (ProjectLink link in m_ProjectsLinks)
@@ -333,7 +316,6 @@ namespace Elvora.Robur.Controls
             m_Recreated = true;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LoadIcons()
         {
             foreach (string key in new[] { "drive", "folder", "project", "old" })
@@ -343,7 +325,6 @@ namespace Elvora.Robur.Controls
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnLayout(LayoutEventArgs e)
         {
             base.OnLayout(e);
@@ -371,20 +352,17 @@ namespace Elvora.Robur.Controls
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void lnkOpenProject_Click(object sender, EventArgs e)
         {
             AppCommon.OpenProject();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void lnkCreateProject_Click(object sender, EventArgs e)
         {
             CreateNewRoburProject.Execute();
             RefreshList(true);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnCreateFolder_Click(object sender, EventArgs e)
         {
             string name = Properties.Resources.sNewFolder;
@@ -392,13 +370,11 @@ namespace Elvora.Robur.Controls
                 Perform(() => CreateFolder(CurrentFolder, name));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void scroll_Scroll(object sender, ScrollEventArgs e)
         {
             rss.Offset = e.NewValue;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnMouseWheel(MouseEventArgs e)
         {
             base.OnMouseWheel(e);
@@ -409,7 +385,6 @@ namespace Elvora.Robur.Controls
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnVisibleChanged(EventArgs e)
         {
             base.OnVisibleChanged(e);
@@ -423,12 +398,10 @@ namespace Elvora.Robur.Controls
         /// </summary>
         public Color HeaderStartGradient
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return m_HeaderStartGradient;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 m_HeaderStartGradient = value;
@@ -438,12 +411,10 @@ namespace Elvora.Robur.Controls
 
         public Color HeaderEndGradient
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return m_HeaderEndGradient;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 m_HeaderEndGradient = value;
@@ -453,12 +424,10 @@ namespace Elvora.Robur.Controls
 
         public Color FontColor
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return m_FontColor;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 m_FontColor = value;
@@ -468,12 +437,10 @@ namespace Elvora.Robur.Controls
 
         public Color StartGradient
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return m_StartGradient;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 m_StartGradient = value;
@@ -483,12 +450,10 @@ namespace Elvora.Robur.Controls
 
         public Color EndGradient
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return m_EndGradient;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 m_EndGradient = value;
@@ -498,7 +463,6 @@ namespace Elvora.Robur.Controls
 
         private Bitmap GroundImage
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 // The header is a gradient from left to right, the ground below it one from top to bottom.
@@ -522,7 +486,6 @@ namespace Elvora.Robur.Controls
 
         public Control Main
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return gpMain;
@@ -535,12 +498,10 @@ namespace Elvora.Robur.Controls
         /// </summary>
         private SortDirection SortOrder
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return m_SortOrder;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 m_SortOrder = value;
@@ -551,7 +512,6 @@ namespace Elvora.Robur.Controls
         /// Comparison for sorting: a negative result puts a first, a positive result puts b first,
         /// and 0 leaves them as equals.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private int CompareStrings(string a, string b)
         {
             return string.Compare(a, b, StringComparison.CurrentCultureIgnoreCase);
@@ -561,7 +521,6 @@ namespace Elvora.Robur.Controls
         /// Ordering of two project rows. It follows the same sign rule as CompareStrings, so it can
         /// be passed to List.Sort.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private int CompareProjects(ProjectEntry a, ProjectEntry b)
         {
             int result = m_SortColumn == 1 ? CompareStrings(a.Description, b.Description)
@@ -705,7 +664,6 @@ namespace Elvora.Robur.Controls
         /// <summary>
         /// The flag says whether the lists should be read again rather than just redrawn.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void RefreshList(bool refresh)
         {
             if (refresh)
@@ -715,7 +673,6 @@ namespace Elvora.Robur.Controls
             RefreshProjectsList(refresh);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void RefreshDrivesList()
         {
             lvDrives.Items.Clear();
@@ -723,7 +680,6 @@ namespace Elvora.Robur.Controls
                 lvDrives.Items.Add(new ListViewItem(drive.Title, "drive") { Tag = drive });
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void RefreshProjectsList(bool refresh)
         {
             if (refresh)
@@ -758,7 +714,6 @@ namespace Elvora.Robur.Controls
             lvProjects_SelectedIndexChanged(lvProjects, EventArgs.Empty);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void lvProjects_DoubleClick(object sender, EventArgs e)
         {
             ProjectEntry entry = SelectedEntry;
@@ -773,7 +728,6 @@ namespace Elvora.Robur.Controls
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ConvertProject(URI puri)
         {
             Perform(delegate
@@ -784,7 +738,6 @@ namespace Elvora.Robur.Controls
             });
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void lvProjects_ColumnClick(object sender, ColumnClickEventArgs e)
         {
             SortOrder = e.Column == m_SortColumn && SortOrder == SortDirection.Ascending ? SortDirection.Descending : SortDirection.Ascending;
@@ -792,13 +745,11 @@ namespace Elvora.Robur.Controls
             RefreshProjectsList(false);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnOpenProject_Click(object sender, EventArgs e)
         {
             lvProjects_DoubleClick(sender, e);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void lvProjects_MouseClick(object sender, MouseEventArgs e)
         {
             // The menu offers what fits the row: a project's actions, or a folder's.
@@ -828,20 +779,17 @@ namespace Elvora.Robur.Controls
             contextMenuStrip1.Show(lvProjects, e.Location);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void MiOpenReadOnly_Click(object sender, EventArgs e)
         {
             AppCommon.OpenProject(SelectedEntry.Uri, true);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ShowProperties(object sender, EventArgs e)
         {
             ProjectProperties.Execute(SelectedEntry.Uri);
             RefreshProjectsList(true);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void CloneProject(object sender, EventArgs e)
         {
             ProjectEntry entry = SelectedEntry;
@@ -859,13 +807,11 @@ namespace Elvora.Robur.Controls
             });
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SendMaster(object sender, EventArgs e)
         {
             SendChanges(true);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SendWorking(object sender, EventArgs e)
         {
             SendChanges(false);
@@ -874,7 +820,6 @@ namespace Elvora.Robur.Controls
         /// <summary>
         /// Copies settings from ouri to nuri. touri is the other location in the fallback.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void CopySettingsWithFallback(URI ouri, URI nuri, URI touri)
         {
             // The settings go with the project unless the new one has its own already; a project
@@ -888,7 +833,6 @@ namespace Elvora.Robur.Controls
                 CopyResourceFolder(source, settings);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SendProject(object sender, EventArgs e)
         {
             ProjectEntry entry = SelectedEntry;
@@ -907,19 +851,16 @@ namespace Elvora.Robur.Controls
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void DeleteProject(object sender, EventArgs e)
         {
             Delete(Properties.Resources.sQuestionRemoveProject);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void DeleteFolder(object sender, EventArgs e)
         {
             Delete(Properties.Resources.sQuestionRemoveFolder);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ExploreProject(object sender, EventArgs e)
         {
             // The system's file browser shows the folder; where there is none, its path is told.
@@ -931,19 +872,16 @@ namespace Elvora.Robur.Controls
                 Process.Start(browser, "\"" + path + "\"");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnSettings_Click(object sender, EventArgs e)
         {
             ((Shell.MainFormHost)FindForm()).ShowSettings();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnExit_Click(object sender, EventArgs e)
         {
             FindForm().Close();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void tbUp_Click(object sender, EventArgs e)
         {
             if (m_SelectedPath.Count > 1)
@@ -953,26 +891,22 @@ namespace Elvora.Robur.Controls
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void lvProjects_SelectedIndexChanged(object sender, EventArgs e)
         {
             btnOpenProject.Enabled = SelectedEntry != null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void lnkEnter_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             BtnEnter_Click(sender, e);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void tbExit_Click(object sender, EventArgs e)
         {
             m_Login = null;
             RefreshUserInfo();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
             if (disposing)
@@ -987,7 +921,6 @@ namespace Elvora.Robur.Controls
             base.Dispose(disposing);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
             components = new Container();
@@ -1064,7 +997,6 @@ namespace Elvora.Robur.Controls
         /// Runs once per application domain, before the first StartPage is created or any of its
         /// static members is used.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static StartPage()
         {
             SyncRoot = new object();
@@ -1091,7 +1023,6 @@ namespace Elvora.Robur.Controls
             /// <summary>Whether the mouse is over the link.</summary>
             private bool m_IsHot;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public ProjectLink(URI uri)
             {
                 m_Uri = uri;
@@ -1102,80 +1033,68 @@ namespace Elvora.Robur.Controls
                 BackColor = Color.Transparent;
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public URI GetProjectUri()
             {
                 return m_Uri;
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public bool GetIsSelected()
             {
                 return m_IsSelected;
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void SetIsSelected(bool value)
             {
                 m_IsSelected = value;
                 Invalidate();
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public string GetCaption()
             {
                 return m_Uri.Name;
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public Image GetIcon()
             {
                 return m_Icon;
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void SetIcon(Image value)
             {
                 m_Icon = value;
                 Invalidate();
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnLayout(LayoutEventArgs e)
             {
                 base.OnLayout(e);
                 Height = Math.Max(Height, Font.Height + 4);
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnClick(EventArgs e)
             {
                 Focus();
                 base.OnClick(e);
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnGotFocus(EventArgs e)
             {
                 base.OnGotFocus(e);
                 SetIsSelected(true);
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnLostFocus(EventArgs e)
             {
                 base.OnLostFocus(e);
                 SetIsSelected(false);
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnMouseDown(MouseEventArgs e)
             {
                 base.OnMouseDown(e);
                 SetIsSelected(true);
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnPaint(PaintEventArgs e)
             {
                 // The link's own icon, or the shared one of its state, then its caption, underlined under the mouse.
@@ -1187,7 +1106,6 @@ namespace Elvora.Robur.Controls
                     TextRenderer.DrawText(e.Graphics, Text, font, new Rectangle(20, 0, Width - 20, Height), m_IsSelected ? SystemColors.HighlightText : SystemColors.HotTrack, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnMouseEnter(EventArgs e)
             {
                 base.OnMouseEnter(e);
@@ -1195,7 +1113,6 @@ namespace Elvora.Robur.Controls
                 Invalidate();
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnMouseLeave(EventArgs e)
             {
                 base.OnMouseLeave(e);
@@ -1203,14 +1120,12 @@ namespace Elvora.Robur.Controls
                 Invalidate();
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnMouseMove(MouseEventArgs e)
             {
                 base.OnMouseMove(e);
                 m_IsHot = ClientRectangle.Contains(e.Location);
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             static ProjectLink()
             {
                 // Both shared images are loaded at size 16 through the resource loader. The string
