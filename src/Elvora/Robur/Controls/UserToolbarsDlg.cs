@@ -219,14 +219,14 @@ namespace Elvora.Robur.Controls
                 foreach (var command in group.Commands)
                 {
                     var groupIndex = PlatformApp.Instance.MenuBar().CommandGroups.IndexOf(command.Group);
-                    var nmc = new ToolbarInfo()
+                    var info = new ToolbarInfo()
                     {
                         UiName = command.UIName,
                         NormalImage = command.NormalImage != null ? new Bitmap(command.NormalImage, new Size(command.NormalImage.Width, command.NormalImage.Height)) : null,
                         GroupId = groupIndex,
                     };
-                    ListViewItem itm = new ListViewItem(nmc.UiName);
-                    itm.Tag = nmc;
+                    ListViewItem itm = new ListViewItem(info.UiName);
+                    itm.Tag = info;
                     itm.ToolTipText = TtkStrings.EmptyToProcceed;
                     if (command.NormalImage != null)
                     {
@@ -235,7 +235,7 @@ namespace Elvora.Robur.Controls
                         // holds three stock images at 0 to 2.
                         itm.ImageKey = groupIndex.ToString();
                         if (!imageListTrg.Images.ContainsKey(groupIndex.ToString()))
-                            imageListTrg.Images.Add(groupIndex.ToString(), nmc.NormalImage);
+                            imageListTrg.Images.Add(groupIndex.ToString(), info.NormalImage);
                     }
 
                     lvAll.Items.Add(itm);
@@ -253,8 +253,8 @@ namespace Elvora.Robur.Controls
             string toolbarName = AppCommon.ToolbarPath;
             string toolName = Path.GetFileName(toolbarName);
             AppCommon.IsEditorToolbar = false;
-            var ptrn = string.Format("*.{0}", AppCommon.ToolbarExtension);
-            string[] files = Directory.GetFiles(AppCommon.ToolbarFolder, ptrn);
+            var pattern = string.Format("*.{0}", AppCommon.ToolbarExtension);
+            string[] files = Directory.GetFiles(AppCommon.ToolbarFolder, pattern);
             Array.Sort(files);
             // If no path is stored and no files exist, the default toolbar name is used. Nothing
             // is loaded, because the empty path does not exist.
@@ -309,27 +309,27 @@ namespace Elvora.Robur.Controls
                 foreach (var command in group.Commands)
                 {
                     var groupIndex = PlatformApp.Instance.MenuBar().CommandGroups.IndexOf(command.Group);
-                    var nmc = new ToolbarInfo()
+                    var info = new ToolbarInfo()
                     {
                         UiName = command.UIName,
                         NormalImage = command.NormalImage != null ? new Bitmap(command.NormalImage, new Size(command.NormalImage.Width, command.NormalImage.Height)) : null,
                         GroupId = groupIndex,
                     };
-                    if (StringMatch(nmc.UiName, pattern))
+                    if (StringMatch(info.UiName, pattern))
                     {
-                        ListViewItem itm = new ListViewItem(nmc.UiName);
-                        itm.Tag = nmc;
+                        ListViewItem itm = new ListViewItem(info.UiName);
+                        itm.Tag = info;
                         itm.ToolTipText = TtkStrings.EmptyToProcceed;
                         if (command.NormalImage != null)
                         {
                             itm.ImageKey = groupIndex.ToString();
                             if (!imageListTrg.Images.ContainsKey(groupIndex.ToString()))
-                                imageListTrg.Images.Add(groupIndex.ToString(), nmc.NormalImage);
+                                imageListTrg.Images.Add(groupIndex.ToString(), info.NormalImage);
                         }
                         lvAll.Items.Add(itm);
                     }
-                    else if (nmc.NormalImage != null)
-                        nmc.NormalImage.Dispose();
+                    else if (info.NormalImage != null)
+                        info.NormalImage.Dispose();
                 }
             lvAll.Sorting = SortOrder.Ascending;
             lvAll.Sort();
@@ -361,9 +361,9 @@ namespace Elvora.Robur.Controls
                         // across all groups wins.
                         MenuCommand command = null;
                         var commandFound = false;
-                        foreach (var cmdgr in PlatformApp.Instance.MenuBar().CommandGroups)
+                        foreach (var group in PlatformApp.Instance.MenuBar().CommandGroups)
                         {
-                            foreach (var cmd in cmdgr.Commands)
+                            foreach (var cmd in group.Commands)
                                 if (cmd.UIName == item.Title)
                                 {
                                     command = cmd;
@@ -477,7 +477,7 @@ namespace Elvora.Robur.Controls
         /// <summary>
         /// Remove is offered only with a node selected.
         /// </summary>
-        private void contextMenuStrip1_Opening(object sender, CancelEventArgs e)
+        private void contextMenuStrip2_Opening(object sender, CancelEventArgs e)
         {
             tsmRemove.Enabled = tvToolbar.SelectedNode != null;
         }
@@ -656,9 +656,9 @@ namespace Elvora.Robur.Controls
             
             if (filter.Contains('*'))
             {
-                var pl = filter.Split('*');
-                var pat = "***" + pl[0] + "*" + pl[1];
-                FilterListView(pat);
+                var parts = filter.Split('*');
+                var pattern = "***" + parts[0] + "*" + parts[1];
+                FilterListView(pattern);
             }
             else
                 if (String.IsNullOrEmpty(filter))
@@ -797,7 +797,7 @@ namespace Elvora.Robur.Controls
             this.tsmAddFolder,
             this.tsmRemove});
             this.contextMenuStrip2.Name = "contextMenuStrip2";
-            this.contextMenuStrip2.Opening += new System.ComponentModel.CancelEventHandler(this.contextMenuStrip1_Opening);
+            this.contextMenuStrip2.Opening += new System.ComponentModel.CancelEventHandler(this.contextMenuStrip2_Opening);
             // 
             // tsmAddFolder
             // 
