@@ -71,7 +71,7 @@ namespace Elvora.Robur.Controls
             /// Views register here through WeakReference, so the listener does not keep a closed
             /// view alive.
             /// </summary>
-            internal List<WeakReference> listeners = new List<WeakReference>();
+            internal List<WeakReference> registeredViews = new List<WeakReference>();
 
 
             private TaskLogListener()
@@ -84,7 +84,7 @@ namespace Elvora.Robur.Controls
             /// </summary>
             public void Reset()
             {
-                listeners.Clear();
+                registeredViews.Clear();
             }
 
             /// <summary>
@@ -117,7 +117,7 @@ namespace Elvora.Robur.Controls
                         m_Records.Add(new TaskRecordItem(record));
                     }
                     m_Version++;
-                    views = listeners.ToArray();
+                    views = registeredViews.ToArray();
                 }
                 foreach (WeakReference reference in views)
                 {
@@ -243,7 +243,7 @@ namespace Elvora.Robur.Controls
 
 
             // Registered weakly so the static listener does not keep this control alive.
-            wrapper.listeners.Add(new WeakReference(this));
+            wrapper.registeredViews.Add(new WeakReference(this));
         }
 
         private void Header_Click(object sender, HeaderControlEventArgs e)
@@ -382,13 +382,13 @@ namespace Elvora.Robur.Controls
 
             m_Header.ForeColor = Color.FromArgb((int)Env.GraphManager.GetColor(palette, 82));
 
-            uint n = Env.GraphManager.GetColor(palette, 51);
-            uint b = Env.GraphManager.GetColor(palette, 50);
+            uint textColor = Env.GraphManager.GetColor(palette, 51);
+            uint backColor = Env.GraphManager.GetColor(palette, 50);
 
-            e.Graphics.FillRectangle(Env.GraphManager.GetSolidBrush(b), Rectangle.FromLTRB(DisplayRectangle.Left, m_Header.Height, DisplayRectangle.Right, DisplayRectangle.Bottom));
+            e.Graphics.FillRectangle(Env.GraphManager.GetSolidBrush(backColor), Rectangle.FromLTRB(DisplayRectangle.Left, m_Header.Height, DisplayRectangle.Right, DisplayRectangle.Bottom));
             Rectangle clip = e.ClipRectangle;
             Font font = Font;
-            Brush lightGray = Env.GraphManager.GetSolidBrush(n);
+            Brush lightGray = Env.GraphManager.GetSolidBrush(textColor);
             int top;
 
             int startY = m_Header.Height;
@@ -523,17 +523,17 @@ namespace Elvora.Robur.Controls
         /// </summary>
         private void UpdateRecordHeight(int index, Graphics g, Font font, bool updateIndexColumn)
         {
-            SizeF s;
-            HeaderColumn cd;
-            List<HeaderColumn> list = new List<HeaderColumn>();
-            List<SizeF> list2 = new List<SizeF>();
-            for (int i = 0; i < m_Header.Columns.Count; ++i, cd = null)
+            SizeF size;
+            HeaderColumn column;
+            List<HeaderColumn> columns = new List<HeaderColumn>();
+            List<SizeF> widths = new List<SizeF>();
+            for (int i = 0; i < m_Header.Columns.Count; ++i, column = null)
             {
-                cd = m_Header.Columns[i];
-                if (cd.AutoResize == HeaderColumn.Mode.Expande)
+                column = m_Header.Columns[i];
+                if (column.AutoResize == HeaderColumn.Mode.Expande)
                 {
-                    list.Add(cd);
-                    list2.Add(new SizeF(0, 0));
+                    columns.Add(column);
+                    widths.Add(new SizeF(0, 0));
                 }
             }
 
@@ -578,21 +578,21 @@ namespace Elvora.Robur.Controls
 
                 if (updateIndexColumn)
                 {
-                    s = g.MeasureString(m_DisplayOrder[j].ToString(), font);
-                    m_Header.Columns[IndexColumn].Width = Math.Max(m_Header.Columns[IndexColumn].Width, (int)s.Width);
+                    size = g.MeasureString(m_DisplayOrder[j].ToString(), font);
+                    m_Header.Columns[IndexColumn].Width = Math.Max(m_Header.Columns[IndexColumn].Width, (int)size.Width);
                 }
 
-                for (int k = 0; k < list.Count; ++k)
+                for (int k = 0; k < columns.Count; ++k)
                 {
-                    cd = list[k];
-                    s = g.MeasureString(cd.Index == DescriptionColumn ? message : source, font);
-                    if (s.Width > list2[k].Width)
-                        list2[k] = s;
+                    column = columns[k];
+                    size = g.MeasureString(column.Index == DescriptionColumn ? message : source, font);
+                    if (size.Width > widths[k].Width)
+                        widths[k] = size;
                 }
             }
 
-            for (int i = 0; i < list.Count; i++)
-                list[i].Width = (int)Math.Ceiling(list2[i].Width);
+            for (int i = 0; i < columns.Count; i++)
+                columns[i].Width = (int)Math.Ceiling(widths[i].Width);
 
             if (updateIndexColumn)
                 m_Header.Columns[IndexColumn].Width = Math.Max(50, m_Header.Columns[IndexColumn].Width);
