@@ -181,38 +181,38 @@ namespace Elvora.Robur.Controls
         {
             private bool m_Checked;
 
-            public LayerNode(TreeNode a)
+            public LayerNode(TreeNode parent)
             {
 
-                for (int i = 0; i < a.Nodes.Count; i++)
+                for (int i = 0; i < parent.Nodes.Count; i++)
                 {
-                    TreeNode b = a.Nodes[i];
+                    TreeNode child = parent.Nodes[i];
 
-                    if (b.Tag is ILayer)
+                    if (child.Tag is ILayer)
                     {
-                        ILayer ib = (ILayer)b.Tag;
+                        ILayer layer = (ILayer)child.Tag;
                         // Only project-category layers get an icon; layers outside the project
                         // category or with IDU content are skipped.
-                        if (!ib.Category.IsProjectCategory || ib.LayerContentDescriptor.IsIDUObjects)
+                        if (!layer.Category.IsProjectCategory || layer.LayerContentDescriptor.IsIDUObjects)
                             continue;
-                        switch (ib.Visibility)
+                        switch (layer.Visibility)
                         {
                             // Hidden and Transparent layers both show image 2; every other mode
                             // shows image 0.
                             case VisibilityMode.Hidden:
-                                b.ImageIndex = 2;
+                                child.ImageIndex = 2;
                                 break;
                             case VisibilityMode.Transparent:
-                                b.ImageIndex = 2;
+                                child.ImageIndex = 2;
                                 break;
                             default:
-                                b.ImageIndex = 0;
+                                child.ImageIndex = 0;
                                 break;
                         }
                     }
                     else
                     {
-                        Add(new LayerNode(b));
+                        Add(new LayerNode(child));
                     }
                 }
             }
