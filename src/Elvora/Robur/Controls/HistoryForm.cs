@@ -86,10 +86,10 @@ namespace Elvora.Robur.Controls
 
               Brush brush = Env.GraphManager.GetSolidBrush(palette, 60);
               Pen pen = Env.GraphManager.GetPen(palette, 25);
-              uint o = Env.GraphManager.GetColor(palette, 60);
+              uint headerColor = Env.GraphManager.GetColor(palette, 60);
 
               e.Graphics.DrawRounded(client.Left, client.Top, client.Width, 21, 4, pen,
-                      Color.FromArgb((int)o));
+                      Color.FromArgb((int)headerColor));
               e.Graphics.DrawLine(pen, client.Left, client.Top + 21, client.Right, client.Top + 21);
 
               // The starting transaction is recomputed only when the manager, its first
