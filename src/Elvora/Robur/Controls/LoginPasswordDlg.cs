@@ -37,9 +37,9 @@ namespace Elvora.Robur.Controls
             Uri uri = new Uri(url);
 
             System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
-            byte[] rt = SHA256.Create().ComputeHash(encoding.GetBytes(uri.GetLeftPart(UriPartial.Authority).Replace("\\", "/").ToLower()));
+            byte[] hash = SHA256.Create().ComputeHash(encoding.GetBytes(uri.GetLeftPart(UriPartial.Authority).Replace("\\", "/").ToLower()));
 
-            return Convert.ToBase64String(rt);
+            return Convert.ToBase64String(hash);
         }
 
         /// <summary>
