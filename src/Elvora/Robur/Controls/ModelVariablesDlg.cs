@@ -242,12 +242,12 @@ namespace Elvora.Robur.Controls
                 return;
 
             var selected = lvVariables.SelectedItems[0];
-            var seleceted_old = selected.Text;
+            var oldName = selected.Text;
             var name = selected.Text;
             var value = selected.SubItems[1].Text;
             var title = selected.SubItems[2].Text;
             // The item's current name is excluded, so keeping it unchanged is allowed.
-            var forbiddenNames = GetExistingVariables().Where(n => n != seleceted_old).ToList();
+            var forbiddenNames = GetExistingVariables().Where(n => n != oldName).ToList();
 
             if (!ConstantAttributeDlg.Execute(forbiddenNames, ref name, ref value, ref title))
                 return;
