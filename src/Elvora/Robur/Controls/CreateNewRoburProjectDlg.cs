@@ -206,13 +206,13 @@ namespace Elvora.Robur.Controls
         private void InitializeDrives()
         {
             tvDrives.Nodes.Clear();
-            var nodeDesktop = new TreeNode("Projects");
-            nodeDesktop.Tag = new LocationItem(Elvora.FoundationClasses.URI.Parse(KnownFolderAPI.FolderProjects));
-            tvDrives.Nodes.Add(nodeDesktop);
+            var nodeProjects = new TreeNode("Projects");
+            nodeProjects.Tag = new LocationItem(Elvora.FoundationClasses.URI.Parse(KnownFolderAPI.FolderProjects));
+            tvDrives.Nodes.Add(nodeProjects);
 
-            var nodeDesktop2 = new TreeNode("Desktop");
-            nodeDesktop2.Tag = new LocationItem(Elvora.FoundationClasses.URI.Parse(KnownFolderAPI.FolderDesktop).Append("Robur").Append("Projects"));
-            tvDrives.Nodes.Add(nodeDesktop2);
+            var nodeDesktop = new TreeNode("Desktop");
+            nodeDesktop.Tag = new LocationItem(Elvora.FoundationClasses.URI.Parse(KnownFolderAPI.FolderDesktop).Append("Robur").Append("Projects"));
+            tvDrives.Nodes.Add(nodeDesktop);
 
 
             foreach (var info in DBURI.Drives)
@@ -703,14 +703,14 @@ namespace Elvora.Robur.Controls
         /// The suffix match is case-insensitive because the name is upper-cased, so "a.rdb"
         /// matches.
         /// </summary>
-        private static bool ExtractDocument(IResource a)
+        private static bool ExtractDocument(IResource resource)
         {
-            return a.Url.FileName.ToUpper().EndsWith(".RDB");
+            return resource.Url.FileName.ToUpper().EndsWith(".RDB");
         }
 
-        private static bool FilterDocument(IResource a)
+        private static bool FilterDocument(IResource resource)
         {
-            return !a.Folder && ExtractDocument(a);
+            return !resource.Folder && ExtractDocument(resource);
         }
 
         /// <summary>
