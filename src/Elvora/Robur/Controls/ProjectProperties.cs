@@ -31,9 +31,9 @@ namespace Elvora.Robur.Controls
             /// ExecuteWithAccess, OnAccess and Run form a chain of callbacks. Each one gets its
             /// data through the fields of its context object, not through parameters.
             /// </summary>
-            public void ExecuteWithAccess(FileManager.AccessIntent pintent)
+            public void ExecuteWithAccess(FileManager.AccessIntent intent)
             {
-                new FileAccessContext { context = this }.OnAccess(pintent);
+                new FileAccessContext { context = this }.OnAccess(intent);
             }
 
             internal sealed class FileAccessContext
@@ -45,19 +45,19 @@ namespace Elvora.Robur.Controls
                 {
                     if (intent != FileManager.AccessIntent.ReadWrite)
                         throw new UnauthorizedAccessException(context.rbprojx.LocalPath);
-                    new DetachWorkItem { accessContext = this, detachContext = context, signatures4 = MasterSignatures.Load(URI.Parse(Path.GetDirectoryName(context.signaturesUri.LocalPath))) }.Run();
+                    new DetachWorkItem { accessContext = this, detachContext = context, signatures = MasterSignatures.Load(URI.Parse(Path.GetDirectoryName(context.signaturesUri.LocalPath))) }.Run();
                 }
 
                 internal sealed class DetachWorkItem
                 {
                     public ProjectProperties.DetachContext.FileAccessContext accessContext;
                     public ProjectProperties.DetachContext detachContext;
-                    public MasterSignatures signatures4;
+                    public MasterSignatures signatures;
 
                     /// <summary>The signatures go, and the project file names no master.</summary>
                     public void Run()
                     {
-                        signatures4.Files.Clear();
+                        signatures.Files.Clear();
                         File.Delete(detachContext.signaturesUri.LocalPath);
                         RoburProjectModel model = RoburProjectModel.Load(detachContext.rbprojx);
                         model.MasterPath = null;
@@ -90,12 +90,12 @@ namespace Elvora.Robur.Controls
         }
 
         private System.ComponentModel.IContainer components;
-        private Label label3;
+        private Label lbComments;
         private TextBox tbComments;
-        private Label label1;
+        private Label lbName;
         private TextBox tbName;
         private CheckBox cbIsMasterProject;
-        private Label label2;
+        private Label lbAddress;
         private TextBox tbUri;
         private Button btnDetach;
         private URI m_Uri;
@@ -169,16 +169,16 @@ namespace Elvora.Robur.Controls
         private void InitializeComponent()
         {
             components = new Container();
-            label1 = new Label { Text = "Name", Location = new Point(12, 15), AutoSize = true };
+            lbName = new Label { Text = "Name", Location = new Point(12, 15), AutoSize = true };
             tbName = new TextBox { Name = "tbName", Location = new Point(110, 12), Width = 330 };
-            label3 = new Label { Text = "Comments", Location = new Point(12, 45), AutoSize = true };
+            lbComments = new Label { Text = "Comments", Location = new Point(12, 45), AutoSize = true };
             tbComments = new TextBox { Name = "tbComments", Location = new Point(110, 42), Size = new Size(330, 60), Multiline = true };
             tbUri = new TextBox { Name = "tbUri", Location = new Point(110, 112), Width = 330, ReadOnly = true };
             cbIsMasterProject = new CheckBox { Name = "cbIsMasterProject", Location = new Point(12, 142), Size = new Size(345, 24), AutoEllipsis = true, Enabled = false };
-            label2 = new Label { Text = "Address", Location = new Point(12, 115), AutoSize = true };
+            lbAddress = new Label { Text = "Address", Location = new Point(12, 115), AutoSize = true };
             btnDetach = new Button { Name = "btnDetach", Text = "Detach", Location = new Point(365, 142) };
             btnDetach.Click += btnDetach_Click;
-            Controls.AddRange(new Control[] { label1, tbName, label3, tbComments, label2, tbUri, cbIsMasterProject, btnDetach });
+            Controls.AddRange(new Control[] { lbName, tbName, lbComments, tbComments, lbAddress, tbUri, cbIsMasterProject, btnDetach });
             ClientSize = new Size(455, 175);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             Text = "Project Properties";
