@@ -263,8 +263,7 @@ namespace Elvora.Robur.Controls
                 return;
             }
 
-            bool b = DoubleEx.IsFloat(s);
-            if (!b)
+            if (!DoubleEx.IsFloat(s))
             {
                 s = ((TextBox)sender).Text = "0";
                 e.Cancel = true;
@@ -350,8 +349,7 @@ namespace Elvora.Robur.Controls
                 return;
             }
 
-            bool b = DoubleEx.IsFloat(s);
-            if (!b)
+            if (!DoubleEx.IsFloat(s))
             {
                 s = ((TextBox)sender).Text = "0";
                 e.Cancel = true;
@@ -435,8 +433,7 @@ namespace Elvora.Robur.Controls
                 return;
             }
 
-            bool b = DoubleEx.IsFloat(s);
-            if (!b)
+            if (!DoubleEx.IsFloat(s))
             {
                 s = ((TextBox)sender).Text = "0";
                 e.Cancel = true;
@@ -509,28 +506,28 @@ namespace Elvora.Robur.Controls
 
             // The angle as thousandths of a turn, 0..1000. It is looked up against quarter-turn
             // bounds 250/500/750.
-            int resto = (int)(this.Rotation * 1000 / (2 * System.Math.PI));
-            double[] valor = { 0, 250, 500, 750, 1000 };
-            double[] graus = { 0, 270, 180, 90, 0 };
+            int thousandths = (int)(this.Rotation * 1000 / (2 * System.Math.PI));
+            double[] bounds = { 0, 250, 500, 750, 1000 };
+            double[] degrees = { 0, 270, 180, 90, 0 };
 
-            System.Int32 indice = System.Array.BinarySearch(valor, resto);
-            if (indice < 0)
+            System.Int32 quarter = System.Array.BinarySearch(bounds, thousandths);
+            if (quarter < 0)
             {
                 // BinarySearch returns the complement of the insertion point when there is no
                 // exact match. Stepping back one gives the lower quarter.
-                indice = ~indice;//~indice = -indice -1
-                indice--;
+                quarter = ~quarter;//~quarter = -quarter -1
+                quarter--;
             }
 
             // Mirrors the position inside the quarter and adds the next quarter's base, so the turn
             // is counted counter-clockwise and the compass's north follows the pointer. Example:
-            // resto 100 gives (250-100)+750 = 900 thousandths, which is 324°.
-            double conv = ((valor[indice + 1]) - resto) + ((graus[indice + 1]) * 1000 / 360);
+            // 100 thousandths give (250-100)+750 = 900 thousandths, which is 324°.
+            double angle = ((bounds[quarter + 1]) - thousandths) + ((degrees[quarter + 1]) * 1000 / 360);
 
-            conv = (conv * 360) / 1000;
-            conv = (conv * System.Math.PI) / 180;
+            angle = (angle * 360) / 1000;
+            angle = (angle * System.Math.PI) / 180;
 
-            Rotation = conv;
+            Rotation = angle;
 
             this.CadView.Rotation = Rotation;
             ShowRotation();
