@@ -30,8 +30,7 @@ namespace Elvora.Robur.Controls
                 // The format passed in must be 0 or 1, because the combo box has just two items.
                 dlg.cbFormat.SelectedIndex = format;
 
-                var res = dlg.ShowDialog();
-                if(res == DialogResult.OK)
+                if(dlg.ShowDialog() == DialogResult.OK)
                 {
                     name = dlg.tbName.Text;
                     path = dlg.tbPath.Text;
@@ -48,8 +47,7 @@ namespace Elvora.Robur.Controls
             using (var dlg = new System.Windows.Forms.FolderBrowserDialog())
             {
                 dlg.ShowNewFolderButton = true;
-                var res = dlg.ShowDialog();
-                if (res == DialogResult.OK) 
+                if (dlg.ShowDialog() == DialogResult.OK) 
                 {
                     tbPath.Text = dlg.SelectedPath;
                 }
