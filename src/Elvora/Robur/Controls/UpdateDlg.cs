@@ -24,14 +24,14 @@ namespace Elvora.Robur.Controls
         /// Update gives Successfully; every other way the dialog closes, Cancel included, gives
         /// Failed.
         /// </summary>
-        public static UpdateResult Execute(string cversion, string nversion, string message)
+        public static UpdateResult Execute(string currentVersion, string newVersion, string message)
         {
             using(var dlg = new UpdateDlg())
             {
                 // The release message box can be edited.
                 dlg.label1.Text = TtkStrings.UpdateLbMsg;
-                dlg.label2.Text = String.Format(TtkStrings.UpdateLbAvaible,nversion);
-                dlg.label3.Text = String.Format(TtkStrings.UpdateLbCurrent, cversion);
+                dlg.label2.Text = String.Format(TtkStrings.UpdateLbAvaible,newVersion);
+                dlg.label3.Text = String.Format(TtkStrings.UpdateLbCurrent, currentVersion);
                 dlg.textBox1.Text = message;
                 dlg.textBox1.ReadOnly = false;
                 if (DialogResult.OK != dlg.ShowDialog())
