@@ -40,7 +40,7 @@ namespace Elvora.Robur.Controls
                 var hiddenItems = (from item in _view.Items.OfType<ModelsViewItem>() where !_view.CheckedItems.Contains(item) select item);
 
                 foreach (var item in hiddenItems)
-                    _hidden[(IProjectModel) item.Model] = 1;
+                    _hidden[item.Model] = 1;
 
                 foreach (var item in checkItems)
                     _hidden.Remove(item);
@@ -60,37 +60,36 @@ namespace Elvora.Robur.Controls
             // them.
             foreach (var itemProject in Elvora.Robur.AppCommon.Instances)
             {
-                object item = itemProject as Elvora.Robur.RoburProject;
-                if(item != null)
+                if(itemProject != null)
                 {
-                    var hidden = itemProject._isHidden ? ModelsViewItem.State.Unchecked : ModelsViewItem.State.Checked;
-                    var item2 = ModelsViewItem.CreateItem(itemProject as IProjectModel, hidden, itemProject.Name, (Bitmap)PlatformApp.Instance.SmallIcon("projectsolid.ico"));
+                    var projectState = itemProject._isHidden ? ModelsViewItem.State.Unchecked : ModelsViewItem.State.Checked;
+                    var projectItem = ModelsViewItem.CreateItem(itemProject, projectState, itemProject.Name, (Bitmap)PlatformApp.Instance.SmallIcon("projectsolid.ico"));
 
-                    item2.Checked = hidden == ModelsViewItem.State.Checked;
+                    projectItem.Checked = projectState == ModelsViewItem.State.Checked;
                     // Entries that share the current project's host are drawn in bold.
                     if (itemProject.Host == selectedProject.Host)
-                        item2.SetFont(itemProject.Host == selectedProject.Host ? new Font(Font, FontStyle.Bold) : Font);
-                    item2.Group = _view.Groups.GroupFor(item2.Model);
-                    _view.Items.Add(item2);
+                        projectItem.SetFont(itemProject.Host == selectedProject.Host ? new Font(Font, FontStyle.Bold) : Font);
+                    projectItem.Group = _view.Groups.GroupFor(projectItem.Model);
+                    _view.Items.Add(projectItem);
 
-                    var hidden2 = _hidden.ContainsKey(itemProject.Table) ? ModelsViewItem.State.Unchecked : ModelsViewItem.State.Checked;
-                    var item3 = ModelsViewItem.CreateItem(itemProject.Table, hidden2, "Robur.mdb", (Bitmap) PlatformApp.Instance.SmallIcon("roburtablesolid.png"));
+                    var tableState = _hidden.ContainsKey(itemProject.Table) ? ModelsViewItem.State.Unchecked : ModelsViewItem.State.Checked;
+                    var tableItem = ModelsViewItem.CreateItem(itemProject.Table, tableState, "Robur.mdb", (Bitmap) PlatformApp.Instance.SmallIcon("roburtablesolid.png"));
 
-                    item3.Checked = hidden2 == ModelsViewItem.State.Checked;
+                    tableItem.Checked = tableState == ModelsViewItem.State.Checked;
                     if (itemProject.Host == selectedProject.Host)
-                        item3.SetFont(itemProject.Host == selectedProject.Host ? new Font(Font, FontStyle.Bold) : Font);
+                        tableItem.SetFont(itemProject.Host == selectedProject.Host ? new Font(Font, FontStyle.Bold) : Font);
 
-                    item3.Group = _view.Groups.GroupFor(item3.Model);
-                    _view.Items.Add(item3);
+                    tableItem.Group = _view.Groups.GroupFor(tableItem.Model);
+                    _view.Items.Add(tableItem);
                 }
                    
             }
 
             foreach (var model in _models)
             {
-                var item4 = ModelsViewItem.CreateItem(model, _hiddenModel(model) ? ModelsViewItem.State.Unchecked : ModelsViewItem.State.Checked, model.Name, (Bitmap) PlatformApp.Instance.SmallIcon("roburmodel.png"));
-                item4.Group = _view.Groups.GroupFor(model);
-                _view.Items.Add(item4);
+                var modelItem = ModelsViewItem.CreateItem(model, _hiddenModel(model) ? ModelsViewItem.State.Unchecked : ModelsViewItem.State.Checked, model.Name, (Bitmap) PlatformApp.Instance.SmallIcon("roburmodel.png"));
+                modelItem.Group = _view.Groups.GroupFor(model);
+                _view.Items.Add(modelItem);
             }
         }
 
