@@ -185,16 +185,16 @@ namespace Elvora.Robur.Controls
         {
             if ((dst.LocalPath + System.IO.Path.DirectorySeparatorChar).StartsWith(src.LocalPath.TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar))
                 throw new ApplicationPlatformException(dst.LocalPath + ": a folder cannot be copied into itself.");
-            _CopyResourceFolder(src, dst);
+            CopyResourceFolderUnchecked(src, dst);
         }
 
-        internal static void _CopyResourceFolder(URI src, URI dst)
+        internal static void CopyResourceFolderUnchecked(URI src, URI dst)
         {
             System.IO.Directory.CreateDirectory(dst.LocalPath);
             foreach (IResource resource in DBURI.Open(src).List())
             {
                 if (resource.Folder)
-                    _CopyResourceFolder(resource.Url, dst.Combine(resource.Url.FileName));
+                    CopyResourceFolderUnchecked(resource.Url, dst.Combine(resource.Url.FileName));
                 else
                     System.IO.File.Copy(resource.Url.LocalPath, dst.Combine(resource.Url.FileName).LocalPath, true);
             }
@@ -728,13 +728,13 @@ namespace Elvora.Robur.Controls
             }
         }
 
-        private void ConvertProject(URI puri)
+        private void ConvertProject(URI folder)
         {
             Perform(delegate
             {
-                URI file = puri.Combine(puri.FileName + "." + RoburProject.MdbExtension);
+                URI file = folder.Combine(folder.FileName + "." + RoburProject.MdbExtension);
                 new RoburProjectModel { Name = file.FileName }.Save(file);
-                CopySettingsWithFallback(puri, puri, DefaultSettings);
+                CopySettingsWithFallback(folder, folder, DefaultSettings);
             });
         }
 
@@ -818,17 +818,18 @@ namespace Elvora.Robur.Controls
         }
 
         /// <summary>
-        /// Copies settings from ouri to nuri. touri is the other location in the fallback.
+        /// Copies settings from oldProject to newProject. fallback is where they come from when
+        /// oldProject has none.
         /// </summary>
-        private static void CopySettingsWithFallback(URI ouri, URI nuri, URI touri)
+        private static void CopySettingsWithFallback(URI oldProject, URI newProject, URI fallback)
         {
             // The settings go with the project unless the new one has its own already; a project
             // without settings takes them from the fallback folder.
-            URI settings = nuri.Combine(SettingsFolder), source = ouri.Combine(SettingsFolder);
+            URI settings = newProject.Combine(SettingsFolder), source = oldProject.Combine(SettingsFolder);
             if (settings.Exists(FileManager.ReadOnly))
                 return;
             if (!source.Exists(FileManager.ReadOnly))
-                source = touri;
+                source = fallback;
             if (source != null && source.Exists(FileManager.ReadOnly))
                 CopyResourceFolder(source, settings);
         }
