@@ -47,7 +47,7 @@ namespace Elvora.Robur.Controls
             public List<ToolbarItem> Children { get; private set; }
             public string Title { get; set; }
         }
-        private class ToolbarInfo
+        private class CommandInfo
         {
             public string UiName;
             public Bitmap NormalImage;
@@ -219,7 +219,7 @@ namespace Elvora.Robur.Controls
                 foreach (var command in group.Commands)
                 {
                     var groupIndex = PlatformApp.Instance.MenuBar().CommandGroups.IndexOf(command.Group);
-                    var info = new ToolbarInfo()
+                    var info = new CommandInfo()
                     {
                         UiName = command.UIName,
                         NormalImage = command.NormalImage != null ? new Bitmap(command.NormalImage, new Size(command.NormalImage.Width, command.NormalImage.Height)) : null,
@@ -309,7 +309,7 @@ namespace Elvora.Robur.Controls
                 foreach (var command in group.Commands)
                 {
                     var groupIndex = PlatformApp.Instance.MenuBar().CommandGroups.IndexOf(command.Group);
-                    var info = new ToolbarInfo()
+                    var info = new CommandInfo()
                     {
                         UiName = command.UIName,
                         NormalImage = command.NormalImage != null ? new Bitmap(command.NormalImage, new Size(command.NormalImage.Width, command.NormalImage.Height)) : null,
@@ -544,10 +544,10 @@ namespace Elvora.Robur.Controls
             {
                 if (targetNode == null)
                 {
-                    newNode = tvToolbar.Nodes.Add(((ToolbarInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).UiName);
+                    newNode = tvToolbar.Nodes.Add(((CommandInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).UiName);
                 }
                 else
-                    newNode = targetNode.Nodes.Add(((ToolbarInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).UiName);
+                    newNode = targetNode.Nodes.Add(((CommandInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).UiName);
                 newNode.Tag = ToolbarData.Command;
             }
             else if (e.Data.GetDataPresent(typeof(TreeNode)))
@@ -565,17 +565,17 @@ namespace Elvora.Robur.Controls
             var index = 2;
             if (e.Data.GetDataPresent(typeof(ListViewItem)))
             {
-                var name = ((ToolbarInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).GroupId.ToString();
+                var name = ((CommandInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).GroupId.ToString();
 
                 if (imageListTrg.Images.ContainsKey(name))
-                    index = ((ToolbarInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).GroupId;
+                    index = ((CommandInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).GroupId;
                 else
                 {
-                    var bmp = ((ToolbarInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).NormalImage;
+                    var bmp = ((CommandInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).NormalImage;
                     if (bmp != null)
                     {
                         imageListTrg.Images.Add(name, bmp);
-                        index = ((ToolbarInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).GroupId;
+                        index = ((CommandInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).GroupId;
                     }
 
 
