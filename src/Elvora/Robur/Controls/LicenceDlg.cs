@@ -5,11 +5,9 @@ using System.Windows.Forms;
 
 using Elvora.Controls.Dialogs;
 
-using tp = Elvora.Controls;
 using Elvora.Robur.Resources;
 using Elvora.Robur.Session;
 using Elvora.FoundationClasses;
-using p = Elvora.Robur.Utils.Preferences;
 
 namespace Elvora.Robur.Controls
 {

@@ -1,7 +1,6 @@
 using Elvora.Controls;
 using Elvora.Controls.Dialogs;
 using Elvora.Robur.Resources;
-using p = Elvora.Robur.Utils.Preferences;
 
 namespace Elvora.Robur.Controls
 {
