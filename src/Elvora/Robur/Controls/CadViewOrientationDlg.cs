@@ -8,7 +8,7 @@ using Elvora.Robur.Session;
 using Elvora.Robur.Tools;
 using Elvora.Robur.Resources;
 using System.Drawing;
-using p = Elvora.Robur.Utils.Preferences;
+using Elvora.Robur.Utils;
 
 namespace Elvora.Robur.Controls
 {
@@ -459,9 +459,9 @@ namespace Elvora.Robur.Controls
         {
             Rotation += System.Math.PI / 4;
             // Compared with a tolerance because stacked π/4 steps may not land exactly on 2π.
-            if (DoubleEx.ApproximatelyEqual(Rotation, 2 * System.Math.PI, 100.0) && p.NIvelSpecRotation > 0)
+            if (DoubleEx.ApproximatelyEqual(Rotation, 2 * System.Math.PI, 100.0) && Preferences.NIvelSpecRotation > 0)
             {
-                Rotation = 2 * System.Math.PI - ((2 * System.Math.PI) / p.NIvelSpecRotation);
+                Rotation = 2 * System.Math.PI - ((2 * System.Math.PI) / Preferences.NIvelSpecRotation);
             }
             else
             {
@@ -480,9 +480,9 @@ namespace Elvora.Robur.Controls
         private void btnRotateRight_Click(object sender, EventArgs e)
         {
             Rotation -= System.Math.PI / 4;
-            if (DoubleEx.ApproximatelyEqual(Rotation, 2 * System.Math.PI, 100.0) && p.NIvelSpecRotation > 0)
+            if (DoubleEx.ApproximatelyEqual(Rotation, 2 * System.Math.PI, 100.0) && Preferences.NIvelSpecRotation > 0)
             {
-                Rotation = ((2 * System.Math.PI) / p.NIvelSpecRotation);
+                Rotation = ((2 * System.Math.PI) / Preferences.NIvelSpecRotation);
             }
             else
             {
@@ -565,17 +565,17 @@ namespace Elvora.Robur.Controls
             string NumActReg = "";
             try
             {
-                for (i = 0; i < p.ListlbRegInersectadasDoMundo.Count; i++)
+                for (i = 0; i < Preferences.ListlbRegInersectadasDoMundo.Count; i++)
                 {
-                    NumActReg = p.ListlbRegInersectadasDoMundo[i];
-                    p.Write("ModoRender_" + NumActReg, cbPreview.Checked);
+                    NumActReg = Preferences.ListlbRegInersectadasDoMundo[i];
+                    Preferences.Write("ModoRender_" + NumActReg, cbPreview.Checked);
                 }
                 CadView.Restart();
             }
 
             catch
             {
-                p.Write("ModoRender", cbPreview.Checked);
+                Preferences.Write("ModoRender", cbPreview.Checked);
                 CadView.Restart();
             }
 
