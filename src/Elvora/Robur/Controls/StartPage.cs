@@ -126,12 +126,12 @@ namespace Elvora.Robur.Controls
         private Button btnCreateFolder;
         private Button btnExit;
         private FileListView lvDrives;
-        private System.Windows.Forms.ImageList iml;
+        private System.Windows.Forms.ImageList largeIcons;
         private ToolStrip toolStrip;
         private ToolStripButton tbUp;
         private ToolStripLabel tbAddress;
-        private ToolStripProgressBar tspb;
-        private ImageList siml;
+        private ToolStripProgressBar progressBar;
+        private ImageList smallIcons;
         private ColumnHeader chType;
         private PictureBox avatar;
         private Label tbId;
@@ -320,8 +320,8 @@ namespace Elvora.Robur.Controls
         {
             foreach (string key in new[] { "drive", "folder", "project", "old" })
             {
-                iml.Images.Add(key, ResourceLoader.CreateImage(32, key));
-                siml.Images.Add(key, ResourceLoader.CreateImage(16, key));
+                largeIcons.Images.Add(key, ResourceLoader.CreateImage(32, key));
+                smallIcons.Images.Add(key, ResourceLoader.CreateImage(16, key));
             }
         }
 
@@ -687,7 +687,7 @@ namespace Elvora.Robur.Controls
                 m_Entries.Clear();
                 tbAddress.Text = Address(CurrentFolder);
                 tbUp.Enabled = m_SelectedPath.Count > 1;
-                tspb.Visible = true;
+                progressBar.Visible = true;
                 try
                 {
                     foreach (IResource folder in DBURI.Open(CurrentFolder).List().Where(resource => resource.Folder))
@@ -698,7 +698,7 @@ namespace Elvora.Robur.Controls
                     tbAddress.Text = e.Message;
                 }
 
-                tspb.Visible = false;
+                progressBar.Visible = false;
             }
 
             m_Entries.Sort(CompareProjects);
@@ -925,8 +925,8 @@ namespace Elvora.Robur.Controls
         private void InitializeComponent()
         {
             components = new Container();
-            iml = new ImageList(components) { ColorDepth = ColorDepth.Depth32Bit, ImageSize = new Size(32, 32) };
-            siml = new ImageList(components) { ColorDepth = ColorDepth.Depth32Bit };
+            largeIcons = new ImageList(components) { ColorDepth = ColorDepth.Depth32Bit, ImageSize = new Size(32, 32) };
+            smallIcons = new ImageList(components) { ColorDepth = ColorDepth.Depth32Bit };
             lHello = new Label { AutoSize = true, BackColor = Color.Transparent, ForeColor = Color.White, Font = new Font(Font.FontFamily, 16f) };
             avatar = new PictureBox { Size = new Size(32, 32), Image = ResourceLoader.CreateImage(32, "avatar"), BackColor = Color.White };
             tbName = new Label { AutoSize = true, BackColor = Color.Transparent, ForeColor = Color.White };
@@ -955,7 +955,7 @@ namespace Elvora.Robur.Controls
             gpNews.Controls.Add(scroll);
 
             gpMain = new GroupPanel { Text = "Projects" };
-            lvProjects = new FileListView { Dock = DockStyle.Fill, SmallImageList = siml, LargeImageList = iml };
+            lvProjects = new FileListView { Dock = DockStyle.Fill, SmallImageList = smallIcons, LargeImageList = largeIcons };
             chTitle = new ColumnHeader { Text = "Title", Width = 150 };
             chDescription = new ColumnHeader { Text = "Description", Width = 170 };
             chModifed = new ColumnHeader { Text = "Modified", Width = 120 };
@@ -966,14 +966,14 @@ namespace Elvora.Robur.Controls
             lvProjects.MouseClick += lvProjects_MouseClick;
             lvProjects.SelectedIndexChanged += lvProjects_SelectedIndexChanged;
             lvProjects.PreviewKeyDown += LvProjects_PreviewKeyDown;
-            lvDrives = new FileListView { Dock = DockStyle.Left, Width = 160, HeaderStyle = ColumnHeaderStyle.None, SmallImageList = siml };
+            lvDrives = new FileListView { Dock = DockStyle.Left, Width = 160, HeaderStyle = ColumnHeaderStyle.None, SmallImageList = smallIcons };
             lvDrives.Columns.Add(string.Empty, 150);
             lvDrives.DoubleClick += LvDrives_DoubleClick;
             toolStrip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top };
             tbUp = new ToolStripButton("Up", null, tbUp_Click);
             tbAddress = new ToolStripLabel();
-            tspb = new ToolStripProgressBar { Visible = false, Style = ProgressBarStyle.Marquee, Alignment = ToolStripItemAlignment.Right };
-            toolStrip.Items.AddRange(new ToolStripItem[] { tbUp, tbAddress, tspb });
+            progressBar = new ToolStripProgressBar { Visible = false, Style = ProgressBarStyle.Marquee, Alignment = ToolStripItemAlignment.Right };
+            toolStrip.Items.AddRange(new ToolStripItem[] { tbUp, tbAddress, progressBar });
             FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, Padding = new Padding(0, 4, 0, 0), BackColor = Color.Transparent };
             btnOpenProject = new Button { Text = Properties.Resources.sOpen, AutoSize = true };
             btnOpenProject.Click += btnOpenProject_Click;
