@@ -30,7 +30,7 @@ namespace Elvora.Robur.Controls
         private TabPage tpGeneral, tpExtended, tpColor, tpPar;
 
         /// <summary>The kind of an item of a set, kept in the Tag of its node in the tree.</summary>
-        private enum ToolbarData
+        private enum ToolbarItemKind
         {
             Toolbar,
             Command,
@@ -63,7 +63,7 @@ namespace Elvora.Robur.Controls
         /// <summary>The node if it is a folder, else the folder it is in; null for the top.</summary>
         private static TreeNode FolderOf(TreeNode node)
         {
-            return node == null || Equals(node.Tag, ToolbarData.Folder) ? node : node.Parent;
+            return node == null || Equals(node.Tag, ToolbarItemKind.Folder) ? node : node.Parent;
         }
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace Elvora.Robur.Controls
 
         private static ToolStripItem CreateToolItem(ToolbarItem item)
         {
-            if (item.Data == ToolbarData.Folder)
+            if (item.Kind == ToolbarItemKind.Folder)
             {
                 ToolStripDropDownButton folder = new ToolStripDropDownButton(item.Title);
                 folder.DropDownItems.AddRange(item.Children.Select(CreateToolItem).ToArray());

@@ -27,23 +27,23 @@ namespace Elvora.Robur.Controls
         {
             public static ToolbarItem CreateRoot()
             {
-                return new ToolbarItem(ToolbarData.Toolbar, TtkStrings.UI_ToolbarName);
+                return new ToolbarItem(ToolbarItemKind.Toolbar, TtkStrings.UI_ToolbarName);
             }
             public static ToolbarItem CreateFromName(string name)
             {
-                return new ToolbarItem(ToolbarData.Command, name);
+                return new ToolbarItem(ToolbarItemKind.Command, name);
             }
             public static ToolbarItem CreateEmpty()
             {
-                return new ToolbarItem(ToolbarData.Folder, TtkStrings.UI_Folder);
+                return new ToolbarItem(ToolbarItemKind.Folder, TtkStrings.UI_Folder);
             }
-            private ToolbarItem(ToolbarData kind, string name)
+            private ToolbarItem(ToolbarItemKind kind, string name)
             {
-                Data = kind;
+                Kind = kind;
                 Title = name;
                 Children = new List<ToolbarItem>();
             }
-            public ToolbarData Data { get; private set; }
+            public ToolbarItemKind Kind { get; private set; }
             public List<ToolbarItem> Children { get; private set; }
             public string Title { get; set; }
         }
@@ -87,8 +87,8 @@ namespace Elvora.Robur.Controls
                                         {
                                             // When no value can be read, the kind defaults to
                                             // Folder. An unknown kind name makes Enum.Parse throw.
-                                            var kind = (ToolbarData)Enum.Parse(typeof(ToolbarData), (string)(jsonReader.Read() ? jsonReader.Value : "Folder"));
-                                            var item = kind == ToolbarData.Folder ? ToolbarItem.CreateEmpty() : ToolbarItem.CreateFromName(string.Empty);
+                                            var kind = (ToolbarItemKind)Enum.Parse(typeof(ToolbarItemKind), (string)(jsonReader.Read() ? jsonReader.Value : "Folder"));
+                                            var item = kind == ToolbarItemKind.Folder ? ToolbarItem.CreateEmpty() : ToolbarItem.CreateFromName(string.Empty);
                                             items.Add(item);
                                             break;
                                         }
@@ -128,23 +128,23 @@ namespace Elvora.Robur.Controls
                     sw.WriteLine();
                     WriteIndent(sw, level + 2);
                     sw.Write("\"Kind\": ");
-                    sw.Write("\"{0}\",", item.Data);
+                    sw.Write("\"{0}\",", item.Kind);
                     sw.WriteLine();
                     WriteIndent(sw, level + 2);
                     sw.Write("\"Name\": ");
                     sw.Write(JsonConvert.ToString(item.Title));
-                    switch (item.Data)
+                    switch (item.Kind)
                     {
-                        case ToolbarData.Toolbar:
+                        case ToolbarItemKind.Toolbar:
                             {
                                 // A Toolbar item cannot be saved. Writing a root toolbar throws.
                                 throw new InvalidOperationException(TtkStrings.wz);
                             }
-                        case ToolbarData.Command:
+                        case ToolbarItemKind.Command:
                             {
                                 break;
                             }
-                        case ToolbarData.Folder:
+                        case ToolbarItemKind.Folder:
                             {
                                 sw.Write(",");
                                 sw.WriteLine();
@@ -342,10 +342,10 @@ namespace Elvora.Robur.Controls
         private void PrepareTreeNode(TreeNode node, ToolbarItem item)
         {
             int imageIndex = 2;
-            node.Tag = item.Data;
-            switch (item.Data)
+            node.Tag = item.Kind;
+            switch (item.Kind)
             {
-                case ToolbarData.Toolbar:
+                case ToolbarItemKind.Toolbar:
                     {
                         imageIndex = 2;
                         foreach (var subItem in item.Children)
@@ -355,7 +355,7 @@ namespace Elvora.Robur.Controls
                         }
                         break;
                     }
-                case ToolbarData.Command:
+                case ToolbarItemKind.Command:
                     {
                         // A command is matched to its toolbar entry by UI name. The first match
                         // across all groups wins.
@@ -383,7 +383,7 @@ namespace Elvora.Robur.Controls
                         else imageIndex = 2;
                         break;
                     }
-                case ToolbarData.Folder:
+                case ToolbarItemKind.Folder:
                     {
                         foreach (var subItem in item.Children)
                             PrepareTreeNode(node.Nodes.Add(string.Empty), subItem);
@@ -418,7 +418,7 @@ namespace Elvora.Robur.Controls
         {
             ToolbarItem item;
 
-            if (Equals(node.Tag, ToolbarData.Folder))
+            if (Equals(node.Tag, ToolbarItemKind.Folder))
             {
                 item = ToolbarItem.CreateEmpty();
                 item.Title = node.Text;
@@ -548,7 +548,7 @@ namespace Elvora.Robur.Controls
                 }
                 else
                     newNode = targetNode.Nodes.Add(((CommandInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).UiName);
-                newNode.Tag = ToolbarData.Command;
+                newNode.Tag = ToolbarItemKind.Command;
             }
             else if (e.Data.GetDataPresent(typeof(TreeNode)))
             {
@@ -608,7 +608,7 @@ namespace Elvora.Robur.Controls
         private void tsmAddFolder_Click(object sender, EventArgs e)
         {
             var selectedNode = FolderOf(tvToolbar.SelectedNode);
-            var newNode = new TreeNode("Folder") { Tag = ToolbarData.Folder };
+            var newNode = new TreeNode("Folder") { Tag = ToolbarItemKind.Folder };
             newNode.ImageIndex = 2;
             newNode.SelectedImageIndex = 2;
             if (selectedNode == null)
