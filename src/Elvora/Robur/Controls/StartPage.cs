@@ -171,7 +171,7 @@ namespace Elvora.Robur.Controls
             OnColorsChanged();
             m_SelectedPath = new List<DriveReference>();
             LoadIcons();
-            RecentProjects.Current.Modified += OnResentProjects_Modified;
+            RecentProjects.Current.Modified += OnRecentProjects_Modified;
             CreateProjectsLinks();
             RefreshUserInfo();
             string address;
@@ -283,7 +283,7 @@ namespace Elvora.Robur.Controls
                 RefreshList(true);
         }
 
-        private void OnResentProjects_Modified(object sender, EventArgs e)
+        private void OnRecentProjects_Modified(object sender, EventArgs e)
         {
             RecreateProjectsLinks();
         }
@@ -912,7 +912,7 @@ namespace Elvora.Robur.Controls
         {
             if (disposing)
             {
-                RecentProjects.Current.Modified -= OnResentProjects_Modified;
+                RecentProjects.Current.Modified -= OnRecentProjects_Modified;
                 if (components != null)
                     components.Dispose();
                 if (m_GroundBitmap != null)
