@@ -7,7 +7,6 @@ namespace Elvora.Robur.Controls
     using System.Diagnostics;
     using System.Drawing;
     using System.Drawing.Drawing2D;
-    using System.Runtime.CompilerServices;
     using System.Security.Cryptography;
     using System.Threading;
     using System.Windows.Forms;
@@ -126,12 +125,12 @@ namespace Elvora.Robur.Controls
         private Button btnCreateFolder;
         private Button btnExit;
         private FileListView lvDrives;
-        private System.Windows.Forms.ImageList iml;
+        private System.Windows.Forms.ImageList largeIcons;
         private ToolStrip toolStrip;
         private ToolStripButton tbUp;
         private ToolStripLabel tbAddress;
-        private ToolStripProgressBar tspb;
-        private ImageList siml;
+        private ToolStripProgressBar progressBar;
+        private ImageList smallIcons;
         private ColumnHeader chType;
         private PictureBox avatar;
         private Label tbId;
@@ -155,13 +154,11 @@ namespace Elvora.Robur.Controls
         private const string SettingsFolder = "Settings";
         private const int HeaderHeight = 64;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Image GetFileSmallIcon(string path)
         {
             return ResourceLoader.CreateImage(16, System.IO.Path.GetExtension(path));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public StartPage()
         {
             InitializeComponent();
@@ -173,7 +170,7 @@ namespace Elvora.Robur.Controls
             OnColorsChanged();
             m_SelectedPath = new List<DriveReference>();
             LoadIcons();
-            RecentProjects.Current.Modified += OnResentProjects_Modified;
+            RecentProjects.Current.Modified += OnRecentProjects_Modified;
             CreateProjectsLinks();
             RefreshUserInfo();
             string address;
@@ -183,28 +180,25 @@ namespace Elvora.Robur.Controls
             RefreshList(true);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void CopyResourceFolder(URI src, URI dst)
         {
             if ((dst.LocalPath + System.IO.Path.DirectorySeparatorChar).StartsWith(src.LocalPath.TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar))
                 throw new ApplicationPlatformException(dst.LocalPath + ": a folder cannot be copied into itself.");
-            _CopyResourceFolder(src, dst);
+            CopyResourceFolderUnchecked(src, dst);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void _CopyResourceFolder(URI src, URI dst)
+        internal static void CopyResourceFolderUnchecked(URI src, URI dst)
         {
             System.IO.Directory.CreateDirectory(dst.LocalPath);
             foreach (IResource resource in DBURI.Open(src).List())
             {
                 if (resource.Folder)
-                    _CopyResourceFolder(resource.Url, dst.Combine(resource.Url.FileName));
+                    CopyResourceFolderUnchecked(resource.Url, dst.Combine(resource.Url.FileName));
                 else
                     System.IO.File.Copy(resource.Url.LocalPath, dst.Combine(resource.Url.FileName).LocalPath, true);
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void FetchSignatures(URI root, URI uri, Dictionary<string, string> signatures)
         {
             // The project file and the signatures themselves are each side's own and are not compared.
@@ -222,7 +216,6 @@ namespace Elvora.Robur.Controls
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void CopySemantic(URI oldProj, URI newProj)
         {
             RoburProjectModel model = RoburProjectModel.Load(oldProj);
@@ -233,12 +226,10 @@ namespace Elvora.Robur.Controls
                 System.IO.File.Delete(copied);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void BtnContinue_Click(object sender, EventArgs e)
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void BtnEnter_Click(object sender, EventArgs e)
         {
             URI address = DBURI.DataSources.FirstOrDefault();
@@ -256,7 +247,6 @@ namespace Elvora.Robur.Controls
             });
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void RefreshUserInfo()
         {
             lHello.Text = m_Login == null ? "Welcome" : "Welcome, " + m_Login;
@@ -266,7 +256,6 @@ namespace Elvora.Robur.Controls
             PerformLayout();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LvDrives_DoubleClick(object sender, EventArgs e)
         {
             if (lvDrives.SelectedItems.Count == 0)
@@ -276,7 +265,6 @@ namespace Elvora.Robur.Controls
             RefreshProjectsList(true);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void RefreshDefaultDrive()
         {
             System.IO.Directory.CreateDirectory(KnownFolderAPI.FolderProjects);
@@ -284,7 +272,6 @@ namespace Elvora.Robur.Controls
             m_SelectedPath.Add(ProjectsDrive);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LvProjects_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
         {
             if (e.KeyCode == Keys.Enter)
@@ -295,20 +282,17 @@ namespace Elvora.Robur.Controls
                 RefreshList(true);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void OnResentProjects_Modified(object sender, EventArgs e)
+        private void OnRecentProjects_Modified(object sender, EventArgs e)
         {
             RecreateProjectsLinks();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnPaint(PaintEventArgs e)
         {
             e.Graphics.DrawImageUnscaled(GroundImage, 0, 0);
             base.OnPaint(e);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void CreateProjectsLinks()
         {
             m_ProjectsLinks = new List<ProjectLink>();
@@ -323,7 +307,6 @@ namespace Elvora.Robur.Controls
             PerformLayout();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void RecreateProjectsLinks()
         {
             foreach (ProjectLink link in m_ProjectsLinks)
@@ -332,17 +315,15 @@ namespace Elvora.Robur.Controls
             m_Recreated = true;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LoadIcons()
         {
             foreach (string key in new[] { "drive", "folder", "project", "old" })
             {
-                iml.Images.Add(key, ResourceLoader.CreateImage(32, key));
-                siml.Images.Add(key, ResourceLoader.CreateImage(16, key));
+                largeIcons.Images.Add(key, ResourceLoader.CreateImage(32, key));
+                smallIcons.Images.Add(key, ResourceLoader.CreateImage(16, key));
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnLayout(LayoutEventArgs e)
         {
             base.OnLayout(e);
@@ -370,20 +351,17 @@ namespace Elvora.Robur.Controls
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void lnkOpenProject_Click(object sender, EventArgs e)
         {
             AppCommon.OpenProject();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void lnkCreateProject_Click(object sender, EventArgs e)
         {
             CreateNewRoburProject.Execute();
             RefreshList(true);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnCreateFolder_Click(object sender, EventArgs e)
         {
             string name = Properties.Resources.sNewFolder;
@@ -391,13 +369,11 @@ namespace Elvora.Robur.Controls
                 Perform(() => CreateFolder(CurrentFolder, name));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void scroll_Scroll(object sender, ScrollEventArgs e)
         {
             rss.Offset = e.NewValue;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnMouseWheel(MouseEventArgs e)
         {
             base.OnMouseWheel(e);
@@ -408,7 +384,6 @@ namespace Elvora.Robur.Controls
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnVisibleChanged(EventArgs e)
         {
             base.OnVisibleChanged(e);
@@ -422,12 +397,10 @@ namespace Elvora.Robur.Controls
         /// </summary>
         public Color HeaderStartGradient
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return m_HeaderStartGradient;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 m_HeaderStartGradient = value;
@@ -437,12 +410,10 @@ namespace Elvora.Robur.Controls
 
         public Color HeaderEndGradient
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return m_HeaderEndGradient;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 m_HeaderEndGradient = value;
@@ -452,12 +423,10 @@ namespace Elvora.Robur.Controls
 
         public Color FontColor
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return m_FontColor;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 m_FontColor = value;
@@ -467,12 +436,10 @@ namespace Elvora.Robur.Controls
 
         public Color StartGradient
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return m_StartGradient;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 m_StartGradient = value;
@@ -482,12 +449,10 @@ namespace Elvora.Robur.Controls
 
         public Color EndGradient
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return m_EndGradient;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 m_EndGradient = value;
@@ -497,7 +462,6 @@ namespace Elvora.Robur.Controls
 
         private Bitmap GroundImage
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 // The header is a gradient from left to right, the ground below it one from top to bottom.
@@ -521,7 +485,6 @@ namespace Elvora.Robur.Controls
 
         public Control Main
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return gpMain;
@@ -534,12 +497,10 @@ namespace Elvora.Robur.Controls
         /// </summary>
         private SortDirection SortOrder
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return m_SortOrder;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 m_SortOrder = value;
@@ -550,7 +511,6 @@ namespace Elvora.Robur.Controls
         /// Comparison for sorting: a negative result puts a first, a positive result puts b first,
         /// and 0 leaves them as equals.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private int CompareStrings(string a, string b)
         {
             return string.Compare(a, b, StringComparison.CurrentCultureIgnoreCase);
@@ -560,7 +520,6 @@ namespace Elvora.Robur.Controls
         /// Ordering of two project rows. It follows the same sign rule as CompareStrings, so it can
         /// be passed to List.Sort.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private int CompareProjects(ProjectEntry a, ProjectEntry b)
         {
             int result = m_SortColumn == 1 ? CompareStrings(a.Description, b.Description)
@@ -704,7 +663,6 @@ namespace Elvora.Robur.Controls
         /// <summary>
         /// The flag says whether the lists should be read again rather than just redrawn.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void RefreshList(bool refresh)
         {
             if (refresh)
@@ -714,7 +672,6 @@ namespace Elvora.Robur.Controls
             RefreshProjectsList(refresh);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void RefreshDrivesList()
         {
             lvDrives.Items.Clear();
@@ -722,7 +679,6 @@ namespace Elvora.Robur.Controls
                 lvDrives.Items.Add(new ListViewItem(drive.Title, "drive") { Tag = drive });
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void RefreshProjectsList(bool refresh)
         {
             if (refresh)
@@ -730,7 +686,7 @@ namespace Elvora.Robur.Controls
                 m_Entries.Clear();
                 tbAddress.Text = Address(CurrentFolder);
                 tbUp.Enabled = m_SelectedPath.Count > 1;
-                tspb.Visible = true;
+                progressBar.Visible = true;
                 try
                 {
                     foreach (IResource folder in DBURI.Open(CurrentFolder).List().Where(resource => resource.Folder))
@@ -741,7 +697,7 @@ namespace Elvora.Robur.Controls
                     tbAddress.Text = e.Message;
                 }
 
-                tspb.Visible = false;
+                progressBar.Visible = false;
             }
 
             m_Entries.Sort(CompareProjects);
@@ -757,7 +713,6 @@ namespace Elvora.Robur.Controls
             lvProjects_SelectedIndexChanged(lvProjects, EventArgs.Empty);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void lvProjects_DoubleClick(object sender, EventArgs e)
         {
             ProjectEntry entry = SelectedEntry;
@@ -772,18 +727,16 @@ namespace Elvora.Robur.Controls
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ConvertProject(URI puri)
+        private void ConvertProject(URI folder)
         {
             Perform(delegate
             {
-                URI file = puri.Combine(puri.FileName + "." + RoburProject.MdbExtension);
+                URI file = folder.Combine(folder.FileName + "." + RoburProject.MdbExtension);
                 new RoburProjectModel { Name = file.FileName }.Save(file);
-                CopySettingsWithFallback(puri, puri, DefaultSettings);
+                CopySettingsWithFallback(folder, folder, DefaultSettings);
             });
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void lvProjects_ColumnClick(object sender, ColumnClickEventArgs e)
         {
             SortOrder = e.Column == m_SortColumn && SortOrder == SortDirection.Ascending ? SortDirection.Descending : SortDirection.Ascending;
@@ -791,13 +744,11 @@ namespace Elvora.Robur.Controls
             RefreshProjectsList(false);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnOpenProject_Click(object sender, EventArgs e)
         {
             lvProjects_DoubleClick(sender, e);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void lvProjects_MouseClick(object sender, MouseEventArgs e)
         {
             // The menu offers what fits the row: a project's actions, or a folder's.
@@ -827,20 +778,17 @@ namespace Elvora.Robur.Controls
             contextMenuStrip1.Show(lvProjects, e.Location);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void MiOpenReadOnly_Click(object sender, EventArgs e)
         {
             AppCommon.OpenProject(SelectedEntry.Uri, true);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ShowProperties(object sender, EventArgs e)
         {
             ProjectProperties.Execute(SelectedEntry.Uri);
             RefreshProjectsList(true);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void CloneProject(object sender, EventArgs e)
         {
             ProjectEntry entry = SelectedEntry;
@@ -858,36 +806,33 @@ namespace Elvora.Robur.Controls
             });
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SendMaster(object sender, EventArgs e)
         {
             SendChanges(true);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SendWorking(object sender, EventArgs e)
         {
             SendChanges(false);
         }
 
         /// <summary>
-        /// Copies settings from ouri to nuri. touri is the other location in the fallback.
+        /// Copies settings from oldProject to newProject. fallback is where they come from when
+        /// oldProject has none.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void CopySettingsWithFallback(URI ouri, URI nuri, URI touri)
+        private static void CopySettingsWithFallback(URI oldProject, URI newProject, URI fallback)
         {
             // The settings go with the project unless the new one has its own already; a project
             // without settings takes them from the fallback folder.
-            URI settings = nuri.Combine(SettingsFolder), source = ouri.Combine(SettingsFolder);
+            URI settings = newProject.Combine(SettingsFolder), source = oldProject.Combine(SettingsFolder);
             if (settings.Exists(FileManager.ReadOnly))
                 return;
             if (!source.Exists(FileManager.ReadOnly))
-                source = touri;
+                source = fallback;
             if (source != null && source.Exists(FileManager.ReadOnly))
                 CopyResourceFolder(source, settings);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SendProject(object sender, EventArgs e)
         {
             ProjectEntry entry = SelectedEntry;
@@ -906,19 +851,16 @@ namespace Elvora.Robur.Controls
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void DeleteProject(object sender, EventArgs e)
         {
             Delete(Properties.Resources.sQuestionRemoveProject);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void DeleteFolder(object sender, EventArgs e)
         {
             Delete(Properties.Resources.sQuestionRemoveFolder);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ExploreProject(object sender, EventArgs e)
         {
             // The system's file browser shows the folder; where there is none, its path is told.
@@ -930,19 +872,16 @@ namespace Elvora.Robur.Controls
                 Process.Start(browser, "\"" + path + "\"");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnSettings_Click(object sender, EventArgs e)
         {
             ((Shell.MainFormHost)FindForm()).ShowSettings();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnExit_Click(object sender, EventArgs e)
         {
             FindForm().Close();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void tbUp_Click(object sender, EventArgs e)
         {
             if (m_SelectedPath.Count > 1)
@@ -952,31 +891,27 @@ namespace Elvora.Robur.Controls
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void lvProjects_SelectedIndexChanged(object sender, EventArgs e)
         {
             btnOpenProject.Enabled = SelectedEntry != null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void lnkEnter_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             BtnEnter_Click(sender, e);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void tbExit_Click(object sender, EventArgs e)
         {
             m_Login = null;
             RefreshUserInfo();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
             if (disposing)
             {
-                RecentProjects.Current.Modified -= OnResentProjects_Modified;
+                RecentProjects.Current.Modified -= OnRecentProjects_Modified;
                 if (components != null)
                     components.Dispose();
                 if (m_GroundBitmap != null)
@@ -986,12 +921,11 @@ namespace Elvora.Robur.Controls
             base.Dispose(disposing);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
             components = new Container();
-            iml = new ImageList(components) { ColorDepth = ColorDepth.Depth32Bit, ImageSize = new Size(32, 32) };
-            siml = new ImageList(components) { ColorDepth = ColorDepth.Depth32Bit };
+            largeIcons = new ImageList(components) { ColorDepth = ColorDepth.Depth32Bit, ImageSize = new Size(32, 32) };
+            smallIcons = new ImageList(components) { ColorDepth = ColorDepth.Depth32Bit };
             lHello = new Label { AutoSize = true, BackColor = Color.Transparent, ForeColor = Color.White, Font = new Font(Font.FontFamily, 16f) };
             avatar = new PictureBox { Size = new Size(32, 32), Image = ResourceLoader.CreateImage(32, "avatar"), BackColor = Color.White };
             tbName = new Label { AutoSize = true, BackColor = Color.Transparent, ForeColor = Color.White };
@@ -1020,7 +954,7 @@ namespace Elvora.Robur.Controls
             gpNews.Controls.Add(scroll);
 
             gpMain = new GroupPanel { Text = "Projects" };
-            lvProjects = new FileListView { Dock = DockStyle.Fill, SmallImageList = siml, LargeImageList = iml };
+            lvProjects = new FileListView { Dock = DockStyle.Fill, SmallImageList = smallIcons, LargeImageList = largeIcons };
             chTitle = new ColumnHeader { Text = "Title", Width = 150 };
             chDescription = new ColumnHeader { Text = "Description", Width = 170 };
             chModifed = new ColumnHeader { Text = "Modified", Width = 120 };
@@ -1031,14 +965,14 @@ namespace Elvora.Robur.Controls
             lvProjects.MouseClick += lvProjects_MouseClick;
             lvProjects.SelectedIndexChanged += lvProjects_SelectedIndexChanged;
             lvProjects.PreviewKeyDown += LvProjects_PreviewKeyDown;
-            lvDrives = new FileListView { Dock = DockStyle.Left, Width = 160, HeaderStyle = ColumnHeaderStyle.None, SmallImageList = siml };
+            lvDrives = new FileListView { Dock = DockStyle.Left, Width = 160, HeaderStyle = ColumnHeaderStyle.None, SmallImageList = smallIcons };
             lvDrives.Columns.Add(string.Empty, 150);
             lvDrives.DoubleClick += LvDrives_DoubleClick;
             toolStrip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top };
             tbUp = new ToolStripButton("Up", null, tbUp_Click);
             tbAddress = new ToolStripLabel();
-            tspb = new ToolStripProgressBar { Visible = false, Style = ProgressBarStyle.Marquee, Alignment = ToolStripItemAlignment.Right };
-            toolStrip.Items.AddRange(new ToolStripItem[] { tbUp, tbAddress, tspb });
+            progressBar = new ToolStripProgressBar { Visible = false, Style = ProgressBarStyle.Marquee, Alignment = ToolStripItemAlignment.Right };
+            toolStrip.Items.AddRange(new ToolStripItem[] { tbUp, tbAddress, progressBar });
             FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, Padding = new Padding(0, 4, 0, 0), BackColor = Color.Transparent };
             btnOpenProject = new Button { Text = Properties.Resources.sOpen, AutoSize = true };
             btnOpenProject.Click += btnOpenProject_Click;
@@ -1063,7 +997,6 @@ namespace Elvora.Robur.Controls
         /// Runs once per application domain, before the first StartPage is created or any of its
         /// static members is used.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static StartPage()
         {
             SyncRoot = new object();
@@ -1090,7 +1023,6 @@ namespace Elvora.Robur.Controls
             /// <summary>Whether the mouse is over the link.</summary>
             private bool m_IsHot;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public ProjectLink(URI uri)
             {
                 m_Uri = uri;
@@ -1101,80 +1033,68 @@ namespace Elvora.Robur.Controls
                 BackColor = Color.Transparent;
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public URI GetProjectUri()
             {
                 return m_Uri;
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public bool GetIsSelected()
             {
                 return m_IsSelected;
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void SetIsSelected(bool value)
             {
                 m_IsSelected = value;
                 Invalidate();
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public string GetCaption()
             {
                 return m_Uri.Name;
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public Image GetIcon()
             {
                 return m_Icon;
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public void SetIcon(Image value)
             {
                 m_Icon = value;
                 Invalidate();
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnLayout(LayoutEventArgs e)
             {
                 base.OnLayout(e);
                 Height = Math.Max(Height, Font.Height + 4);
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnClick(EventArgs e)
             {
                 Focus();
                 base.OnClick(e);
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnGotFocus(EventArgs e)
             {
                 base.OnGotFocus(e);
                 SetIsSelected(true);
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnLostFocus(EventArgs e)
             {
                 base.OnLostFocus(e);
                 SetIsSelected(false);
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnMouseDown(MouseEventArgs e)
             {
                 base.OnMouseDown(e);
                 SetIsSelected(true);
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnPaint(PaintEventArgs e)
             {
                 // The link's own icon, or the shared one of its state, then its caption, underlined under the mouse.
@@ -1186,7 +1106,6 @@ namespace Elvora.Robur.Controls
                     TextRenderer.DrawText(e.Graphics, Text, font, new Rectangle(20, 0, Width - 20, Height), m_IsSelected ? SystemColors.HighlightText : SystemColors.HotTrack, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnMouseEnter(EventArgs e)
             {
                 base.OnMouseEnter(e);
@@ -1194,7 +1113,6 @@ namespace Elvora.Robur.Controls
                 Invalidate();
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnMouseLeave(EventArgs e)
             {
                 base.OnMouseLeave(e);
@@ -1202,14 +1120,12 @@ namespace Elvora.Robur.Controls
                 Invalidate();
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnMouseMove(MouseEventArgs e)
             {
                 base.OnMouseMove(e);
                 m_IsHot = ClientRectangle.Contains(e.Location);
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             static ProjectLink()
             {
                 // Both shared images are loaded at size 16 through the resource loader. The string

@@ -27,27 +27,27 @@ namespace Elvora.Robur.Controls
         {
             public static ToolbarItem CreateRoot()
             {
-                return new ToolbarItem(ToolbarData.Toolbar, TtkStrings.UI_ToolbarName);
+                return new ToolbarItem(ToolbarItemKind.Toolbar, TtkStrings.UI_ToolbarName);
             }
             public static ToolbarItem CreateFromName(string name)
             {
-                return new ToolbarItem(ToolbarData.Command, name);
+                return new ToolbarItem(ToolbarItemKind.Command, name);
             }
             public static ToolbarItem CreateEmpty()
             {
-                return new ToolbarItem(ToolbarData.Folder, TtkStrings.UI_Folder);
+                return new ToolbarItem(ToolbarItemKind.Folder, TtkStrings.UI_Folder);
             }
-            private ToolbarItem(ToolbarData kind, string name)
+            private ToolbarItem(ToolbarItemKind kind, string name)
             {
-                Data = kind;
+                Kind = kind;
                 Title = name;
                 Children = new List<ToolbarItem>();
             }
-            public ToolbarData Data { get; private set; }
+            public ToolbarItemKind Kind { get; private set; }
             public List<ToolbarItem> Children { get; private set; }
             public string Title { get; set; }
         }
-        private class ToolbarInfo
+        private class CommandInfo
         {
             public string UiName;
             public Bitmap NormalImage;
@@ -87,8 +87,8 @@ namespace Elvora.Robur.Controls
                                         {
                                             // When no value can be read, the kind defaults to
                                             // Folder. An unknown kind name makes Enum.Parse throw.
-                                            var kind = (ToolbarData)Enum.Parse(typeof(ToolbarData), (string)(jsonReader.Read() ? jsonReader.Value : "Folder"));
-                                            var item = kind == ToolbarData.Folder ? ToolbarItem.CreateEmpty() : ToolbarItem.CreateFromName(string.Empty);
+                                            var kind = (ToolbarItemKind)Enum.Parse(typeof(ToolbarItemKind), (string)(jsonReader.Read() ? jsonReader.Value : "Folder"));
+                                            var item = kind == ToolbarItemKind.Folder ? ToolbarItem.CreateEmpty() : ToolbarItem.CreateFromName(string.Empty);
                                             items.Add(item);
                                             break;
                                         }
@@ -128,23 +128,23 @@ namespace Elvora.Robur.Controls
                     sw.WriteLine();
                     WriteIndent(sw, level + 2);
                     sw.Write("\"Kind\": ");
-                    sw.Write("\"{0}\",", item.Data);
+                    sw.Write("\"{0}\",", item.Kind);
                     sw.WriteLine();
                     WriteIndent(sw, level + 2);
                     sw.Write("\"Name\": ");
                     sw.Write(JsonConvert.ToString(item.Title));
-                    switch (item.Data)
+                    switch (item.Kind)
                     {
-                        case ToolbarData.Toolbar:
+                        case ToolbarItemKind.Toolbar:
                             {
                                 // A Toolbar item cannot be saved. Writing a root toolbar throws.
                                 throw new InvalidOperationException(TtkStrings.ToolbarNotWritableAsItem);
                             }
-                        case ToolbarData.Command:
+                        case ToolbarItemKind.Command:
                             {
                                 break;
                             }
-                        case ToolbarData.Folder:
+                        case ToolbarItemKind.Folder:
                             {
                                 sw.Write(",");
                                 sw.WriteLine();
@@ -219,14 +219,14 @@ namespace Elvora.Robur.Controls
                 foreach (var command in group.Commands)
                 {
                     var groupIndex = PlatformApp.Instance.MenuBar().CommandGroups.IndexOf(command.Group);
-                    var nmc = new ToolbarInfo()
+                    var info = new CommandInfo()
                     {
                         UiName = command.UIName,
                         NormalImage = command.NormalImage != null ? new Bitmap(command.NormalImage, new Size(command.NormalImage.Width, command.NormalImage.Height)) : null,
                         GroupId = groupIndex,
                     };
-                    ListViewItem itm = new ListViewItem(nmc.UiName);
-                    itm.Tag = nmc;
+                    ListViewItem itm = new ListViewItem(info.UiName);
+                    itm.Tag = info;
                     itm.ToolTipText = TtkStrings.EmptyToProcceed;
                     if (command.NormalImage != null)
                     {
@@ -235,7 +235,7 @@ namespace Elvora.Robur.Controls
                         // holds three stock images at 0 to 2.
                         itm.ImageKey = groupIndex.ToString();
                         if (!imageListTrg.Images.ContainsKey(groupIndex.ToString()))
-                            imageListTrg.Images.Add(groupIndex.ToString(), nmc.NormalImage);
+                            imageListTrg.Images.Add(groupIndex.ToString(), info.NormalImage);
                     }
 
                     lvAll.Items.Add(itm);
@@ -253,8 +253,8 @@ namespace Elvora.Robur.Controls
             string toolbarName = AppCommon.ToolbarPath;
             string toolName = Path.GetFileName(toolbarName);
             AppCommon.IsEditorToolbar = false;
-            var ptrn = string.Format("*.{0}", AppCommon.ToolbarExtension);
-            string[] files = Directory.GetFiles(AppCommon.ToolbarFolder, ptrn);
+            var pattern = string.Format("*.{0}", AppCommon.ToolbarExtension);
+            string[] files = Directory.GetFiles(AppCommon.ToolbarFolder, pattern);
             Array.Sort(files);
             // If no path is stored and no files exist, the default toolbar name is used. Nothing
             // is loaded, because the empty path does not exist.
@@ -309,27 +309,27 @@ namespace Elvora.Robur.Controls
                 foreach (var command in group.Commands)
                 {
                     var groupIndex = PlatformApp.Instance.MenuBar().CommandGroups.IndexOf(command.Group);
-                    var nmc = new ToolbarInfo()
+                    var info = new CommandInfo()
                     {
                         UiName = command.UIName,
                         NormalImage = command.NormalImage != null ? new Bitmap(command.NormalImage, new Size(command.NormalImage.Width, command.NormalImage.Height)) : null,
                         GroupId = groupIndex,
                     };
-                    if (StringMatch(nmc.UiName, pattern))
+                    if (StringMatch(info.UiName, pattern))
                     {
-                        ListViewItem itm = new ListViewItem(nmc.UiName);
-                        itm.Tag = nmc;
+                        ListViewItem itm = new ListViewItem(info.UiName);
+                        itm.Tag = info;
                         itm.ToolTipText = TtkStrings.EmptyToProcceed;
                         if (command.NormalImage != null)
                         {
                             itm.ImageKey = groupIndex.ToString();
                             if (!imageListTrg.Images.ContainsKey(groupIndex.ToString()))
-                                imageListTrg.Images.Add(groupIndex.ToString(), nmc.NormalImage);
+                                imageListTrg.Images.Add(groupIndex.ToString(), info.NormalImage);
                         }
                         lvAll.Items.Add(itm);
                     }
-                    else if (nmc.NormalImage != null)
-                        nmc.NormalImage.Dispose();
+                    else if (info.NormalImage != null)
+                        info.NormalImage.Dispose();
                 }
             lvAll.Sorting = SortOrder.Ascending;
             lvAll.Sort();
@@ -342,10 +342,10 @@ namespace Elvora.Robur.Controls
         private void PrepareTreeNode(TreeNode node, ToolbarItem item)
         {
             int imageIndex = 2;
-            node.Tag = item.Data;
-            switch (item.Data)
+            node.Tag = item.Kind;
+            switch (item.Kind)
             {
-                case ToolbarData.Toolbar:
+                case ToolbarItemKind.Toolbar:
                     {
                         imageIndex = 2;
                         foreach (var subItem in item.Children)
@@ -355,15 +355,15 @@ namespace Elvora.Robur.Controls
                         }
                         break;
                     }
-                case ToolbarData.Command:
+                case ToolbarItemKind.Command:
                     {
                         // A command is matched to its toolbar entry by UI name. The first match
                         // across all groups wins.
                         MenuCommand command = null;
                         var commandFound = false;
-                        foreach (var cmdgr in PlatformApp.Instance.MenuBar().CommandGroups)
+                        foreach (var group in PlatformApp.Instance.MenuBar().CommandGroups)
                         {
-                            foreach (var cmd in cmdgr.Commands)
+                            foreach (var cmd in group.Commands)
                                 if (cmd.UIName == item.Title)
                                 {
                                     command = cmd;
@@ -383,7 +383,7 @@ namespace Elvora.Robur.Controls
                         else imageIndex = 2;
                         break;
                     }
-                case ToolbarData.Folder:
+                case ToolbarItemKind.Folder:
                     {
                         foreach (var subItem in item.Children)
                             PrepareTreeNode(node.Nodes.Add(string.Empty), subItem);
@@ -418,7 +418,7 @@ namespace Elvora.Robur.Controls
         {
             ToolbarItem item;
 
-            if (Equals(node.Tag, ToolbarData.Folder))
+            if (Equals(node.Tag, ToolbarItemKind.Folder))
             {
                 item = ToolbarItem.CreateEmpty();
                 item.Title = node.Text;
@@ -477,7 +477,7 @@ namespace Elvora.Robur.Controls
         /// <summary>
         /// Remove is offered only with a node selected.
         /// </summary>
-        private void contextMenuStrip1_Opening(object sender, CancelEventArgs e)
+        private void contextMenuStrip2_Opening(object sender, CancelEventArgs e)
         {
             tsmRemove.Enabled = tvToolbar.SelectedNode != null;
         }
@@ -544,11 +544,11 @@ namespace Elvora.Robur.Controls
             {
                 if (targetNode == null)
                 {
-                    newNode = tvToolbar.Nodes.Add(((ToolbarInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).UiName);
+                    newNode = tvToolbar.Nodes.Add(((CommandInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).UiName);
                 }
                 else
-                    newNode = targetNode.Nodes.Add(((ToolbarInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).UiName);
-                newNode.Tag = ToolbarData.Command;
+                    newNode = targetNode.Nodes.Add(((CommandInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).UiName);
+                newNode.Tag = ToolbarItemKind.Command;
             }
             else if (e.Data.GetDataPresent(typeof(TreeNode)))
             {
@@ -565,17 +565,17 @@ namespace Elvora.Robur.Controls
             var index = 2;
             if (e.Data.GetDataPresent(typeof(ListViewItem)))
             {
-                var name = ((ToolbarInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).GroupId.ToString();
+                var name = ((CommandInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).GroupId.ToString();
 
                 if (imageListTrg.Images.ContainsKey(name))
-                    index = ((ToolbarInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).GroupId;
+                    index = ((CommandInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).GroupId;
                 else
                 {
-                    var bmp = ((ToolbarInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).NormalImage;
+                    var bmp = ((CommandInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).NormalImage;
                     if (bmp != null)
                     {
                         imageListTrg.Images.Add(name, bmp);
-                        index = ((ToolbarInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).GroupId;
+                        index = ((CommandInfo)((ListViewItem)e.Data.GetData(typeof(ListViewItem))).Tag).GroupId;
                     }
 
 
@@ -608,7 +608,7 @@ namespace Elvora.Robur.Controls
         private void tsmAddFolder_Click(object sender, EventArgs e)
         {
             var selectedNode = FolderOf(tvToolbar.SelectedNode);
-            var newNode = new TreeNode("Folder") { Tag = ToolbarData.Folder };
+            var newNode = new TreeNode("Folder") { Tag = ToolbarItemKind.Folder };
             newNode.ImageIndex = 2;
             newNode.SelectedImageIndex = 2;
             if (selectedNode == null)
@@ -656,9 +656,9 @@ namespace Elvora.Robur.Controls
             
             if (filter.Contains('*'))
             {
-                var pl = filter.Split('*');
-                var pat = "***" + pl[0] + "*" + pl[1];
-                FilterListView(pat);
+                var parts = filter.Split('*');
+                var pattern = "***" + parts[0] + "*" + parts[1];
+                FilterListView(pattern);
             }
             else
                 if (String.IsNullOrEmpty(filter))
@@ -797,7 +797,7 @@ namespace Elvora.Robur.Controls
             this.tsmAddFolder,
             this.tsmRemove});
             this.contextMenuStrip2.Name = "contextMenuStrip2";
-            this.contextMenuStrip2.Opening += new System.ComponentModel.CancelEventHandler(this.contextMenuStrip1_Opening);
+            this.contextMenuStrip2.Opening += new System.ComponentModel.CancelEventHandler(this.contextMenuStrip2_Opening);
             // 
             // tsmAddFolder
             // 
