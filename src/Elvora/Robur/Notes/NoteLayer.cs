@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Elvora.Cad.Foundation;
 using Elvora.Cad.View;
 
@@ -21,7 +20,6 @@ namespace Elvora.Robur.Notes
 
 		private bool visible = true;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public NoteLayer()
 		{
 		}
@@ -34,7 +32,6 @@ namespace Elvora.Robur.Notes
 
 		public override Guid LayerGuid
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return Guid;
@@ -43,7 +40,6 @@ namespace Elvora.Robur.Notes
 
 		public override string Name
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return Properties.Resources.sNoteLayer;
@@ -52,7 +48,6 @@ namespace Elvora.Robur.Notes
 
 		public override SelectionSet SelectionSet
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return selectionSet ?? (selectionSet = new NoteSelectionSet(this));
@@ -60,7 +55,6 @@ namespace Elvora.Robur.Notes
 		}
 
 		/// <summary>The box of the notes' points; false when there are no notes.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override bool OnGetLimits(out BoundingBox2D limits)
 		{
 			List<Vector3D> points = Notes.SelectMany(GetPoints).ToList();
@@ -75,25 +69,21 @@ namespace Elvora.Robur.Notes
 
 		public override bool Visible
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return visible;
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				visible = value;
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void OnGetSnapObjects(ObjectSnapEventArgs e)
 		{
 		}
 
 		/// <summary>Each note as a small circle at its anchor and as its view draws it.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void OnPaint(CadPen pen)
 		{
 			pen.Color = Color.Orange;
@@ -104,7 +94,6 @@ namespace Elvora.Robur.Notes
 		}
 
 		/// <summary>Draws the note of the id again with the view's highlight pen.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void OnHilightObject(CadPen pen, object obj)
 		{
 			foreach (Note note in Notes.Where(note => note.Id.Equals(obj)))
@@ -128,18 +117,15 @@ namespace Elvora.Robur.Notes
 			return new[] { note.Anchor }.Concat(note.View == null ? Enumerable.Empty<Vector3D>() : note.View.GetGrips(View).Select(grip => grip.Location));
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void OnDynamicDraw(CadPen pen, Vector3D location)
 		{
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override string OnGetAuxiliaryText(Vector3D location)
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		static NoteLayer()
 		{
 		}

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Notes.Aggregate;
 using Notes.Icon;
@@ -34,7 +33,6 @@ namespace Elvora.Robur.Notes
 	{
 		public static NotesService Instance
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return s_Instance;
@@ -49,7 +47,6 @@ namespace Elvora.Robur.Notes
 		/// as a JSON array, sorted by a field (text, status, author, created, modified, view;
 		/// a leading '-' sorts down; none keeps their order).
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string GetNotes(string filter, string sort)
 		{
 			IEnumerable<Note> notes = m_Notes.Where(note => string.IsNullOrEmpty(filter) || TextContainsFunc(note, filter));
@@ -77,7 +74,6 @@ namespace Elvora.Robur.Notes
 		/// Pins a note to the active drawing at the anchor ("x,y[,z]"), drawn by a copy of the
 		/// view (a label when none is given).
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Note PostNotes(string anchor, string text, NoteView view)
 		{
 			Note note = new Note { Text = text, Anchor = Note.ParseVector(anchor), View = (view ?? new LabelNote()).Clone() };
@@ -86,7 +82,6 @@ namespace Elvora.Robur.Notes
 			return note;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string PutNotes(string noteId, string text)
 		{
 			return Change(noteId, note => note.Text = text);
@@ -96,7 +91,6 @@ namespace Elvora.Robur.Notes
 		/// The three PutNotes overloads differ only by parameter types; one passing text and one
 		/// passing a view return different types.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Note PutNotes(string noteId, NoteView view)
 		{
 			Note note;
@@ -109,7 +103,6 @@ namespace Elvora.Robur.Notes
 		}
 
 		/// <summary>Sets a property of the note's view (such as a polyline's points).</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string PutNotes(string noteId, string name, object value)
 		{
 			Note note;
@@ -121,7 +114,6 @@ namespace Elvora.Robur.Notes
 		}
 
 		/// <summary>Takes the note off the drawing; returns its id.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string DeleteNotes(string noteId)
 		{
 			Note note;
@@ -134,7 +126,6 @@ namespace Elvora.Robur.Notes
 		}
 
 		/// <summary>Gives the note a status, a value of NoteStatus; another value is refused.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string ChangeStatusNotes(string noteId, int status)
 		{
 			if (!Enum.IsDefined(typeof(NoteStatus), status))
@@ -145,7 +136,6 @@ namespace Elvora.Robur.Notes
 		}
 
 		/// <summary>Adds a comment of the user's to the note; returns the comment.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string PostComments(string noteId, string text)
 		{
 			Note note;
@@ -158,7 +148,6 @@ namespace Elvora.Robur.Notes
 			return Json(writer => Serialize(writer, comment));
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string PutComments(string noteId, string commentId, string text)
 		{
 			Note note;
@@ -176,14 +165,12 @@ namespace Elvora.Robur.Notes
 		}
 
 		/// <summary>Sets a field of the comment by its name; a comment has only its text to set.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string PutComments(string noteId, string commentId, string name, object value)
 		{
 			return name == "text" ? PutComments(noteId, commentId, Convert.ToString(value, CultureInfo.InvariantCulture)) : null;
 		}
 
 		/// <summary>Takes the comment off the note; returns its id.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string DeleteComments(string noteId, string commentId)
 		{
 			Note note;
@@ -196,7 +183,6 @@ namespace Elvora.Robur.Notes
 		}
 
 		/// <summary>What the notes can be filtered by: the statuses, and the authors and view kinds of the notes.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string GetNotesFilter()
 		{
 			return JsonConvert.SerializeObject(new Dictionary<string, IEnumerable<string>>
@@ -208,14 +194,12 @@ namespace Elvora.Robur.Notes
 		}
 
 		/// <summary>The filter state as a JSON object: the field each filtered note's field equals.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string GetFilterState()
 		{
 			return JsonConvert.SerializeObject(m_Filter.ToDictionary(field => field.Key, field => field.Value));
 		}
 
 		/// <summary>Sets the filter state from a JSON object such as {"status":"Accept"}; empty clears it.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SetFilterState(string filter)
 		{
 			m_Filter.Clear();
@@ -229,28 +213,24 @@ namespace Elvora.Robur.Notes
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool TryGetNote(string id, out Note note)
 		{
 			note = id != null && m_Notes.Contains(id) ? m_Notes[id] : null;
 			return note != null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public IEnumerable<Note> GetNotesInternal()
 		{
 			return m_Notes;
 		}
 
 		/// <summary>Makes the notes of another drawing the service's; none leaves it with none.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SwapNotes(NoteCollection notes)
 		{
 			m_Notes = notes ?? new NoteCollection();
 		}
 
 		/// <summary>Tells the note selected in the drawing's view to those that show the notes.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void OnNoteSelected(string id)
 		{
 			if (NoteSelected != null)
@@ -260,20 +240,17 @@ namespace Elvora.Robur.Notes
 		}
 
 		/// <summary>Writes a line of the notes page to the program's log.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Log(string line)
 		{
 			ApplicationLogger.Write(new TaskRecord(null, new TaskIdentity("Notes"), line, TaskState.Message, null, null));
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string AuthorName(string author, string authorName)
 		{
 			return null;
 		}
 
 		/// <summary>The user who writes notes and comments here.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string AuthorName()
 		{
 			return System.Environment.UserName;
@@ -283,7 +260,6 @@ namespace Elvora.Robur.Notes
 		/// Makes a change to the notes, keeps them in the drawing's notes file and draws the
 		/// active view again.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void Notes_CollectionChanged(Action<NoteCollection> action)
 		{
 			action(m_Notes);
@@ -336,19 +312,16 @@ namespace Elvora.Robur.Notes
 			return text.ToString();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string DisplayName(Note a)
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string DisplayName(Comment a)
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void Serialize(JsonWriter a, Note b)
 		{
 			a.WriteStartObject();
@@ -370,7 +343,6 @@ namespace Elvora.Robur.Notes
 		}
 
 		/// <summary>The view's kind as "alias" and its properties.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void Serialize(JsonWriter a, NoteView b)
 		{
 			a.WriteStartObject();
@@ -382,7 +354,6 @@ namespace Elvora.Robur.Notes
 			a.WriteEndObject();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void Serialize(JsonWriter a, Comment b)
 		{
 			a.WriteStartObject();
@@ -401,7 +372,6 @@ namespace Elvora.Robur.Notes
 		}
 
 		/// <summary>Whether the note's text or one of its comments holds the text, in any case.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static bool TextContainsFunc(Note a, string b)
 		{
 			return new[] { a.Text }.Concat(a.Comments.Select(comment => comment.Text)).Any(text => text != null && text.IndexOf(b, StringComparison.OrdinalIgnoreCase) >= 0);
@@ -410,14 +380,12 @@ namespace Elvora.Robur.Notes
 		/// <summary>
 		/// Private, so the shared instance built by the static constructor is the only one.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private NotesService()
 		{
 			m_Filter = new DynamicDictionary();
 			m_Notes = new NoteCollection();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		static NotesService()
 		{
 			// Created eagerly in the static constructor, so the instance exists before any member
@@ -436,7 +404,6 @@ namespace Converters2
 {
 	internal class NoteEnumConverter : BaseEnumConverter
 	{
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public NoteEnumConverter()
 		{
 		}
@@ -453,7 +420,6 @@ namespace NoteHelpers
 		/// there are deleted, and a note changed there since takes those changes, its own when the
 		/// target did not change it, and its comments' in any case.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void MergeNotes(NoteCollection newNotes, NoteCollection oldNotes, NoteCollection notes)
 		{
 			foreach (Note old in oldNotes.Where(old => !newNotes.Contains(old.Id)))
@@ -501,7 +467,6 @@ namespace NoteHelpers
 		/// one type. The comments to change lose the deleted ones and take copies of the new ones,
 		/// in place of those with the same id.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void MergeComments(CommentCollection changed, CommentCollection deleted, CommentCollection newComments)
 		{
 			foreach (Comment comment in deleted)
@@ -522,7 +487,6 @@ namespace NoteHelpers
 		}
 
 		/// <summary>A copy of the note that shares nothing with it.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static Note CleanNote(Note newNote)
 		{
 			StgNode node = new StgNode(null, "Note");
@@ -532,14 +496,12 @@ namespace NoteHelpers
 			return note;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static Comment CleanComment(Comment newComment)
 		{
 			return new Comment { Id = newComment.Id, Text = newComment.Text, Author = newComment.Author, Created = newComment.Created, Modified = newComment.Modified };
 		}
 
 		/// <summary>The label of a drawing's view: its drawing's name; none without a view.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string GetViewLabel(CadView cadView)
 		{
 			return cadView == null ? null : cadView.Document.Name;
@@ -549,7 +511,6 @@ namespace NoteHelpers
 		/// Marked obsolete; it advances the shared position index as it reads, so the index must
 		/// point at the start of the points text. Points stand apart by spaces or ';'.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		[Obsolete]
 		public static void ParsePoints(string text, ref int position, List<Vector3D> points)
 		{
@@ -565,7 +526,6 @@ namespace NoteHelpers
 		}
 
 		/// <summary>Reads "x,y" or "x,y,z"; z is 0 when it is left out.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		[Obsolete]
 		public static Vector3D ParseVector(string text, ref int position)
 		{
@@ -580,7 +540,6 @@ namespace NoteHelpers
 		/// the last one stopped. Spaces and a comma before the number are skipped; a text that holds
 		/// no number there throws FormatException.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		[Obsolete]
 		public static double ParseDouble(string text, ref int position)
 		{
@@ -605,7 +564,6 @@ namespace Elvora.Robur.Notes
 	/// </summary>
 	public abstract class NoteView : IStgSerializable
 	{
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public NoteView()
 		{
 		}
@@ -613,12 +571,10 @@ namespace Elvora.Robur.Notes
 		[Browsable(false)]
 		public Note Note
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return m_Note;
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				m_Note = value;
@@ -633,7 +589,6 @@ namespace Elvora.Robur.Notes
 		public abstract IEnumerable<IGrip> GetGrips(CadView cadView);
 
 		/// <summary>A view of the same kind and properties, of no note yet.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public NoteView Clone()
 		{
 			StgNode node = new StgNode(null, "View");
@@ -647,31 +602,26 @@ namespace Elvora.Robur.Notes
 		/// The public save and load methods pair with the protected virtual hooks, so subclasses
 		/// add their own fields through the hooks. The node keeps the view's alias.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SaveToStg(StgNode node)
 		{
 			node.SetAttributeString("alias", Alias);
 			OnSaveToStg(node);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void LoadFromStg(StgNode node)
 		{
 			OnLoadFromStg(node);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected virtual void OnSaveToStg(StgNode node)
 		{
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected virtual void OnLoadFromStg(StgNode node)
 		{
 		}
 
 		/// <summary>The view's properties by name, defined by the kind of view on first use.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DynamicDictionary GetDictionary()
 		{
 			if (m_Dictionary == null)
@@ -681,14 +631,12 @@ namespace Elvora.Robur.Notes
 			return m_Dictionary;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void DefineProperties()
 		{
 			m_Dictionary = new DynamicDictionary();
 			OnDefineProperties();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected virtual void OnDefineProperties()
 		{
 		}
@@ -697,7 +645,6 @@ namespace Elvora.Robur.Notes
 		/// Looks up the view type registered under an alias in the table built by the static
 		/// constructor.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool TryGetViewType(string alias, out Type value)
 		{
 			value = null;
@@ -717,7 +664,6 @@ namespace Elvora.Robur.Notes
 			return view;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		static NoteView()
 		{
 			// Maps each view alias to its concrete type; the keys come from each type's static
