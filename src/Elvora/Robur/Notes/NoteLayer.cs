@@ -152,7 +152,7 @@ namespace Elvora.Robur.Notes
 				this.layer = layer;
 			}
 
-			private CadView view
+			private CadView View
 			{
 				get { return layer.View; }
 			}
@@ -180,18 +180,18 @@ namespace Elvora.Robur.Notes
 			}
 
 			/// <summary>The ids of the nearest notes that match, with their distance from the point.</summary>
-			public override IEnumerable<KeyValuePair<double, object>> GetObjectsAtPoint(Vector3D a, Predicate<object> match, int b)
+			public override IEnumerable<KeyValuePair<double, object>> GetObjectsAtPoint(Vector3D point, Predicate<object> match, int count)
 			{
 				return GetList(null, true).Where(note => match == null || match(note.Id))
-					.Select(note => new KeyValuePair<double, object>(layer.GetPoints(note).Min(p => Math.Sqrt((p.X - a.X) * (p.X - a.X) + (p.Y - a.Y) * (p.Y - a.Y))), note.Id))
-					.OrderBy(hit => hit.Key).Take(b).ToList();
+					.Select(note => new KeyValuePair<double, object>(layer.GetPoints(note).Min(p => Math.Sqrt((p.X - point.X) * (p.X - point.X) + (p.Y - point.Y) * (p.Y - point.Y))), note.Id))
+					.OrderBy(hit => hit.Key).Take(count).ToList();
 			}
 
-			public override void GetObjectsByFrame(Elvora.Cad.View.Hints.FrameSelectType a, RectangleD b, Predicate<object> match, Action<object> action)
+			public override void GetObjectsByFrame(Elvora.Cad.View.Hints.FrameSelectType type, RectangleD frame, Predicate<object> match, Action<object> action)
 			{
 			}
 
-			public override void GetObjectsByPolygon(Elvora.Cad.View.Hints.FrameSelectType a, List<Vector2D> pointsList, Predicate<object> match, Action<object> action)
+			public override void GetObjectsByPolygon(Elvora.Cad.View.Hints.FrameSelectType type, List<Vector2D> pointsList, Predicate<object> match, Action<object> action)
 			{
 			}
 
@@ -200,31 +200,31 @@ namespace Elvora.Robur.Notes
 				return GetList(null, true).Select(note => note.Id).ToList();
 			}
 
-			public override bool IsEnable(object a)
+			public override bool IsEnable(object item)
 			{
 				return true;
 			}
 
-			public override bool IsOwned(object a)
+			public override bool IsOwned(object item)
 			{
-				return GetList(a, true).Any();
+				return GetList(item, true).Any();
 			}
 
-			public override bool IsSelected(object a)
+			public override bool IsSelected(object item)
 			{
-				return GetList(a, false).Any();
+				return GetList(item, false).Any();
 			}
 
-			public override void Select(object a, bool b)
+			public override void Select(object item, bool select)
 			{
-				if (!b)
+				if (!select)
 				{
-					selected.Remove(a as string);
+					selected.Remove(item as string);
 				}
-				else if (IsOwned(a) && !IsSelected(a))
+				else if (IsOwned(item) && !IsSelected(item))
 				{
-					selected.Add((string)a);
-					NotesService.Instance.OnNoteSelected((string)a);
+					selected.Add((string)item);
+					NotesService.Instance.OnNoteSelected((string)item);
 				}
 			}
 
@@ -232,24 +232,23 @@ namespace Elvora.Robur.Notes
 			/// Returns the grips of the first Note from GetList while the current layer is enabled.
 			/// Only "POINT" and "ALIGN DIRECTION" keys are recognised; anything else gives null.
 			/// </summary>
-			public override IEnumerable<IGrip> GetObjectGrips(object a)
+			public override IEnumerable<IGrip> GetObjectGrips(object item)
 			{
-				Object id = null;
-				foreach (Note a1 in GetList(id, false))
+				foreach (Note note in GetList(null, false))
 				{
-					if (!view.Window.CurrentLayer.IsEnabled)
+					if (!View.Window.CurrentLayer.IsEnabled)
 						continue;
 
-					if (a is string)
+					if (item is string)
 					{
-						if ((string)a == "POINT")
+						if ((string)item == "POINT")
 						{
-							return a1.PointGrips;
+							return note.PointGrips;
 						}
 
-						if ((string)a == "ALIGN DIRECTION")
+						if ((string)item == "ALIGN DIRECTION")
 						{
-							return a1.AlignDirectionGrips;
+							return note.AlignDirectionGrips;
 						}
 					}
 				}

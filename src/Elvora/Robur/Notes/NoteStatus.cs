@@ -5,7 +5,7 @@ namespace Elvora.Robur.Notes
     /// <summary>
     /// Values 0 to 4. Their text comes from the NoteEnumConverter.
     /// </summary>
-    [PropertyTypeConverter(typeof(Converters2.NoteEnumConverter))]
+    [PropertyTypeConverter(typeof(Converters.NoteEnumConverter))]
     public enum NoteStatus
     {
         No = 0,

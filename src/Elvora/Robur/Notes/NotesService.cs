@@ -49,7 +49,7 @@ namespace Elvora.Robur.Notes
 		/// </summary>
 		public string GetNotes(string filter, string sort)
 		{
-			IEnumerable<Note> notes = m_Notes.Where(note => string.IsNullOrEmpty(filter) || TextContainsFunc(note, filter));
+			IEnumerable<Note> notes = m_Notes.Where(note => string.IsNullOrEmpty(filter) || TextContains(note, filter));
 			foreach (KeyValuePair<string, object> field in m_Filter)
 			{
 				notes = notes.Where(note => string.Equals(Convert.ToString(Field(note, field.Key), CultureInfo.InvariantCulture), Convert.ToString(field.Value, CultureInfo.InvariantCulture), StringComparison.OrdinalIgnoreCase));
@@ -78,7 +78,7 @@ namespace Elvora.Robur.Notes
 		{
 			Note note = new Note { Text = text, Anchor = Note.ParseVector(anchor), View = (view ?? new LabelNote()).Clone() };
 			note.ViewLabel = NoteHelper.GetViewLabel(Elvora.Robur.Environment.Environment.App.ActiveDocument as CadView);
-			Notes_CollectionChanged(notes => notes.Add(note));
+			ChangeNotes(notes => notes.Add(note));
 			return note;
 		}
 
@@ -121,7 +121,7 @@ namespace Elvora.Robur.Notes
 			{
 				return null;
 			}
-			Notes_CollectionChanged(notes => notes.Remove(note));
+			ChangeNotes(notes => notes.Remove(note));
 			return noteId;
 		}
 
@@ -144,7 +144,7 @@ namespace Elvora.Robur.Notes
 				return null;
 			}
 			Comment comment = new Comment { Text = text };
-			Notes_CollectionChanged(notes => note.Comments.Add(comment));
+			ChangeNotes(notes => note.Comments.Add(comment));
 			return Json(writer => Serialize(writer, comment));
 		}
 
@@ -156,7 +156,7 @@ namespace Elvora.Robur.Notes
 				return null;
 			}
 			Comment comment = note.Comments[commentId];
-			Notes_CollectionChanged(notes =>
+			ChangeNotes(notes =>
 			{
 				comment.Text = text;
 				comment.Modified = DateTime.UtcNow;
@@ -178,7 +178,7 @@ namespace Elvora.Robur.Notes
 			{
 				return null;
 			}
-			Notes_CollectionChanged(notes => note.Comments.Remove(commentId));
+			ChangeNotes(notes => note.Comments.Remove(commentId));
 			return commentId;
 		}
 
@@ -260,7 +260,7 @@ namespace Elvora.Robur.Notes
 		/// Makes a change to the notes, keeps them in the drawing's notes file and draws the
 		/// active view again.
 		/// </summary>
-		private void Notes_CollectionChanged(Action<NoteCollection> action)
+		private void ChangeNotes(Action<NoteCollection> action)
 		{
 			action(m_Notes);
 			m_Notes.Save();
@@ -279,7 +279,7 @@ namespace Elvora.Robur.Notes
 			{
 				return null;
 			}
-			Notes_CollectionChanged(notes =>
+			ChangeNotes(notes =>
 			{
 				change(note);
 				note.Modified = DateTime.UtcNow;
@@ -312,53 +312,53 @@ namespace Elvora.Robur.Notes
 			return text.ToString();
 		}
 
-		private string DisplayName(Note a)
+		private string DisplayName(Note note)
 		{
 			return null;
 		}
 
-		private string DisplayName(Comment a)
+		private string DisplayName(Comment comment)
 		{
 			return null;
 		}
 
-		private void Serialize(JsonWriter a, Note b)
+		private void Serialize(JsonWriter writer, Note note)
 		{
-			a.WriteStartObject();
-			Write(a, "id", b.Id, "text", b.Text, "status", b.Status.ToString(), "author", b.Author, "created", b.Created, "modified", b.Modified,
-				"viewLabel", b.ViewLabel, "anchor", Note.Format(b.Anchor), "direction", Note.Format(b.AlignDirection));
-			if (b.View != null)
+			writer.WriteStartObject();
+			Write(writer, "id", note.Id, "text", note.Text, "status", note.Status.ToString(), "author", note.Author, "created", note.Created, "modified", note.Modified,
+				"viewLabel", note.ViewLabel, "anchor", Note.Format(note.Anchor), "direction", Note.Format(note.AlignDirection));
+			if (note.View != null)
 			{
-				a.WritePropertyName("view");
-				Serialize(a, b.View);
+				writer.WritePropertyName("view");
+				Serialize(writer, note.View);
 			}
-			a.WritePropertyName("comments");
-			a.WriteStartArray();
-			foreach (Comment comment in b.Comments)
+			writer.WritePropertyName("comments");
+			writer.WriteStartArray();
+			foreach (Comment comment in note.Comments)
 			{
-				Serialize(a, comment);
+				Serialize(writer, comment);
 			}
-			a.WriteEndArray();
-			a.WriteEndObject();
+			writer.WriteEndArray();
+			writer.WriteEndObject();
 		}
 
 		/// <summary>The view's kind as "alias" and its properties.</summary>
-		private void Serialize(JsonWriter a, NoteView b)
+		private void Serialize(JsonWriter writer, NoteView view)
 		{
-			a.WriteStartObject();
-			Write(a, "alias", b.Alias);
-			foreach (KeyValuePair<string, object> property in b.GetDictionary())
+			writer.WriteStartObject();
+			Write(writer, "alias", view.Alias);
+			foreach (KeyValuePair<string, object> property in view.GetDictionary())
 			{
-				Write(a, property.Key, property.Value);
+				Write(writer, property.Key, property.Value);
 			}
-			a.WriteEndObject();
+			writer.WriteEndObject();
 		}
 
-		private void Serialize(JsonWriter a, Comment b)
+		private void Serialize(JsonWriter writer, Comment comment)
 		{
-			a.WriteStartObject();
-			Write(a, "id", b.Id, "text", b.Text, "author", b.Author, "created", b.Created, "modified", b.Modified);
-			a.WriteEndObject();
+			writer.WriteStartObject();
+			Write(writer, "id", comment.Id, "text", comment.Text, "author", comment.Author, "created", comment.Created, "modified", comment.Modified);
+			writer.WriteEndObject();
 		}
 
 		/// <summary>Writes names and values given in turn.</summary>
@@ -372,9 +372,9 @@ namespace Elvora.Robur.Notes
 		}
 
 		/// <summary>Whether the note's text or one of its comments holds the text, in any case.</summary>
-		private static bool TextContainsFunc(Note a, string b)
+		private static bool TextContains(Note note, string filter)
 		{
-			return new[] { a.Text }.Concat(a.Comments.Select(comment => comment.Text)).Any(text => text != null && text.IndexOf(b, StringComparison.OrdinalIgnoreCase) >= 0);
+			return new[] { note.Text }.Concat(note.Comments.Select(comment => comment.Text)).Any(text => text != null && text.IndexOf(filter, StringComparison.OrdinalIgnoreCase) >= 0);
 		}
 
 		/// <summary>
@@ -400,7 +400,7 @@ namespace Elvora.Robur.Notes
 		private NoteCollection m_Notes;
 	}
 }
-namespace Converters2
+namespace Converters
 {
 	internal class NoteEnumConverter : BaseEnumConverter
 	{
