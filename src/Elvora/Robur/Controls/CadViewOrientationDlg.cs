@@ -182,7 +182,7 @@ namespace Elvora.Robur.Controls
             // Negative, so the compass image turns opposite to the view rotation, converted from
             // radians to degrees.
             e.Graphics.RotateTransform((float)(-Rotation * 180.0 / System.Math.PI));
-            e.Graphics.DrawImage(Resources.BitmapManager.get_CompassBitmap(ResourceFolder.Controls), -pCompass.Width / 2, -pCompass.Height / 2);
+            e.Graphics.DrawImage(Resources.BitmapManager.GetCompassBitmap(ResourceFolder.Controls), -pCompass.Width / 2, -pCompass.Height / 2);
         }
 
         #region Validating Events

@@ -10,7 +10,7 @@ namespace Elvora.Robur.Resources
         private static readonly Dictionary<ResourceFolder, Image> compasses = new Dictionary<ResourceFolder, Image>();
 
         /// <summary>A compass rose of 120 pixels with its north needle at the top.</summary>
-        public static Image get_CompassBitmap(ResourceFolder folder)
+        public static Image GetCompassBitmap(ResourceFolder folder)
         {
             Image image;
             if (!compasses.TryGetValue(folder, out image))
