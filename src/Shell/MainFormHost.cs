@@ -170,7 +170,7 @@ namespace Shell
             base.OnLoad(e);
             ApplyColorTheme();
             RootDataSave.Current.GetPart<FramesLayoutSettings>("FramesLayout").Apply(Windows);
-            if (!string.IsNullOrEmpty(StartPath) && StartPath.EndsWith("." + RoburProject.MdbExtension))
+            if (!string.IsNullOrEmpty(StartPath) && StartPath.EndsWith("." + RoburProject.ProjectExtension))
                 AppCommon.OpenProject(URI.Parse(StartPath), false);
             else if (!string.IsNullOrEmpty(StartPath))
                 OpenDrawing(StartPath);

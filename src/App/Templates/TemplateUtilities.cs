@@ -47,7 +47,7 @@ namespace App.Templates {
 		public static Template FindTemplate(string a)  {
 			try {
 				using (ZipFile zip = new ZipFile(a)) {
-					if (!zip.Cast<ZipEntry>().Any(entry => entry.IsFile && entry.Name.IndexOf('/') < 0 && entry.Name.EndsWith("." + RoburProject.MdbExtension)))
+					if (!zip.Cast<ZipEntry>().Any(entry => entry.IsFile && entry.Name.IndexOf('/') < 0 && entry.Name.EndsWith("." + RoburProject.ProjectExtension)))
 						return null;
 					return new Template(Path.GetFileNameWithoutExtension(a), URI.Parse(a), zip.ZipFileComment.Length == 0 ? null : URI.Parse(zip.ZipFileComment).PathAndQueryAndFragment);
 				}

@@ -20,7 +20,7 @@ namespace Elvora.ApplicationPlatform
         {
             string folder = Path.GetDirectoryName(uri.LocalPath);
             new FastZip().ExtractZip(template.URI.LocalPath, folder, null);
-            foreach (string file in Directory.GetFiles(folder, "*." + RoburProject.MdbExtension))
+            foreach (string file in Directory.GetFiles(folder, "*." + RoburProject.ProjectExtension))
                 File.Delete(file);
             new RoburProjectModel { Name = uri.FileName }.Save(uri);
             TemplateUtilities.ApplyParameters(new Dictionary<string, string> { { "name", uri.Name }, { "folder", folder } });

@@ -92,7 +92,7 @@ namespace Elvora.Robur
                 if (format == 0)
                 {
                     StartPage.CopyResourceFolder(CurrentProject.URI, target);
-                    StartPage.CopySemantic(CurrentProject.Project.URI, target.Combine(name + "." + RoburProject.MdbExtension));
+                    StartPage.CopySemantic(CurrentProject.Project.URI, target.Combine(name + "." + RoburProject.ProjectExtension));
                 }
                 else
                     WriteKml(target.LocalPath);

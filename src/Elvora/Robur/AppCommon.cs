@@ -25,7 +25,7 @@ namespace Elvora.Robur
         /// <summary>Asks for a project file and opens it.</summary>
         public static void OpenProject()
         {
-            using (OpenFileDialog dialog = new OpenFileDialog { Filter = string.Format("{0} (*.{1})|*.{1}", Properties.Resources.sRoburProject, RoburProject.MdbExtension) })
+            using (OpenFileDialog dialog = new OpenFileDialog { Filter = string.Format("{0} (*.{1})|*.{1}", Properties.Resources.sRoburProject, RoburProject.ProjectExtension) })
             {
                 if (dialog.ShowDialog() == DialogResult.OK)
                     OpenProject(URI.Parse(dialog.FileName), false);
@@ -130,7 +130,7 @@ namespace Elvora.Robur
             string name, comments, folder;
             if (!CreateNewRoburProjectDlg.ExecuteSaveAs(model, out name, out comments, out folder))
                 return;
-            URI target = URI.Parse(folder).Combine(name + "." + RoburProject.MdbExtension);
+            URI target = URI.Parse(folder).Combine(name + "." + RoburProject.ProjectExtension);
             if (target.LocalPath != file.LocalPath)
             {
                 if (Directory.Exists(folder))

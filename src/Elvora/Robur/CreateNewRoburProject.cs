@@ -13,7 +13,7 @@ namespace Elvora.Robur
     public static class CreateNewRoburProject
     {
         /// <summary>The kinds of projects the New project dialog offers.</summary>
-        public static readonly List<ProjectTypeInfo> ExecuteTypes = new List<ProjectTypeInfo>();
+        public static readonly List<ProjectTypeInfo> ProjectTypes = new List<ProjectTypeInfo>();
 
         /// <summary>
         /// Creates a Robur project through the New project dialog, keeps the signatures its files

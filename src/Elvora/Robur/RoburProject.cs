@@ -20,7 +20,7 @@ namespace Elvora.Robur
         private List<ProjectConfigurationInfo> configurations;
 
         /// <summary>The extension of the project file, without its dot.</summary>
-        public const string MdbExtension = "rbprojx";
+        public const string ProjectExtension = "rbprojx";
 
         /// <summary>The extension of a model file.</summary>
         public const string ModelExtension = ".drw";
@@ -52,7 +52,7 @@ namespace Elvora.Robur
             get { return hiddenModels; }
         }
 
-        public bool _isHidden
+        public bool IsProjectHidden
         {
             get { return IsHidden(this); }
         }

@@ -156,12 +156,12 @@ namespace Elvora.Robur.Controls
 
         /// <summary>
         /// This is the target project file: the selected location combined with
-        /// "&lt;name&gt;.&lt;MdbExtension&gt;". It requires a LocationItem to be selected, or the
+        /// "&lt;name&gt;.&lt;ProjectExtension&gt;". It requires a LocationItem to be selected, or the
         /// cast to null throws.
         /// </summary>
         public string URI
         {
-            get { return (cbLocation.SelectedItem as LocationItem).Location.Combine(tbName.Text + '.' + RoburProject.MdbExtension).PathAndQueryAndFragment; }
+            get { return (cbLocation.SelectedItem as LocationItem).Location.Combine(tbName.Text + '.' + RoburProject.ProjectExtension).PathAndQueryAndFragment; }
         }
 
         protected override void OnShown(EventArgs e)
@@ -174,8 +174,8 @@ namespace Elvora.Robur.Controls
             {
                 this.BeginInvoke((new Action(() =>
                     {
-                        if (CreateNewRoburProject.ExecuteTypes.Count == 0)
-                            CreateNewRoburProject.ExecuteTypes.AddRange(TemplateAPI.GetProjectTypesInfo());
+                        if (CreateNewRoburProject.ProjectTypes.Count == 0)
+                            CreateNewRoburProject.ProjectTypes.AddRange(TemplateAPI.GetProjectTypesInfo());
                         FillTemplateLists();
                     }
                     )));
@@ -324,9 +324,9 @@ namespace Elvora.Robur.Controls
         private void FillTemplateLists()
         {
             cbTemplateType.Items.Clear();
-            cbTemplateType.Items.AddRange(CreateNewRoburProject.ExecuteTypes.ToArray());
+            cbTemplateType.Items.AddRange(CreateNewRoburProject.ProjectTypes.ToArray());
             cbTemplateType.SelectedIndex = 0;
-            var proj = CreateNewRoburProject.ExecuteTypes.Find(t => t.DocumentClass == typeof(RoburProjectDocument));
+            var proj = CreateNewRoburProject.ProjectTypes.Find(t => t.DocumentClass == typeof(RoburProjectDocument));
             cbMaster.Items.Clear();
             cbMaster.Items.Add(DBNull.Value);
             foreach (var master in TemplateAPI.GetTemplatesInfo(proj, null).SelectMany(info => TemplateAPI.GetTemplates(info, null)).Select(template => template.MasterModelURI).Where(m => m != null).Distinct())
@@ -394,7 +394,7 @@ namespace Elvora.Robur.Controls
         {
             var master = cbMaster.SelectedItem as string;
             cbTemplates.Items.Clear();
-            var proj = CreateNewRoburProject.ExecuteTypes.Find(t => t.DocumentClass == typeof(RoburProjectDocument));
+            var proj = CreateNewRoburProject.ProjectTypes.Find(t => t.DocumentClass == typeof(RoburProjectDocument));
             if (proj != null)
             {
                 var infos = TemplateAPI.GetTemplatesInfo(proj, master);

@@ -55,7 +55,7 @@ namespace Elvora.Robur.Controls
             Trace.Assert(selectedProject != null);
 
             // Each RoburProject gets two entries: the project itself, and its "Robur.mdb" table.
-            // The project's checked state comes from _isHidden, and the table's state comes from
+            // The project's checked state comes from IsProjectHidden, and the table's state comes from
             // _hidden. The models passed to Execute follow, unchecked where its predicate hides
             // them.
             foreach (var itemProject in Elvora.Robur.AppCommon.Instances)
@@ -63,7 +63,7 @@ namespace Elvora.Robur.Controls
                 object item = itemProject as Elvora.Robur.RoburProject;
                 if(item != null)
                 {
-                    var hidden = itemProject._isHidden ? ModelsViewItem.State.Unchecked : ModelsViewItem.State.Checked;
+                    var hidden = itemProject.IsProjectHidden ? ModelsViewItem.State.Unchecked : ModelsViewItem.State.Checked;
                     var item2 = ModelsViewItem.CreateItem(itemProject as IProjectModel, hidden, itemProject.Name, (Bitmap)PlatformApp.Instance.SmallIcon("projectsolid.ico"));
 
                     item2.Checked = hidden == ModelsViewItem.State.Checked;

@@ -423,7 +423,7 @@ namespace Elvora.Robur.Controls
                 wanted.Add(Wanted(nodes, "project", project.Project.URI.ToString(), project, project.Name + " ($(Number))"));
             else if (depth == 1)
             {
-                if (!project._isHidden)
+                if (!project.IsProjectHidden)
                     wanted.AddRange(project.Models.Where(model => !project.IsHidden(model)).Select(model => Wanted(nodes, "model", model.URI.ToString(), model, model.Name)));
                 wanted.Add(Wanted(nodes, "configurations", "configurations", null, Properties.Resources.sConfiguration));
             }

@@ -214,7 +214,7 @@ namespace Elvora.Robur.Controls
                 string name = resource.Url.FileName;
                 if (resource.Folder)
                     FetchSignatures(root, resource.Url, signatures);
-                else if (name != MasterSignatures.FileName && !name.EndsWith("." + RoburProject.MdbExtension))
+                else if (name != MasterSignatures.FileName && !name.EndsWith("." + RoburProject.ProjectExtension))
                 {
                     using (SHA1 sha = SHA1.Create())
                     using (System.IO.Stream stream = System.IO.File.OpenRead(resource.Url.LocalPath))
@@ -598,7 +598,7 @@ namespace Elvora.Robur.Controls
 
         private static bool IsProject(ProjectEntry entry)
         {
-            return entry.Uri.FileName.EndsWith("." + RoburProject.MdbExtension);
+            return entry.Uri.FileName.EndsWith("." + RoburProject.ProjectExtension);
         }
 
         /// <summary>The ground is painted again in the new colours, the group captions in the font colour.</summary>
@@ -619,7 +619,7 @@ namespace Elvora.Robur.Controls
         {
             ProjectEntry entry = new ProjectEntry { Resource = folder, Uri = folder.Url, Name = folder.Url.FileName, Modified = folder.Modifed, Type = TtkStrings.UI_Folder };
             List<IResource> files = folder.List().Where(resource => !resource.Folder).ToList();
-            IResource file = files.FirstOrDefault(resource => resource.Url.FileName.EndsWith("." + RoburProject.MdbExtension));
+            IResource file = files.FirstOrDefault(resource => resource.Url.FileName.EndsWith("." + RoburProject.ProjectExtension));
             if (file != null)
             {
                 entry.Uri = file.Url;
@@ -778,7 +778,7 @@ namespace Elvora.Robur.Controls
         {
             Perform(delegate
             {
-                URI file = puri.Combine(puri.FileName + "." + RoburProject.MdbExtension);
+                URI file = puri.Combine(puri.FileName + "." + RoburProject.ProjectExtension);
                 new RoburProjectModel { Name = file.FileName }.Save(file);
                 CopySettingsWithFallback(puri, puri, DefaultSettings);
             });
@@ -854,7 +854,7 @@ namespace Elvora.Robur.Controls
                 if (target.Exists(FileManager.ReadOnly))
                     throw new ApplicationPlatformException(string.Format(Properties.Resources.sErrorProjectExists, name));
                 CopyResourceFolder(source, target);
-                CopySemantic(entry.Uri, target.Combine(name + "." + RoburProject.MdbExtension));
+                CopySemantic(entry.Uri, target.Combine(name + "." + RoburProject.ProjectExtension));
                 CopySettingsWithFallback(source, target, DefaultSettings);
             });
         }
