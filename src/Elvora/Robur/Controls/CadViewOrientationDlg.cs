@@ -455,16 +455,16 @@ namespace Elvora.Robur.Controls
         #endregion
 
         /// <summary>
-        /// Adds 45°. A full turn is replaced by one step of the NIvelSpecRotation division short of
+        /// Adds 45°. A full turn is replaced by one step of the RotationSteps division short of
         /// 2π, but only when that preference is positive.
         /// </summary>
         private void btnRotateLeft_Click(object sender, EventArgs e)
         {
             Rotation += System.Math.PI / 4;
             // Compared with a tolerance because stacked π/4 steps may not land exactly on 2π.
-            if (DoubleEx.ApproximatelyEqual(Rotation, 2 * System.Math.PI, 100.0) && p.NIvelSpecRotation > 0)
+            if (DoubleEx.ApproximatelyEqual(Rotation, 2 * System.Math.PI, 100.0) && p.RotationSteps > 0)
             {
-                Rotation = 2 * System.Math.PI - ((2 * System.Math.PI) / p.NIvelSpecRotation);
+                Rotation = 2 * System.Math.PI - ((2 * System.Math.PI) / p.RotationSteps);
             }
             else
             {
@@ -483,9 +483,9 @@ namespace Elvora.Robur.Controls
         private void btnRotateRight_Click(object sender, EventArgs e)
         {
             Rotation -= System.Math.PI / 4;
-            if (DoubleEx.ApproximatelyEqual(Rotation, 2 * System.Math.PI, 100.0) && p.NIvelSpecRotation > 0)
+            if (DoubleEx.ApproximatelyEqual(Rotation, 2 * System.Math.PI, 100.0) && p.RotationSteps > 0)
             {
-                Rotation = ((2 * System.Math.PI) / p.NIvelSpecRotation);
+                Rotation = ((2 * System.Math.PI) / p.RotationSteps);
             }
             else
             {
@@ -557,7 +557,7 @@ namespace Elvora.Robur.Controls
         }
 
         /// <summary>
-        /// The preview flag is written per entry of ListlbRegInersectadasDoMundo. If that fails, a
+        /// The preview flag is written per entry of IntersectedRegions. If that fails, a
         /// single "ModoRender" key is written instead, and the view is restarted on both paths.
         /// </summary>
         private void cbPreview_CheckedChanged(object sender, EventArgs e)
@@ -568,9 +568,9 @@ namespace Elvora.Robur.Controls
             string NumActReg = "";
             try
             {
-                for (i = 0; i < p.ListlbRegInersectadasDoMundo.Count; i++)
+                for (i = 0; i < p.IntersectedRegions.Count; i++)
                 {
-                    NumActReg = p.ListlbRegInersectadasDoMundo[i];
+                    NumActReg = p.IntersectedRegions[i];
                     p.Write("ModoRender_" + NumActReg, cbPreview.Checked);
                 }
                 CadView.Restart();

@@ -8,10 +8,10 @@ namespace Elvora.Robur.Utils
         private static readonly Dictionary<string, bool> flags = new Dictionary<string, bool>();
 
         /// <summary>Number of equal steps a full turn of the view is snapped to; 0 for none.</summary>
-        public static int NIvelSpecRotation { get; set; }
+        public static int RotationSteps { get; set; }
 
         /// <summary>Numbers of the render regions the view meets.</summary>
-        public static readonly List<string> ListlbRegInersectadasDoMundo = new List<string>();
+        public static readonly List<string> IntersectedRegions = new List<string>();
 
         public static void Write(string key, bool value)
         {
