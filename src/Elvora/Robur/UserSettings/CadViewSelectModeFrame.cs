@@ -85,10 +85,10 @@ namespace Elvora.Robur.UserSettings
         {
             try
             {
-                int num = int.Parse(this.tbFillTransparent.Text);
+                int value = int.Parse(this.tbFillTransparent.Text);
                 // Same 0 to 255 range as the slider; anything else, including empty text, cancels
                 // validation and keeps focus in the box.
-                if (num < 0 || num > 255)
+                if (value < 0 || value > 255)
                 {
                     throw new Exception();
                 }

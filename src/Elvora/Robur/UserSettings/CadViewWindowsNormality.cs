@@ -173,7 +173,7 @@ namespace Elvora.Robur.UserSettings
             if (String.IsNullOrEmpty(this.tbMenuClickDuration.Text) || !this.tbMenuClickDuration.Text.ToCharArray().All(
                 c => c >= '0' && c <= '9'))
             {
-                MessageBox.Show(Resources.StringResources.MessageErrorTextBoxESCOperationLimit);
+                MessageBox.Show(Resources.StringResources.MessageErrorClickDuration);
                 e.Cancel = true;
                 return;
             }

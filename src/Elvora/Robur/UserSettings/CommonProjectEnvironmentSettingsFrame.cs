@@ -120,7 +120,7 @@ namespace Elvora.Robur.UserSettings
             return false;
         }
 
-        private static long CalculateRemoteResourceSize(IResource cres)
+        private static long CalculateRemoteResourceSize(IResource resource)
         {
             return 0;
         }

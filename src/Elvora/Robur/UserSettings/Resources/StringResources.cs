@@ -14,6 +14,6 @@ namespace Elvora.Robur.UserSettings.Resources
         public static readonly string RadioButtonUseContextMenuForRMB = "Context menu";
         public static readonly string RadioButtonTreatRMBasEnter = "Enter";
         public static readonly string RadioUseKontextMenuForRMB = "Context menu where the command has one";
-        public static readonly string MessageErrorTextBoxESCOperationLimit = "Enter the click duration in whole milliseconds.";
+        public static readonly string MessageErrorClickDuration = "Enter the click duration in whole milliseconds.";
     }
 }
