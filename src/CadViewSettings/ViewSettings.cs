@@ -558,7 +558,7 @@ namespace CadViewSettings
                 return new Elvora.Robur.UserSettings.CadViewSelectModeFrame(this);
             }
 
-            return new Elvora.Robur.UserSettings.CadViewWindowsNormality(this);
+            return new Elvora.Robur.UserSettings.CadViewBehaviorFrame(this);
         }
 
         #endregion

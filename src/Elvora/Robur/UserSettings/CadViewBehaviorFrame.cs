@@ -14,7 +14,7 @@ namespace Elvora.Robur.UserSettings
     /// Settings page for right-mouse-button behaviour. It reads from and writes to the ViewSettings
     /// passed to its constructor.
     /// </summary>
-    internal class CadViewWindowsNormality : Elvora.ApplicationPlatform.UserSettings.UserSettingsPanel
+    internal class CadViewBehaviorFrame : Elvora.ApplicationPlatform.UserSettings.UserSettingsPanel
     {
 
         private global::CadViewSettings.ViewSettings m_Settings;
@@ -50,7 +50,7 @@ namespace Elvora.Robur.UserSettings
         /// InitializeComponent must run first, so that every control exists before OnInit reads
         /// Settings into them.
         /// </summary>
-        public CadViewWindowsNormality(global::CadViewSettings.ViewSettings settings) 
+        public CadViewBehaviorFrame(global::CadViewSettings.ViewSettings settings) 
 		{
             InitializeComponent();
             Settings = settings;
@@ -401,7 +401,7 @@ namespace Elvora.Robur.UserSettings
             this.cmContextIfSupported.Text = Resources.StringResources.RadioUseKontextMenuForRMB;
             this.cmContextIfSupported.UseVisualStyleBackColor = true;
             // 
-            // CadViewWindowsNormality
+            // CadViewBehaviorFrame
             // 
             this.Size = new System.Drawing.Size(700, 250);
             this.Controls.Add(this.gbRightButtonSettings);
