@@ -182,7 +182,7 @@ namespace Elvora.Robur.Controls
             // Negative, so the compass image turns opposite to the view rotation, converted from
             // radians to degrees.
             e.Graphics.RotateTransform((float)(-Rotation * 180.0 / System.Math.PI));
-            e.Graphics.DrawImage(Resources.BitmapManager.get_CompassBitmap(ResourceFolder.Controls), -pCompass.Width / 2, -pCompass.Height / 2);
+            e.Graphics.DrawImage(Resources.BitmapManager.GetCompassBitmap(ResourceFolder.Controls), -pCompass.Width / 2, -pCompass.Height / 2);
         }
 
         #region Validating Events
@@ -452,16 +452,16 @@ namespace Elvora.Robur.Controls
         #endregion
 
         /// <summary>
-        /// Adds 45°. A full turn is replaced by one step of the NIvelSpecRotation division short of
+        /// Adds 45°. A full turn is replaced by one step of the RotationSteps division short of
         /// 2π, but only when that preference is positive.
         /// </summary>
         private void btnRotateLeft_Click(object sender, EventArgs e)
         {
             Rotation += System.Math.PI / 4;
             // Compared with a tolerance because stacked π/4 steps may not land exactly on 2π.
-            if (DoubleEx.ApproximatelyEqual(Rotation, 2 * System.Math.PI, 100.0) && Preferences.NIvelSpecRotation > 0)
+            if (DoubleEx.ApproximatelyEqual(Rotation, 2 * System.Math.PI, 100.0) && Preferences.RotationSteps > 0)
             {
-                Rotation = 2 * System.Math.PI - ((2 * System.Math.PI) / Preferences.NIvelSpecRotation);
+                Rotation = 2 * System.Math.PI - ((2 * System.Math.PI) / Preferences.RotationSteps);
             }
             else
             {
@@ -480,9 +480,9 @@ namespace Elvora.Robur.Controls
         private void btnRotateRight_Click(object sender, EventArgs e)
         {
             Rotation -= System.Math.PI / 4;
-            if (DoubleEx.ApproximatelyEqual(Rotation, 2 * System.Math.PI, 100.0) && Preferences.NIvelSpecRotation > 0)
+            if (DoubleEx.ApproximatelyEqual(Rotation, 2 * System.Math.PI, 100.0) && Preferences.RotationSteps > 0)
             {
-                Rotation = ((2 * System.Math.PI) / Preferences.NIvelSpecRotation);
+                Rotation = ((2 * System.Math.PI) / Preferences.RotationSteps);
             }
             else
             {
@@ -554,7 +554,7 @@ namespace Elvora.Robur.Controls
         }
 
         /// <summary>
-        /// The preview flag is written per entry of ListlbRegInersectadasDoMundo. If that fails, a
+        /// The preview flag is written per entry of IntersectedRegions. If that fails, a
         /// single "ModoRender" key is written instead, and the view is restarted on both paths.
         /// </summary>
         private void cbPreview_CheckedChanged(object sender, EventArgs e)
@@ -565,9 +565,9 @@ namespace Elvora.Robur.Controls
             string NumActReg = "";
             try
             {
-                for (i = 0; i < Preferences.ListlbRegInersectadasDoMundo.Count; i++)
+                for (i = 0; i < Preferences.IntersectedRegions.Count; i++)
                 {
-                    NumActReg = Preferences.ListlbRegInersectadasDoMundo[i];
+                    NumActReg = Preferences.IntersectedRegions[i];
                     Preferences.Write("ModoRender_" + NumActReg, cbPreview.Checked);
                 }
                 CadView.Restart();

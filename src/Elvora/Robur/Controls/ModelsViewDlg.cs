@@ -55,14 +55,14 @@ namespace Elvora.Robur.Controls
             Trace.Assert(selectedProject != null);
 
             // Each RoburProject gets two entries: the project itself, and its "Robur.mdb" table.
-            // The project's checked state comes from _isHidden, and the table's state comes from
+            // The project's checked state comes from IsProjectHidden, and the table's state comes from
             // _hidden. The models passed to Execute follow, unchecked where its predicate hides
             // them.
             foreach (var itemProject in Elvora.Robur.AppCommon.Instances)
             {
                 if(itemProject != null)
                 {
-                    var projectState = itemProject._isHidden ? ModelsViewItem.State.Unchecked : ModelsViewItem.State.Checked;
+                    var projectState = itemProject.IsProjectHidden ? ModelsViewItem.State.Unchecked : ModelsViewItem.State.Checked;
                     var projectItem = ModelsViewItem.CreateItem(itemProject, projectState, itemProject.Name, (Bitmap)PlatformApp.Instance.SmallIcon("projectsolid.ico"));
 
                     projectItem.Checked = projectState == ModelsViewItem.State.Checked;

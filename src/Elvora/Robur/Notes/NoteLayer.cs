@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Elvora.Cad.Foundation;
 using Elvora.Cad.View;
 
@@ -21,7 +20,6 @@ namespace Elvora.Robur.Notes
 
 		private bool visible = true;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public NoteLayer()
 		{
 		}
@@ -34,7 +32,6 @@ namespace Elvora.Robur.Notes
 
 		public override Guid LayerGuid
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return Guid;
@@ -43,7 +40,6 @@ namespace Elvora.Robur.Notes
 
 		public override string Name
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return Properties.Resources.sNoteLayer;
@@ -52,7 +48,6 @@ namespace Elvora.Robur.Notes
 
 		public override SelectionSet SelectionSet
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return selectionSet ?? (selectionSet = new NoteSelectionSet(this));
@@ -60,7 +55,6 @@ namespace Elvora.Robur.Notes
 		}
 
 		/// <summary>The box of the notes' points; false when there are no notes.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override bool OnGetLimits(out BoundingBox2D limits)
 		{
 			List<Vector3D> points = Notes.SelectMany(GetPoints).ToList();
@@ -75,25 +69,21 @@ namespace Elvora.Robur.Notes
 
 		public override bool Visible
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return visible;
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				visible = value;
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void OnGetSnapObjects(ObjectSnapEventArgs e)
 		{
 		}
 
 		/// <summary>Each note as a small circle at its anchor and as its view draws it.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void OnPaint(CadPen pen)
 		{
 			pen.Color = Color.Orange;
@@ -104,7 +94,6 @@ namespace Elvora.Robur.Notes
 		}
 
 		/// <summary>Draws the note of the id again with the view's highlight pen.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void OnHilightObject(CadPen pen, object obj)
 		{
 			foreach (Note note in Notes.Where(note => note.Id.Equals(obj)))
@@ -128,18 +117,15 @@ namespace Elvora.Robur.Notes
 			return new[] { note.Anchor }.Concat(note.View == null ? Enumerable.Empty<Vector3D>() : note.View.GetGrips(View).Select(grip => grip.Location));
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void OnDynamicDraw(CadPen pen, Vector3D location)
 		{
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override string OnGetAuxiliaryText(Vector3D location)
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		static NoteLayer()
 		{
 		}
@@ -166,7 +152,7 @@ namespace Elvora.Robur.Notes
 				this.layer = layer;
 			}
 
-			private CadView view
+			private CadView View
 			{
 				get { return layer.View; }
 			}
@@ -194,18 +180,18 @@ namespace Elvora.Robur.Notes
 			}
 
 			/// <summary>The ids of the nearest notes that match, with their distance from the point.</summary>
-			public override IEnumerable<KeyValuePair<double, object>> GetObjectsAtPoint(Vector3D a, Predicate<object> match, int b)
+			public override IEnumerable<KeyValuePair<double, object>> GetObjectsAtPoint(Vector3D point, Predicate<object> match, int count)
 			{
 				return GetList(null, true).Where(note => match == null || match(note.Id))
-					.Select(note => new KeyValuePair<double, object>(layer.GetPoints(note).Min(p => Math.Sqrt((p.X - a.X) * (p.X - a.X) + (p.Y - a.Y) * (p.Y - a.Y))), note.Id))
-					.OrderBy(hit => hit.Key).Take(b).ToList();
+					.Select(note => new KeyValuePair<double, object>(layer.GetPoints(note).Min(p => Math.Sqrt((p.X - point.X) * (p.X - point.X) + (p.Y - point.Y) * (p.Y - point.Y))), note.Id))
+					.OrderBy(hit => hit.Key).Take(count).ToList();
 			}
 
-			public override void GetObjectsByFrame(Elvora.Cad.View.Hints.FrameSelectType a, RectangleD b, Predicate<object> match, Action<object> action)
+			public override void GetObjectsByFrame(Elvora.Cad.View.Hints.FrameSelectType type, RectangleD frame, Predicate<object> match, Action<object> action)
 			{
 			}
 
-			public override void GetObjectsByPolygon(Elvora.Cad.View.Hints.FrameSelectType a, List<Vector2D> pointsList, Predicate<object> match, Action<object> action)
+			public override void GetObjectsByPolygon(Elvora.Cad.View.Hints.FrameSelectType type, List<Vector2D> pointsList, Predicate<object> match, Action<object> action)
 			{
 			}
 
@@ -214,31 +200,31 @@ namespace Elvora.Robur.Notes
 				return GetList(null, true).Select(note => note.Id).ToList();
 			}
 
-			public override bool IsEnable(object a)
+			public override bool IsEnable(object item)
 			{
 				return true;
 			}
 
-			public override bool IsOwned(object a)
+			public override bool IsOwned(object item)
 			{
-				return GetList(a, true).Any();
+				return GetList(item, true).Any();
 			}
 
-			public override bool IsSelected(object a)
+			public override bool IsSelected(object item)
 			{
-				return GetList(a, false).Any();
+				return GetList(item, false).Any();
 			}
 
-			public override void Select(object a, bool b)
+			public override void Select(object item, bool select)
 			{
-				if (!b)
+				if (!select)
 				{
-					selected.Remove(a as string);
+					selected.Remove(item as string);
 				}
-				else if (IsOwned(a) && !IsSelected(a))
+				else if (IsOwned(item) && !IsSelected(item))
 				{
-					selected.Add((string)a);
-					NotesService.Instance.OnNoteSelected((string)a);
+					selected.Add((string)item);
+					NotesService.Instance.OnNoteSelected((string)item);
 				}
 			}
 
@@ -246,24 +232,23 @@ namespace Elvora.Robur.Notes
 			/// Returns the grips of the first Note from GetList while the current layer is enabled.
 			/// Only "POINT" and "ALIGN DIRECTION" keys are recognised; anything else gives null.
 			/// </summary>
-			public override IEnumerable<IGrip> GetObjectGrips(object a)
+			public override IEnumerable<IGrip> GetObjectGrips(object item)
 			{
-				Object id = null;
-				foreach (Note a1 in GetList(id, false))
+				foreach (Note note in GetList(null, false))
 				{
-					if (!view.Window.CurrentLayer.IsEnabled)
+					if (!View.Window.CurrentLayer.IsEnabled)
 						continue;
 
-					if (a is string)
+					if (item is string)
 					{
-						if ((string)a == "POINT")
+						if ((string)item == "POINT")
 						{
-							return a1.PointGrips;
+							return note.PointGrips;
 						}
 
-						if ((string)a == "ALIGN DIRECTION")
+						if ((string)item == "ALIGN DIRECTION")
 						{
-							return a1.AlignDirectionGrips;
+							return note.AlignDirectionGrips;
 						}
 					}
 				}
