@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.WebSockets;
-using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Threading.Tasks;
 using Authentication;
@@ -38,7 +37,6 @@ namespace WebFileSystem
 
 		private static string cacheFolder;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		static WebFileScheme()
 		{
 			credentials = new Dictionary<string, IAuthCredentials>();
@@ -51,7 +49,6 @@ namespace WebFileSystem
 			Elvora.ApplicationPlatform.ApplicationHost.Current.InvokeDelayed(30000, new Action(DelayedInitialize), true, false);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public WebFileScheme(string connectionString)
 		{
 			this.connectionString = connectionString;
@@ -59,7 +56,6 @@ namespace WebFileSystem
 
 		public string Title
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return "Web store " + new Uri(connectionString).Authority;
@@ -68,7 +64,6 @@ namespace WebFileSystem
 
 		public IHashCalculator Hasher
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return hasher;
@@ -79,7 +74,6 @@ namespace WebFileSystem
 		/// Asks for the login unless one is given already and has the store check it; offline the
 		/// login is kept unchecked.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string Connect()
 		{
 			StoreCredentials auth = (StoreCredentials)GetCredentials(connectionString);
@@ -87,12 +81,10 @@ namespace WebFileSystem
 			return auth.Login;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Dispose()
 		{
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string CombinePaths(string first, string second)
 		{
 			return NormalizePath(first + "/" + second);
@@ -102,7 +94,6 @@ namespace WebFileSystem
 		/// The store's root, or the file or folder of the store's path with what it holds two levels
 		/// down, so a list of projects reads their files at once.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public IResource Open(string path, IResourceObserver observer)
 		{
 			IAuthCredentials auth = GetCredentials(connectionString);
@@ -122,14 +113,12 @@ namespace WebFileSystem
 		}
 
 		/// <summary>The store's path with one slash before each part: "/" for the root.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string NormalizePath(string path)
 		{
 			return "/" + string.Join("/", (path ?? "").Replace('\\', '/').Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries));
 		}
 
 		/// <summary>The place in the cache of the store's file or folder at the address.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string GetLocalPath(string path)
 		{
 			Uri uri = new Uri(path);
@@ -137,13 +126,11 @@ namespace WebFileSystem
 			return Path.Combine(cacheFolder, uri.Host + "_" + uri.Port, relative.Replace('/', Path.DirectorySeparatorChar));
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void EnsureFolder(string path)
 		{
 			Directory.CreateDirectory(path);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void RemoveFolder(string path)
 		{
 			if (Directory.Exists(path))
@@ -153,7 +140,6 @@ namespace WebFileSystem
 		}
 
 		/// <summary>WebStore in the folder of the user settings.</summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static string GetCacheFolder()
 		{
 			return Path.Combine(Path.GetDirectoryName(Elvora.ApplicationPlatform.UserSettings.RootDataSave.DefaultFileName), "WebStore");
@@ -250,7 +236,6 @@ namespace WebFileSystem
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static void DelayedInitialize()
 		{
 		}
@@ -265,33 +250,27 @@ namespace WebFileSystem
 
 			private IAuthCredentials auth;
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public WebSocketSession(IAuthCredentials auth)
 			{
 				this.auth = auth;
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			private async Task ReceiveAsync()
 			{
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			private void StartReceiving()
 			{
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public async Task ConnectAsync()
 			{
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void SendMessage(string message, int timeout)
 			{
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			private void OnReceiveCompleted(Task task)
 			{
 			}
@@ -312,7 +291,6 @@ namespace WebFileSystem
 			public string Comment;
 
 			/// <summary>Reads the next object of the reader; false when there is none.</summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public bool ReadJson(JsonReader reader)
 			{
 				if (!StartObject(reader))
@@ -343,7 +321,6 @@ namespace WebFileSystem
 				return true;
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public override string ToString()
 			{
 				return Comment;
@@ -369,7 +346,6 @@ namespace WebFileSystem
 			public string Checksum;
 
 			/// <summary>Reads the next object of the reader; false when there is none.</summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public bool ReadJson(JsonReader reader)
 			{
 				if (!StartObject(reader))
@@ -406,7 +382,6 @@ namespace WebFileSystem
 				return true;
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public override string ToString()
 			{
 				return Path;
@@ -429,7 +404,6 @@ namespace WebFileSystem
 
 			private Dictionary<object, int> readers;
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public PatchBuffer(byte[] data, int offset, int capacity)
 			{
 				this.data = data;
@@ -438,7 +412,6 @@ namespace WebFileSystem
 				readers = new Dictionary<object, int>();
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public int ReadInto(int index, byte[] buffer, int lenght)
 			{
 				// Read positions are kept per (buffer, index) pair, so each index advances on its
@@ -463,7 +436,6 @@ namespace WebFileSystem
 				return num;
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public int GetCount()
 			{
 				return 1;
@@ -479,14 +451,12 @@ namespace WebFileSystem
 
 				public int Position;
 
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				public BufferPositionKey(PatchBuffer buffer, int position)
 				{
 					Buffer = buffer;
 					Position = position;
 				}
 
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				public override int GetHashCode()
 				{
 					// The hash combines the buffer's own hash with the position; Equals below
@@ -495,7 +465,6 @@ namespace WebFileSystem
 					return Buffer.GetHashCode() * 23 + Position;
 				}
 
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				public override bool Equals(object obj)
 				{
 					if (!(obj is BufferPositionKey key))
@@ -513,7 +482,6 @@ namespace WebFileSystem
 					return true;
 				}
 
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				public override string ToString()
 				{
 					return $"{Position}";
@@ -536,7 +504,6 @@ namespace WebFileSystem
 
 				private byte[] digest;
 
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				public ChunkKey(int index, byte[] data, int offset, int size)
 				{
 					Index = index;
@@ -546,27 +513,23 @@ namespace WebFileSystem
 				}
 
 				/// <summary>Two keys are equal when their blocks are: the same size and digest.</summary>
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				public override int GetHashCode()
 				{
 					return BitConverter.ToInt32(GetDigest(), 0);
 				}
 
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				public override bool Equals(object obj)
 				{
 					ChunkKey key = obj as ChunkKey;
 					return key != null && key.Size2 == Size2 && key.GetDigest().SequenceEqual(GetDigest());
 				}
 
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				public override string ToString()
 				{
 					return Index + ":" + ToHex(GetDigest());
 				}
 
 				/// <summary>The MD5 of the block, made once.</summary>
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				public byte[] GetDigest()
 				{
 					if (digest == null)
@@ -604,12 +567,10 @@ namespace WebFileSystem
 
 				private static uint[] table;
 
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				public RollingHasher()
 				{
 				}
 
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				public void Reset()
 				{
 					Length = 0L;
@@ -621,7 +582,6 @@ namespace WebFileSystem
 				}
 
 				/// <summary>Adds the bytes to the end of the window.</summary>
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				public void Update(byte[] data, int start, int length)
 				{
 					for (int i = start; i < start + length; i++)
@@ -638,7 +598,6 @@ namespace WebFileSystem
 				/// comes off, and so does the seed's growth, so the sums equal those of the new window
 				/// hashed afresh.
 				/// </summary>
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				public void UpdatePair(byte removed, byte added)
 				{
 					uint power = Power(Length);
@@ -664,7 +623,6 @@ namespace WebFileSystem
 				/// Maps a byte value to its weight: a set of values have fixed entries, and every
 				/// other value weighs itself.
 				/// </summary>
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				private static uint Lookup(int b)
 				{
 					return (uint)b switch
@@ -700,7 +658,6 @@ namespace WebFileSystem
 					};
 				}
 
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				static RollingHasher()
 				{
 					// Factor1 squared again and again: entry i is Factor1 to the 2 to the i.
@@ -748,14 +705,12 @@ namespace WebFileSystem
 			public bool IsDirectory;
 
 			/// <summary>Whether the node names a place, and a file its content.</summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public bool IsComplete()
 			{
 				return Name != null && Path != null && (IsDirectory || Hash2 != null);
 			}
 
 			/// <summary>Reads the next object of the reader, one node of the store's index; false when there is none.</summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public bool ReadJson(JsonReader reader)
 			{
 				if (!StartObject(reader))
@@ -832,7 +787,6 @@ namespace WebFileSystem
 				return true;
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static string ReadString(Stream stream)
 			{
 				using (StreamReader reader = new StreamReader(stream))
@@ -841,7 +795,6 @@ namespace WebFileSystem
 				}
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public static HttpWebRequest CreateRequest(Uri uri, IAuthCredentials credentials)
 			{
 				return credentials.CreateRequest("GET", uri);
@@ -902,7 +855,6 @@ namespace WebFileSystem
 			/// cache keeps the content of the store's version (the record's), only a patch against it
 			/// goes; a patch the store refuses is sent again whole.
 			/// </summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public static void WriteFileContent(string path, FileRecord record, Stream stream, string hash, IAuthCredentials credentials, bool online)
 			{
 				string query = "upload?path=" + Uri.EscapeDataString(path) + "&hash=" + hash;
@@ -990,7 +942,6 @@ namespace WebFileSystem
 			/// Copies count bytes from source to target through a shared buffer and feeds the same
 			/// bytes to md5, so the checksum comes from the data as it is written.
 			/// </summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static void CopyBlock(Stream source, Stream target, int count, byte[] buffer, MD5CryptoServiceProvider md5)
 			{
 				while (count > 0)
@@ -1011,7 +962,6 @@ namespace WebFileSystem
 			/// give where each source block starts, and length is the expected output size. An
 			/// insert must land where its command says. Returns the hash of what was written.
 			/// </summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static string ApplyPatch(Stream source, Stream patch, Stream target, long[] offsets, long length, int blockSize)
 			{
 				byte[] buffer = new byte[blockSize];
@@ -1051,7 +1001,6 @@ namespace WebFileSystem
 			/// older copy here: the signature of each block of source goes, the patch comes back.
 			/// False when the patch does not give the record's content.
 			/// </summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static bool TryDownload(string path, FileRecord record, Stream source, Stream target, IAuthCredentials credentials)
 			{
 				long[] offsets = new long[(source.Length + BlockSize - 1) / BlockSize];
@@ -1081,7 +1030,6 @@ namespace WebFileSystem
 			}
 
 			/// <summary>The store's node of the path; the store must answer.</summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public static ResourceNode Load(string path, string hash, IAuthCredentials credentials)
 			{
 				ResourceNode[] nodes;
@@ -1092,7 +1040,6 @@ namespace WebFileSystem
 			}
 
 			/// <summary>The signature of a block: its index, size and MD5.</summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static void WriteBlock(Stream stream, byte[] buffer, int offset, int count, int index)
 			{
 				stream.Write(BitConverter.GetBytes(index), 0, 4);
@@ -1104,14 +1051,12 @@ namespace WebFileSystem
 			}
 
 			/// <summary>Copy count bytes of the source from offset in its block index.</summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static void WriteCopyCommand(Stream stream, int index, int offset, int count)
 			{
 				WriteCommand(stream, 1, index, offset, count);
 			}
 
 			/// <summary>Insert the count bytes that follow, which land at offset in the target's block index.</summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static void WriteInsertCommand(Stream stream, int index, int offset, int count)
 			{
 				WriteCommand(stream, 2, index, offset, count);
@@ -1126,7 +1071,6 @@ namespace WebFileSystem
 			}
 
 			/// <summary>Writes count bytes of the buffer from position, which moves past them.</summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static void WriteLiteral(Stream stream, byte[] buffer, int count, ref int position)
 			{
 				stream.Write(buffer, position, count);
@@ -1134,7 +1078,6 @@ namespace WebFileSystem
 			}
 
 			/// <summary>Writes the store's version of the record to stream whole; its hash must be the record's.</summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public static ResourceNode LoadFromStream(string path, FileRecord record, Stream stream, IAuthCredentials credentials)
 			{
 				using (HttpWebResponse response = Send("GET", "download?path=" + Uri.EscapeDataString(path) + "&hash=" + record.Checksum, credentials, null))
@@ -1155,7 +1098,6 @@ namespace WebFileSystem
 			/// Writes the store's version of the record to stream: by a patch against the cache's
 			/// copy of the path when it has one, else whole.
 			/// </summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public static ResourceNode LoadWithVerification(string path, FileRecord record, Stream stream, IAuthCredentials credentials, bool online)
 			{
 				string local = GetUrl(credentials.Host, path).LocalPath;
@@ -1174,7 +1116,6 @@ namespace WebFileSystem
 			}
 
 			/// <summary>The content of the hash that the cache keeps, to make a patch against; null when it keeps none.</summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static PatchBuffer LoadBuffer(string path, string hash, IAuthCredentials credentials, bool online)
 			{
 				string file = GetObjectPath(hash ?? "none");
@@ -1186,13 +1127,11 @@ namespace WebFileSystem
 				return new PatchBuffer(data, 0, data.Length) { Length = data.Length };
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public static ResourceNode FromArchive(string path, string name, string hash, Stream stream, IAuthCredentials credentials, bool online)
 			{
 				return null;
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public static ResourceNode FindOrAdd(string path, ref ResourceNode[] nodes, IAuthCredentials credentials, bool online)
 			{
 				return null;
@@ -1202,7 +1141,6 @@ namespace WebFileSystem
 			/// The nodes of the cache's copy at the local path and all below it, as the store's index
 			/// gives them: path's own first, with the paths from it.
 			/// </summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public static ResourceNode[] EnumerateDirectory(string path)
 			{
 				IEnumerable<string> entries = Directory.Exists(path) ? Directory.GetFileSystemEntries(path, "*", SearchOption.AllDirectories) : new string[0];
@@ -1222,7 +1160,6 @@ namespace WebFileSystem
 			}
 
 			/// <summary>The store's root and what it holds two levels down.</summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal static ResourceNode[] ListRoots(IAuthCredentials credentials, bool online)
 			{
 				ResourceNode[] nodes;
@@ -1234,7 +1171,6 @@ namespace WebFileSystem
 			/// first; nodes gets the same. Offline, or when online is false, they come from the
 			/// cache's copy, and a path it has no copy of fails.
 			/// </summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public static ResourceNode[] ScanTree(string path, int? depth, out ResourceNode[] nodes, IAuthCredentials credentials, bool online)
 			{
 				if (online)
@@ -1264,37 +1200,31 @@ namespace WebFileSystem
 				return nodes;
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public static void Prune(string path, IAuthCredentials credentials, bool online)
 			{
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static string GetIndexFileName()
 			{
 				return null;
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public static ResourceNode OpenOrCreate(string path, string hash, IAuthCredentials credentials, bool online)
 			{
 				return null;
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public static ResourceNode LoadOrDownload(string path, string hash, IAuthCredentials credentials, bool online)
 			{
 				return null;
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public static ResourceNode LoadLocal(string path, string hash, IAuthCredentials credentials, bool online)
 			{
 				return null;
 			}
 
 			/// <summary>Reads the store's index, an array of nodes; the first, the one asked for, is returned.</summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static ResourceNode ReadIndex(Stream stream, out ResourceNode[] nodes)
 			{
 				List<ResourceNode> list = new List<ResourceNode>();
@@ -1312,19 +1242,16 @@ namespace WebFileSystem
 				return list.FirstOrDefault();
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public override string ToString()
 			{
 				return Path;
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static int CompareByName(ResourceNode x, ResourceNode y)
 			{
 				return 0;
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static int CompareByModified(ResourceNode x, ResourceNode y)
 			{
 				return 0;
@@ -1343,13 +1270,11 @@ namespace WebFileSystem
 			/// </summary>
 			private long lastRefresh;
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public ResourceHandle(IAuthCredentials credentials)
 			{
 				this.credentials = credentials;
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			private void Refresh()
 			{
 				long now = DateTime.UtcNow.Ticks / TimeSpan.TicksPerMillisecond;
@@ -1369,7 +1294,6 @@ namespace WebFileSystem
 
 			public URI Url
 			{
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
 					return GetUrl(credentials.Host, "/");
@@ -1378,7 +1302,6 @@ namespace WebFileSystem
 
 			public bool Folder
 			{
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
 					return true;
@@ -1387,7 +1310,6 @@ namespace WebFileSystem
 
 			public bool Exists
 			{
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
 					return true;
@@ -1396,7 +1318,6 @@ namespace WebFileSystem
 
 			public string Hash
 			{
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
 					return null;
@@ -1405,7 +1326,6 @@ namespace WebFileSystem
 
 			public long Size
 			{
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
 					return 0L;
@@ -1416,40 +1336,34 @@ namespace WebFileSystem
 
 			public IHashCalculator Hasher
 			{
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
 					return hasher;
 				}
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public bool CheckOnline()
 			{
 				return IsOnline(credentials);
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void ClearCache()
 			{
 				RemoveFolder(Url.LocalPath);
 				roots = null;
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public IResource CreateFolder(string name)
 			{
 				roots = null;
 				return Create(credentials, null, ResourceNode.Post("folder", CombinePaths("/", name), credentials));
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void Delete()
 			{
 				ResourceNode.Post("delete", "/", credentials);
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void Download(string hash, string dst)
 			{
 				foreach (FolderResource root in List())
@@ -1458,21 +1372,18 @@ namespace WebFileSystem
 				}
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public IEnumerable<IResource> List()
 			{
 				Refresh();
 				return roots;
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void LockWrite()
 			{
 				ResourceNode.Post("lock", "/", credentials);
 			}
 
 			/// <summary>The top folder of the path's first part, or what it holds further down.</summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public IResource Open(string alias)
 			{
 				alias = NormalizePath(alias);
@@ -1490,13 +1401,11 @@ namespace WebFileSystem
 				return root.Open(alias.Substring(name.Length + 1));
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void UnlockWrite()
 			{
 				ResourceNode.Post("unlock", "/", credentials);
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void Upload(string path)
 			{
 				foreach (string file in Directory.GetFiles(path))
@@ -1528,7 +1437,6 @@ namespace WebFileSystem
 
 			public abstract void ClearCache();
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public ResourceBase(IAuthCredentials context, FolderResource parent, URI location, ResourceNode node)
 			{
 				Context = context;
@@ -1537,13 +1445,11 @@ namespace WebFileSystem
 				Node = node;
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public ResourceNode GetNode()
 			{
 				return Node;
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void SetNode(ResourceNode value)
 			{
 				Node = value;
@@ -1551,7 +1457,6 @@ namespace WebFileSystem
 
 			public URI Url
 			{
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
 					return Location;
@@ -1561,7 +1466,6 @@ namespace WebFileSystem
 			/// <summary>Whether the store gave the node: one of a new name, or deleted, has no modification time.</summary>
 			public virtual bool Exists
 			{
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
 					return Node.Modified != default(DateTime);
@@ -1570,7 +1474,6 @@ namespace WebFileSystem
 
 			public virtual string Hash
 			{
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
 					return Node.Hash2;
@@ -1581,7 +1484,6 @@ namespace WebFileSystem
 
 			public long Size
 			{
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
 					return Node.Record == null ? 0L : Node.Record.Length;
@@ -1590,7 +1492,6 @@ namespace WebFileSystem
 
 			public virtual IHashCalculator Hasher
 			{
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
 					return hasher;
@@ -1599,19 +1500,16 @@ namespace WebFileSystem
 
 			public string Title
 			{
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
 					return Node.Caption ?? Node.Name;
 				}
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void Explore()
 			{
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public virtual IEnumerable<IResource> List()
 			{
 				// The base type has no children, so it returns a new empty list rather than null;
@@ -1619,18 +1517,15 @@ namespace WebFileSystem
 				return new List<IResource>();
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public virtual void Download(string hash, string dst)
 			{
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public virtual void Upload(string path)
 			{
 			}
 
 			/// <summary>Deletes it in the store and its copy in the cache.</summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public virtual void Delete()
 			{
 				ResourceNode.Post("delete", Node.Path, Context);
@@ -1640,20 +1535,17 @@ namespace WebFileSystem
 			}
 
 			/// <summary>The store refuses it while another user holds a lock on it, on a folder above or on one below.</summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public virtual void LockWrite()
 			{
 				ResourceNode.Post("lock", Node.Path, Context);
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public virtual void UnlockWrite()
 			{
 				ResourceNode.Post("unlock", Node.Path, Context);
 			}
 
 			/// <summary>The parent's list takes the resource as the store has it now.</summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			protected void NotifyChanged()
 			{
 				if (Parent != null)
@@ -1666,13 +1558,11 @@ namespace WebFileSystem
 				}
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public virtual IResource Open(string alias)
 			{
 				return null;
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public IResource CreateFolder(string name)
 			{
 				ResourceBase folder = Create(Context, this as FolderResource, ResourceNode.Post("folder", CombinePaths(Node.Path, name), Context));
@@ -1680,13 +1570,11 @@ namespace WebFileSystem
 				return folder;
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public bool CheckOnline()
 			{
 				return IsOnline(Context);
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public override string ToString()
 			{
 				return Title;
@@ -1707,7 +1595,6 @@ namespace WebFileSystem
 			/// <summary>Whether the store has a content of it.</summary>
 			public override bool Exists
 			{
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
 					return Node.Hash2 != null;
@@ -1716,7 +1603,6 @@ namespace WebFileSystem
 
 			public override bool Folder
 			{
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
 					return false;
@@ -1727,7 +1613,6 @@ namespace WebFileSystem
 			/// The content the cache keeps for the hash is written to dst, downloaded first when it
 			/// keeps none: by a patch against the cache's older copy when there is one.
 			/// </summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public override void Download(string hash, string dst)
 			{
 				hash = hash ?? Hash;
@@ -1759,7 +1644,6 @@ namespace WebFileSystem
 			}
 
 			/// <summary>The local file becomes the store's content unless it is that already; the cache keeps it as the base of the next patch.</summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public override void Upload(string path)
 			{
 				string hash = hasher.ComputeHash(path);
@@ -1777,7 +1661,6 @@ namespace WebFileSystem
 				NotifyChanged();
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public override void ClearCache()
 			{
 				if (File.Exists(Location.LocalPath))
@@ -1813,14 +1696,12 @@ namespace WebFileSystem
 
 			public override bool Folder
 			{
-				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
 					return true;
 				}
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public ResourceBase FindChild(string alias)
 			{
 				return List().Cast<ResourceBase>().FirstOrDefault(child => string.Equals(child.GetNode().Name, alias, StringComparison.OrdinalIgnoreCase));
@@ -1830,7 +1711,6 @@ namespace WebFileSystem
 			/// Builds the child resources of folder from a map of nodes grouped by key; depth
 			/// limits how far down it goes, and null means no limit.
 			/// </summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static void BuildTree(FolderResource folder, Dictionary<string, List<ResourceNode>> map, int? depth)
 			{
 				List<ResourceNode> nodes;
@@ -1848,7 +1728,6 @@ namespace WebFileSystem
 			}
 
 			/// <summary>The folder takes dst, its node as the store gives it now, and its children from src, the nodes below it.</summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal void ApplyNodes(ResourceNode[] src, ResourceNode dst, int? depth)
 			{
 				SetNode(dst);
@@ -1856,13 +1735,11 @@ namespace WebFileSystem
 			}
 
 			/// <summary>Folders first, then by name.</summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void Sort()
 			{
 				Array.Sort(children, (a, b) => a.Folder != b.Folder ? (a.Folder ? -1 : 1) : string.Compare(a.GetNode().Name, b.GetNode().Name, StringComparison.OrdinalIgnoreCase));
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal void AddChild(ResourceBase child)
 			{
 				if (children != null)
@@ -1873,7 +1750,6 @@ namespace WebFileSystem
 				}
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal void RemoveChild(ResourceBase child)
 			{
 				if (children != null)
@@ -1883,7 +1759,6 @@ namespace WebFileSystem
 				}
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public override IEnumerable<IResource> List()
 			{
 				if (children == null || DateTime.UtcNow.Ticks / TimeSpan.TicksPerMillisecond - loaded > RefreshInterval)
@@ -1896,7 +1771,6 @@ namespace WebFileSystem
 			}
 
 			/// <summary>The child of the alias's first part, or what it holds further down; a file of a name the store has not yet does not exist.</summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static IResource OpenChild(FolderResource folder, string alias)
 			{
 				int slash = alias.IndexOf('/');
@@ -1913,14 +1787,12 @@ namespace WebFileSystem
 				return child is FolderResource ? OpenChild((FolderResource)child, alias.Substring(slash + 1)) : null;
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public override IResource Open(string alias)
 			{
 				alias = NormalizePath(alias).Substring(1);
 				return alias.Length == 0 ? this : OpenChild(this, alias);
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public override void ClearCache()
 			{
 				RemoveFolder(Location.LocalPath);

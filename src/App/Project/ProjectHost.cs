@@ -3,7 +3,6 @@ using Projects2;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Elvora.ApplicationPlatform;
 using Elvora.FoundationClasses;
@@ -41,7 +40,6 @@ namespace App.Project
 
 		private static MethodInvoker toolBoxInvoker;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ProjectHost(Elvora.ApplicationPlatform.Project project)
 		{
 			this.project = project;
@@ -55,7 +53,6 @@ namespace App.Project
 		/// A change of a drawing opened read-only is refused, and the user told so once the change
 		/// is undone.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnCreateTransaction(object sender, CreateTransactionEventArgs e)
 		{
 			// A grouped edit (move, copy, erase, paste, ...) names the drawing, a single one the entity.
@@ -71,7 +68,6 @@ namespace App.Project
 		/// <summary>
 		/// A window whose drawing has loaded gets the layout kept for its page.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnWindowInitialized(object sender, EventArgs e)
 		{
 			DocumentWindowControl window = (DocumentWindowControl)sender;
@@ -97,7 +93,6 @@ namespace App.Project
 			RemoveWindow(window);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Elvora.ApplicationPlatform.Project CurrentProject()
 		{
 			return project;
@@ -105,7 +100,6 @@ namespace App.Project
 
 		public TransactionManager TransactionManager
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return transactionManager;
@@ -116,7 +110,6 @@ namespace App.Project
 		/// Closes the project: its windows, then its undo history; false when a window refuses,
 		/// which keeps the project open.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool Close()
 		{
 			return TryClose(true);
@@ -125,7 +118,6 @@ namespace App.Project
 		/// <summary>
 		/// The undo history of the closed drawings goes; a drawing opened later starts a new one.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ReleaseEnvironment()
 		{
 			transactionManager = new TransactionManager();
@@ -137,7 +129,6 @@ namespace App.Project
 		/// windows left stay open and false is returned. With close, the project lets go of its
 		/// environment once all are closed.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool TryClose(bool close)
 		{
 			foreach (DocumentWindowControl window in windows.ToArray())
@@ -156,20 +147,17 @@ namespace App.Project
 
 		public EnvironmentList EnvironmentList
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return null;
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public IEnumerable<IDocumentWindow> GetWindows()
 		{
 			return windows;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool TryGetWindow(string ID, out IDocumentWindow RDocumentWindow)
 		{
 			RDocumentWindow = windows.Find(window => window.UID == ID);
@@ -178,7 +166,6 @@ namespace App.Project
 
 		public IDocumentWindow this[string ID]
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				IDocumentWindow window;
@@ -187,7 +174,6 @@ namespace App.Project
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool ContainsWindow(string ID)
 		{
 			return this[ID] != null;
@@ -197,7 +183,6 @@ namespace App.Project
 		/// Puts a new document window for the URL in the active tab group of the main window's
 		/// document area; with KeepExisting, a window already open for the URL is returned instead.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public IFramableDocumentWindow AddDocumentWindow(string URL, string Caption, bool KeepExisting)
 		{
 			if (KeepExisting && ContainsWindow(URL))
@@ -212,7 +197,6 @@ namespace App.Project
 			return window;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void RemoveWindow(IDocumentWindow RDocumentWindow)
 		{
 			windows.Remove((DocumentWindowControl)RDocumentWindow);
@@ -220,7 +204,6 @@ namespace App.Project
 
 		public int WindowsCount
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return windows.Count;
@@ -229,14 +212,12 @@ namespace App.Project
 
 		public IDocumentWindow ActiveDocument
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return windows.Find(window => window.GetIsActive());
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void OpenDocument(URI uri, bool floating, bool keepOpen)
 		{
 			Open(uri, floating, keepOpen, false);
@@ -276,7 +257,6 @@ namespace App.Project
 			window.Activate();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void OpenDocumentReadOnly(URI uri, bool floating, bool keepOpen)
 		{
 			Open(uri, floating, keepOpen, true);
@@ -314,17 +294,14 @@ namespace App.Project
 			return true;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static void HideToolBox()
 		{
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static void CloseFramedWindows()
 		{
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static void CloseDockForms()
 		{
 		}
@@ -335,7 +312,6 @@ namespace App.Project
 
 			public bool IsMaximized;
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public WindowState()
 			{
 			}

@@ -4,7 +4,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Net;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -23,7 +22,6 @@ namespace App.Startup
 		private static extern int SetProcessDpiAwareness(int value);
 
 		[STAThread]
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static void Main(string[] args)
 		{
 			if (!RuntimeBootstrap.hkq(2448))

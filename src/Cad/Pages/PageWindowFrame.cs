@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Linq;
 using Cad.Windows;
@@ -63,12 +62,10 @@ namespace Cad.Pages
 
         public event EventHandler AfterRename
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
                 aftPageItemEdit += value;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
                 aftPageItemEdit -= value;
@@ -77,12 +74,10 @@ namespace Cad.Pages
 
         public event EventHandler Editing
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
                 fwdPageItemClick += value;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
                 fwdPageItemClick -= value;
@@ -128,12 +123,10 @@ namespace Cad.Pages
 
         public event CancelEventHandler Closing
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
                 aftClose += value;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
                 aftClose -= value;
@@ -142,11 +135,9 @@ namespace Cad.Pages
 
         public event CancelEventHandler Removing
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
             }
@@ -154,11 +145,9 @@ namespace Cad.Pages
 
         public event CancelEventHandler Deleting
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
             }
@@ -171,12 +160,10 @@ namespace Cad.Pages
 
         public event CreateMenuEventHandler CreateMenu
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
                 eventCreateMenu += value;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
                 eventCreateMenu -= value;

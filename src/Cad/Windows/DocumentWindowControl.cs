@@ -10,7 +10,6 @@ namespace Cad.Windows
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Linq;
-    using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
     using System.Windows.Forms;
     using Elvora.ApplicationPlatform;
@@ -82,7 +81,6 @@ namespace Cad.Windows
         [DllImport("user32")]
         private static extern bool EnableMenuItem(IntPtr menu, uint itemId, uint enable);
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public DocumentWindowControl(DocumentTabStrip document, string caption, string identifier, Elvora.ApplicationPlatform.Project project)
         {
             this.document = document;
@@ -113,13 +111,11 @@ namespace Cad.Windows
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void WndProc(ref System.Windows.Forms.Message message)
         {
             base.WndProc(ref message);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public DocumentTabStrip GetDocument() => 
             document;
 
@@ -127,7 +123,6 @@ namespace Cad.Windows
         /// Makes the window the active one of its tab group and the group the active one; a
         /// detached window's form is brought to the front.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Activate()
         {
             if (activating)
@@ -154,7 +149,6 @@ namespace Cad.Windows
         /// <summary>
         /// Maximizes the window's own form; it shows so once the window is detached.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Maximize()
         {
             GetHostForm().WindowState = FormWindowState.Maximized;
@@ -162,7 +156,6 @@ namespace Cad.Windows
 
         public string ClassUID
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get => 
                 null;
         }
@@ -171,7 +164,6 @@ namespace Cad.Windows
         /// Overload that takes the closing arguments from the host form. Subclasses may override it
         /// to take part in closing.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void Close(System.Windows.Forms.FormClosingEventArgs e)
         {
             if (formClosing != null)
@@ -184,7 +176,6 @@ namespace Cad.Windows
         /// Closes the window and returns whether the close went ahead: a FormClosing handler or
         /// the tab group can keep it open. A detached window's form closes with it.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Close()
         {
             if (closed)
@@ -215,10 +206,8 @@ namespace Cad.Windows
         /// </summary>
         public bool CloseButton
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get => 
                 true;
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
             }
@@ -226,10 +215,8 @@ namespace Cad.Windows
 
         public System.Drawing.Icon Icon
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get => 
                 null;
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
             }
@@ -237,12 +224,10 @@ namespace Cad.Windows
 
         public event EventHandler Closed
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
                 closedHandler += value;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
                 closedHandler -= value;
@@ -251,12 +236,10 @@ namespace Cad.Windows
 
         public event FormClosingEventHandler FormClosing
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
                 formClosing += value;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
                 formClosing -= value;
@@ -268,12 +251,10 @@ namespace Cad.Windows
         /// </summary>
         event EventHandler Elvora.ApplicationPlatform.IDocumentWindow.Load
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
                 loadHandler += value;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
                 loadHandler -= value;
@@ -282,21 +263,18 @@ namespace Cad.Windows
 
         public Project Project
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get => 
                 project;
         }
 
         public ITransactionManager TransactionManager
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get => 
                 undoManager;
         }
 
         public string UID
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get => 
                 identifier;
         }
@@ -304,7 +282,6 @@ namespace Cad.Windows
         /// <summary>
         /// The active window of its tab group is the active one.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool GetIsActive() => 
             document.ActiveDocument == this;
 
@@ -315,10 +292,8 @@ namespace Cad.Windows
         [Browsable(false)]
         public bool IsInspectorHidden
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get => 
                 true;
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
             }
@@ -326,12 +301,10 @@ namespace Cad.Windows
 
         public virtual TransactionManager OwnerTransactionManager
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get => 
                 undoManager;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void OnClosed(System.EventArgs e)
         {
             if (closedHandler != null)
@@ -340,24 +313,19 @@ namespace Cad.Windows
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void AttachEngine(Elvora.FoundationClasses.Diesel.DieselEngine engine)
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<PluginToolStrip> GetToolbarItems() => 
             toolbarItems;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public System.Windows.Forms.ToolStripPanel GetTopPanel() => 
             topPanel;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public System.Windows.Forms.ToolStripPanel GetBottomPanel() => 
             null;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public System.Windows.Forms.ToolStripPanel GetLeftPanel() => 
             null;
 
@@ -365,14 +333,12 @@ namespace Cad.Windows
         /// Gives the default objects for the property inspector. The out parameter reports how they
         /// are to be selected, and the base version returns null.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual System.Collections.IEnumerable GetDefaultProperty(out SelectMode mode)
         {
             mode = default(SelectMode);
             return null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
             base.Dispose(disposing);
@@ -382,7 +348,6 @@ namespace Cad.Windows
         /// Raises the load-completed notification, IDocumentWindow.Load, once the document has
         /// finished loading.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnLoadCompleted(System.EventArgs e)
         {
             if (loadHandler != null)
@@ -391,11 +356,9 @@ namespace Cad.Windows
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public TransactionManager GetUndoManager() => 
             undoManager;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetUndoManager(TransactionManager value)
         {
             undoManager = value;
@@ -404,7 +367,6 @@ namespace Cad.Windows
         /// <summary>
         /// Drops the place the project keeps for the window.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void ResetLayout()
         {
             ((App.Project.ProjectHost)Elvora.Robur.Environment.Environment.App.Project).ResetWindowState(UID);
@@ -414,7 +376,6 @@ namespace Cad.Windows
         /// The project keeps the place of a detached window: its form's bounds (those it has when
         /// not maximized) and whether it is maximized.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SaveLayout()
         {
             if (GetDockPosition() != 0)
@@ -423,7 +384,6 @@ namespace Cad.Windows
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool GetIsMaximized() => 
             hostForm != null && hostForm.WindowState == FormWindowState.Maximized;
 
@@ -431,7 +391,6 @@ namespace Cad.Windows
         /// The form that hosts this control when it is detached from its tab group, made on first
         /// use.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public System.Windows.Forms.Form GetHostForm() => 
             hostForm ?? (hostForm = new HostForm(this));
 
@@ -439,11 +398,9 @@ namespace Cad.Windows
         /// The dock position is reported as a plain int: 0 in its tab group, 1 detached in its own
         /// form.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public int GetDockPosition() => 
             hostForm != null && Parent == hostForm ? 1 : 0;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public int GetZOrder() => 
             0;
 
@@ -461,7 +418,6 @@ namespace Cad.Windows
             /// </summary>
             private bool closing;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public HostForm(DocumentWindowControl owner)
             {
                 this.owner = owner;
@@ -470,20 +426,17 @@ namespace Cad.Windows
                 owner.TextChanged += delegate { Text = owner.Text; };
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnActivated(System.EventArgs e)
             {
                 base.OnActivated(e);
                 owner.Activate();
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnLoad(System.EventArgs e)
             {
                 base.OnLoad(e);
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnResize(System.EventArgs e)
             {
                 base.OnResize(e);
@@ -493,7 +446,6 @@ namespace Cad.Windows
             /// Closing arrives here as a cancellable event, so setting Cancel keeps the window
             /// open: closing the form closes its document window.
             /// </summary>
-            [MethodImpl(MethodImplOptions.NoInlining)]
             protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
             {
                 base.OnClosing(e);
@@ -517,7 +469,6 @@ namespace Cad.Windows
                 }
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             protected override bool ProcessCmdKey(ref System.Windows.Forms.Message message, System.Windows.Forms.Keys keyData)
             {
                 return base.ProcessCmdKey(ref message, keyData);

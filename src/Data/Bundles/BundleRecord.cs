@@ -1,5 +1,4 @@
 using Data.Modules;
-using System.Runtime.CompilerServices;
 
 namespace Data.Bundles
 {
@@ -15,31 +14,26 @@ namespace Data.Bundles
 
 		private string bundleChecksum;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string BundleName()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string BundleVersion()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string BundleVendor()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string BundleLicense()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string BundleChecksum()
 		{
 			return null;

@@ -1,5 +1,4 @@
 using SizeCatalogs;
-using System.Runtime.CompilerServices;
 
 namespace Data.Catalog
 {
@@ -13,25 +12,21 @@ namespace Data.Catalog
 
 		private string summary;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string Identifier()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string Vendor()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string Summary()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int Priority()
 		{
 			return 0;

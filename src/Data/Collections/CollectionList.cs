@@ -1,6 +1,5 @@
 using Counters;
 using Data.Records;
-using System.Runtime.CompilerServices;
 
 namespace Data.Collections
 {
@@ -8,7 +7,6 @@ namespace Data.Collections
 	{
 		private RecordBase[] items;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public RecordBase[] Items()
 		{
 			return null;

@@ -1,6 +1,5 @@
 using Data.Modules;
 using Models;
-using System.Runtime.CompilerServices;
 
 namespace Data.Documents
 {
@@ -32,55 +31,46 @@ namespace Data.Documents
 			this.sections = sections;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string DocumentTitle()
 		{
 			return documentTitle;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string DocumentPath()
 		{
 			return documentPath;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string DocumentAuthor()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string DocumentComment()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool IsReadOnly()
 		{
 			return true;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int PageCount()
 		{
 			return 0;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int Revision()
 		{
 			return 0;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int Order()
 		{
 			return 0;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ModuleBase[] Sections()
 		{
 			return sections;

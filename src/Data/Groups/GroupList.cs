@@ -1,6 +1,5 @@
 using Counters;
 using SizeCatalogs;
-using System.Runtime.CompilerServices;
 
 namespace Data.Groups
 {
@@ -8,7 +7,6 @@ namespace Data.Groups
 	{
 		private SizeSpec[] groups;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public SizeSpec[] Groups()
 		{
 			return null;

@@ -1,5 +1,4 @@
 using Data.Modules;
-using System.Runtime.CompilerServices;
 
 namespace Data.Layers
 {
@@ -15,13 +14,11 @@ namespace Data.Layers
 			layerColor = color;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string LayerName()
 		{
 			return layerName;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string LayerColor()
 		{
 			return layerColor;

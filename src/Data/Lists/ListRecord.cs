@@ -1,5 +1,4 @@
 using Data.Modules;
-using System.Runtime.CompilerServices;
 
 namespace Data.Lists
 {
@@ -12,7 +11,6 @@ namespace Data.Lists
 			listValues = values;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string[] ListValues()
 		{
 			return listValues;

@@ -1,5 +1,4 @@
 using SizeCatalogs;
-using System.Runtime.CompilerServices;
 
 namespace Data.Options
 {
@@ -13,25 +12,21 @@ namespace Data.Options
 
 		private string owner;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string Description()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool IsValid()
 		{
 			return true;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string Category()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string Owner()
 		{
 			return null;

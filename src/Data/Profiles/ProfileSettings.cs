@@ -1,5 +1,4 @@
 using SizeCatalogs;
-using System.Runtime.CompilerServices;
 
 namespace Data.Profiles
 {
@@ -17,37 +16,31 @@ namespace Data.Profiles
 
 		private bool isEnabled;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string ProfileName()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string UserName()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string Host()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string Token()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string Theme()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool IsEnabled()
 		{
 			return true;

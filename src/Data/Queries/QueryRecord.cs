@@ -1,5 +1,4 @@
 using Data.Records;
-using System.Runtime.CompilerServices;
 
 namespace Data.Queries
 {
@@ -11,19 +10,16 @@ namespace Data.Queries
 
 		private int timeout;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string QueryText()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string QueryName()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int Timeout()
 		{
 			return 0;

@@ -1,5 +1,4 @@
 using Models;
-using System.Runtime.CompilerServices;
 
 namespace Data.Records
 {
@@ -7,7 +6,6 @@ namespace Data.Records
 	{
 		private string recordId;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string RecordId()
 		{
 			return null;

@@ -1,5 +1,4 @@
 using Data.Modules;
-using System.Runtime.CompilerServices;
 
 namespace Data.Rules
 {
@@ -13,25 +12,21 @@ namespace Data.Rules
 
 		private int rulePriority;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string RuleName()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string RuleExpression()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string RuleMessage()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int RulePriority()
 		{
 			return 0;

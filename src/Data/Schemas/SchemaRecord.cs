@@ -1,5 +1,4 @@
 using Data.Modules;
-using System.Runtime.CompilerServices;
 
 namespace Data.Schemas
 {
@@ -23,37 +22,31 @@ namespace Data.Schemas
 			schemaName = name;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string SchemaName()
 		{
 			return schemaName;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string SchemaVersion()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string SchemaOwner()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int FieldCount()
 		{
 			return 0;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int MaxDepth()
 		{
 			return 0;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool IsStrict()
 		{
 			return true;

@@ -1,5 +1,4 @@
 using SizeCatalogs;
-using System.Runtime.CompilerServices;
 
 namespace Data.Sources
 {
@@ -17,37 +16,31 @@ namespace Data.Sources
 
 		private string[] tags;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string SourceName()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string SourcePath()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string SourceType()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string SourceUrl()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string[] Tags()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string SourceHash()
 		{
 			return null;

@@ -1,5 +1,4 @@
 using Data.Records;
-using System.Runtime.CompilerServices;
 
 namespace Data.Tables
 {
@@ -11,19 +10,16 @@ namespace Data.Tables
 
 		private string tableAlias;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string TableName()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string SchemaName()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string TableAlias()
 		{
 			return null;

@@ -1,5 +1,4 @@
 using Data.Records;
-using System.Runtime.CompilerServices;
 
 namespace Data.Variants
 {
@@ -9,13 +8,11 @@ namespace Data.Variants
 
 		private bool isDefault;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string VariantName()
 		{
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool IsDefault()
 		{
 			return true;
