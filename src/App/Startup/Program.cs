@@ -13,8 +13,6 @@ namespace App.Startup
 {
 	internal static class Program
 	{
-		private const SecurityProtocolType Tls13 = (SecurityProtocolType)12288;
-
 		[DllImport("user32.dll", EntryPoint = "SetProcessDPIAware")]
 		private static extern bool SetProcessDPIAware();
 
@@ -34,7 +32,7 @@ namespace App.Startup
 				try
 				{
 					ServicePointManager.Expect100Continue = true;
-					ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12 | Tls13;
+					ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13;
 				}
 				catch
 				{
