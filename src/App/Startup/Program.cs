@@ -48,7 +48,7 @@ namespace App.Startup
 				{
 					SetProcessDPIAware();
 				}
-				string empty = string.Empty;
+				string path = string.Empty;
 				if (args != null)
 				{
 					for (int i = 0; i < args.Length; i++)
@@ -65,7 +65,7 @@ namespace App.Startup
 							}
 							else if (File.Exists(text))
 							{
-								empty = text;
+								path = text;
 							}
 						}
 					}
@@ -74,7 +74,7 @@ namespace App.Startup
 				Application.SetCompatibleTextRenderingDefault(false);
 				Bootstrap.Startup2.EnsureInitialized();
 				UTIViewFactory.System = gv.aig.han();
-				HostApplication.TraceMessage(empty);
+				HostApplication.TraceMessage(path);
 			}
 		}
 	}
