@@ -43,10 +43,9 @@ namespace CadCommands
 			SerializeableClass.Instance.LogPlugin();
 
 			{
-				IKeywordCollection d = Application.Environment.ActiveShell.Keywords;
 				// Keyword collection is assumed to implement IDictionary; Add throws if any of
 				// these names is already registered, so Initialize must run only once per shell.
-				IDictionary<string, object> kwrds = (IDictionary<string, object>)d;
+				IDictionary<string, object> kwrds = Application.Environment.ActiveShell.Keywords;
 				kwrds.Add("$EventLog", ElvoraEventLog.Instance);
 				kwrds.Add("$ObjectInspector", ObjectInspector.Instance);
 				kwrds.Add("$CommandLineView", CommandLineView.Instance);
@@ -139,7 +138,7 @@ namespace CadCommands
 
 			// The first argument is a one-based index into the name-sorted interface list; 1 picks
 			// the first entry, and 0 or a value past the count throws.
-			Type t = (Type)poss[(int)a[0] - 1].GetTargetType();
+			Type t = poss[(int)a[0] - 1].GetTargetType();
 
 			TypeListView dlg = TypeListView.Create(new object[] { t });
 			dlg.ShowDialog(Application.Environment.ActiveWindow);
@@ -556,7 +555,7 @@ namespace CadCommands
 			// Keys starting with $ are the objects registered in Initialize, and they are kept out
 			// of this listing.
 			foreach (var i in Application.Environment.ActiveShell.Keywords)
-				if (!((string)i.Key).StartsWith("$"))
+				if (!i.Key.StartsWith("$"))
 					kwrds.Add(i.Key);
 
 			return kwrds.ToArray();
