@@ -194,7 +194,7 @@ namespace DockWindows
 		}
 
 		/// <summary>
-		/// One tooltip serves every tool window: LayoutState lets one show at a time.
+		/// One tooltip serves every tool window: TooltipState lets one show at a time.
 		/// </summary>
 		private static readonly ToolTip toolTip = new ToolTip();
 

@@ -5,7 +5,7 @@ namespace App.Layouts {
 	/// The one tooltip host showing a tooltip, and what for: a new host hides the tooltip of the
 	/// one before it.
 	/// </summary>
-	static class LayoutState {
+	static class TooltipState {
 
 		/// <summary>
 		/// The version counter is a long, so wrapping it is not a practical concern.
@@ -28,20 +28,20 @@ namespace App.Layouts {
 			version++;
 		}
 
-		public static void SetLayout(ITooltipHost a) {
-			SetLayoutWithState(a, null);
+		public static void Show(ITooltipHost tooltipHost) {
+			Show(tooltipHost, null);
 		}
 
 		/// <summary>
 		/// Has the host show its tooltip for the target, unless it shows it already.
 		/// </summary>
-		public static void SetLayoutWithState(ITooltipHost a, object b) {
-			if (a == host && Equals(b, state)) {
+		public static void Show(ITooltipHost tooltipHost, object target) {
+			if (tooltipHost == host && Equals(target, state)) {
 				return;
 			}
 			Reset();
-			host = a;
-			state = b;
+			host = tooltipHost;
+			state = target;
 			Update();
 		}
 
