@@ -20,17 +20,17 @@ namespace Cad.Pages
         /// </summary>
         private const int MaxEntries = 20;
         private Control owner;
-        private List<PluginRegistry.MenuEntry> leaders;
+        private List<PluginRegistry.MenuEntry> entries;
         private Elvora.Controls.Common.PageItem selectedPageItem;
         private DocumentWindowControl windowForm;
         private object tag;
         private int index;
 
-        private EventHandler aftPageItemEdit;
-        private EventHandler fwdPageItemClick;
+        private EventHandler afterRename;
+        private EventHandler editing;
 
         private CancelEventHandler aftRename;
-        private CancelEventHandler aftClose;
+        private CancelEventHandler closing;
         private CancelEventHandler aftEdit;
 
         private CreateMenuEventHandler eventCreateMenu;
@@ -64,11 +64,11 @@ namespace Cad.Pages
         {
             add
             {
-                aftPageItemEdit += value;
+                afterRename += value;
             }
             remove
             {
-                aftPageItemEdit -= value;
+                afterRename -= value;
             }
         }
 
@@ -76,11 +76,11 @@ namespace Cad.Pages
         {
             add
             {
-                fwdPageItemClick += value;
+                editing += value;
             }
             remove
             {
-                fwdPageItemClick -= value;
+                editing -= value;
             }
         }
 
@@ -125,11 +125,11 @@ namespace Cad.Pages
         {
             add
             {
-                aftClose += value;
+                closing += value;
             }
             remove
             {
-                aftClose -= value;
+                closing -= value;
             }
         }
 
@@ -285,11 +285,11 @@ namespace Cad.Pages
         /// </summary>
         public List<PluginRegistry.MenuEntry> GetPageEntries()
         {
-            if (leaders == null)
+            if (entries == null)
             {
                 DoCreateMenu(new CreateMenuEventArgs());
             }
-            return leaders;
+            return entries;
         }
 
         /// <summary>
@@ -317,7 +317,7 @@ namespace Cad.Pages
 
         public void RemoveEntry(PluginRegistry.MenuEntry entry)
         {
-            leaders.Remove(entry);
+            entries.Remove(entry);
         }
 
         /// <summary>
@@ -325,9 +325,9 @@ namespace Cad.Pages
         /// </summary>
         private void OnClosing(CancelEventArgs e)
         {
-            if (aftClose != null)
+            if (closing != null)
             {
-                aftClose(this, e);
+                closing(this, e);
             }
         }
 
@@ -337,9 +337,9 @@ namespace Cad.Pages
 
         public void OnAfterRename(EventArgs args)
         {
-            if (aftPageItemEdit != null)
+            if (afterRename != null)
             {
-                aftPageItemEdit(this, args);
+                afterRename(this, args);
             }
         }
 
@@ -367,7 +367,7 @@ namespace Cad.Pages
             {
                 eventCreateMenu(this, args);
             }
-            leaders = args.Entries;
+            entries = args.Entries;
         }
 
         /// <summary>
@@ -409,9 +409,9 @@ namespace Cad.Pages
         /// </summary>
         private void OnEditMenu(object sender, MenuActionEventArgs e)
         {
-            if (fwdPageItemClick != null)
+            if (editing != null)
             {
-                fwdPageItemClick(this, EventArgs.Empty);
+                editing(this, EventArgs.Empty);
             }
             windowForm.Activate();
             if (CadView != null)
