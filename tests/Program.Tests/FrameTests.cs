@@ -129,7 +129,7 @@ namespace Program.Tests
             Assert.True(bothShown);
             Assert.True(back);
             Assert.True(TestApp.Run(() => one.IsDisposed && Env.App.Project.ActiveDocument == two));
-            Assert.False(TestApp.Run(() => TestApp.Form.Documents.GetActiveDocument().GetDocuments.Contains(one)));
+            Assert.False(TestApp.Run(() => TestApp.Form.Documents.GetActiveDocument().Documents.Contains(one)));
         }
 
         [Fact]
@@ -146,7 +146,7 @@ namespace Program.Tests
             DialogTests.Press(dlg, "OkAction");
             TestApp.WaitFor(() => TestApp.Run(() => dlg.Visible) ? null : dlg);
             TabMenu(pages[1], "Close others");
-            string[] left = TestApp.Run(() => TestApp.Form.Documents.GetActiveDocument().GetDocuments.Select(w => w.Text).ToArray());
+            string[] left = TestApp.Run(() => TestApp.Form.Documents.GetActiveDocument().Documents.Select(w => w.Text).ToArray());
             int count = TestApp.Run(() => refusing.CountPages());
             TabMenu(pages[2], "Edit");
             int edited = TestApp.Run(() => refusing.GetActiveIndex());
@@ -159,7 +159,7 @@ namespace Program.Tests
             Assert.Equal(1, edited);
             Assert.Same(pages[2].CadView, active);
             Assert.True(pages[0].IsDisposed);
-            Assert.Empty(TestApp.Run(() => TestApp.Form.Documents.GetActiveDocument().GetDocuments.ToArray()));
+            Assert.Empty(TestApp.Run(() => TestApp.Form.Documents.GetActiveDocument().Documents.ToArray()));
             Assert.Null(TestApp.Run(() => Env.App.ActiveDocument));
         }
 

@@ -49,8 +49,8 @@ namespace App.Tabs {
 		/// The group's control fills the controller's host below the tab bar; its document windows
 		/// sit in it, the active one shown.
 		/// </summary>
-		public DocumentTabStrip(DocumentTabController a) {
-			host = a;
+		public DocumentTabStrip(DocumentTabController controller) {
+			host = controller;
 			documents = new List<DocumentWindowControl>();
 			control = new UserControl();
 			control.Dock = DockStyle.Fill;
@@ -62,17 +62,17 @@ namespace App.Tabs {
 			control.BringToFront();
 		}
 
-		void HandleControlPaint(object a, PaintEventArgs b) {}
+		void HandleControlPaint(object sender, PaintEventArgs e) {}
 
-		void HandleControlMouseMove(object a, MouseEventArgs b) {}
+		void HandleControlMouseMove(object sender, MouseEventArgs e) {}
 
-		void HandleControlLeave(object a, EventArgs b) {}
+		void HandleControlLeave(object sender, EventArgs e) {}
 
-		void HandleControlResize(object a, EventArgs b) {
+		void HandleControlResize(object sender, EventArgs e) {
 			UpdateLayout();
 		}
 
-		void HandleControlClick(object a, EventArgs b) {
+		void HandleControlClick(object sender, EventArgs e) {
 			host.SetActiveDocument(this);
 		}
 
@@ -132,7 +132,7 @@ namespace App.Tabs {
 			}
 		}
 
-		public IEnumerable<DocumentWindowControl> GetDocuments {
+		public IEnumerable<DocumentWindowControl> Documents {
 			get {
 				return documents;
 			}
@@ -141,8 +141,8 @@ namespace App.Tabs {
 		/// <summary>
 		/// The bool argument is the fourth parameter and is named e.
 		/// </summary>
-		public DocumentWindowControl CreateDocument(string a, string b, Elvora.ApplicationPlatform.Project c, bool e)  {
-			DocumentWindowControl window = new DocumentWindowControl(this, a, b, c);
+		public DocumentWindowControl CreateDocument(string caption, string identifier, Elvora.ApplicationPlatform.Project project, bool e)  {
+			DocumentWindowControl window = new DocumentWindowControl(this, caption, identifier, project);
 			window.Tag = new PageWindowFrame(new PageItem(), window, control);
 			window.Visible = false;
 			documents.Add(window);
@@ -156,9 +156,9 @@ namespace App.Tabs {
 		/// <summary>
 		/// Takes the closed window out of the group; the last window left becomes the active one.
 		/// </summary>
-		void CloseDocument(DocumentWindowControl a) {
-			documents.Remove(a);
-			if (activeDocument == a) {
+		void CloseDocument(DocumentWindowControl window) {
+			documents.Remove(window);
+			if (activeDocument == window) {
 				activeDocument = documents.Count > 0 ? documents[documents.Count - 1] : null;
 				if (activeDocument != null) {
 					activeDocument.Activate();
@@ -168,8 +168,8 @@ namespace App.Tabs {
 			RefreshTabs();
 		}
 
-		public bool CanClose(DocumentWindowControl a)  {
-			return documents.Contains(a);
+		public bool CanClose(DocumentWindowControl window)  {
+			return documents.Contains(window);
 		}
 
 		public int TabCount {
@@ -184,7 +184,7 @@ namespace App.Tabs {
 		}
 
 		// Gets the document under the specified point
-		DocumentWindowControl GetDocumentAt(Point a) {
+		DocumentWindowControl GetDocumentAt(Point point) {
 			return null;
 		}
 	}

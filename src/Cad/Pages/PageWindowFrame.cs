@@ -425,7 +425,7 @@ namespace Cad.Pages
         /// </summary>
         private List<PageWindowFrame> GetPages()
         {
-            return windowForm.GetDocument().GetDocuments.Select(window => (PageWindowFrame)window.Tag).ToList();
+            return windowForm.GetDocument().Documents.Select(window => (PageWindowFrame)window.Tag).ToList();
         }
 
         /// <summary>
@@ -438,7 +438,7 @@ namespace Cad.Pages
 
         public int GetActiveIndex()
         {
-            return windowForm.GetDocument().GetDocuments.ToList().IndexOf(windowForm.GetDocument().ActiveDocument);
+            return windowForm.GetDocument().Documents.ToList().IndexOf(windowForm.GetDocument().ActiveDocument);
         }
     }
 }

@@ -114,7 +114,7 @@ namespace Elvora.Robur.UI
 		/// </summary>
 		void mi_OrganizeWindow_Click(object sender, EventArgs e) {
 			foreach (DocumentTabStrip block in m_Host.GetDocuments()) {
-				foreach (DocumentWindowControl window in block.GetDocuments) {
+				foreach (DocumentWindowControl window in block.Documents) {
 					if (window.Parent != block.Container) {
 						window.SaveLayout();
 						Form form = window.FindForm();
@@ -309,7 +309,7 @@ namespace Elvora.Robur.UI
 			System.Collections.Generic.List<Tab> list = new System.Collections.Generic.List<Tab>();
 			int total = 0;
 			foreach (DocumentTabStrip block in m_Host.GetDocuments()) {
-				foreach (DocumentWindowControl window in block.GetDocuments) {
+				foreach (DocumentWindowControl window in block.Documents) {
 					Tab tab = new Tab { Block = block, Window = window };
 					tab.Bounds.Width = GetTabOriginalWidth(g, Font, window);
 					total += tab.Bounds.Width + 2;
