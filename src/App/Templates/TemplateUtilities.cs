@@ -29,27 +29,27 @@ namespace App.Templates {
 		/// archive's comment (the master of the projects made from it), and config.xml beside it
 		/// with the project's comments as the template's description.
 		/// </summary>
-		public static void ExportTemplate(Elvora.ApplicationPlatform.Project a) {
-			string root = Path.GetDirectoryName(a.URI.LocalPath);
-			string folder = Path.Combine(KnownFolderAPI.FolderTemplates, a.Name);
+		public static void ExportTemplate(Elvora.ApplicationPlatform.Project project) {
+			string root = Path.GetDirectoryName(project.URI.LocalPath);
+			string folder = Path.Combine(KnownFolderAPI.FolderTemplates, project.Name);
 			Directory.CreateDirectory(folder);
-			using (ZipFile zip = ZipFile.Create(Path.Combine(folder, a.Name + TemplateExtension))) {
+			using (ZipFile zip = ZipFile.Create(Path.Combine(folder, project.Name + TemplateExtension))) {
 				zip.BeginUpdate();
 				foreach (string file in Directory.GetFiles(root, "*", SearchOption.AllDirectories).Where(file => Path.GetFileName(file) != MasterSignatures.FileName))
 					zip.Add(new StreamDataSource(File.OpenRead(file)), file.Substring(root.Length + 1));
-				zip.SetComment(a.URI.ToString());
+				zip.SetComment(project.URI.ToString());
 				zip.CommitUpdate();
 			}
-			new XElement("Application", new XElement("Description", RoburProjectModel.Load(a.URI).Comments)).Save(Path.Combine(folder, "config.xml"));
+			new XElement("Application", new XElement("Description", RoburProjectModel.Load(project.URI).Comments)).Save(Path.Combine(folder, "config.xml"));
 		}
 
 		// Gets template for the specified path, would be null if the specified path does not refer to a valid template
-		public static Template FindTemplate(string a)  {
+		public static Template FindTemplate(string path)  {
 			try {
-				using (ZipFile zip = new ZipFile(a)) {
+				using (ZipFile zip = new ZipFile(path)) {
 					if (!zip.Cast<ZipEntry>().Any(entry => entry.IsFile && entry.Name.IndexOf('/') < 0 && entry.Name.EndsWith("." + RoburProject.MdbExtension)))
 						return null;
-					return new Template(Path.GetFileNameWithoutExtension(a), URI.Parse(a), zip.ZipFileComment.Length == 0 ? null : URI.Parse(zip.ZipFileComment).PathAndQueryAndFragment);
+					return new Template(Path.GetFileNameWithoutExtension(path), URI.Parse(path), zip.ZipFileComment.Length == 0 ? null : URI.Parse(zip.ZipFileComment).PathAndQueryAndFragment);
 				}
 			}
 			catch (System.Exception e) when (e is ZipException || e is IOException) {
@@ -66,8 +66,8 @@ namespace App.Templates {
 			private System.IO.Stream stream;
 			
 
-			public StreamDataSource(System.IO.Stream a) {
-				stream = a;
+			public StreamDataSource(System.IO.Stream source) {
+				stream = source;
 			}
 
 			public System.IO.Stream GetSource() { 
@@ -88,15 +88,15 @@ namespace App.Templates {
 		}
 
 		/// <summary>The text of a file, or null for a file that is not text (it holds a NUL byte).</summary>
-		public static string ReadTemplateText(string a)  {
-			byte[] bytes = File.ReadAllBytes(a);
+		public static string ReadTemplateText(string path)  {
+			byte[] bytes = File.ReadAllBytes(path);
 			return System.Array.IndexOf(bytes, (byte)0) >= 0 ? null : Encoding.UTF8.GetString(bytes);
 		}
 
 
 		/// <summary>The text with each {name} of a parameter replaced by its value; other braces stay.</summary>
-		public static string RenderTemplate(string a, System.Collections.Generic.IDictionary<string, string> parameters)  {
-			return Regex.Replace(a, @"\{(\w+)\}", match => parameters.TryGetValue(match.Groups[1].Value, out string value) ? value : match.Value);
+		public static string RenderTemplate(string text, System.Collections.Generic.IDictionary<string, string> parameters)  {
+			return Regex.Replace(text, @"\{(\w+)\}", match => parameters.TryGetValue(match.Groups[1].Value, out string value) ? value : match.Value);
 		}
 
         /// <summary>
