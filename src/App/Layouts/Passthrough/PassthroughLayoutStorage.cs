@@ -17,11 +17,11 @@ namespace App.Layouts.Passthrough {
         /// </summary>
         public static PassthroughLayoutStorage Instance2 = new PassthroughLayoutStorage();
 
-		public override bool Applay(StgNode a, IDocumentWindowFrame b)  {
+		public override bool Applay(StgNode node, IDocumentWindowFrame frame)  {
 			return true;
 		}
 
-		public override bool Scrape(StgNode a, StgNode b, IDocumentWindowFrame c)  {
+		public override bool Scrape(StgNode node, StgNode defaults, IDocumentWindowFrame frame)  {
 			return true;
 		}
 	}

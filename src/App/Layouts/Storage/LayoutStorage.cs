@@ -89,10 +89,10 @@ namespace App.Layouts.Storage {
 			}
 
 			// Saves instance data to the specified storage
-			public void SaveToStg(StgNode a) {
+			public void SaveToStg(StgNode node) {
 				Dictionary<string, int> names = new Dictionary<string, int>();
-				SaveChildren(a, names);
-				StgNode table = new StgNode(a, "Names");
+				SaveChildren(node, names);
+				StgNode table = new StgNode(node, "Names");
 				foreach (KeyValuePair<string, int> entry in names) {
 					table.SetAttributeString(entry.Value.ToString(CultureInfo.InvariantCulture), entry.Key);
 				}
@@ -101,13 +101,13 @@ namespace App.Layouts.Storage {
 			/// <summary>
 			/// When saving, each child name maps to an int.
 			/// </summary>
-			void SaveChildren(StgNode a, Dictionary<string, int> names) {
+			void SaveChildren(StgNode parent, Dictionary<string, int> names) {
 				foreach (LayoutItem child in children.Values) {
 					int index;
 					if (!names.TryGetValue(child.name, out index)) {
 						names.Add(child.name, index = names.Count);
 					}
-					StgNode node = new StgNode(a, "Item");
+					StgNode node = new StgNode(parent, "Item");
 					node.SetAttributeString("Name", index.ToString(CultureInfo.InvariantCulture));
 					node.SetAttributeString("Visible", child.visible.ToString());
 					node.SetAttributeString("Locked", child.locked.ToString());
@@ -117,22 +117,22 @@ namespace App.Layouts.Storage {
 			}
 
 			// Loads instance data from the specified storage
-			public void LoadFromStg(StgNode a) {
+			public void LoadFromStg(StgNode node) {
 				Dictionary<int, string> names = new Dictionary<int, string>();
-				StgNode table = a.GetNode("Names");
+				StgNode table = node.GetNode("Names");
 				string name;
 				for (int i = 0; table != null && (name = table.GetAttributeString(i.ToString(CultureInfo.InvariantCulture))) != null; i++) {
 					names.Add(i, name);
 				}
 				children.Clear();
-				LoadChildren(a, names);
+				LoadChildren(node, names);
 			}
 
 			/// <summary>
 			/// When loading, ints map back to names, the reverse of the map used by SaveChildren.
 			/// </summary>
-			void LoadChildren(StgNode a, Dictionary<int, string> names) {
-				foreach (StgNode node in a.ValueNodes) {
+			void LoadChildren(StgNode parent, Dictionary<int, string> names) {
+				foreach (StgNode node in parent.ValueNodes) {
 					if (node.Name == "Item") {
 						LayoutItem child = new LayoutItem(names[int.Parse(node.GetAttributeString("Name"), CultureInfo.InvariantCulture)]);
 						child.visible = bool.Parse(node.GetAttributeString("Visible"));
@@ -147,8 +147,8 @@ namespace App.Layouts.Storage {
 			/// <summary>
 			/// An item for each layer, made when missing, takes the layer's visibility.
 			/// </summary>
-			public void AddItems(IEnumerable a) {
-				foreach (ILayer layer in a) {
+			public void AddItems(IEnumerable layers) {
+				foreach (ILayer layer in layers) {
 					LayoutItem item;
 					if (!children.TryGetValue(layer.Name, out item)) {
 						AddChild(item = new LayoutItem(layer.Name));
@@ -157,10 +157,10 @@ namespace App.Layouts.Storage {
 				}
 			}
 
-			public void RemoveItems(IEnumerable a) {}
+			public void RemoveItems(IEnumerable layers) {}
 
-			public void AddChild(LayoutItem a) {
-				children[a.name] = a;
+			public void AddChild(LayoutItem child) {
+				children[child.name] = child;
 			}
 		}
 
@@ -169,13 +169,13 @@ namespace App.Layouts.Storage {
 		/// when nothing is kept or the frame shows no drawing. Virtual so derived storages such as
 		/// PassthroughLayoutStorage can replace how a layout is applied to a frame.
 		/// </summary>
-		public virtual bool Applay(StgNode a, IDocumentWindowFrame b)  {
-			ICadViewForm form = b as ICadViewForm;
-			if (a == null || form == null || form.CadView == null) {
+		public virtual bool Applay(StgNode node, IDocumentWindowFrame frame)  {
+			ICadViewForm form = frame as ICadViewForm;
+			if (node == null || form == null || form.CadView == null) {
 				return false;
 			}
 			LayoutItem layout = new LayoutItem(form.CadView.Document.Name);
-			layout.LoadFromStg(a);
+			layout.LoadFromStg(node);
 			foreach (ILayer layer in form.CadView.Document.Layers) {
 				LayoutItem item;
 				if (layout.Children.TryGetValue(layer.Name, out item) && item.Visible != (layer.Visibility != VisibilityMode.Hidden)) {
@@ -190,17 +190,17 @@ namespace App.Layouts.Storage {
 		/// kept before in the second (when there is one), whose items of layers the drawing lacks
 		/// stay; false when the frame shows no drawing. Virtual for the same reason as Applay.
 		/// </summary>
-		public virtual bool Scrape(StgNode a, StgNode b, IDocumentWindowFrame c)  {
-			ICadViewForm form = c as ICadViewForm;
+		public virtual bool Scrape(StgNode node, StgNode defaults, IDocumentWindowFrame frame)  {
+			ICadViewForm form = frame as ICadViewForm;
 			if (form == null || form.CadView == null) {
 				return false;
 			}
 			LayoutItem layout = new LayoutItem(form.CadView.Document.Name);
-			if (b != null) {
-				layout.LoadFromStg(b);
+			if (defaults != null) {
+				layout.LoadFromStg(defaults);
 			}
 			layout.AddItems(form.CadView.Document.Layers);
-			layout.SaveToStg(a);
+			layout.SaveToStg(node);
 			return true;
 		}
 	}
