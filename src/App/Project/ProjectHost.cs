@@ -246,7 +246,7 @@ namespace App.Project
 			{
 				drawing.UndoManager = transactionManager;
 				drawing.ReadOnly = readOnly;
-				((PageWindowFrame)window.Tag).LayoutStorage = readOnly ? PassthroughLayoutStorage.Instance2 : LayoutStorage.Instance;
+				((PageWindowFrame)window.Tag).LayoutStorage = readOnly ? PassthroughLayoutStorage.PassthroughInstance : LayoutStorage.Instance;
 				window.CadView = new CadView(drawing);
 				window.OnLoadCompleted(EventArgs.Empty);
 				if (floating || windowStates.ContainsKey(window.UID))

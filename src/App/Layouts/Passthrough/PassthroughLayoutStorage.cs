@@ -12,10 +12,10 @@ namespace App.Layouts.Passthrough {
 	class PassthroughLayoutStorage : LayoutStorage {
 
         /// <summary>
-        /// Named Instance2 because the inherited static Instance is typed as LayoutStorage and
+        /// Not named Instance because the inherited static Instance is typed as LayoutStorage and
         /// holds a base instance.
         /// </summary>
-        public static PassthroughLayoutStorage Instance2 = new PassthroughLayoutStorage();
+        public static PassthroughLayoutStorage PassthroughInstance = new PassthroughLayoutStorage();
 
 		public override bool Applay(StgNode node, IDocumentWindowFrame frame)  {
 			return true;
