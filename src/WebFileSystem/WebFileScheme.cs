@@ -412,28 +412,28 @@ namespace WebFileSystem
 				readers = new Dictionary<object, int>();
 			}
 
-			public int ReadInto(int index, byte[] buffer, int lenght)
+			public int ReadInto(int index, byte[] buffer, int length)
 			{
 				// Read positions are kept per (buffer, index) pair, so each index advances on its
 				// own cursor through the same data; a new index always starts at position 0.
-				object obj = new BufferPositionKey(this, index);
-				if (!readers.TryGetValue(obj, out var value))
+				object key = new BufferPositionKey(this, index);
+				if (!readers.TryGetValue(key, out var position))
 				{
-					value = 0;
+					position = 0;
 				}
 				// The copy length is clamped three ways: to what remains of Capacity after this
 				// reader's position, to the requested length, and to a 10000000-byte ceiling per
 				// reader; Math.Max with 0 keeps it from going negative once the position passes
 				// either limit. Example: Capacity 100, position 60, request 64 gives 40 bytes, and
 				// the next call with the same key gives 0.
-				int num = Math.Max(Math.Min(Math.Min(Capacity - value, lenght), 10000000 - value), 0);
+				int count = Math.Max(Math.Min(Math.Min(Capacity - position, length), 10000000 - position), 0);
 				// Bytes are copied from Offset plus this reader's position; data must hold at
 				// least Offset + Capacity bytes for the copy to stay in bounds.
-				Array.Copy(data, Offset + value, buffer, 0, num);
+				Array.Copy(data, Offset + position, buffer, 0, count);
 				// The cursor moves forward by the bytes actually copied, so repeated calls with
 				// one index read the data in order and never return the same bytes twice.
-				readers[obj] = value + num;
-				return num;
+				readers[key] = position + count;
+				return count;
 			}
 
 			public int GetCount()
@@ -489,7 +489,7 @@ namespace WebFileSystem
 			}
 
 			/// <summary>
-			/// Key for one block of data: Index is the block number, and Offset and Size2 select
+			/// Key for one block of data: Index is the block number, and Offset and Size select
 			/// its range inside Data.
 			/// </summary>
 			internal class ChunkKey
@@ -500,7 +500,7 @@ namespace WebFileSystem
 
 				public int Offset;
 
-				public int Size2;
+				public int Size;
 
 				private byte[] digest;
 
@@ -509,7 +509,7 @@ namespace WebFileSystem
 					Index = index;
 					Data = data;
 					Offset = offset;
-					Size2 = size;
+					Size = size;
 				}
 
 				/// <summary>Two keys are equal when their blocks are: the same size and digest.</summary>
@@ -521,7 +521,7 @@ namespace WebFileSystem
 				public override bool Equals(object obj)
 				{
 					ChunkKey key = obj as ChunkKey;
-					return key != null && key.Size2 == Size2 && key.GetDigest().SequenceEqual(GetDigest());
+					return key != null && key.Size == Size && key.GetDigest().SequenceEqual(GetDigest());
 				}
 
 				public override string ToString()
@@ -536,7 +536,7 @@ namespace WebFileSystem
 					{
 						using (MD5 md5 = MD5.Create())
 						{
-							digest = md5.ComputeHash(Data, Offset, Size2);
+							digest = md5.ComputeHash(Data, Offset, Size);
 						}
 					}
 					return digest;
