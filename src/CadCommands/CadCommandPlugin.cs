@@ -127,18 +127,18 @@ namespace CadCommands
 			if (a == null)
 				return null;
 
-			List<TypeKey> poss = new List<TypeKey>();
+			List<TypeKey> interfaces = new List<TypeKey>();
 
 			foreach (Type i in Application.Services.CreateServices.GetAssert(Application.Services.CreateServices.Types))
 				if (i.IsInterface)
-					poss.Add(new TypeKey(i));
+					interfaces.Add(new TypeKey(i));
 			// Sorting by the trimmed name fixes the order the one-based index refers to, so any
 			// change to ToString shifts which type an index picks.
-			poss.Sort((x, y) => { return string.Compare(x.ToString(), y.ToString()); });
+			interfaces.Sort((x, y) => { return string.Compare(x.ToString(), y.ToString()); });
 
 			// The first argument is a one-based index into the name-sorted interface list; 1 picks
 			// the first entry, and 0 or a value past the count throws.
-			Type t = poss[(int)a[0] - 1].GetTargetType();
+			Type t = interfaces[(int)a[0] - 1].GetTargetType();
 
 			TypeListView dlg = TypeListView.Create(new object[] { t });
 			dlg.ShowDialog(Application.Environment.ActiveWindow);
@@ -148,14 +148,14 @@ namespace CadCommands
 		[cmd("ccopy")]
 		object @ccopy()
 		{
-			EntityCollection ence = new EntityCollection();
+			EntityCollection entities = new EntityCollection();
 
 			foreach (object p in Application.Environment.ActiveShell.ActiveDocument.MainWorkingGroup.Selection.GetOnlyMyElements(typeof(IEntity)))
-				ence.Add(p);
+				entities.Add(p);
 
 			// Only selected elements that are IEntity reach the clipboard; the returned count is
 			// the clipboard total after the insert.
-			ObjectsClipboard.Instance.Insert(ence, 0f);
+			ObjectsClipboard.Instance.Insert(entities, 0f);
 
 			return ObjectsClipboard.Instance.Entities.Count;
 		}
@@ -406,29 +406,29 @@ namespace CadCommands
 
 			// Text is pushed through the input device named STRINGER; when the document has none,
 			// the command is dropped silently.
-			IInputDevice dv = Application.Environment.ActiveShell.ActiveDocument.InputDevices["STRINGER"];
+			IInputDevice device = Application.Environment.ActiveShell.ActiveDocument.InputDevices["STRINGER"];
 
-			if (dv == null)
+			if (device == null)
 				return;
 
 			// The first argument is the command text, and every later argument is an int character
 			// code appended to it; for example "LINE" with 13 gives "LINE" followed by a carriage
 			// return.
-			string tt = (string)a[0];
+			string text = (string)a[0];
 
 			for (int i = 1; i < a.Length; i++)
-				tt += (char)(int)a[i];
+				text += (char)(int)a[i];
 
-			dv.Push(tt);
+			device.Push(text);
 		}
 
 		[cmd("write")]
 		void @write(string a)
 		{
-			IInputDevice dv = Application.Environment.ActiveShell.ActiveDocument.InputDevices["STRINGER"];
+			IInputDevice device = Application.Environment.ActiveShell.ActiveDocument.InputDevices["STRINGER"];
 
-			if (dv != null)
-				dv.Push(a);
+			if (device != null)
+				device.Push(a);
 		}
 
 		static bool HasBeforeFieldInit(Type a)
