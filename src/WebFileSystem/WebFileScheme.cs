@@ -1582,7 +1582,7 @@ namespace WebFileSystem
 		}
 
 		/// <summary>A file of the store.</summary>
-		public partial class StaticResource : ResourceBase
+		public class StaticResource : ResourceBase
 		{
 			/// <summary>Whether its content was written to the cache since it was made or its cache cleared.</summary>
 			private bool loaded;
@@ -1672,7 +1672,7 @@ namespace WebFileSystem
 		}
 
 		/// <summary>A folder of the store; it reads what it holds again after RefreshInterval.</summary>
-		public partial class FolderResource : ResourceBase
+		public class FolderResource : ResourceBase
 		{
 			/// <summary>
 			/// Minimum time, in milliseconds, between two refreshes of a folder's children.
