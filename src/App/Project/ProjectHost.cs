@@ -158,38 +158,38 @@ namespace App.Project
 			return windows;
 		}
 
-		public bool TryGetWindow(string ID, out IDocumentWindow RDocumentWindow)
+		public bool TryGetWindow(string id, out IDocumentWindow documentWindow)
 		{
-			RDocumentWindow = windows.Find(window => window.UID == ID);
-			return RDocumentWindow != null;
+			documentWindow = windows.Find(window => window.UID == id);
+			return documentWindow != null;
 		}
 
-		public IDocumentWindow this[string ID]
+		public IDocumentWindow this[string id]
 		{
 			get
 			{
 				IDocumentWindow window;
-				TryGetWindow(ID, out window);
+				TryGetWindow(id, out window);
 				return window;
 			}
 		}
 
-		public bool ContainsWindow(string ID)
+		public bool ContainsWindow(string id)
 		{
-			return this[ID] != null;
+			return this[id] != null;
 		}
 
 		/// <summary>
 		/// Puts a new document window for the URL in the active tab group of the main window's
-		/// document area; with KeepExisting, a window already open for the URL is returned instead.
+		/// document area; with keepExisting, a window already open for the URL is returned instead.
 		/// </summary>
-		public IFramableDocumentWindow AddDocumentWindow(string URL, string Caption, bool KeepExisting)
+		public IFramableDocumentWindow AddDocumentWindow(string url, string caption, bool keepExisting)
 		{
-			if (KeepExisting && ContainsWindow(URL))
+			if (keepExisting && ContainsWindow(url))
 			{
-				return (IFramableDocumentWindow)this[URL];
+				return (IFramableDocumentWindow)this[url];
 			}
-			DocumentWindowControl window = ((Shell.MainFormHost)Elvora.ApplicationPlatform.ApplicationHost.Current.MainForm).Documents.GetActiveDocument().CreateDocument(Caption, URL, project, false);
+			DocumentWindowControl window = ((Shell.MainFormHost)Elvora.ApplicationPlatform.ApplicationHost.Current.MainForm).Documents.GetActiveDocument().CreateDocument(caption, url, project, false);
 			window.SetUndoManager(transactionManager);
 			windows.Add(window);
 			((IDocumentWindow)window).Load += OnWindowInitialized;
@@ -197,9 +197,9 @@ namespace App.Project
 			return window;
 		}
 
-		public void RemoveWindow(IDocumentWindow RDocumentWindow)
+		public void RemoveWindow(IDocumentWindow documentWindow)
 		{
-			windows.Remove((DocumentWindowControl)RDocumentWindow);
+			windows.Remove((DocumentWindowControl)documentWindow);
 		}
 
 		public int WindowsCount
