@@ -35,9 +35,9 @@ namespace CadCommands
 			}
 		}
 
-		public override void Initialize(PluginFactory a)
+		public override void Initialize(PluginFactory factory)
 		{
-			a.Companies.AddKnownCompany(SerializeableClass.Instance.SerializationKey);
+			factory.Companies.AddKnownCompany(SerializeableClass.Instance.SerializationKey);
 
 			SerializeableClass.Instance.TypeResolve += OnSerializeableType;
 			SerializeableClass.Instance.LogPlugin();
@@ -65,15 +65,15 @@ namespace CadCommands
 		}
 
 		[cmd("cpaste")]
-		object @cpaste(object[] a)
+		object @cpaste(object[] args)
 		{
 			// Needs at least two arguments, weight then step, both ints; fewer or others return 0
 			// without touching the clipboard.
-			if (a == null || a.Length < 2 || !(a[0] is int) || !(a[1] is int))
+			if (args == null || args.Length < 2 || !(args[0] is int) || !(args[1] is int))
 				return 0;
 
-			int weight = (int)a[0];
-			int step = (int)a[1];
+			int weight = (int)args[0];
+			int step = (int)args[1];
 
 			return ObjectsClipboard.Instance.Paste(weight, step);
 		}
@@ -92,9 +92,9 @@ namespace CadCommands
 		{
 			Type type;
 
-			public TypeKey(Type a)
+			public TypeKey(Type target)
 			{
-				type = a;
+				type = target;
 			}
 
 			public override string ToString()
@@ -103,11 +103,11 @@ namespace CadCommands
 				return type.Name.Substring(Math.Min(2, type.Name.Length));
 			}
 
-			public override bool Equals(object a)
+			public override bool Equals(object obj)
 			{
 				// Casts without a type check, so comparing against anything other than a TypeKey
 				// throws instead of returning false.
-				return ((TypeKey)a).type == type;
+				return ((TypeKey)obj).type == type;
 			}
 
 			public override int GetHashCode()
@@ -122,9 +122,9 @@ namespace CadCommands
 		}
 
 		[cmd("ssintf")]
-		object @ssintf(object[] a)
+		object @ssintf(object[] args)
 		{
-			if (a == null)
+			if (args == null)
 				return null;
 
 			List<TypeKey> interfaces = new List<TypeKey>();
@@ -138,7 +138,7 @@ namespace CadCommands
 
 			// The first argument is a one-based index into the name-sorted interface list; 1 picks
 			// the first entry, and 0 or a value past the count throws.
-			Type t = interfaces[(int)a[0] - 1].GetTargetType();
+			Type t = interfaces[(int)args[0] - 1].GetTargetType();
 
 			TypeListView dlg = TypeListView.Create(new object[] { t });
 			dlg.ShowDialog(Application.Environment.ActiveWindow);
@@ -399,9 +399,9 @@ namespace CadCommands
 		}
 
 		[cmd("cmd")]
-		void @cmd(object[] a)
+		void @cmd(object[] args)
 		{
-			if (a == null || a.Length == 0)
+			if (args == null || args.Length == 0)
 				return;
 
 			// Text is pushed through the input device named STRINGER; when the document has none,
@@ -414,21 +414,21 @@ namespace CadCommands
 			// The first argument is the command text, and every later argument is an int character
 			// code appended to it; for example "LINE" with 13 gives "LINE" followed by a carriage
 			// return.
-			string text = (string)a[0];
+			string text = (string)args[0];
 
-			for (int i = 1; i < a.Length; i++)
-				text += (char)(int)a[i];
+			for (int i = 1; i < args.Length; i++)
+				text += (char)(int)args[i];
 
 			device.Push(text);
 		}
 
 		[cmd("write")]
-		void @write(string a)
+		void @write(string text)
 		{
 			IInputDevice device = Application.Environment.ActiveShell.ActiveDocument.InputDevices["STRINGER"];
 
 			if (device != null)
-				device.Push(a);
+				device.Push(text);
 		}
 
 		static bool HasBeforeFieldInit(Type a)
@@ -577,9 +577,9 @@ namespace CadCommands
 		}
 
 		[cmd("ccursor")]
-		object @ccursor(object[] a)
+		object @ccursor(object[] args)
 		{
-			if (a == null || a.Length < 2)
+			if (args == null || args.Length < 2)
 				return null;
 
 			List<TypeKey> types = new List<TypeKey>();
@@ -604,14 +604,14 @@ namespace CadCommands
 			{
 				// The second argument is a one-based index into the cursor list; a failure to set
 				// the resource is ignored, but a bad index throws again on the return line.
-				Application.Current.Resources["defaultCursor"] = cursors[(int)a[1] - 1];
+				Application.Current.Resources["defaultCursor"] = cursors[(int)args[1] - 1];
 			}
 			catch (System.Exception)
 			{
 
 			}
 
-			return ((System.Windows.Forms.Cursor)cursors[(int)a[1] - 1]).ToString();
+			return ((System.Windows.Forms.Cursor)cursors[(int)args[1] - 1]).ToString();
 		}
 	}
 }
