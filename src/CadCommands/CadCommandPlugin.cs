@@ -35,18 +35,17 @@ namespace CadCommands
 			}
 		}
 
-		public override void Initialize(PluginFactory a)
+		public override void Initialize(PluginFactory factory)
 		{
-			a.Companies.AddKnownCompany(SerializeableClass.Instance.SerializationKey);
+			factory.Companies.AddKnownCompany(SerializeableClass.Instance.SerializationKey);
 
 			SerializeableClass.Instance.TypeResolve += OnSerializeableType;
 			SerializeableClass.Instance.LogPlugin();
 
 			{
-				IKeywordCollection d = Application.Environment.ActiveShell.Keywords;
 				// Keyword collection is assumed to implement IDictionary; Add throws if any of
 				// these names is already registered, so Initialize must run only once per shell.
-				IDictionary<string, object> kwrds = (IDictionary<string, object>)d;
+				IDictionary<string, object> kwrds = Application.Environment.ActiveShell.Keywords;
 				kwrds.Add("$EventLog", ElvoraEventLog.Instance);
 				kwrds.Add("$ObjectInspector", ObjectInspector.Instance);
 				kwrds.Add("$CommandLineView", CommandLineView.Instance);
@@ -66,15 +65,15 @@ namespace CadCommands
 		}
 
 		[cmd("cpaste")]
-		object @cpaste(object[] a)
+		object @cpaste(object[] args)
 		{
 			// Needs at least two arguments, weight then step, both ints; fewer or others return 0
 			// without touching the clipboard.
-			if (a == null || a.Length < 2 || !(a[0] is int) || !(a[1] is int))
+			if (args == null || args.Length < 2 || !(args[0] is int) || !(args[1] is int))
 				return 0;
 
-			int weight = (int)a[0];
-			int step = (int)a[1];
+			int weight = (int)args[0];
+			int step = (int)args[1];
 
 			return ObjectsClipboard.Instance.Paste(weight, step);
 		}
@@ -93,9 +92,9 @@ namespace CadCommands
 		{
 			Type type;
 
-			public TypeKey(Type a)
+			public TypeKey(Type target)
 			{
-				type = a;
+				type = target;
 			}
 
 			public override string ToString()
@@ -104,11 +103,11 @@ namespace CadCommands
 				return type.Name.Substring(Math.Min(2, type.Name.Length));
 			}
 
-			public override bool Equals(object a)
+			public override bool Equals(object obj)
 			{
 				// Casts without a type check, so comparing against anything other than a TypeKey
 				// throws instead of returning false.
-				return ((TypeKey)a).type == type;
+				return ((TypeKey)obj).type == type;
 			}
 
 			public override int GetHashCode()
@@ -123,23 +122,23 @@ namespace CadCommands
 		}
 
 		[cmd("ssintf")]
-		object @ssintf(object[] a)
+		object @ssintf(object[] args)
 		{
-			if (a == null)
+			if (args == null)
 				return null;
 
-			List<TypeKey> poss = new List<TypeKey>();
+			List<TypeKey> interfaces = new List<TypeKey>();
 
 			foreach (Type i in Application.Services.CreateServices.GetAssert(Application.Services.CreateServices.Types))
 				if (i.IsInterface)
-					poss.Add(new TypeKey(i));
+					interfaces.Add(new TypeKey(i));
 			// Sorting by the trimmed name fixes the order the one-based index refers to, so any
 			// change to ToString shifts which type an index picks.
-			poss.Sort((x, y) => { return string.Compare(x.ToString(), y.ToString()); });
+			interfaces.Sort((x, y) => { return string.Compare(x.ToString(), y.ToString()); });
 
 			// The first argument is a one-based index into the name-sorted interface list; 1 picks
 			// the first entry, and 0 or a value past the count throws.
-			Type t = (Type)poss[(int)a[0] - 1].GetTargetType();
+			Type t = interfaces[(int)args[0] - 1].GetTargetType();
 
 			TypeListView dlg = TypeListView.Create(new object[] { t });
 			dlg.ShowDialog(Application.Environment.ActiveWindow);
@@ -149,14 +148,14 @@ namespace CadCommands
 		[cmd("ccopy")]
 		object @ccopy()
 		{
-			EntityCollection ence = new EntityCollection();
+			EntityCollection entities = new EntityCollection();
 
 			foreach (object p in Application.Environment.ActiveShell.ActiveDocument.MainWorkingGroup.Selection.GetOnlyMyElements(typeof(IEntity)))
-				ence.Add(p);
+				entities.Add(p);
 
 			// Only selected elements that are IEntity reach the clipboard; the returned count is
 			// the clipboard total after the insert.
-			ObjectsClipboard.Instance.Insert(ence, 0f);
+			ObjectsClipboard.Instance.Insert(entities, 0f);
 
 			return ObjectsClipboard.Instance.Entities.Count;
 		}
@@ -400,36 +399,36 @@ namespace CadCommands
 		}
 
 		[cmd("cmd")]
-		void @cmd(object[] a)
+		void @cmd(object[] args)
 		{
-			if (a == null || a.Length == 0)
+			if (args == null || args.Length == 0)
 				return;
 
 			// Text is pushed through the input device named STRINGER; when the document has none,
 			// the command is dropped silently.
-			IInputDevice dv = Application.Environment.ActiveShell.ActiveDocument.InputDevices["STRINGER"];
+			IInputDevice device = Application.Environment.ActiveShell.ActiveDocument.InputDevices["STRINGER"];
 
-			if (dv == null)
+			if (device == null)
 				return;
 
 			// The first argument is the command text, and every later argument is an int character
 			// code appended to it; for example "LINE" with 13 gives "LINE" followed by a carriage
 			// return.
-			string tt = (string)a[0];
+			string text = (string)args[0];
 
-			for (int i = 1; i < a.Length; i++)
-				tt += (char)(int)a[i];
+			for (int i = 1; i < args.Length; i++)
+				text += (char)(int)args[i];
 
-			dv.Push(tt);
+			device.Push(text);
 		}
 
 		[cmd("write")]
-		void @write(string a)
+		void @write(string text)
 		{
-			IInputDevice dv = Application.Environment.ActiveShell.ActiveDocument.InputDevices["STRINGER"];
+			IInputDevice device = Application.Environment.ActiveShell.ActiveDocument.InputDevices["STRINGER"];
 
-			if (dv != null)
-				dv.Push(a);
+			if (device != null)
+				device.Push(text);
 		}
 
 		static bool HasBeforeFieldInit(Type a)
@@ -556,7 +555,7 @@ namespace CadCommands
 			// Keys starting with $ are the objects registered in Initialize, and they are kept out
 			// of this listing.
 			foreach (var i in Application.Environment.ActiveShell.Keywords)
-				if (!((string)i.Key).StartsWith("$"))
+				if (!i.Key.StartsWith("$"))
 					kwrds.Add(i.Key);
 
 			return kwrds.ToArray();
@@ -578,9 +577,9 @@ namespace CadCommands
 		}
 
 		[cmd("ccursor")]
-		object @ccursor(object[] a)
+		object @ccursor(object[] args)
 		{
-			if (a == null || a.Length < 2)
+			if (args == null || args.Length < 2)
 				return null;
 
 			List<TypeKey> types = new List<TypeKey>();
@@ -605,14 +604,14 @@ namespace CadCommands
 			{
 				// The second argument is a one-based index into the cursor list; a failure to set
 				// the resource is ignored, but a bad index throws again on the return line.
-				Application.Current.Resources["defaultCursor"] = cursors[(int)a[1] - 1];
+				Application.Current.Resources["defaultCursor"] = cursors[(int)args[1] - 1];
 			}
 			catch (System.Exception)
 			{
 
 			}
 
-			return ((System.Windows.Forms.Cursor)cursors[(int)a[1] - 1]).ToString();
+			return ((System.Windows.Forms.Cursor)cursors[(int)args[1] - 1]).ToString();
 		}
 	}
 }

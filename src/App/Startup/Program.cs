@@ -4,7 +4,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Net;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -14,8 +13,6 @@ namespace App.Startup
 {
 	internal static class Program
 	{
-		private const SecurityProtocolType Tls13 = (SecurityProtocolType)12288;
-
 		[DllImport("user32.dll", EntryPoint = "SetProcessDPIAware")]
 		private static extern bool SetProcessDPIAware();
 
@@ -23,7 +20,6 @@ namespace App.Startup
 		private static extern int SetProcessDpiAwareness(int value);
 
 		[STAThread]
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static void Main(string[] args)
 		{
 			if (!RuntimeBootstrap.hkq(2448))
@@ -36,7 +32,7 @@ namespace App.Startup
 				try
 				{
 					ServicePointManager.Expect100Continue = true;
-					ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12 | Tls13;
+					ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13;
 				}
 				catch
 				{
@@ -52,7 +48,7 @@ namespace App.Startup
 				{
 					SetProcessDPIAware();
 				}
-				string empty = string.Empty;
+				string path = string.Empty;
 				if (args != null)
 				{
 					for (int i = 0; i < args.Length; i++)
@@ -69,7 +65,7 @@ namespace App.Startup
 							}
 							else if (File.Exists(text))
 							{
-								empty = text;
+								path = text;
 							}
 						}
 					}
@@ -78,7 +74,7 @@ namespace App.Startup
 				Application.SetCompatibleTextRenderingDefault(false);
 				Bootstrap.Startup2.EnsureInitialized();
 				UTIViewFactory.System = DefaultViewFactory.Create();
-				HostApplication.TraceMessage(empty);
+				HostApplication.TraceMessage(path);
 			}
 		}
 	}

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Linq;
 using Cad.Windows;
@@ -21,17 +20,17 @@ namespace Cad.Pages
         /// </summary>
         private const int MaxEntries = 20;
         private Control owner;
-        private List<PluginRegistry.MenuEntry> leaders;
+        private List<PluginRegistry.MenuEntry> entries;
         private Elvora.Controls.Common.PageItem selectedPageItem;
         private DocumentWindowControl windowForm;
         private object tag;
         private int index;
 
-        private EventHandler aftPageItemEdit;
-        private EventHandler fwdPageItemClick;
+        private EventHandler afterRename;
+        private EventHandler editing;
 
         private CancelEventHandler aftRename;
-        private CancelEventHandler aftClose;
+        private CancelEventHandler closing;
         private CancelEventHandler aftEdit;
 
         private CreateMenuEventHandler eventCreateMenu;
@@ -63,29 +62,25 @@ namespace Cad.Pages
 
         public event EventHandler AfterRename
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                aftPageItemEdit += value;
+                afterRename += value;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                aftPageItemEdit -= value;
+                afterRename -= value;
             }
         }
 
         public event EventHandler Editing
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                fwdPageItemClick += value;
+                editing += value;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                fwdPageItemClick -= value;
+                editing -= value;
             }
         }
 
@@ -128,25 +123,21 @@ namespace Cad.Pages
 
         public event CancelEventHandler Closing
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                aftClose += value;
+                closing += value;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                aftClose -= value;
+                closing -= value;
             }
         }
 
         public event CancelEventHandler Removing
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
             }
@@ -154,11 +145,9 @@ namespace Cad.Pages
 
         public event CancelEventHandler Deleting
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
             }
@@ -171,12 +160,10 @@ namespace Cad.Pages
 
         public event CreateMenuEventHandler CreateMenu
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
                 eventCreateMenu += value;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
                 eventCreateMenu -= value;
@@ -298,11 +285,11 @@ namespace Cad.Pages
         /// </summary>
         public List<PluginRegistry.MenuEntry> GetPageEntries()
         {
-            if (leaders == null)
+            if (entries == null)
             {
                 DoCreateMenu(new CreateMenuEventArgs());
             }
-            return leaders;
+            return entries;
         }
 
         /// <summary>
@@ -330,7 +317,7 @@ namespace Cad.Pages
 
         public void RemoveEntry(PluginRegistry.MenuEntry entry)
         {
-            leaders.Remove(entry);
+            entries.Remove(entry);
         }
 
         /// <summary>
@@ -338,9 +325,9 @@ namespace Cad.Pages
         /// </summary>
         private void OnClosing(CancelEventArgs e)
         {
-            if (aftClose != null)
+            if (closing != null)
             {
-                aftClose(this, e);
+                closing(this, e);
             }
         }
 
@@ -350,9 +337,9 @@ namespace Cad.Pages
 
         public void OnAfterRename(EventArgs args)
         {
-            if (aftPageItemEdit != null)
+            if (afterRename != null)
             {
-                aftPageItemEdit(this, args);
+                afterRename(this, args);
             }
         }
 
@@ -380,7 +367,7 @@ namespace Cad.Pages
             {
                 eventCreateMenu(this, args);
             }
-            leaders = args.Entries;
+            entries = args.Entries;
         }
 
         /// <summary>
@@ -422,9 +409,9 @@ namespace Cad.Pages
         /// </summary>
         private void OnEditMenu(object sender, MenuActionEventArgs e)
         {
-            if (fwdPageItemClick != null)
+            if (editing != null)
             {
-                fwdPageItemClick(this, EventArgs.Empty);
+                editing(this, EventArgs.Empty);
             }
             windowForm.Activate();
             if (CadView != null)
@@ -438,7 +425,7 @@ namespace Cad.Pages
         /// </summary>
         private List<PageWindowFrame> GetPages()
         {
-            return windowForm.GetDocument().GetDocuments.Select(window => (PageWindowFrame)window.Tag).ToList();
+            return windowForm.GetDocument().Documents.Select(window => (PageWindowFrame)window.Tag).ToList();
         }
 
         /// <summary>
@@ -451,7 +438,7 @@ namespace Cad.Pages
 
         public int GetActiveIndex()
         {
-            return windowForm.GetDocument().GetDocuments.ToList().IndexOf(windowForm.GetDocument().ActiveDocument);
+            return windowForm.GetDocument().Documents.ToList().IndexOf(windowForm.GetDocument().ActiveDocument);
         }
     }
 }
