@@ -20,9 +20,9 @@ namespace DockWindows
 		/// The docking passed here is kept separately as the default, apart from the frame the
 		/// window is in later.
 		/// </summary>
-		public WindowEntry(CommonWindowManager devilApp, string windowId, RecordInfo windowInfo, ToolWindowDocking defaultDocking)
+		public WindowEntry(CommonWindowManager manager, string windowId, RecordInfo windowInfo, ToolWindowDocking defaultDocking)
 		{
-            this.devilApp = devilApp;
+            this.manager = manager;
 			this.windowId = windowId;
 			this.windowInfo = windowInfo;
 
@@ -174,7 +174,7 @@ namespace DockWindows
 		{
 			get
 			{
-				return devilApp.GetArea(dockingFrame);
+				return manager.GetArea(dockingFrame);
 			}
 		}
 
@@ -182,13 +182,13 @@ namespace DockWindows
 		/// Shows the window's tooltip text under its tab in its docking area; the target is the
 		/// tab's bounds there.
 		/// </summary>
-		public void DisplayTooltip(object a)
+		public void DisplayTooltip(object target)
 		{
-			Rectangle tab = (Rectangle)a;
+			Rectangle tab = (Rectangle)target;
 			toolTip.Show(TooltipText, Panel, tab.Left, tab.Bottom);
 		}
 
-        public void HideTooltip(object a)
+        public void HideTooltip(object target)
 		{
 			toolTip.Hide(Panel);
 		}
@@ -198,7 +198,7 @@ namespace DockWindows
 		/// </summary>
 		private static readonly ToolTip toolTip = new ToolTip();
 
-		private CommonWindowManager devilApp;
+		private CommonWindowManager manager;
 
 		private RecordInfo windowInfo;
 
