@@ -15,7 +15,7 @@ namespace ApplicationHost
     /// </summary>
     internal static class HostApplication
     {
-        public static void TraceMessage(string path)
+        public static void Run(string path)
         {
             ApplicationLogger.AddListener(ErrorsListener.TaskLogListener.Primary);
             Application.Run(CreateMainForm(path));

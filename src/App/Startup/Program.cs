@@ -78,7 +78,7 @@ namespace App.Startup
 				Application.SetCompatibleTextRenderingDefault(false);
 				Bootstrap.Startup2.EnsureInitialized();
 				UTIViewFactory.System = gv.aig.han();
-				HostApplication.TraceMessage(empty);
+				HostApplication.Run(empty);
 			}
 		}
 	}
