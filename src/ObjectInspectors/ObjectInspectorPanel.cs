@@ -40,27 +40,27 @@ namespace ObjectInspectors
             Controls.Add(m_PropertyView);
         }
 
-        public List<KeyValuePair<string, int>> GetColumnEntries()
+        public List<KeyValuePair<string, int>> GetPropertyTabIdentifiers()
         {
             return m_PropertyTabIdentifiers;
         }
 
-        public bool GetIsLoading()
+        public bool GetShowCategory()
         {
             return m_PropertyView.ShowCategory;
         }
 
-        public IList GetSourceList()
+        public IList GetDisplayedSet()
         {
             return m_DisplayedSet;
         }
 
-        public int GetRowCount()
+        public int GetHistoryCount()
         {
             return m_SelectionHistory.Count;
         }
 
-        public int GetScrollOffset()
+        public int GetSelectedIndex()
         {
             return m_SelectedIndex;
         }
@@ -69,7 +69,7 @@ namespace ObjectInspectors
         /// The history index is always stored, but the displayed set changes only when the index is
         /// below the history count; the inspector then shows it.
         /// </summary>
-        public void SetScrollOffset(int value)
+        public void SetSelectedIndex(int value)
         {
             m_SelectedIndex = value;
             if (m_SelectionHistory.Count > m_SelectedIndex)

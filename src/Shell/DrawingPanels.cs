@@ -99,8 +99,8 @@ namespace Shell
                     return Inspector.Parent;
                 Panel page = new Panel();
                 ToolStrip strip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden };
-                strip.Items.Add("Back", null, delegate { if (Inspector.GetScrollOffset() > 0) Inspector.SetScrollOffset(Inspector.GetScrollOffset() - 1); });
-                strip.Items.Add("Forward", null, delegate { if (Inspector.GetScrollOffset() < Inspector.GetRowCount() - 1) Inspector.SetScrollOffset(Inspector.GetScrollOffset() + 1); });
+                strip.Items.Add("Back", null, delegate { if (Inspector.GetSelectedIndex() > 0) Inspector.SetSelectedIndex(Inspector.GetSelectedIndex() - 1); });
+                strip.Items.Add("Forward", null, delegate { if (Inspector.GetSelectedIndex() < Inspector.GetHistoryCount() - 1) Inspector.SetSelectedIndex(Inspector.GetSelectedIndex() + 1); });
                 Inspector.Dock = DockStyle.Fill;
                 page.Controls.Add(Inspector);
                 page.Controls.Add(strip);
