@@ -9,13 +9,11 @@ namespace Settings
 {
 	internal class UserLayoutSettings : SimpleUserSettings, IStgSerializable
 	{
-		private const int DefaultMaxRecent = 1800;
+		private const int DefaultAutoSaveInterval = 1800;
 
 		public UserLayoutSettings()
 		{
-			// This literal and DefaultMaxRecent both hold 1800; change them together or new
-			// settings and the constant will differ.
-			this.maxRecent = 1800;
+			this.autoSaveInterval = DefaultAutoSaveInterval;
 			// Auto-save is on until the stored settings say otherwise.
 			this.isAutoSave = true;
 		}
@@ -42,7 +40,7 @@ namespace Settings
 			}
 			if (maxRecent != null)
 			{
-				this.maxRecent = int.Parse(maxRecent, CultureInfo.InvariantCulture);
+				this.autoSaveInterval = int.Parse(maxRecent, CultureInfo.InvariantCulture);
 			}
 			if (colorTheme != null)
 			{
@@ -53,7 +51,7 @@ namespace Settings
         public void SaveToStg(StgNode node)
 		{
 			node.SetAttributeString("AutoSave", this.isAutoSave.ToString());
-			node.SetAttributeString("MaxRecent", this.maxRecent.ToString(CultureInfo.InvariantCulture));
+			node.SetAttributeString("MaxRecent", this.autoSaveInterval.ToString(CultureInfo.InvariantCulture));
 			node.SetAttributeString("ColorTheme", this.colorTheme.ToString());
 		}
 
@@ -74,15 +72,15 @@ namespace Settings
 			}
 		}
 
-		public int MaxRecent
+		public int AutoSaveInterval
 		{
 			get
 			{
-				return this.maxRecent;
+				return this.autoSaveInterval;
 			}
 			set
 			{
-				this.maxRecent = value;
+				this.autoSaveInterval = value;
 			}
 		}
 
@@ -109,7 +107,7 @@ namespace Settings
 
 		private bool isAutoSave;
 
-		private int maxRecent;
+		private int autoSaveInterval;
 
 		private long lastSaveTicks;
 

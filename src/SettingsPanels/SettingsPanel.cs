@@ -14,11 +14,11 @@ namespace SettingsPanels
         /// Works on the UserLayoutSettings object passed in, so changes committed here reach every
         /// holder of that same instance.
         /// </summary>
-        public SettingsPanel(UserLayoutSettings a)
+        public SettingsPanel(UserLayoutSettings settings)
 		{
 			// Set before InitializeComponent so the designer code starts from a null container.
 			this.container = null;
-			this.settings = a;
+			this.settings = settings;
 			this.InitializeComponent();
 		}
 
@@ -28,18 +28,18 @@ namespace SettingsPanels
 		protected internal override void OnInit(EventArgs e)
 		{
 			this.isMaximized.Checked = this.settings.IsAutoSave;
-			if (!this.AVIsize.Items.Contains(this.settings.MaxRecent))
+			if (!this.AVIsize.Items.Contains(this.settings.AutoSaveInterval))
 			{
-				this.AVIsize.Items.Add(this.settings.MaxRecent);
+				this.AVIsize.Items.Add(this.settings.AutoSaveInterval);
 			}
-			this.AVIsize.SelectedItem = this.settings.MaxRecent;
+			this.AVIsize.SelectedItem = this.settings.AutoSaveInterval;
 			this.colorTheme.SelectedItem = this.settings.ColorTheme;
         }
 
-		protected internal override bool OnCommit(CommitEventArgs a)
+		protected internal override bool OnCommit(CommitEventArgs e)
 		{
 			this.settings.IsAutoSave = this.isMaximized.Checked;
-			this.settings.MaxRecent = (int)this.AVIsize.SelectedItem;
+			this.settings.AutoSaveInterval = (int)this.AVIsize.SelectedItem;
 			this.settings.ColorTheme = (WindowsColorTheme)this.colorTheme.SelectedItem;
 			return true;
 		}
