@@ -26,24 +26,23 @@ namespace FramesLayout
             {
                 // Unknown child names are skipped, so a missing "Class", "State" or "Visible" leaves the
                 // field at whatever it held before loading.
-                foreach (StgNode stgNode2 in stgNode.ValueNodes)
+                foreach (StgNode child in stgNode.ValueNodes)
                 {
-                    string name;
-                    switch (name = stgNode2.Name)
+                    switch (child.Name)
                     {
                         case "Class":
-                            this.className = stgNode2.Value;
+                            this.className = child.Value;
                             break;
                         case "State":
-                            this.state = stgNode2.Value;
+                            this.state = child.Value;
                             break;
                         case "Visible":
-                            this.isVisible = bool.Parse(stgNode2.Value);
+                            this.isVisible = bool.Parse(child.Value);
                             break;
                         case "Creator":
                             // The creator node is copied whole rather than kept as a value, so any
                             // nested structure survives a save and reload.
-                            this.creator = new StgNode(stgNode2);
+                            this.creator = new StgNode(child);
                             break;
                     }
                 }
@@ -51,18 +50,15 @@ namespace FramesLayout
 
             public void SaveToStg(StgNode parentNode)
             {
-                StgNode stgNode = new StgNode(parentNode, "Class");
-                stgNode.Value = this.className;
-                StgNode stgNode2 = new StgNode(parentNode, "State");
-                stgNode2.Value = this.state;
+                new StgNode(parentNode, "Class").Value = this.className;
+                new StgNode(parentNode, "State").Value = this.state;
                 new StgNode(parentNode, "Visible").Value = this.isVisible.ToString();
                 if (this.creator != null)
                 {
                     // The stored creator node is copied again before it is attached, so saving
                     // never moves the held node under a new parent and the entry can be saved more
                     // than once.
-                    StgNode stgNode3 = new StgNode(this.creator);
-                    stgNode3.SetParent(parentNode);
+                    new StgNode(this.creator).SetParent(parentNode);
                 }
             }
         }
@@ -95,10 +91,10 @@ namespace FramesLayout
 
         private sealed class ClassIdMatcher
         {
-            public bool MatchesClassIdEntry(FramesLayoutSettings.FrameEntry l)
+            public bool MatchesClassIdEntry(FramesLayoutSettings.FrameEntry entry)
             {
                 // Ordinal string equality; a null class id matches only entries with a null class.
-                return l.Class == this.classId;
+                return entry.Class == this.classId;
             }
 
             public string classId;
