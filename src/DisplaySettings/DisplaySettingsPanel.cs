@@ -33,22 +33,22 @@ namespace DisplaySettings
         private ApplicationSettings m_Settings;
 
         /// <summary>
-        /// The settings object is held by reference and only swapped through SetDocument; this
+        /// The settings object is held by reference and only swapped through SetSettings; this
         /// panel never copies it.
         /// </summary>
         public DisplaySettingsPanel(ApplicationSettings settings)
         {
             InitializeComponent();
 
-            SetDocument(settings);
+            SetSettings(settings);
         }
 
-        public ApplicationSettings GetDocument()
+        public ApplicationSettings GetSettings()
         {
             return m_Settings;
         }
 
-        public void SetDocument(ApplicationSettings settings)
+        public void SetSettings(ApplicationSettings settings)
         {
             m_Settings = settings;
         }
