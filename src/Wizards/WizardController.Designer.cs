@@ -14,7 +14,7 @@ namespace Wizards
             WizardFrame layers = new WizardFrame();
             _layersTree = new TreeView();
             _layersTree.Dock = DockStyle.Fill;
-            _layersTree.AfterSelect += new TreeViewEventHandler(LayersTreeView_DataWizardShown);
+            _layersTree.AfterSelect += new TreeViewEventHandler(LayersTree_AfterSelect);
             layers.Controls.Add(_layersTree);
             Frames.Add(layers);
             Frames.Add(new PasswordFrame());

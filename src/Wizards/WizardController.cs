@@ -14,7 +14,7 @@ namespace Wizards
         /// The layers tree takes focus only when a node is selected by keyboard or mouse.
         /// Selections made from code leave focus where it is.
         /// </summary>
-        private void LayersTreeView_DataWizardShown(object sender, TreeViewEventArgs e)
+        private void LayersTree_AfterSelect(object sender, TreeViewEventArgs e)
         {
             switch (e.Action)
             {
