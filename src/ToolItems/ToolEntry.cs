@@ -15,7 +15,7 @@ namespace ToolItems
 			this.layer = layer;
 		}
 
-        public bool IsApplicable(DieselEngine con)
+        public bool IsApplicable(DieselEngine engine)
 		{
 			return true;
 		}
