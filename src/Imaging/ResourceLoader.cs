@@ -4,7 +4,7 @@ using Elvora.FoundationClasses.Diesel;
 namespace Imaging
 {
     /// <summary>
-    /// Loads the program's images by name. The art of the original build is not here: every image
+    /// Loads the program's images by name. The art is not here: every image
     /// is a blank placeholder of the size asked for.
     /// </summary>
     public static class ResourceLoader
