@@ -56,31 +56,31 @@ namespace GuiControls
 
             #region EventsHandlers
 
-            protected override void OnTextChanged(EventArgs a)
+            protected override void OnTextChanged(EventArgs e)
             {
-                base.OnTextChanged(a);
+                base.OnTextChanged(e);
             }
 
             /// <summary>
             /// On focus, selects the text before the last '.', for example "name" in "name.ext".
             /// Text without a dot is left unselected.
             /// </summary>
-            protected override void OnGotFocus(EventArgs a)
+            protected override void OnGotFocus(EventArgs e)
             {
-                base.OnGotFocus(a);
+                base.OnGotFocus(e);
                 var index = this.Text.LastIndexOf(".");
                 if (index >= 0)
                     this.Select(0, index);
             }
 
-            protected override void OnLostFocus(EventArgs a)
+            protected override void OnLostFocus(EventArgs e)
             {
-                base.OnLostFocus(a);
+                base.OnLostFocus(e);
             }
 
-            protected override void OnHandleCreated(EventArgs a)
+            protected override void OnHandleCreated(EventArgs e)
             {
-                base.OnHandleCreated(a);
+                base.OnHandleCreated(e);
             }
 
             #endregion
