@@ -8,7 +8,6 @@ using Elvora.FoundationClasses.Undo;
 using Elvora.Controls.ObjectInspection.PropertyInspector;
 using Elvora.Cad.Foundation;
 using Elvora.Robur.Environment;
-using Elvora.FoundationClasses.Persist;
 using Env = Elvora.Robur.Environment.Environment;
 
 namespace ObjectInspectors
@@ -94,7 +93,7 @@ namespace ObjectInspectors
 
 
             foreach(ISelectable selectable in m_Set)
-                selectable.OnSelection((IDataLink)view.Document);
+                selectable.OnSelection(view.Document);
             
             // Advances the index and drops any forward history past it, so the new set becomes the
             // newest entry, as in browser navigation.
@@ -147,10 +146,10 @@ namespace ObjectInspectors
             CategoryProperties categoryProperties = new CategoryProperties();
             categoryProperties.InitializeCategories(((CadView)Env.App.ActiveDocument).Document);
             ICollection<KeyValuePair<string, int>> layerCategory = categoryProperties.GetPairCategoryInIndexCategory();
-            foreach (KeyValuePair<string, int> pairStringObj in layerCategory)
+            foreach (KeyValuePair<string, int> category in layerCategory)
             {
-                m_PropertyTabCategoryExtenders.Add(pairStringObj.Key);
-                m_PropertyTabIdentifiers.Add(pairStringObj);
+                m_PropertyTabCategoryExtenders.Add(category.Key);
+                m_PropertyTabIdentifiers.Add(category);
             }
             m_CategoryInitialize = true;
         }
