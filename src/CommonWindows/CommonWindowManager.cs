@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Docking;
 using DockWindows;
-using Records;
+using ToolWindows;
 using Elvora.Robur.UI;
 
 namespace CommonWindows
@@ -47,7 +47,7 @@ namespace CommonWindows
             return areas[docking];
         }
 
-        public ICommonWindow Add(string id, RecordInfo info, ToolWindowDocking docking)
+        public ICommonWindow Add(string id, ToolWindowInfo info, ToolWindowDocking docking)
         {
             WindowEntry window = new WindowEntry(this, id, info, docking);
             windows.Add(id, window);

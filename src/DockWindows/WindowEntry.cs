@@ -2,7 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using CommonWindows;
 using Docking;
-using Records;
+using ToolWindows;
 using Tooltips;
 using Elvora.ApplicationPlatform;
 using Elvora.FoundationClasses.Diesel;
@@ -20,7 +20,7 @@ namespace DockWindows
 		/// The docking passed here is kept separately as the default, apart from the frame the
 		/// window is in later.
 		/// </summary>
-		public WindowEntry(CommonWindowManager manager, string windowId, RecordInfo windowInfo, ToolWindowDocking defaultDocking)
+		public WindowEntry(CommonWindowManager manager, string windowId, ToolWindowInfo windowInfo, ToolWindowDocking defaultDocking)
 		{
             this.manager = manager;
 			this.windowId = windowId;
@@ -31,7 +31,7 @@ namespace DockWindows
             dockingFrame = defaultDocking;
 		}
 
-		public RecordInfo Descriptor
+		public ToolWindowInfo Descriptor
 		{
 			get
 			{
@@ -200,7 +200,7 @@ namespace DockWindows
 
 		private CommonWindowManager manager;
 
-		private RecordInfo windowInfo;
+		private ToolWindowInfo windowInfo;
 
         private string windowId;
 

@@ -11,7 +11,7 @@ using Elvora.Robur;
 using Elvora.Robur.Controls;
 using Elvora.Robur.UI;
 using Elvora.UI.Dock;
-using Records;
+using ToolWindows;
 
 namespace Shell
 {
@@ -26,7 +26,7 @@ namespace Shell
 
         public CommandBars(MainFormHost form)
         {
-            form.Windows.Add("CommandLineView", new RecordInfo { Title = "Command line", Create = () => CommandLineView.Instance }, ToolWindowDocking.Bottom);
+            form.Windows.Add("CommandLineView", new ToolWindowInfo { Title = "Command line", Create = () => CommandLineView.Instance }, ToolWindowDocking.Bottom);
             form.ToolsMenu.DropDownItems.Add("Customize toolbars...", null, delegate
             {
                 if (UserToolbarsDlg.Execute(AppCommon.ToolbarPath))

@@ -8,7 +8,7 @@ using Elvora.Robur.Environment;
 using Elvora.Robur.Notes;
 using Elvora.Robur.Properties;
 using ObjectInspectors;
-using Records;
+using ToolWindows;
 using Elvora.Robur.UI;
 using Env = Elvora.Robur.Environment.Environment;
 
@@ -32,11 +32,11 @@ namespace Shell
         public DrawingPanels(MainFormHost form)
         {
             windows = form.Windows;
-            windows.Add("History", new RecordInfo { Title = Resources.sHistory, Create = () => History }, ToolWindowDocking.Right);
-            windows.Add("Layers", new RecordInfo { Title = "Layers", Create = () => Layers }, ToolWindowDocking.Right);
-            windows.Add("ObjectInspector", new RecordInfo { Title = "Object inspector", Create = () => InspectorPage }, ToolWindowDocking.Right);
-            windows.Add("EventLog", new RecordInfo { Title = "Errors", Create = () => Errors }, ToolWindowDocking.Bottom);
-            windows.Add("Notes", new RecordInfo { Title = "Notes", Create = () => Notes }, ToolWindowDocking.Right);
+            windows.Add("History", new ToolWindowInfo { Title = Resources.sHistory, Create = () => History }, ToolWindowDocking.Right);
+            windows.Add("Layers", new ToolWindowInfo { Title = "Layers", Create = () => Layers }, ToolWindowDocking.Right);
+            windows.Add("ObjectInspector", new ToolWindowInfo { Title = "Object inspector", Create = () => InspectorPage }, ToolWindowDocking.Right);
+            windows.Add("EventLog", new ToolWindowInfo { Title = "Errors", Create = () => Errors }, ToolWindowDocking.Bottom);
+            windows.Add("Notes", new ToolWindowInfo { Title = "Notes", Create = () => Notes }, ToolWindowDocking.Right);
             foreach (ICommonWindow window in windows.Windows.Values)
             {
                 ICommonWindow shown = window;

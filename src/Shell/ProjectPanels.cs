@@ -7,7 +7,7 @@ using Elvora.Robur.Controls;
 using Elvora.Robur.Properties;
 using Elvora.Robur.UI;
 using ProjectDialogs;
-using Records;
+using ToolWindows;
 using Env = Elvora.Robur.Environment.Environment;
 
 namespace Shell
@@ -22,7 +22,7 @@ namespace Shell
 
         public ProjectPanels(MainFormHost form)
         {
-            form.Windows.Add("ProjectExplorer", new RecordInfo { Title = Resources.sProjectExplorer, Create = () => Explorer }, ToolWindowDocking.Left);
+            form.Windows.Add("ProjectExplorer", new ToolWindowInfo { Title = Resources.sProjectExplorer, Create = () => Explorer }, ToolWindowDocking.Left);
             ToolStripItem models = form.ViewMenu.DropDownItems.Add(Resources.sModels + "...", null, delegate { ShowModels(); });
             form.ViewMenu.DropDownOpening += delegate { models.Enabled = AppCommon.CurrentProject != null; };
             ToolStripItem[] items =

@@ -1,10 +1,10 @@
 using System;
 using System.Windows.Forms;
 
-namespace Records
+namespace ToolWindows
 {
     /// <summary>What a tool window is: its title and how its content is made.</summary>
-    internal class RecordInfo
+    internal class ToolWindowInfo
     {
         public string Title { get; set; }
 
