@@ -65,11 +65,11 @@ namespace FramesLayout
 
         private sealed class DocumentFrameMatcher
         {
-            public bool MatchesDocumentEntry(FramesLayoutSettings.FrameEntry obj)
+            public bool MatchesDocumentEntry(FramesLayoutSettings.FrameEntry entry)
             {
                 // A match on either the host frame or the document itself counts, but only for
                 // entries of the two view-content classes; other classes never match here.
-                return (this.frame == obj.FindHostFrame(this.document as Control) || this.document == obj.GetDocument()) && (obj.Class == "ViewContent" || obj.Class == "MapViewContent");
+                return (this.frame == entry.FindHostFrame(this.document as Control) || this.document == entry.GetDocument()) && (entry.Class == "ViewContent" || entry.Class == "MapViewContent");
             }
 
             public IFramableDocumentWindow document;
@@ -79,11 +79,11 @@ namespace FramesLayout
 
         private sealed class FrameMatcher
         {
-            public bool MatchesFrameEntry(FramesLayoutSettings.FrameEntry obj)
+            public bool MatchesFrameEntry(FramesLayoutSettings.FrameEntry entry)
             {
                 // Looks up the host frame from the entry's own document, so an entry whose
                 // document is gone matches only if the frame also comes back null.
-                return this.frame == obj.FindHostFrame(obj.GetDocument() as Control);
+                return this.frame == entry.FindHostFrame(entry.GetDocument() as Control);
             }
 
             public IDocumentWindowFrame frame;
