@@ -8,7 +8,6 @@ using Elvora.FoundationClasses.Undo;
 using Elvora.Controls.ObjectInspection.PropertyInspector;
 using Elvora.Cad.Foundation;
 using Elvora.Robur.Environment;
-using Elvora.FoundationClasses.Persist;
 using Env = Elvora.Robur.Environment.Environment;
 
 namespace ObjectInspectors
@@ -40,27 +39,27 @@ namespace ObjectInspectors
             Controls.Add(m_PropertyView);
         }
 
-        public List<KeyValuePair<string, int>> GetColumnEntries()
+        public List<KeyValuePair<string, int>> GetPropertyTabIdentifiers()
         {
             return m_PropertyTabIdentifiers;
         }
 
-        public bool GetIsLoading()
+        public bool GetShowCategory()
         {
             return m_PropertyView.ShowCategory;
         }
 
-        public IList GetSourceList()
+        public IList GetDisplayedSet()
         {
             return m_DisplayedSet;
         }
 
-        public int GetRowCount()
+        public int GetHistoryCount()
         {
             return m_SelectionHistory.Count;
         }
 
-        public int GetScrollOffset()
+        public int GetSelectedIndex()
         {
             return m_SelectedIndex;
         }
@@ -69,7 +68,7 @@ namespace ObjectInspectors
         /// The history index is always stored, but the displayed set changes only when the index is
         /// below the history count; the inspector then shows it.
         /// </summary>
-        public void SetScrollOffset(int value)
+        public void SetSelectedIndex(int value)
         {
             m_SelectedIndex = value;
             if (m_SelectionHistory.Count > m_SelectedIndex)
@@ -94,7 +93,7 @@ namespace ObjectInspectors
 
 
             foreach(ISelectable selectable in m_Set)
-                selectable.OnSelection((IDataLink)view.Document);
+                selectable.OnSelection(view.Document);
             
             // Advances the index and drops any forward history past it, so the new set becomes the
             // newest entry, as in browser navigation.
@@ -147,10 +146,10 @@ namespace ObjectInspectors
             CategoryProperties categoryProperties = new CategoryProperties();
             categoryProperties.InitializeCategories(((CadView)Env.App.ActiveDocument).Document);
             ICollection<KeyValuePair<string, int>> layerCategory = categoryProperties.GetPairCategoryInIndexCategory();
-            foreach (KeyValuePair<string, int> pairStringObj in layerCategory)
+            foreach (KeyValuePair<string, int> category in layerCategory)
             {
-                m_PropertyTabCategoryExtenders.Add(pairStringObj.Key);
-                m_PropertyTabIdentifiers.Add(pairStringObj);
+                m_PropertyTabCategoryExtenders.Add(category.Key);
+                m_PropertyTabIdentifiers.Add(category);
             }
             m_CategoryInitialize = true;
         }

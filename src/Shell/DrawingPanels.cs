@@ -8,7 +8,7 @@ using Elvora.Robur.Environment;
 using Elvora.Robur.Notes;
 using Elvora.Robur.Properties;
 using ObjectInspectors;
-using Records;
+using ToolWindows;
 using Elvora.Robur.UI;
 using Env = Elvora.Robur.Environment.Environment;
 
@@ -32,11 +32,11 @@ namespace Shell
         public DrawingPanels(MainFormHost form)
         {
             windows = form.Windows;
-            windows.Add("History", new RecordInfo { Title = Resources.sHistory, Create = () => History }, ToolWindowDocking.Right);
-            windows.Add("Layers", new RecordInfo { Title = "Layers", Create = () => Layers }, ToolWindowDocking.Right);
-            windows.Add("ObjectInspector", new RecordInfo { Title = "Object inspector", Create = () => InspectorPage }, ToolWindowDocking.Right);
-            windows.Add("EventLog", new RecordInfo { Title = "Errors", Create = () => Errors }, ToolWindowDocking.Bottom);
-            windows.Add("Notes", new RecordInfo { Title = "Notes", Create = () => Notes }, ToolWindowDocking.Right);
+            windows.Add("History", new ToolWindowInfo { Title = Resources.sHistory, Create = () => History }, ToolWindowDocking.Right);
+            windows.Add("Layers", new ToolWindowInfo { Title = "Layers", Create = () => Layers }, ToolWindowDocking.Right);
+            windows.Add("ObjectInspector", new ToolWindowInfo { Title = "Object inspector", Create = () => InspectorPage }, ToolWindowDocking.Right);
+            windows.Add("EventLog", new ToolWindowInfo { Title = "Errors", Create = () => Errors }, ToolWindowDocking.Bottom);
+            windows.Add("Notes", new ToolWindowInfo { Title = "Notes", Create = () => Notes }, ToolWindowDocking.Right);
             foreach (ICommonWindow window in windows.Windows.Values)
             {
                 ICommonWindow shown = window;
@@ -99,8 +99,8 @@ namespace Shell
                     return Inspector.Parent;
                 Panel page = new Panel();
                 ToolStrip strip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden };
-                strip.Items.Add("Back", null, delegate { if (Inspector.GetScrollOffset() > 0) Inspector.SetScrollOffset(Inspector.GetScrollOffset() - 1); });
-                strip.Items.Add("Forward", null, delegate { if (Inspector.GetScrollOffset() < Inspector.GetRowCount() - 1) Inspector.SetScrollOffset(Inspector.GetScrollOffset() + 1); });
+                strip.Items.Add("Back", null, delegate { if (Inspector.GetSelectedIndex() > 0) Inspector.SetSelectedIndex(Inspector.GetSelectedIndex() - 1); });
+                strip.Items.Add("Forward", null, delegate { if (Inspector.GetSelectedIndex() < Inspector.GetHistoryCount() - 1) Inspector.SetSelectedIndex(Inspector.GetSelectedIndex() + 1); });
                 Inspector.Dock = DockStyle.Fill;
                 page.Controls.Add(Inspector);
                 page.Controls.Add(strip);

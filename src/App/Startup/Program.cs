@@ -74,7 +74,7 @@ namespace App.Startup
 				Application.SetCompatibleTextRenderingDefault(false);
 				Bootstrap.Startup2.EnsureInitialized();
 				UTIViewFactory.System = DefaultViewFactory.Create();
-				HostApplication.TraceMessage(path);
+				HostApplication.Run(path);
 			}
 		}
 	}
