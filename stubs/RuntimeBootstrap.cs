@@ -1,4 +1,4 @@
-// Stand-in for the protector runtime that the original build was wrapped in (string hiding,
+// Stand-in for the protector runtime the program is built with (string hiding,
 // opaque predicates, metadata handles, a field cache). It is not rebuilt: hkq answers false,
 // hkr gives a stable token made from its number alone (never the hidden text), and the rest does
 // nothing beyond what the callers need to run.
