@@ -187,13 +187,13 @@ namespace Elvora.Robur.Controls
 
         #region Validating Events
         /// <summary>
-        /// The three TextChanged handlers share the same logic. A fractional minute is carried into
-        /// seconds and the box is truncated, so 10.5 minutes becomes 10 minutes plus 30 seconds. A
+        /// One TextChanged handler serves the three boxes and reads all three. A fractional minute is
+        /// carried into seconds and the box is truncated, so 10.5 minutes becomes 10 minutes plus 30 seconds. A
         /// fractional second is carried into degrees as residue/3600. Example: 20.5 seconds adds
         /// 0.5/3600 degrees to the 20 left in the box. Parse errors are swallowed, so a half-typed
         /// value leaves the rotation unchanged.
         /// </summary>
-        private void tbDegrees_TextChanged(object sender, EventArgs e)
+        private void tbAngle_TextChanged(object sender, EventArgs e)
         {
             try
             {
@@ -204,8 +204,7 @@ namespace Elvora.Robur.Controls
 
                 // Either '.' or the culture separator is accepted by mapping '.' to the current
                 // separator.
-                string s = ((TextBox)sender).Text.Replace(".", DecimalSeparator);
-                if (s != "") deg = Convert.ToDouble(s);
+                if (tbDegrees.Text != "") deg = Convert.ToDouble(tbDegrees.Text.Replace(".", DecimalSeparator));
                 if (tbMinutes.Text != "") min = Convert.ToDouble(tbMinutes.Text.Replace(".", DecimalSeparator));
                 if (tbSeconds.Text != "") sec = Convert.ToDouble(tbSeconds.Text.Replace(".", DecimalSeparator));
 
@@ -283,57 +282,6 @@ namespace Elvora.Robur.Controls
             this.CadView.Rotation = Rotation;
         }
 
-        private void tbMinutes_TextChanged(object sender, EventArgs e)
-        {
-            try
-            {
-                double residue = 0;
-                double deg = 0;
-                double min = 0;
-                double sec = 0;
-
-                string s = ((TextBox)sender).Text.Replace(".", DecimalSeparator);
-                if (s != "") min = Convert.ToDouble(s);
-                if (tbDegrees.Text != "") deg = Convert.ToDouble(tbDegrees.Text.Replace(".", DecimalSeparator));
-                if (tbSeconds.Text != "") sec = Convert.ToDouble(tbSeconds.Text.Replace(".", DecimalSeparator));
-
-                if (min > 59) { tbMinutes.Text = minbackup; return; }
-                else
-                {
-                    residue = min - ((int)min);
-                    if (residue != 0)
-                    {
-                        minbackup = tbMinutes.Text;
-                        sec += 60 * residue;
-                        min -= residue;
-                        tbMinutes.Text = ((int)min).ToString();
-                    }
-                }
-
-                residue = 0.0;
-                if (sec > 59) tbSeconds.Text = secbackup;
-                else
-                {
-                    residue = sec - ((int)sec);
-                    if (residue != 0)
-                    {
-                        deg += residue / 3600;
-                        sec -= residue;
-                        secbackup = tbSeconds.Text;
-                        tbSeconds.Text = ((int)sec).ToString();
-                    }
-                }
-
-                Rotation = (deg + (min / 60) + (sec / 3600)) * System.Math.PI / 180.0;
-
-                this.CadView.Rotation = Rotation;
-
-                return;
-            }
-            catch { }
-
-        }
-
         /// <summary>
         /// Same as the degree check, but above 59 both minutes and seconds are reset and the
         /// rotation becomes 0.
@@ -366,57 +314,6 @@ namespace Elvora.Robur.Controls
 
             }
             this.CadView.Rotation = Rotation;
-        }
-
-        private void tbSeconds_TextChanged(object sender, EventArgs e)
-        {
-            try
-            {
-                double residue = 0;
-                double deg = 0;
-                double min = 0;
-                double sec = 0;
-
-                string s = ((TextBox)sender).Text.Replace(".", DecimalSeparator);
-                if (s != "") sec = Convert.ToDouble(s);
-                if (tbDegrees.Text != "") deg = Convert.ToDouble(tbDegrees.Text.Replace(".", DecimalSeparator));
-                if (tbMinutes.Text != "") min = Convert.ToDouble(tbMinutes.Text.Replace(".", DecimalSeparator));
-
-                if (min > 59) { tbMinutes.Text = minbackup; return; }
-                else
-                {
-                    residue = min - ((int)min);
-                    if (residue != 0)
-                    {
-                        minbackup = tbMinutes.Text;
-                        sec += 60 * residue;
-                        min -= residue;
-                        tbMinutes.Text = ((int)min).ToString();
-                    }
-                }
-
-                residue = 0.0;
-                if (sec > 59) tbSeconds.Text = secbackup;
-                else
-                {
-                    residue = sec - ((int)sec);
-                    if (residue != 0)
-                    {
-                        deg += residue / 3600;
-                        sec -= residue;
-                        secbackup = tbSeconds.Text;
-                        tbSeconds.Text = ((int)sec).ToString();
-                    }
-                }
-
-                Rotation = (deg + (min / 60) + (sec / 3600)) * System.Math.PI / 180.0;
-
-                this.CadView.Rotation = Rotation;
-
-                return;
-            }
-            catch { }
-
         }
 
         /// <summary>
@@ -787,7 +684,7 @@ namespace Elvora.Robur.Controls
             // 
             resources.ApplyResources(this.tbDegrees, "tbDegrees");
             this.tbDegrees.Name = "tbDegrees";
-            this.tbDegrees.TextChanged += new System.EventHandler(this.tbDegrees_TextChanged);
+            this.tbDegrees.TextChanged += new System.EventHandler(this.tbAngle_TextChanged);
             this.tbDegrees.Validating += new System.ComponentModel.CancelEventHandler(this.tbDegrees_Validating);
             // 
             // lDegree
@@ -799,14 +696,14 @@ namespace Elvora.Robur.Controls
             // 
             resources.ApplyResources(this.tbMinutes, "tbMinutes");
             this.tbMinutes.Name = "tbMinutes";
-            this.tbMinutes.TextChanged += new System.EventHandler(this.tbMinutes_TextChanged);
+            this.tbMinutes.TextChanged += new System.EventHandler(this.tbAngle_TextChanged);
             this.tbMinutes.Validating += new System.ComponentModel.CancelEventHandler(this.tbMinutes_Validating);
             // 
             // tbSeconds
             // 
             resources.ApplyResources(this.tbSeconds, "tbSeconds");
             this.tbSeconds.Name = "tbSeconds";
-            this.tbSeconds.TextChanged += new System.EventHandler(this.tbSeconds_TextChanged);
+            this.tbSeconds.TextChanged += new System.EventHandler(this.tbAngle_TextChanged);
             this.tbSeconds.Validating += new System.ComponentModel.CancelEventHandler(this.tbSeconds_Validating);
             // 
             // lbl450_19_1
