@@ -14,7 +14,7 @@ namespace Elvora.Robur.UserSettings
         public CadViewGripsFrame(ViewSettings settings)
         {
             this.InitializeComponent();
-            // Each identifier must equal a property name on the settings type; SelectColor looks
+            // Each identifier must equal a property name on the settings type; StoreColor looks
             // the property up by this string.
             this.cNormal.Identifier = "GripColor";
             this.cSelected.Identifier = "SelectedGripColor";
@@ -54,10 +54,10 @@ namespace Elvora.Robur.UserSettings
         protected internal override bool OnCommit(CommitEventArgs e)
         {
             this.m_Settings.GripSize = this.trackGripSize.Value;
-            this.SelectColor(this.cNormal, e);
-            this.SelectColor(this.cSelected, e);
-            this.SelectColor(this.cHighlighted, e);
-            this.SelectColor(this.cBorder, e);
+            this.StoreColor(this.cNormal);
+            this.StoreColor(this.cSelected);
+            this.StoreColor(this.cHighlighted);
+            this.StoreColor(this.cBorder);
             this.m_Settings.Save();
             return true;
         }
@@ -82,18 +82,14 @@ namespace Elvora.Robur.UserSettings
             }
         }
 
-        private void SelectColor(object sender, EventArgs e)
+        private void StoreColor(CadColorComboBox cadColorComboBox)
         {
-            CadColorComboBox cadColorComboBox = sender as CadColorComboBox;
-            if (cadColorComboBox != null)
-            {
-                // A null result here, from an identifier with no matching property, throws on the
-                // next line.
-                PropertyInfo property = this.m_Settings.GetType().GetProperty(cadColorComboBox.Identifier);
-                // Colours are written into the settings object only on commit, so a cancelled
-                // dialog keeps none of them.
-                property.SetValue(this.m_Settings, cadColorComboBox.SelectedCadColor, null);
-            }
+            // A null result here, from an identifier with no matching property, throws on the
+            // next line.
+            PropertyInfo property = this.m_Settings.GetType().GetProperty(cadColorComboBox.Identifier);
+            // Colours are written into the settings object only on commit, so a cancelled
+            // dialog keeps none of them.
+            property.SetValue(this.m_Settings, cadColorComboBox.SelectedCadColor, null);
         }
 
         private void InitializeComponent()
